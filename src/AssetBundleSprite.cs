@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Bundle-backed Sprite reference.
+/// </summary>
+[Serializable]
+public class AssetBundleSprite : AssetBundleObject<Sprite>
+{
+}

@@ -1,0 +1,59 @@
+using DG.Tweening;
+using UnityEngine;
+
+/// <summary>
+/// Loops a sound while an animator bool is true and fades it out when the bool turns false.
+/// </summary>
+public class AudioLoopPlay : MonoBehaviour
+{
+	[SerializeField]
+	private Animator animator;
+
+	[SerializeField]
+	private AssetBundleAudioClip audioClip;
+
+	[SerializeField]
+	private string boolName;
+
+	[SerializeField]
+	private AudioSource audioSource;
+
+	private bool isPlaySound;
+
+	public AudioLoopPlay()
+	{
+	}
+
+	private void Start()
+	{
+		this.audioSource.clip = this.audioClip.GetSource();
+	}
+
+	private void PlayAnimationEventSound()
+	{
+		// Ignored until locations are applied.
+		if (!MonoSingleton<GameController>.HasInstance || !MonoSingleton<GameController>.Instance.Locations.IsApplied)
+		{
+			return;
+		}
+		if (this.animator != null)
+		{
+			if (this.animator.GetBool(this.boolName) && !this.isPlaySound)
+			{
+				this.audioSource.loop = true;
+				this.audioSource.Play();
+				this.isPlaySound = true;
+			}
+			if (!this.animator.GetBool(this.boolName) && this.isPlaySound)
+			{
+				this.audioSource.loop = false;
+				// isPlaySound stays true, so after the fade the sound is not started again, and
+				// the fade repeats on every later call while the bool stays false.
+				this.audioSource.DOFade(0f, 1f).OnComplete(delegate
+				{
+					this.audioSource.enabled = false;
+				});
+			}
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using Assets.Scripts.Games.Gardenscapes;
+
+/// <summary>
+/// Adds nothing to the base class behaviour.
+/// </summary>
+public class BuildingSkinCollectionElement : BuildingCollectionElementBase
+{
+    public BuildingSkinCollectionElement(UIShopElementData shopElementData) : base(shopElementData)
+    {
+    }
+}

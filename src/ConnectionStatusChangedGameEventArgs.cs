@@ -1,0 +1,7 @@
+/// <summary>
+/// Event payload that carries whether the connection is online.
+/// </summary>
+internal class ConnectionStatusChangedGameEventArgs : GameEventArgs
+{
+    public bool isOnline;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Base type for parameters passed to the FUE dialog.
+/// </summary>
+public class FUEParams
+{
+}

@@ -1,0 +1,4 @@
+public enum GameServerAuthType
+{
+    Device, Facebook, Bearer, Session
+}

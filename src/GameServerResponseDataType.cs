@@ -1,0 +1,4 @@
+public enum GameServerResponseDataType
+{
+    Empty, JSONClass, JSONArray
+}

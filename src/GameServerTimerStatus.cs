@@ -1,0 +1,7 @@
+/// <summary>
+/// NotConnected is first, so a default GameServerTimerResult reads as not connected.
+/// </summary>
+public enum GameServerTimerStatus
+{
+    NotConnected, Reliable, NotReliable
+}

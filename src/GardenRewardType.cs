@@ -1,0 +1,7 @@
+public enum GardenRewardType
+{
+    Coins,
+    Watermelon,
+    Pumpkin,
+    FruitTree
+}

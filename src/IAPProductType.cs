@@ -1,0 +1,4 @@
+public enum IAPProductType
+{
+    BankProduct, SecretProduct, OfferProduct, SpecialEventsProduct
+}

@@ -1,0 +1,9 @@
+using System;
+
+public interface IAdsSettings
+{
+    /// <summary>
+    /// Loading is asynchronous, and the result arrives only through the callback.
+    /// </summary>
+    void LoadAdUnits(Action<LoadAdUnitsResult> callback);
+}

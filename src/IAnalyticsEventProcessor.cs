@@ -1,0 +1,4 @@
+public interface IAnalyticsEventProcessor
+{
+    void ProcessEvent<T>(IAnalyticsCustomEventsSender sender, T data);
+}

@@ -1,0 +1,4 @@
+public interface IAudioFX
+{
+    TileAudioFXData AudioFXData { get; }
+}

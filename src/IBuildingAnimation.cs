@@ -1,0 +1,5 @@
+public interface IBuildingAnimation
+{
+    void Play();
+    void Kill();
+}

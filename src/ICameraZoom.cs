@@ -1,0 +1,4 @@
+public interface ICameraZoom
+{
+    float Zoom(float currentZoom, float targetZoom);
+}

@@ -1,0 +1,4 @@
+public interface ICharacterMovement
+{
+    float GetCurrentSpeed();
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface ICharacterMovementDirection
+{
+    Quaternion GetLookRotation(Transform t, Vector3 v3);
+}

@@ -1,0 +1,4 @@
+public interface IDeepLinkingEventHandler
+{
+    void OnInviteReceived(string deepLink);
+}

@@ -1,0 +1,5 @@
+public interface IDialogInQueue 
+{
+    void OpenDialogWithParams();
+    string GetIdDialog();
+}

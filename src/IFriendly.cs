@@ -1,0 +1,6 @@
+public interface IFriendly
+{
+    bool TrySpendFrendies(int value);
+    void AddFrendies(int value);
+    void UpdateFriendies();
+}

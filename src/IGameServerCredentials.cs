@@ -1,0 +1,5 @@
+public interface IGameServerCredentials
+{
+    bool IsAuthorized(GameServerAuthType authType);
+    string GetAuthorizationString(GameServerAuthType authType);
+}

@@ -1,0 +1,7 @@
+public interface IGameUnit
+{
+    void OnGameStart();
+    void OnGameReset();
+    void OnLevelChanged(string levelName);
+    void OnGameEvent(GameEventArgs args);
+}

@@ -1,0 +1,4 @@
+public interface IInformative
+{
+    string GetInformationID();
+}

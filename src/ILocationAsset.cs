@@ -1,0 +1,4 @@
+public interface ILocationAsset<T> where T : UnityEngine.Object
+{
+    void PutObject(T obj);
+}

@@ -1,0 +1,4 @@
+public interface IMatch3Window
+{
+	void InitUI(WindowType type);
+}

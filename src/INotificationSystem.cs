@@ -1,0 +1,6 @@
+public interface INotificationSystem
+{
+    void RegisterForNotifications();
+    void CancelAllLocalNotifications();
+    void ScheduleLocalNotification(LocalNotification localNotification);
+}

@@ -1,0 +1,4 @@
+public interface INotify : IEventHandler
+{
+    void ReceiveUIEvents(UIEventsArgs args);
+}

@@ -1,0 +1,4 @@
+public interface IPainter
+{
+    void SetColor(int colorId);
+}

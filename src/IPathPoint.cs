@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IPathPoint
+{
+    Vector3 Position { get; }
+    WaypointType WaypointType { get; }
+}

@@ -1,0 +1,5 @@
+public interface IPoolableObject
+{
+    void Reset();
+    void InitPool();
+}

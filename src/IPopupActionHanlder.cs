@@ -1,0 +1,4 @@
+public interface IPopupActionHanlder
+{
+    void OnPopupAction();
+}

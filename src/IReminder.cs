@@ -1,0 +1,5 @@
+public interface IReminder
+{
+    string GetKey();
+    bool ShouldDisplay();
+}

@@ -1,0 +1,5 @@
+public interface ISavesData
+{
+    void UpdateData();
+    void ApplyData();
+}

@@ -1,0 +1,7 @@
+using System;
+
+public interface ISocialPlatform
+{
+    bool IsLoggedIn();
+    void Login(Action callback);
+}

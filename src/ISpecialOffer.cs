@@ -1,0 +1,21 @@
+public interface ISpecialOffer
+{
+    bool IsAvailableOnLocation(SpecialOfferLocation location);
+    void Use();
+
+    int Priority { get; }
+
+    string GetLocalizedOldPriceText();
+    string GetLocalizedNewPriceText();
+
+    RewardsList RewardsList { get; }
+    SpecialOfferLocation LocationFlags { get; }
+    bool OneTimePurchase { get; }
+
+    string Id { get; }
+    int Percent { get; }
+
+    bool IsTimedOffer();
+    bool Expired { get; }
+    int GetSecondsLeft();
+}

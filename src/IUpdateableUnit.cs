@@ -1,0 +1,4 @@
+public interface IUpdateableUnit
+{
+    void Update();
+}

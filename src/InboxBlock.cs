@@ -1,0 +1,8 @@
+public enum InboxBlock
+{
+    requestsBlock,
+    lostConnectionBlock,
+    noFriendsBlock,
+    noFBConectBlock,
+    none
+}

@@ -1,0 +1,4 @@
+public enum InformationType
+{
+    Default, Pet, Plantation
+}

@@ -1,0 +1,4 @@
+public enum InvitationType
+{
+    MainScene, ReminderBetweenLevels, Reward, ReminderLivesPopup
+}

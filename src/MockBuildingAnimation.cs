@@ -1,0 +1,10 @@
+public class MockBuildingAnimation : IBuildingAnimation
+{
+    public void Play()
+    {
+    }
+
+    public void Kill()
+    {
+    }
+}

@@ -1,0 +1,41 @@
+using Assets.Scripts.UI.Service;
+
+/// <summary>
+/// Inbox entry that grants a number of roulette chests; the count is shown as the name and drives
+/// the pluralised operation text.
+/// </summary>
+public class RouletteInboxMessage : InboxMessage 
+{
+    private string _rouletteId;
+    private int _count;
+
+    public RouletteInboxMessage(string rouletteId,int count)
+    {
+        _rouletteId = rouletteId;
+        _count = count;
+    }
+
+    public string RouletteId => _rouletteId;
+
+    public override string GetButtonText()
+    {
+        return Language.Get("LivesInbox.ItemAcceptLabel", "Facebook");
+    }
+
+    public override string GetNameText()
+    {
+        return _count.ToString();
+    }
+
+    public override string GetOperationText()
+    {
+        return LocalizationUtils.GetPluralizedFormat("InboxMessage.Chest", "Tournaments", _count);
+    }
+
+    /// <summary>
+    /// Clicking the item does nothing here; acceptance is handled elsewhere through the button.
+    /// </summary>
+    public override void OnItemClick()
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using Assets.Scripts.Actions;
+using Facebook.Unity;
+
+public class TrackTournamentTutorStepAction : ScActionBase
+{
+	public int stepId;
+
+	public override void Start()
+	{
+		base.Start();
+		// Skips tracking when no analytics instance exists, but the action still finishes.
+		if (MonoSingleton<AnalyticsController>.HasInstance)
+		{
+			MonoSingleton<AnalyticsController>.Instance.TrackTournamentTutorialSequence(stepId);
+		}
+		Finish();
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Holds only the UI event type sent to open windows.
+/// </summary>
+public class UIEventsArgs
+{
+	public UIEventType eventType;
+}

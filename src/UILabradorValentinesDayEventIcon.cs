@@ -1,0 +1,6 @@
+/// <summary>
+/// Uses the shared special-event icon behaviour as is.
+/// </summary>
+public class UILabradorValentinesDayEventIcon : UISpecialEventIcon
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Same behaviour as its base.
+/// </summary>
+public class UITextAssetReferences : UIAssetReferences
+{
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class UIThematicWindowVariant
+{
+	public string      name;
+	public UIBaseWindow window;
+}
