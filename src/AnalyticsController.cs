@@ -1,12 +1,10 @@
+using GameUtils;
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using Assets.Scripts.BonusEvent;
 using Assets.Scripts.Core;
-using Assets.Scripts.Match3;
 using Assets.Scripts.Quests;
 using Facebook.Unity;
-using Firebase.DynamicLinks;
 using UnityEngine.Purchasing;
 using Match3Engine;
 

@@ -1,4 +1,3 @@
-using Assets.Scripts.Utils.Extensions;
 using UnityEngine;
 
 public class ApplyCash : MonoBehaviour

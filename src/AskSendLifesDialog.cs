@@ -4,9 +4,6 @@ using System.Linq;
 using Assets.Scripts.Network;
 using Assets.Scripts.Network.DTOs;
 using Facebook.Unity;
-using Match3;
-using Match3.Utility;
-using Mkey;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -15,8 +12,6 @@ using UnityEngine.UI;
 using Random = UnityEngine.Random;
 using Match3Engine;
 using DG.Tweening;
-using UnityEngine.Assertions;
-using Ixvetor.Managers;
 
 /// <summary>
 /// Lists friends so the player can ask for lives or send them. param[0] is true for ask and false

@@ -1,6 +1,5 @@
 using UnityEngine;
 using TMPro;
-using Match3;
 
 /// <summary>
 /// Optional second open parameter for event dialogs; invokerKey and changed are carried to

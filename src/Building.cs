@@ -1,11 +1,10 @@
+using GameUtils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using Assets.Scripts.Core;
 using Assets.Scripts.Quests;
-using MovementEffects;
-using Assets.Scripts.UI._2._0.Capybara_Says;
 using System.Runtime.InteropServices;
 using UnityEngine;
 

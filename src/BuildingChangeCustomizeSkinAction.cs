@@ -1,7 +1,6 @@
 using UnityEngine;
 using Assets.Scripts.Actions;
 using Assets.Scripts.Quests;
-using LevelSystem;
 
 /// <summary>
 /// Makes a building customizable and applies a chosen skin without opening a window.

@@ -1,5 +1,4 @@
 using Assets.Scripts.Core.Types;
-using Assets.Scripts.Games.Gardenscapes;
 
 class BuildingCollectionElement : BuildingCollectionElementBase
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
-using UI.UIBuildingIcon;
 
 /// <summary>
 /// Scene side of a Building: skins, transitions, icons, workers and glow.

@@ -1,4 +1,3 @@
-using Assets.Scripts.Games.Gardenscapes;
 
 /// <summary>
 /// Adds nothing to the base class behaviour.

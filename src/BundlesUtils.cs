@@ -11,7 +11,7 @@ public static class BundlesUtils
     /// </summary>
     private static Regex _regexAndroidCompression = new Regex(@"\^.+");
 
-    public static string RemoveBundleVariant(string bundleName)
+    public static string RemoveBundleVariant(this string bundleName)
 	{
         string loadingBundleName = _regex.Replace(bundleName, string.Empty);
         loadingBundleName = _regexAndroidCompression.Replace(loadingBundleName, string.Empty);

@@ -1,4 +1,3 @@
-using DevToDev;
 using GameDevWare.Serialization;
 using SimpleJSON;
 using UnityEngine;

@@ -1,9 +1,7 @@
 using System;
-using BestHTTP.JSON;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using Plugins.Match3;
 
 public class FueUtils
 {

@@ -2,20 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.AI;
-using Assets.Scripts.Analytics;
-using Assets.Scripts.Challenge;
 using Assets.Scripts.Core;
 using Assets.Scripts.Cutscene;
-using Assets.Scripts.Locations;
-using Assets.Scripts.Locations.Outline;
-using Assets.Scripts.MultiDevice;
 using Assets.Scripts.Quests;
-using Assets.Scripts.Services;
 using Assets.Scripts.UI;
-using Assets.Scripts.UI.Animations;
-using Assets.Scripts.Utils;
 using Match3Engine;
-using Match3Engine.Gravity;
 using UnityEngine;
 
 [RequireComponent(typeof(SimpleMonoSingleton<MessagesManager>))]

@@ -4,7 +4,6 @@ using Assets.Scripts.Core;
 using Assets.Scripts.Server;
 using DG.Tweening;
 using RSG;
-using UI.Dialogs;
 
 [CreateAssetMenu(fileName="GameLoader", menuName="Scriptable Objects/Game Loader")]
 public class GameLoader : ScriptableObject, IGameLoader

@@ -1,6 +1,4 @@
 using SimpleJSON;
-using Stores;
-using Assets.Scripts.Games.Gardenscapes;
 
 /// <summary>
 /// Reply from the game server. It keeps the raw text next to the parsed status, error code and JSON

@@ -2,7 +2,6 @@
     using System.Collections.Generic;
     using System.IO;
 
-    using Assets.Scripts.Analytics;
     using Assets.Scripts.Core;
     using Assets.Scripts.Cutscene;
     using Assets.Scripts.Quests;

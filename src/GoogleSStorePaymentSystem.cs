@@ -2,7 +2,6 @@ using SimpleJSON;
 using System;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
 
 public class GoogleSStorePaymentSystem : MobileStorePaymentSystem
 {

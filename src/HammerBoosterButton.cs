@@ -1,5 +1,3 @@
-using DevToDev;
-using DevToDev.Analytics;
 using Match3Engine;
 using Match3Engine.FUE;
 using UnityEngine;

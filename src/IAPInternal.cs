@@ -1,4 +1,3 @@
-using DTOs;
 using UnityEngine;
 
 public class IAPInternal

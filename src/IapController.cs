@@ -1,9 +1,9 @@
+using GameUtils;
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.Core;
 using DG.Tweening;
 using SimpleJSON;
-using Stores;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -1,5 +1,3 @@
-using Assets.Scripts.Analytics;
-using Assets.Scripts.UI.Managers;
 using System;
 using UnityEngine;
 

@@ -1,7 +1,7 @@
+using GameUtils;
 using System;
 using DataStructs;
 using DataStructs.UI;
-using Facebook.Unity;
 
 /// <summary>
 /// Grants the invitation reward once per session. After one grant, or while a grant is pending, no

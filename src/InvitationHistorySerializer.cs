@@ -1,3 +1,4 @@
+using GameUtils;
 using GameDevWare.Serialization;
 
 public class InvitationHistorySerializer : ExtendedSaveItemSerializer<InvitationHistory>

@@ -1,4 +1,3 @@
-using Assets.Scripts.UI.Service;
 
 public class InviteFriendsDialog : BaseDialog
 {

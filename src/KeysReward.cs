@@ -1,4 +1,3 @@
-using Assets.Scripts.Games.Gardenscapes;
 public class KeysReward : BaseReward
 {
 	public KeysReward(int amount) : base(amount, RewardType.Keys)

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using UnityEngine.EventSystems;
-using Wooga.Coroutines;
-using DevToDev.Analytics;
 using MainNative;
 
 [System.Serializable]

@@ -5,7 +5,6 @@ using System.IO;
 using System.Text;
 using UnityEngine;
 using EncryptStringSample;
-using Solaris.Exceptions;
 using UnityEngine.Networking;
 
 /// <summary>

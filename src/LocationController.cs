@@ -1,11 +1,9 @@
+using Assets.Scripts.Core;
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.UI2.Constructor;
 using System.Xml;
 using Assets.Scripts;
 using Assets.Scripts.Cutscene;
-using Assets.Scripts.UI._2._0.Location_Screen;
-using Assets.UI;
 using UnityEngine;
 
 public class LocationController

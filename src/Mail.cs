@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using System.Xml;
-using Test;
 
 /// <summary>
 /// A mail definition read from XML, holding display keys and the rewards it grants.

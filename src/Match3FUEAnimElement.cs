@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.Network;
 using Assets.Scripts.Network.DTOs;
-using Facebook.Unity;
-using Match3;
-using Match3.Utility;
-using Mkey;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -13,8 +9,6 @@ using UnityEngine.UI;
 using Random = UnityEngine.Random;
 using Match3Engine;
 using DG.Tweening;
-using UnityEngine.Assertions;
-using Ixvetor.Managers;
 
 /// <summary>
 /// Animated tip content. Its mechanicNames decide which levels it is shown for.

@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Network;
 using Assets.Scripts.Network.DTOs;
-using Facebook.Unity;
-using Match3;
-using Match3.Utility;
-using Mkey;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -14,8 +10,6 @@ using UnityEngine.UI;
 using Random = UnityEngine.Random;
 using Match3Engine;
 using DG.Tweening;
-using UnityEngine.Assertions;
-using Ixvetor.Managers;
 
 /// <summary>
 /// Paged pre-level help dialog. Tips are shown two per page, and the page is tracked by

@@ -1,8 +1,7 @@
+using GameUtils;
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.Core;
-using Assets.Scripts.UI.Managers;
-using Assets.Scripts.UI.Popups;
 using M3Tournaments;
 using UnityEngine;
 

@@ -1,3 +1,4 @@
+using GameUtils;
 using System;
 using System.Collections.Generic;
 using M3Tournaments;

@@ -1,4 +1,3 @@
-using MarcoMatteoli;
 using UnityEngine;
 using UnityEngine.Purchasing;
 

@@ -1,13 +1,9 @@
+using GameUtils;
 using System;
 using System.Collections.Generic;
-using Assets.HighLights.Common.Scripts.ObjectHighlighting;
-using Assets.Scripts.UI.Managers;
-using ConditionsSystem;
 using DG.Tweening;
-using Gameplay.UI.Scripts;
 using Match3Engine;
 using UnityEngine;
-using Zenject;
 using ActionManager = Assets.Scripts.Cutscene.ActionManager;
 
 /// <summary>

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Core;
 using Match3Engine;
-using Match3Engine.CollectLevelLogic;
+using static Match3Engine.CollectLevelLogic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,19 +1,10 @@
-using Boosters;
-using GameServices;
-using ModestTree;
-using Mono.Xml;
 using UnityEngine;
-using UnityEngine.Device;
 using UnityEngine.Events;
 using UnityEngine.Networking;
 using UnityEngine.Purchasing;
-using UnityEngine.Rendering.PostProcessing;
-using UnityEngine.TextCore;
 using UnityEngine.UI;
 using Button = UnityEngine.UI.Button;
 using Image = UnityEngine.UI.Image;
-using Mkey;
-using Assets.Scripts.Utils.CompressAndDecompressUtils;
 
 /// <summary>
 /// The constructor fills only the private fields. resourcePath and bundleName keep their default

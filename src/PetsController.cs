@@ -1,7 +1,5 @@
 using Assets.Scripts.Actions;
-using Assets.Scripts.Core.Network;
 using CharacterSystem;
-using Facebook.Unity;
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;

@@ -2,10 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.UI.Managers;
-using ConditionsSystem;
 using UnityEngine;
-using Zenject;
 using Object = UnityEngine.Object;
 
 public class PlantationController : IGameUnit

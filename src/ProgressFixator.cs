@@ -1,17 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Cutscene;
-using Assets.Scripts.Cutscene.Actions;
-using Assets.Scripts.Cutscene.Actions.Dialogs;
-using Assets.Scripts.Cutscene.Actions.Levels;
-using Assets.Scripts.Cutscene.Conditions;
-using Assets.Scripts.Cutscene.Conditions.Levels;
-using Assets.Scripts.Cutscene.Conditions.PlayerStates;
-using Assets.Scripts.Cutscene.Conditions.Scripts;
-using Assets.Scripts.Cutscene.Parsers;
-using Assets.Scripts.Cutscene.Senders;
-using Assets.Scripts.Cutscene.Senders.Pickups;
-using SimpleJSON.ExpanedEnums;
 using UnityEngine;
 
 /// <summary>

@@ -7,7 +7,7 @@ public static class RectTransformExt
     /// The origin is the bottom-left world corner. The size is the local rect size times
     /// canvasScale, not the world corner span.
     /// </summary>
-    public static Rect GetWorldRect(RectTransform rt, Vector2 canvasScale)
+    public static Rect GetWorldRect(this RectTransform rt, Vector2 canvasScale)
     {
         var worldCorners = new Vector3[4];
         rt.GetWorldCorners( worldCorners );

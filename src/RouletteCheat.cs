@@ -1,4 +1,3 @@
-using Assets.Scripts.Games.Gardenscapes;
 using System.Text.RegularExpressions;
 using System.Linq;
 

@@ -1,3 +1,4 @@
+using GameUtils;
 using System.Collections.Generic;
 using DataStructs;
 using DataStructs.UI;

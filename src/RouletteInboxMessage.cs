@@ -1,4 +1,3 @@
-using Assets.Scripts.UI.Service;
 
 /// <summary>
 /// Inbox entry that grants a number of roulette chests; the count is shown as the name and drives

@@ -1,4 +1,3 @@
-using Assets.Scripts.Games.Gardenscapes;
 using UnityEngine;
 
 public abstract class RouletteItem : ScriptableObject

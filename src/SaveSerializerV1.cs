@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DevToDev;
-using Match3;
 using SimpleJSON;
 
 public class SaveSerializerV1 : ISaveSerializer

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Match3;
 using SimpleJSON;
 
 public class SaveSerializerV3 : SaveSerializerV2

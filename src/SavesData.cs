@@ -1,3 +1,4 @@
+using GameUtils;
 /// <summary>
 /// Root of the save file. The ExtendedDataMember keys are the stored names, so renaming a field is
 /// safe but changing a key orphans old data.

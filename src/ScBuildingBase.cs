@@ -1,8 +1,6 @@
 using Assets.Scripts.Actions;
 using Assets.Scripts.Quests;
 using UnityEngine;
-using LevelSystem;
-using Assets.Scripts.Ui.Windows;
 
 /// <summary>
 /// Base for building steps; looks up the building named by BuildingName.

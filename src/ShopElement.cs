@@ -1,13 +1,11 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using Collections;
 using CharacterSystem;
 using Assets.Scripts.Cutscene;
 using Assets.Scripts.Core;
 using UnityEngine;
 using Core;
-using Modules.General;
 
 public abstract class ShopElement : BaseLockedObject
 {

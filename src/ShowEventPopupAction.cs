@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.Actions;
-using GameDataEditor;
 
 /// <summary>
 /// Opens the popup of the named special event, but only if that event exists and is currently

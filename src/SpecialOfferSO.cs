@@ -1,5 +1,3 @@
-using DTOs;
-using Leguar.TotalJSON;
 using RSG;
 using SimpleJSON;
 using System;

@@ -1,5 +1,4 @@
 using System;
-using I2.Loc;
 using System.Collections;
 using Assets.Scripts.Core;
 using Assets.Scripts.Cutscene;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ObjectModel;
 using M3Tournaments;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using Assets.Scripts.Actions;
-using Facebook.Unity;
 
 public class TrackTournamentTutorStepAction : ScActionBase
 {

@@ -1,4 +1,3 @@
-using Assets.Scripts.Match3.Analytics;
 using Assets.Scripts.Quests;
 
 /// <summary>

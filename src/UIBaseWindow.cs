@@ -1,10 +1,7 @@
 using System.Linq;
-using EventHelper = Utility.EventHelper;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using IDialogManager = Rewarded.IDialogManager;
-using IRouterService = Router.IRouterService;
 
 /// <summary>
 /// Base for UI windows: tracks open/close state, owns child windows and popups, and registers with

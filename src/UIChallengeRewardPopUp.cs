@@ -1,3 +1,4 @@
+using GameUtils;
 using UnityEngine;
 using UnityEngine.UI;
 

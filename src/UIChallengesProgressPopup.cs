@@ -1,3 +1,4 @@
+using GameUtils;
 using DG.Tweening;
 using DG.Tweening.Core;
 using UnityEngine;

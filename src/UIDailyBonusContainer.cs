@@ -1,7 +1,6 @@
 using UnityEngine.UI;
 using System;
 using Assets.Scripts.Core;
-using Assets.Scripts.Families.ExploreCards.Scripts.Components.Tweens;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Match3Engine;
 using UI;
-using UI.Constants;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>

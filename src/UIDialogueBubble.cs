@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using AssetsMap;
 
 /// <summary>
 /// Speech bubble that follows a character on screen, picks the tail that points toward the

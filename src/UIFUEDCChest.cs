@@ -1,6 +1,4 @@
 using UnityEngine;
-using com.valneto.UI;
-using com.valneto.DiscoCandy.BgLibrary;
 
 public class UIFUEDCChest : UIRichFUEObject
 {

@@ -1,7 +1,5 @@
 using Match3Engine;
 using UnityEngine;
-using com.valneto.DiscoCandy.BgLibrary;
-using com.valneto.UI;
 
 public class UIFUEDCCraft : UIRichFUEObject
 {

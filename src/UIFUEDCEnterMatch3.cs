@@ -1,6 +1,4 @@
 using UnityEngine;
-using com.valneto.DiscoCandy.BgLibrary;
-using com.valneto.UI;
 
 public class UIFUEDCEnterMatch3 : UIRichFUEObject
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using com.valneto.UI;
-using com.valneto.DiscoCandy.BgLibrary;
 
 public class UIFUEDCWin : UIRichFUEObject
 {

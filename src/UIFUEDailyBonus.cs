@@ -1,5 +1,3 @@
-using com.valneto.DiscoCandy.BgLibrary;
-using com.valneto.UI;
 using Match3Engine;
 using UnityEngine;
 using UnityEngine.UI;

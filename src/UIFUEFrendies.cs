@@ -1,7 +1,5 @@
 using System;
 using Assets.Scripts.Core;
-using com.valneto.UI;
-using Match3;
 
 public class UIFUEFrendies : UIRichFUEObject
 {

@@ -1,6 +1,4 @@
 using Assets.Scripts.Core;
-using com.valneto.UI;
-using Match3;
 
 public class UIFUEFrendiesPart2 : UIRichFUEObject
 {

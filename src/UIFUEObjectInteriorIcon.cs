@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI.Dialogs;
 
 public class UIFUEObjectInteriorIcon : UIRichFUEObject
 {

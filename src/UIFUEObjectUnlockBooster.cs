@@ -1,4 +1,3 @@
-using UI.Dialogs;
 using UnityEngine;
 
 public class UIFUEObjectUnlockBooster : UIRichFUEObject 

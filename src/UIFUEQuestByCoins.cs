@@ -1,6 +1,5 @@
 using System.Linq;
 using DG.Tweening;
-using UI.Dialogs;
 using UnityEngine;
 
 public class UIFUEQuestByCoins : UIRichFUEObject

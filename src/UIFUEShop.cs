@@ -1,4 +1,3 @@
-using UI.Dialogs;
 
 public class UIFUEShop : UIRichFUEObject
 {

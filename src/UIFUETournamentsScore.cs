@@ -1,5 +1,4 @@
 using DG.Tweening;
-using UI.Dialogs;
 using UI.Window;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System;
-using FacebookHelpers;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.UI.ButtonStuff.AssetPacks;
 using TMPro;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Assets.Scripts.Network.DTOs;
 using UnityEngine;
 using UnityEngine.UI;
-using Match3;
 
 /// <summary>
 /// Friend rows are keyed by server id, so each id is meant to have one row.

@@ -1,5 +1,3 @@
-using com.valneto.DiscoCandy.BgLibrary;
-using com.valneto.UI;
 
 public class UIFueEventIconAvailable : UIRichFUEObject
 {

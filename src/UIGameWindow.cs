@@ -1,9 +1,6 @@
 using System;
 using Assets.Scripts.Core;
 using Assets.Scripts.Cutscene;
-using Assets.Scripts.DynamicLinks;
-using Assets.Scripts.Extensions;
-using Common.Analytics;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

@@ -1,4 +1,3 @@
-using Assets.Scripts.UI.ButtonStuff.AssetPacks;
 using TMPro;
 using UnityEngine;
 

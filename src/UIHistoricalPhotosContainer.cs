@@ -1,7 +1,5 @@
-using UIScripts;
 using UnityEngine;
 using UnityEngine.UI; 
-using Assets.Scripts.Common.Managers;
 
 /// <summary>
 /// Adds missing historical photos by Id and refreshes each image; entries gone from the journal

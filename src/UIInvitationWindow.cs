@@ -1,15 +1,9 @@
-using Assets.Scripts.Account;
+using GameUtils;
 using Assets.Scripts.Core;
-using Assets.Scripts.Core.Analytics;
-using Assets.Scripts.Gift;
-using Assets.Scripts.Gift.DTOs;
 using Assets.Scripts.Network.DTOs;
-using Assets.Scripts.Network.Providers;
 using Assets.Scripts.UI;
 using Assets.Scripts.UI.Extensions;
 using Assets.Scripts.UI.Utils;
-using FacebookHelpers;
-using Lean.Localization;
 using System;
 using System.Collections.Generic;
 using System.Linq;

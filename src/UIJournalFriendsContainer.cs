@@ -1,7 +1,5 @@
-using UIScripts;
 using UnityEngine;
 using UnityEngine.UI; 
-using Assets.Scripts.Common.Managers;
 
 /// <summary>
 /// Adds missing journal friends, keyed by Id, and refreshes every image before the base update.

@@ -1,5 +1,5 @@
 using Assets.Scripts.Settings;
-using Assets.Scripts.Network.DTOs.ConnectFriendResponse;
+using static Assets.Scripts.Network.DTOs.ConnectFriendResponse;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Networking;

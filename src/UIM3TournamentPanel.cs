@@ -4,8 +4,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Timers;
-using Config;
-using Game;
 using System.Collections;
 
 /// <summary>

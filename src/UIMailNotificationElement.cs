@@ -1,4 +1,3 @@
-using UI.Windows;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

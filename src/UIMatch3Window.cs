@@ -221,7 +221,7 @@ public class UIMatch3Window : UIBaseWindow
 
     private float PlayCatAnim(string animName, bool loop = false)
     {
-        Animation anim = catAnimController.SkeletonData.FindAnimation(animName);
+        var anim = catAnimController.SkeletonData.FindAnimation(animName);
         if (anim != null)
         {
             catAnimController.AnimationState.SetAnimation(0, animName, loop);

@@ -1,6 +1,5 @@
 using Assets.Scripts.Core;
 using Assets.Scripts.Network;
-using EasyMobile;
 using System;
 using TMPro;
 using UnityEngine;

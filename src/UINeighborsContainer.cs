@@ -1,4 +1,3 @@
-using UIScripts;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;

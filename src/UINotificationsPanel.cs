@@ -1,3 +1,4 @@
+using GameUtils;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

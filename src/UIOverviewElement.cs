@@ -1,10 +1,6 @@
 using System;
 using Assets.Scripts.Network;
 using Assets.Scripts.Network.DTOs;
-using Facebook.Unity;
-using Match3;
-using Match3.Utility;
-using Mkey;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -12,8 +8,6 @@ using UnityEngine.UI;
 using Random = UnityEngine.Random;
 using Match3Engine;
 using DG.Tweening;
-using UnityEngine.Assertions;
-using Ixvetor.Managers;
 
 /// <summary>
 /// Base card with localized title and overview text.

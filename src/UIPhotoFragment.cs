@@ -1,4 +1,3 @@
-using Assets.Scripts.Quests.PhotoQuest;
 using UnityEngine;
 using UnityEngine.UI;
 

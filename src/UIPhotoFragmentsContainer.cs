@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using SimpleUI;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts.Quests.PhotoQuest;
 
 public class UIPhotoFragmentsContainer : UIContainer<UIPhotoFragment, PhotoFragment>
 {

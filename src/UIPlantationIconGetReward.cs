@@ -1,4 +1,3 @@
-using M3MagicBox;
 using UnityEngine;
 
 public class UIPlantationIconGetReward : UIPlantationIconBase

@@ -1,4 +1,3 @@
-using com.valneto.UI;
 using UnityEngine;
 
 public class UIRichFUEObject : UIFUEObject

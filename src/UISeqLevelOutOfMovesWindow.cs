@@ -3,7 +3,6 @@ using System.Linq;
 using Match3Engine;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 

@@ -1,9 +1,7 @@
-using Assets.Scripts.Games.MagicGarden;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Assets.Scripts.Cutscene;
-using Assets.Scripts.Games.Gardenscapes;
 
 /// <summary>
 /// One shop item. SaveId defaults to -1, and the XML mapping links saveIds to lot ids.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Assertions;
 using TMPro;
 using Match3Engine;
 

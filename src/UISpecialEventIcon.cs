@@ -1,7 +1,6 @@
 using System;
 using Assets.Scripts.CandyStore;
 using Assets.Scripts.Core;
-using Assets.Scripts.Match3;
 using Match3Engine;
 using TMPro;
 using TypedUnityEvents;

@@ -1,9 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Assets.Scripts.Build;
-using Assets.Scripts.Core.Matches;
-using Assets.Scripts.Core.Potions;
-using Assets.Scripts.Helpers;
 using UnityEngine.UI;
 
 public class UIStartScreenWindow : UIBaseWindow {

@@ -1,7 +1,5 @@
-using UIScripts;
 using UnityEngine;
 using UnityEngine.UI; 
-using Assets.Scripts.Common.Managers;
 
 /// <summary>
 /// Adds journal photos not yet present and refreshes the image of every listed one; photos are

@@ -1,4 +1,3 @@
-using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 

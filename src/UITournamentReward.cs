@@ -1,6 +1,5 @@
 using System;
 using UnityEngine.UI;
-using Match3;
 using UnityEngine;
 
 /// <summary>

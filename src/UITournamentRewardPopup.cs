@@ -1,4 +1,3 @@
-using Assets.Scripts.UI.Rewards;
 using DG.Tweening;
 using M3Tournaments;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Scripts.Core.Types;
-using Lean.Localization;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

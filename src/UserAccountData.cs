@@ -1,5 +1,4 @@
 using Facebook.Unity;
-using SocialServices;
 
 public class UserAccountData
 {

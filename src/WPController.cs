@@ -1,4 +1,3 @@
-using Assets.Scripts.BalanceParams;
 using Assets.Scripts.Core;
 using UnityEngine;
 

@@ -1,10 +1,8 @@
 using UnityEngine;
 using System;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
 using DG.Tweening.Plugins.Core.PathCore;
 using UnityEngine.UI;
-using Assets.Scripts.UI.UITweenAnimation;
 
 namespace CustomTween
 {

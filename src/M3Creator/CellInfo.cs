@@ -1,5 +1,4 @@
 using Match3Engine;
-using Match3UI.Panels;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,8 +1,5 @@
 using System.Linq;
 using Match3Engine;
-using Match3Engine.LevelFlow;
-using M3Core;
-using Other;
 using UnityEngine;
 using UnityEngine.UI;
 

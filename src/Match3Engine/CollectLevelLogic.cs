@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ObjectModel;
 using UnityEngine;
-using Match3.Decorators;
 
 namespace Match3Engine 
 {

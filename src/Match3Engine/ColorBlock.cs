@@ -1,8 +1,5 @@
 using UnityEngine;
-using Core.AdsModule;
-using Core.ContentModule;
 using Match3Engine.Core.Ability;
-using Core.EffectsModule;
 using Core.InputModule.GameHandlers;
 
 namespace Match3Engine {

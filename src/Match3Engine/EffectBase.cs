@@ -1,5 +1,4 @@
 using System;
-using Pool;
 using UnityEngine;
 
 namespace Match3Engine

@@ -1,5 +1,4 @@
 using Core.InputModule.GameHandlers;
-using MarchingBytes;
 using UnityEngine;
 
 namespace Match3Engine

@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Core.AdsModule;
-using Core.ContentModule;
-using Core.EffectsModule;
 using Core.InputModule.GameHandlers;
 
 namespace Match3Engine {

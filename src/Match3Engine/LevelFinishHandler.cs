@@ -1,6 +1,5 @@
 using Core.InputModule.GameHandlers;
 using DG.Tweening;
-using Match3Engine.AnalyticsService;
 using Match3Level;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using People;
-using WebServerCommands;
 using Random = UnityEngine.Random;
 
 namespace Match3Engine {

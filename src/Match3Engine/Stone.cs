@@ -1,9 +1,6 @@
-using Core.AdsModule;
-using Core.ContentModule;
 using Match3Engine.Core.Ability;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Core.EffectsModule;
 using Core.InputModule.GameHandlers;
 
 namespace Match3Engine {

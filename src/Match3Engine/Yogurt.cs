@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Match3Engine.Core.Ability;
-using Core.ContentModule;
-using Core.EffectsModule;
 using Core.InputModule.GameHandlers;
 
 namespace Match3Engine {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts.Cutscene;
-using DevToDev;
 using Match3Engine;
 using Match3Engine.FUE;
 using UnityEngine;

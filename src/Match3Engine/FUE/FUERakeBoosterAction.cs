@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DevToDev.Analytics;
 using UnityEngine;
 using Match3Engine.FUE;
 using UnityEngine.Events;

@@ -1,6 +1,5 @@
 using System;
 using Assets.Scripts.Cutscene;
-using DevToDev;
 using UnityEngine;
 
 namespace Match3Engine.FUE

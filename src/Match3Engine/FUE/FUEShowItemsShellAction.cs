@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.Cutscene;
-using DevToDev;
 using Match3Engine;
-using Match3Engine.Game.Settings;
 using UnityEngine;
 
 namespace Match3Engine.FUE

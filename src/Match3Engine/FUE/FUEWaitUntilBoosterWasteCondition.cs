@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Core.Utils;
 using UnityEngine;
 
 namespace Match3Engine.FUE

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Actions;
-using LevelSystem;
 using Assets.Scripts.Core;
 
 namespace Assets.Scripts.Actions

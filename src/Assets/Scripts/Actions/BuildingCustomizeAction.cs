@@ -1,7 +1,6 @@
 using UnityEngine;
 using Assets.Scripts.Actions;
 using Assets.Scripts.Quests;
-using LevelSystem;
 using Assets.Scripts.Core;
 
 namespace Assets.Scripts.Actions

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Actions;
-using LevelSystem;
 
 namespace Assets.Scripts.Actions
 {

@@ -1,14 +1,8 @@
 using UnityEngine;
 
 using Assets.Scripts.Actions;
-using LevelSystem;
 using Assets.Scripts.Core;
-using DevToDev.Ltv;
-using Assets.Scripts.Ui.Windows.Shop;
-using Assets.Scripts.Ui.Windows;
 using Assets.Scripts.Quests;
-using Assets.Scripts.Ui.Windows.Shop.ShopWindow;
-using Assets.Scripts.UI.Windows.Shop;
 
 namespace Assets.Scripts.Actions
 {

@@ -4,7 +4,6 @@ using Assets.Scripts.Actions;
 using Assets.Scripts.Quests;
 
 using UnityEngine;
-using UnityStandardAssets.ImageEffects;
 
 namespace Assets.Scripts.Actions
 {

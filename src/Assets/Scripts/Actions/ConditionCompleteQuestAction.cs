@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using UnityEngine;
-using SolvaRia;
 using Assets.Scripts.Quests;
 
 namespace Assets.Scripts.Actions

@@ -1,5 +1,4 @@
 using Assets.Scripts.Quests;
-using UnityActions;
 
 namespace Assets.Scripts.Actions
 {

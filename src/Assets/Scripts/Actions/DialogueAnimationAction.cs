@@ -1,5 +1,4 @@
 using JetBrains.Annotations;
-using UnityActions;
 
 namespace Assets.Scripts.Actions
 {

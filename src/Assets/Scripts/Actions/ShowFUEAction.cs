@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.Actions;
-using GameDataEditor;
 
 namespace Assets.Scripts.Actions
 {

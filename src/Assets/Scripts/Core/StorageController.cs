@@ -1,3 +1,4 @@
+using GameUtils;
 namespace Assets.Scripts.Core
 {
     using System;
@@ -5,24 +6,12 @@ namespace Assets.Scripts.Core
     using System.IO;
     using System.Linq;
     using System.Text;
-    using Assets.Scripts.Content;
-    using Assets.Scripts.Core.SessionControllerLogic;
-    using Assets.Scripts.Core.Sound;
     using Assets.Scripts.Cutscene;
     using Assets.Scripts.Server;
-    using Assets.Scripts.UI.Managers;
     using CharacterSystem;
-    using Common.Custom_API.New_Loader;
-    using Common.Gui_system.Services.Map;
-    using DailyChallenge;
-    using InApps;
     using JetBrains.Annotations;
-    using LeTai.Asset.TranslucentImage;
     using SimpleJSON;
     using UI;
-    using Story.Achievement;
-    using UI.Popups;
-    using UI.Popups.Shop;
     using UnityEngine;
     using Object = System.Object;
 

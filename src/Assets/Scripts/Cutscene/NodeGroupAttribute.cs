@@ -1,5 +1,4 @@
 using System;
-using Match3;
 
 namespace Assets.Scripts.Cutscene
 {

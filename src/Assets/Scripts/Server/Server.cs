@@ -1,3 +1,4 @@
+using Assets.Scripts.Core;
 using System;
 using System.Collections;
 using System.Collections.Generic;

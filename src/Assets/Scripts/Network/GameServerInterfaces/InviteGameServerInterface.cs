@@ -1,4 +1,3 @@
-using Assets.Scripts.Games.Gardenscapes;
 using System;
 using System.Collections.Generic;
 using System.Linq;

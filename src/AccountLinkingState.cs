@@ -1,0 +1,6 @@
+public enum AccountLinkingState
+{
+    NotLinked,
+    Linking,
+    Linked
+}

@@ -1,0 +1,6 @@
+public enum AdAvailabilityType
+{
+    Available,
+    NotAvailable,
+    Waiting
+}

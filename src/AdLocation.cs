@@ -1,0 +1,7 @@
+public enum AdLocation
+{
+    Default,
+    NoLives,
+    LostOneLife,
+    Journal
+}

@@ -1,0 +1,6 @@
+public enum AliceFUESide
+{
+    None,
+    Left,
+    Right
+}

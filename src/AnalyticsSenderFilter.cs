@@ -1,0 +1,7 @@
+[System.Flags]
+public enum AnalyticsSenderFilter
+{
+    None = 0,
+    IgnoreDevToDev = 1,
+    IgnoreBackOffice = 2
+}

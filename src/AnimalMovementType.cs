@@ -1,0 +1,7 @@
+public enum AnimalMovementType
+{
+    None,
+    Linear,
+    Sinusoidal,
+    Spiral
+}

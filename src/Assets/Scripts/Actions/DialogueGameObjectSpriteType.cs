@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Actions
+{
+    public enum DialogueGameObjectSpriteType
+    {
+        Default,
+        Talking
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Actions
+{
+    public enum DialogueObjectActionType
+    {
+        Play,
+        Show,
+        Hide
+    }
+}

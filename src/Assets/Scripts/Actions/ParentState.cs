@@ -1,0 +1,11 @@
+namespace Assets.Scripts.Actions
+{
+    public enum ParentState
+    {
+        CharacterToCharacter,
+        BuildingToCharacter,
+        BuildingSkinToCharacter,
+        CharacterToBuildingSkin,
+        SetBuildingSkinToBuilding
+    }
+}

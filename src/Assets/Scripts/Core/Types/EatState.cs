@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Core.Types
+{
+    public enum EatState
+    {
+        None,
+        GetReward
+    }
+}

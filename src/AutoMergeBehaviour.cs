@@ -1,0 +1,5 @@
+public enum AutoMergeBehaviour
+{
+    Disabled,
+    KeepLocalSaves
+}

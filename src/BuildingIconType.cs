@@ -1,0 +1,5 @@
+public enum BuildingIconType
+{
+    Building,
+    WaitingForButton
+}

@@ -1,0 +1,9 @@
+public enum BuildingTransitionType
+{
+    None,
+    Instantly,
+    Progress,
+    MakeCustomizable,
+    FreeCustomization,
+    PreviewCustomization
+}

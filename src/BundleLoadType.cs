@@ -1,0 +1,5 @@
+public enum BundleLoadType
+{
+    Resources,
+    Location
+}

@@ -1,0 +1,8 @@
+namespace CharacterSystem
+{
+    public enum CharacterDialogueType
+    {
+        Default,
+        AlwaysOnScreen
+    }
+}

@@ -1,0 +1,10 @@
+namespace ControlledLayout
+{
+    /// <summary>
+    /// An element that lays out its own content after its parent's layout.
+    /// </summary>
+    public interface IWithLayout
+    {
+        void CalculateLayout();
+    }
+}

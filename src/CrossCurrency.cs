@@ -1,0 +1,7 @@
+public enum CrossCurrency
+{
+    Unknown,
+    Coins,
+    Frendies,
+    Christmas
+}

@@ -1,0 +1,7 @@
+public enum CurrencyType
+{
+    GameMoney,
+    RealMoney,
+    Store,
+    Group
+}

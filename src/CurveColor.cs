@@ -1,0 +1,8 @@
+public enum CurveColor
+{
+    White,
+    Red,
+    Green,
+    Blue,
+    Yellow
+}

@@ -1,0 +1,6 @@
+public enum DailyChallengeState
+{
+    None,
+    Progress,
+    Completed
+}

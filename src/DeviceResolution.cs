@@ -1,0 +1,5 @@
+public enum DeviceResolution
+{
+    SD,
+    HD
+}

@@ -1,0 +1,6 @@
+public enum FBPaymentStatus
+{
+    WaitingForServer,
+    ConsumedOnClient,
+    ConsumedOnServer
+}

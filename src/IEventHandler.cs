@@ -1,0 +1,4 @@
+/// <summary>Marker of the objects EventManager calls by interface.</summary>
+public interface IEventHandler
+{
+}

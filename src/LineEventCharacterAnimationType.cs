@@ -1,0 +1,6 @@
+public enum LineEventCharacterAnimationType
+{
+    Stay,
+    Left,
+    Right
+}

@@ -1,0 +1,8 @@
+namespace M3Tournaments
+{
+    public enum M3TournamentStatus
+    {
+        Progress,
+        End
+    }
+}

@@ -1,0 +1,9 @@
+namespace M3Tournaments
+{
+    public enum M3TournamentType
+    {
+        Day,
+        Week,
+        Month
+    }
+}

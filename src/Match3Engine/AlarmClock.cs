@@ -1,0 +1,29 @@
+namespace Match3Engine
+{
+    /// <summary>An alarm clock: it rings off when a match happens next to it or it is blown up.</summary>
+    public class AlarmClock : Chip
+    {
+        private int _alarm;
+
+        public void Initialize(int alarm)
+        {
+            _alarm = alarm;
+        }
+
+        protected override bool DoMatch()
+        {
+            return false;
+        }
+
+        protected override bool DoMatchNear(int nearId)
+        {
+            PlayAnimation("Ring" + _alarm);
+            return Crush();
+        }
+
+        protected override bool DoExplode()
+        {
+            return DoMatchNear(-1);
+        }
+    }
+}

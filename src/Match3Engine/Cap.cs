@@ -1,0 +1,31 @@
+namespace Match3Engine
+{
+    /// <summary>A cap over free moves: cracked by a match next to it, it gives its moves to the player.</summary>
+    public class Cap : Chip
+    {
+        private int _moves;
+
+        public void Initialize(int moves)
+        {
+            _moves = moves;
+        }
+
+        protected override bool DoMatch()
+        {
+            return false;
+        }
+
+        protected override bool DoMatchNear(int nearId)
+        {
+            if (!Crush())
+                return false;
+            SessionAssistant.logic.AddExtraMoves(_moves);
+            return true;
+        }
+
+        protected override bool DoExplode()
+        {
+            return DoMatchNear(-1);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Match3Engine
+{
+    public enum Match3Type
+    {
+        Default,
+        Infinity,
+        FUE,
+        Event
+    }
+}

@@ -1,0 +1,16 @@
+namespace Match3Engine
+{
+    /// <summary>A nut (id 6): it does not match, it cracks when a match happens next to it or it is blown up.</summary>
+    public class Nut : Chip
+    {
+        protected override bool DoMatch()
+        {
+            return false;
+        }
+
+        protected override bool DoMatchNear(int nearId)
+        {
+            return Crush();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Match3Engine
+{
+    public enum PowerupTypes
+    {
+        None,
+        Bomb,
+        Rocket,
+        Rainbow
+    }
+}

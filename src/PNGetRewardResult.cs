@@ -1,0 +1,7 @@
+public enum PNGetRewardResult
+{
+    Success,
+    TokenIsEmpty,
+    RewardNotFound,
+    ConnectionError
+}

@@ -1,0 +1,6 @@
+[System.Flags]
+public enum PartsFlags
+{
+    EverWon = 1,
+    ServerSettingsHasBeenLoadedOnce = 2
+}

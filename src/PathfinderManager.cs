@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// The scene's navigation object: one WaypointPathfinder a zone, in WaypointsZone order.
+/// </summary>
+public class PathfinderManager : MonoBehaviour
+{
+    public static PathfinderManager Instance { get; private set; }
+
+    public WaypointPathfinder[] waypointPathfinders;
+
+    private void Awake()
+    {
+        Instance = this;
+        foreach (var pathfinder in waypointPathfinders)
+        {
+            pathfinder.Initialize();
+        }
+    }
+
+    private void OnDestroy()
+    {
+        if (Instance == this)
+            Instance = null;
+    }
+
+    public WaypointPathfinder ZonePathfinder(WaypointsZone zone)
+    {
+        return waypointPathfinders[(int)zone];
+    }
+
+    public void UpdateLockers()
+    {
+        foreach (var pathfinder in waypointPathfinders)
+        {
+            pathfinder.UpdateLockers();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+public enum PopupCallbackType
+{
+    None,
+    Accepted,
+    Denied
+}

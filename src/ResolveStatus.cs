@@ -1,0 +1,6 @@
+public enum ResolveStatus
+{
+    ResolvingSaves,
+    ResolvingSavesOnMismatch,
+    ResolvingSavesOnInternetBecameAvailable
+}

@@ -1,0 +1,6 @@
+public enum RewardSourceType
+{
+    Default,
+    Purchase,
+    Tournament
+}

@@ -1,0 +1,27 @@
+public enum RewardType
+{
+    Undefined,
+    Coins,
+    Keys,
+    Frendies,
+    Booster,
+    BoosterSwap,
+    BoosterBroom,
+    BoosterDeprecated,
+    BoosterDoubleIcecream,
+    BoosterIcecreamBox,
+    BoosterMixAndDouble,
+    BoosterTripleAndDouble,
+    BuildingCustomization,
+    BuildingProgress,
+    Dress,
+    Animal,
+    PetSkin,
+    InfiniteLives,
+    LivesRefill,
+    OneLiveRefill,
+    RandomCoins,
+    RouletteItem,
+    RouletteSpin,
+    ShopItem
+}

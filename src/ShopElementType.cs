@@ -1,0 +1,8 @@
+public enum ShopElementType
+{
+    Building,
+    BuildingSkin,
+    Pet,
+    PetSkin,
+    CharacterSkin
+}

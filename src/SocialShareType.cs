@@ -1,0 +1,8 @@
+public enum SocialShareType
+{
+    InviteFriends,
+    LevelCompleted,
+    LocationCompleted,
+    PetUnlocked,
+    PlantUnlocked
+}

@@ -1,0 +1,5 @@
+public enum SoftCurrencyType
+{
+    Coins,
+    Keys
+}

@@ -1,0 +1,8 @@
+public enum TXN_RESULT
+{
+    Pending,
+    Authorized,
+    Refused,
+    Canceled,
+    Error
+}

@@ -1,0 +1,7 @@
+public enum TextSide
+{
+    Left,
+    Right,
+    Top,
+    Bottom
+}

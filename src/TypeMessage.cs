@@ -1,0 +1,10 @@
+public enum TypeMessage
+{
+    CheckConnection,
+    FirstLoad,
+    ActionRequireNetwork,
+    InsufficientMemory,
+    IAPValidationError,
+    IAPSuccessful,
+    WaitForIAPInitialized
+}

@@ -1,0 +1,5 @@
+public enum UIAnimationMode
+{
+    Default,
+    Immediate
+}

@@ -1,0 +1,21 @@
+using Match3Engine;
+using TMPro;
+using UnityEngine;
+
+/// <summary>The HUD's level progress: the moves left and the tournament points.</summary>
+public class UIMatch3ProgressPanel : MonoBehaviour
+{
+    public TMP_Text MovesCountLabel;
+    public TMP_Text TournamentPoints;
+
+    private void Update()
+    {
+        if (SessionAssistant.logic)
+            MovesCountLabel.text = SessionAssistant.logic.MovesCount.ToString();
+    }
+
+    public void SetTPointsCount(int count)
+    {
+        TournamentPoints.text = count.ToString();
+    }
+}

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The bank's list of coin products, one element per product key.
+/// </summary>
+public class UIProductsContainer : UIContainer<UIProductBase, IAPProduct>
+{
+    protected override string GetKey(IAPProduct origin)
+    {
+        return origin.Key;
+    }
+
+    public void Fill(IEnumerable<IAPProduct> products)
+    {
+        Clear();
+        Init(products);
+        UpdateContainer();
+    }
+}

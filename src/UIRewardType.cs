@@ -1,0 +1,6 @@
+public enum UIRewardType
+{
+    Coins,
+    Lifes,
+    Facebook
+}

@@ -1,0 +1,5 @@
+public enum UIWindowState
+{
+    Active,
+    Showed
+}

@@ -1,0 +1,5 @@
+public enum WaypointsZone
+{
+    Garden,
+    Street
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Variant of the level start window.
+/// </summary>
+public enum WindowType
+{
+    Default
+}

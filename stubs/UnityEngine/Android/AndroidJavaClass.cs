@@ -1,0 +1,8 @@
+// Stand-in for Unity's UnityEngine.AndroidJavaClass (not the engine): a Java class with no Java VM behind it.
+namespace UnityEngine
+{
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+}

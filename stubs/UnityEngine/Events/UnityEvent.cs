@@ -1,0 +1,37 @@
+// Stand-in for Unity (not the engine): UnityEngine.Events - UnityAction delegates and UnityEvent with runtime listeners.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        private List<Delegate> _calls;
+
+        protected void AddCall(Delegate call) => (_calls ??= new List<Delegate>()).Add(call);
+
+        public void RemoveAllListeners() => _calls?.Clear();
+
+        // Listeners added while the event runs are called from the next Invoke, as in Unity.
+        protected Delegate[] Calls() => _calls == null ? Array.Empty<Delegate>() : _calls.ToArray();
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call) => AddCall(call);
+        public void Invoke() { foreach (var c in Calls()) ((UnityAction)c)(); }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call) => AddCall(call);
+        public void Invoke(T0 arg0) { foreach (var c in Calls()) ((UnityAction<T0>)c)(arg0); }
+    }
+}
