@@ -15,11 +15,7 @@ public class AdsHistory
     /// </summary>
     public void AddView(AdLocation location)
     {
-        if (Items == null)
-        {
-            Items = new List<AdsHistoryItem>();
-        }
-        Items.RemoveAll(x => x == null);
+        FixNullElements();
         var index = Items.FindIndex(x => x.Location == location);
         if (index >= 0 && !Items[index].IsExpired(0))
         {
@@ -35,5 +31,29 @@ public class AdsHistory
         {
             Items.Add(item);
         }
+    }
+
+    public AdsHistoryItem GetItem(AdLocation location)
+    {
+        FixNullElements();
+        return Items.Find(x => x.Location == location);
+    }
+
+    /// <summary>
+    /// Drops the location's window once the given minutes have passed, so its views count from zero.
+    /// </summary>
+    public void RemoveExpired(AdLocation location, int minutes)
+    {
+        FixNullElements();
+        Items.RemoveAll(x => x.Location == location && x.IsExpired(minutes));
+    }
+
+    private void FixNullElements()
+    {
+        if (Items == null)
+        {
+            Items = new List<AdsHistoryItem>();
+        }
+        Items.RemoveAll(x => x == null);
     }
 }

@@ -8,5 +8,5 @@ using GameDevWare.Serialization;
 [TypeSerializer(typeof(SubClassSerializer<BaseClass>))]
 public class BaseClass
 {
-    [ExtendedDataMember("p1", DataMemberSerializationOptions.WriteRequired)] public int param1;
+    [ExtendedDataMember("p1", null, DataMemberSerializationOptions.WriteRequired)] public int param1;
 }

@@ -7,6 +7,6 @@ using GameDevWare.Serialization;
 [TypeSerializer(typeof(SubClassSerializer<Class1>))]
 public class Class1 : BaseClass
 {
-    [ExtendedDataMember("s1", DataMemberSerializationOptions.WriteRequired)]
+    [ExtendedDataMember("s1", null, DataMemberSerializationOptions.WriteRequired)]
     public string string1;
 }

@@ -7,6 +7,6 @@ using GameDevWare.Serialization;
 [TypeSerializer(typeof(SubClassSerializer<Class2>))]
 public class Class2 : BaseClass
 {
-    [ExtendedDataMember("s2", DataMemberSerializationOptions.WriteRequired)]
+    [ExtendedDataMember("s2", null, DataMemberSerializationOptions.WriteRequired)]
     public string string2;
 }

@@ -16,13 +16,13 @@ public class CollectionBlock
 		All = (int.MaxValue)
 	};
 
-	[ExtendedDataMember("col", DataMemberSerializationOptions.Compact)]
+	[ExtendedDataMember("col", null, DataMemberSerializationOptions.Compact)]
 	public List<CollectionItemSave> CollectionItemSave
 	{
 		get;
 		set;
 	}
-	[ExtendedDataMember("msol", DataMemberSerializationOptions.Compact)]
+	[ExtendedDataMember("msol", null, DataMemberSerializationOptions.Compact)]
 	public int MyShopOpenLevel
 	{
 		get;
@@ -30,7 +30,7 @@ public class CollectionBlock
 	}
 
 	
-	[ExtendedDataMember("fue", DataMemberSerializationOptions.Compact)]
+	[ExtendedDataMember("fue", null, DataMemberSerializationOptions.Compact)]
 	public int FUEShopStep
 	{
 		get;

@@ -8,10 +8,10 @@ public class SessionsHistory
     /// <summary>
     /// WriteRequired means both members are always written, even at their default values.
     /// </summary>
-    [ExtendedDataMember("webLastSid", DataMemberSerializationOptions.WriteRequired)]
+    [ExtendedDataMember("webLastSid", null, DataMemberSerializationOptions.WriteRequired)]
     public string WebGLLastSessionId { get; set; }
 
-    [ExtendedDataMember("webLastSave", DataMemberSerializationOptions.WriteRequired)]
+    [ExtendedDataMember("webLastSave", null, DataMemberSerializationOptions.WriteRequired)]
     public int WebGLLastSaveTime { get; set; }
 
     /// <summary>

@@ -18,7 +18,7 @@ public class IAPProductsStorage
     {
         AddNewProductItem(iapProduct);
 
-        if (iapProduct.Type == IAPProductType.Bank)
+        if (iapProduct.Type == IAPProductType.BankProduct)
         {
             // Bank products are listed even when the key was already taken, so a duplicate can
             // show up here but not in the map.

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using DG.Tweening;
 
-public interface ISpecialTweenTarget { void ActResult(float relativeProgress); }
 /// <summary>
 /// Progress passed to the action is elapsed seconds since startTime times timeMul, unclamped: 0.5 s
 /// at timeMul 2 gives 1.

@@ -36,7 +36,6 @@ public class UICollectTaskInfo : MonoBehaviour
 
     public void PlayPulseAnimation()
     {
-        transform.DOKill(true);
-        transform.DOPunchScale(Vector3.one * 0.2f, 0.3f);
+        transform.DOScale(Vector3.one * 1.2f, 0.15f).OnComplete(() => transform.DOScale(Vector3.one, 0.15f));
     }
 }

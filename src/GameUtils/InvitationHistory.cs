@@ -9,19 +9,19 @@ namespace GameUtils
     [TypeSerializer(typeof(InvitationHistorySerializer))]
     public class InvitationHistory
     {
-        [ExtendedDataMember("f", DataMemberSerializationOptions.Compact)]
+        [ExtendedDataMember("f", null, DataMemberSerializationOptions.Compact)]
         public int FriendsInvited { get; set; }
 
-        [ExtendedDataMember("si", DataMemberSerializationOptions.Compact)]
+        [ExtendedDataMember("si", null, DataMemberSerializationOptions.Compact)]
         public string InviterSocialId { get; set; }
 
-        [ExtendedDataMember("rdst", DataMemberSerializationOptions.Compact)]
+        [ExtendedDataMember("rdst", null, DataMemberSerializationOptions.Compact)]
         public int RewardDayStartTime { get; set; }
 
-        [ExtendedDataMember("rdc", DataMemberSerializationOptions.Compact)]
+        [ExtendedDataMember("rdc", null, DataMemberSerializationOptions.Compact)]
         public int RewardDayCount { get; set; }
 
-        [ExtendedDataMember("afi", DataMemberSerializationOptions.Compact)]
+        [ExtendedDataMember("afi", null, DataMemberSerializationOptions.Compact)]
         public bool AllFriendsInvited { get; set; }
 
         /// <summary>

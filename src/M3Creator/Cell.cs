@@ -264,7 +264,7 @@ namespace M3Creator {
         /// Обработчик активации клетки
         /// </summary>
         /// <param name="status"></param>
-        public void ActivateCell(bool status) {
+        public void ActivateCell(bool status = true) {
             isCellActive = status;
             // Hiding the button image and showing the disabled overlay mark the cell as inactive.
             this._cellB.GetComponent<Image>().enabled = isCellActive;
@@ -275,7 +275,7 @@ namespace M3Creator {
         /// Обработчик изменения статуса рождения клетки
         /// </summary>
         /// <param name="status"></param>
-        public void SetCellBirth(bool status) {
+        public void SetCellBirth(bool status = true) {
             isCellBirth = status;
             this._cellBirthImg.gameObject.SetActive(isCellBirth);
         }

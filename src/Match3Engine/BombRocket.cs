@@ -9,6 +9,9 @@ namespace Match3Engine
     /// </summary>
     public class BombRocket : Bomb
     {
+        /// <summary>Slots a rocket must not aim at while a tutorial step runs (null when none).</summary>
+        public static List<Slot> fueBlockedSlots;
+
         public int rocketCount = 1;
 
         public void Initialize(int rockets)
@@ -21,10 +24,11 @@ namespace Match3Engine
             var fa = FieldAssistant.Instance;
             BoostManager.Instance.GetExplosionMapForBombRocket(X, Y, Radius, slots);
             var needed = SessionAssistant.logic.GetNeedCollectList();
+            System.Predicate<Slot> free = s => s.GetChip() && !s.GetChip().destroing && s != parentSlot &&
+                                               (fueBlockedSlots == null || !fueBlockedSlots.Contains(s));
             for (var i = 0; i < rocketCount; i++)
             {
-                var target = fa.GetRandomSlot(null, s => s.GetChip() && !s.GetChip().destroing && needed.Contains(s.GetChip().id))
-                             ?? fa.GetRandomSlot(null, s => s.GetChip() && !s.GetChip().destroing && s != parentSlot);
+                var target = fa.GetRandomSlot(null, s => free(s) && needed.Contains(s.GetChip().id)) ?? fa.GetRandomSlot(null, free);
                 if (!target)
                     break;
                 target = target.GetChip().GetSlotForBRocket() ?? target;

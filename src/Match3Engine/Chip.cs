@@ -26,6 +26,7 @@ namespace Match3Engine
         [HideInInspector] public bool move;
         [HideInInspector] public bool collapseToPowerup;
         [HideInInspector] public bool isExplodeAnotherBomb;
+        [HideInInspector] public int collectId;
 
         protected Transform _tr;
         protected Animation _animation;

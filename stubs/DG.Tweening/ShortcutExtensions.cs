@@ -86,6 +86,9 @@ namespace DG.Tweening
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration) =>
             Float(() => target.alpha, x => target.alpha = x, endValue, duration, target);
 
+        public static Tweener DOFade(this AudioSource target, float endValue, float duration) =>
+            Float(() => target.volume, x => target.volume = x, Mathf.Clamp01(endValue), duration, target);
+
         public static Tweener DOFillAmount(this Image target, float endValue, float duration) =>
             Float(() => target.fillAmount, x => target.fillAmount = x, Mathf.Clamp01(endValue), duration, target);
     }

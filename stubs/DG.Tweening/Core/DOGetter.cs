@@ -1,4 +1,4 @@
-// Stand-in for DOTween's DG.Tweening.Core getter/setter delegates (not the real package).
+// Stand-in for DOTween's DG.Tweening.Core delegates (not the real package): the getter and setter a tween reads and writes its value through.
 namespace DG.Tweening.Core
 {
     public delegate T DOGetter<out T>();

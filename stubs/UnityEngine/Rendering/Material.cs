@@ -1,5 +1,5 @@
-// Stand-in for Unity's UnityEngine.Material (not the engine): holds the shader, colour, main texture and the float
-// properties set on it.
+// Stand-in for Unity's UnityEngine.Material (not the engine): holds the colour, main texture and float properties set
+// on it.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,13 +12,11 @@ namespace UnityEngine
         public Material(Material source)
         {
             name = source.name;
-            shader = source.shader;
             color = source.color;
             mainTexture = source.mainTexture;
             foreach (var p in source._floats) _floats[p.Key] = p.Value;
         }
 
-        public Shader shader { get; set; }
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
 
