@@ -1,7 +1,5 @@
 using GameUtils;
 using System;
-using DataStructs;
-using DataStructs.UI;
 
 /// <summary>
 /// Grants the invitation reward once per session. After one grant, or while a grant is pending, no

@@ -492,7 +492,7 @@ public class MyShopController : IGameUnit
             {
                 Assets.Scripts.Core.StorageController.Instance.SaveAll();
                 shopElement.OnCutSceneComplete();
-                FUE fue = GameController.Instance.FUE;
+                var fue = GameController.Instance.FUE;
                 fue.TryShowFUEConditionsByName("dc_shop_step3");
             });
         }

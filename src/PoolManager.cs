@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-public class PoolManager : MonoSingleton<PoolManager>
+public partial class PoolManager : MonoSingleton<PoolManager>
 {
     public static PoolManager GetInstance()
     {

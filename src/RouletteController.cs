@@ -1,7 +1,5 @@
 using GameUtils;
 using System.Collections.Generic;
-using DataStructs;
-using DataStructs.UI;
 
 /// <summary>
 /// Manages prize wheels and their spins. Spin counts live in the save data; this class holds only

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Assets.Scripts.Server;
-using DataStructs;
-using DataStructs.UI;
 using SimpleJSON;
 using UnityEngine;
 using UnityEngine.SceneManagement;

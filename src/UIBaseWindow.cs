@@ -30,7 +30,9 @@ public abstract class UIBaseWindow : MonoBehaviour
         Open,
         Closed,
         CloseAnimation,
-        OpenAnimation
+        OpenAnimation,
+        Opened = Open,
+        IdleOpen = Open
     }
 
     public WindowState CurrentState;

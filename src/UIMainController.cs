@@ -5,6 +5,11 @@ using UnityEngine.UI;
 
 public class UIMainController : MonoBehaviour
 {
+    public enum HudElements
+    {
+        GameUI
+    }
+
     public UIBaseWindow[] preloadedWindows;
     public RectTransform windowsRoot;
     public UIWindowAnimationController animationController;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using DataStructs;
-using DataStructs.UI;
 
 /// <summary>
 /// Drives the badges on interface elements from the notifier definitions and the viewed state kept

@@ -67,7 +67,7 @@ public class UISeqLevelOutOfMovesWindow : UIBaseWindow
     public override void OnWindowStateChanged()
     {
         base.OnWindowStateChanged();
-        if (CurrentState == State.Opened)
+        if (CurrentState == WindowState.Opened)
         {
             // Skipped when no AudioManager instance exists.
             if (MonoSingleton<AudioManager>.HasInstance)

@@ -65,7 +65,7 @@ namespace Match3Engine
             MovementId = 0;
             _energy = 0;
             _firstMoveDone = false;
-            ABLevelData = GameController.Instance.AB.GetABLevelData(levelNum);
+            ABLevelData = GameController.HasInstance ? GameController.Instance.AB?.GetABLevelData(levelNum) : null;
             ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController").ClearCollectPanel();
 
             foreach (var miniLogic in _miniLogics)

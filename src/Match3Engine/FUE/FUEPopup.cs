@@ -7,8 +7,8 @@ namespace Match3Engine.FUE
 {
     /// <summary>
     /// The match-3 tutorial overlay: a text panel that slides in, a circle or rectangle highlight
-    /// and a root for a step's extra items. Taps on it are reported through onClose (the overlay)
-    /// and onComplete (its button).
+    /// and a root for a step's extra items. Its closing (a tap, or hiding) is reported through
+    /// onClose and its button through onComplete.
     /// </summary>
     public class FUEPopup : MonoBehaviour
     {
@@ -63,20 +63,26 @@ namespace Match3Engine.FUE
         }
 
         /// <summary>
-        /// Hides panel and highlight and forgets the step's tap handlers.
+        /// Hides panel and highlight; a close not yet reported (no tap) is reported now, and the
+        /// step's handlers are dropped.
         /// </summary>
         public void Hide()
         {
             panel.gameObject.SetActive(false);
             circleMask.gameObject.SetActive(false);
             rectangleMask.gameObject.SetActive(false);
-            onClose = null;
             onComplete = null;
+            OnPopupClick();
         }
 
+        /// <summary>
+        /// A tap closes the popup: onClose hears it once.
+        /// </summary>
         public void OnPopupClick()
         {
-            onClose?.Invoke();
+            UnityAction close = onClose;
+            onClose = null;
+            close?.Invoke();
         }
 
         public void OnButtonClick()

@@ -55,6 +55,8 @@ namespace UnityEngine
             if (obj != null) EngineLoop.ScheduleDestroy(obj, t);
         }
 
+        public static void DestroyObject(Object obj, float t = 0f) => Destroy(obj, t);
+
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false)
         {
             if (obj != null) EngineLoop.DestroyNow(obj);

@@ -1,0 +1,81 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+using EncryptStringSample;
+using SimpleJSON;
+
+/// <summary>
+/// Sends the typed interfaces' requests: a signed POST of the data as JSON to {base URL}v2/{path},
+/// with the bearer token when credentials are given; the reply's "data" is read into the response type.
+/// </summary>
+public class GameServerAPI
+{
+    public void Post<TPostData, TResponse>(GameServerPostRequest<TPostData, TResponse> request, IGameServerCredentials credentials = null)
+    {
+        GameServer.Instance.StartCoroutine(PostRoutine(request, credentials));
+    }
+
+    private IEnumerator PostRoutine<TPostData, TResponse>(GameServerPostRequest<TPostData, TResponse> request, IGameServerCredentials credentials)
+    {
+        byte[] body = Encoding.UTF8.GetBytes(request.postData == null ? "{}" : SerializationUtils.SerializeIfNotString(request.postData));
+        var headers = new Dictionary<string, string>
+        {
+            { "Content-Type", "application/json" },
+            { "X-Signature", StringCipher.ComputeHmac(body, ConstantsNetwork.GetServerKeyBytes()) }
+        };
+        if (credentials != null && credentials.IsAuthorized(GameServerAuthType.Bearer))
+        {
+            headers.Add("Authorization", credentials.GetAuthorizationString(GameServerAuthType.Bearer));
+        }
+        var www = new UnityEngine.WWW(ConstantsNetwork.GetBaseURL() + "v2/" + request.path, body, headers);
+        yield return www;
+        var response = ReadResponse<TResponse>(www);
+        if (request.callback != null)
+        {
+            request.callback(response);
+        }
+    }
+
+    private static GameServerResponse<T> ReadResponse<T>(UnityEngine.WWW www)
+    {
+        var response = new GameServerResponse<T>();
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            response.status = GameServerResponseStatus.WWWError;
+            response.gameErrorMessage = www.error;
+            return response;
+        }
+        response.responseString = www.text;
+        JSONNode json;
+        try
+        {
+            json = JSONNode.Parse(www.text);
+        }
+        catch (System.Exception)
+        {
+            json = null;
+        }
+        if (json == null)
+        {
+            response.status = GameServerResponseStatus.ParseError;
+            return response;
+        }
+        if (json["status"].Value != "ok")
+        {
+            response.status = GameServerResponseStatus.GameError;
+            response.errorCode = json["code"].AsInt;
+            response.gameErrorMessage = json["message"].Value;
+            return response;
+        }
+        try
+        {
+            response.value = SerializationUtils.Deserialize<T>(json["data"].ToString());
+            response.status = GameServerResponseStatus.Ok;
+        }
+        catch (System.Exception)
+        {
+            response.status = GameServerResponseStatus.ParseError;
+        }
+        return response;
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A save upload the account holds until the game server takes it.
+/// </summary>
+public class SaveUploadDTO
+{
+}

@@ -1,0 +1,64 @@
+// The host's part: stands in for the Unity player - its scenes hold only the root objects the game
+// looks up in them (prefabs Resources/Scenes/{scene}/{root}); frames run at their real pace.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public sealed class GameHost : IDisposable
+{
+    public const string FirstScene = "Main";
+
+    private static readonly Dictionary<string, string[]> Roots = new Dictionary<string, string[]>
+    {
+        [FirstScene] = new[] { "LoadMain" },
+        ["GameStart"] = new[] { "StartScene" },
+        ["MenuScene"] = new[] { "UIMain", "MainBootstrapper", "GameController" },
+        ["GardenScene"] = new[] { "Locations", "MainCamera", "Characters" },
+    };
+
+    private readonly LocalGameServer _server;
+    private readonly Stopwatch _clock = Stopwatch.StartNew();
+    private int _frame;
+
+    private GameHost()
+    {
+        _server = new LocalGameServer();
+        SceneManager.OnSceneBuilding += Build;
+        SceneManager.LoadScene(FirstScene);
+    }
+
+    public static GameHost Start() => new GameHost();
+
+    /// <summary>One frame of EngineLoop.DefaultStep, once that much real time has passed.</summary>
+    public void Frame()
+    {
+        int wait = (int)(++_frame * EngineLoop.DefaultStep * 1000 - _clock.ElapsedMilliseconds);
+        if (wait > 0)
+        {
+            Thread.Sleep(wait);
+        }
+        EngineLoop.Step(EngineLoop.DefaultStep);
+    }
+
+    private static void Build(Scene scene)
+    {
+        if (!Roots.TryGetValue(scene.name, out string[] roots))
+        {
+            return;
+        }
+        foreach (string root in roots)
+        {
+            GameObject prefab = Resources.Load<GameObject>("Scenes/" + scene.name + "/" + root);
+            UnityEngine.Object.Instantiate(prefab).name = prefab.name;
+        }
+    }
+
+    public void Dispose()
+    {
+        SceneManager.OnSceneBuilding -= Build;
+        _server.Dispose();
+    }
+}
