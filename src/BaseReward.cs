@@ -50,7 +50,10 @@ public abstract class BaseReward
 #region abstarct
 	public abstract void ReceiveReward(RecieveRewardData recieveData = default(RecieveRewardData));
 
-	public abstract string GetUIPrefabName();
+	public virtual string GetUIPrefabName()
+	{
+		throw new System.NotImplementedException();
+	}
 
 	public abstract string GetAnalyticsName();
 

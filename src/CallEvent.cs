@@ -26,7 +26,7 @@ public class CallEvent : StateMachineBehaviour
 		}
 		if (animObjActivator != null)
 		{
-			animObjActivator.SetActiveGameObject(AnimationName, active: true);
+			animObjActivator.SetActiveGameObject(AnimationName, isActive: true);
 		}
 	}
 
@@ -54,7 +54,7 @@ public class CallEvent : StateMachineBehaviour
 		}
 		if (animObjActivator != null)
 		{
-			animObjActivator.SetActiveGameObject(AnimationName, active: false);
+			animObjActivator.SetActiveGameObject(AnimationName, isActive: false);
 		}
 	}
 }

@@ -63,9 +63,9 @@ public class DownloadLocationBundlesOperation : GameLoadOperation
 		};
 		foreach (BundleLoadInfo item in loadSettings.GetAll())
 		{
-			if (item.GetBundleType() == BundleLoadInfo.BundleType.FullResolution || item.GetBundleType() == BundleLoadInfo.BundleType.Dialogue)
+			if (item.GetBundleType() == BundleLoadInfo.BundleType.Location || item.GetBundleType() == BundleLoadInfo.BundleType.Dialogue)
 			{
-				if (item.GetLoadType(conditions) == BundleLoadInfo.LoadType.Immediate)
+				if (item.GetLoadType(conditions) == BundleLoadInfo.LoadType.Load)
 				{
 					AddBundleToList(item.BundleName);
 				}
@@ -78,7 +78,7 @@ public class DownloadLocationBundlesOperation : GameLoadOperation
 			where loadSettings.IsGeneralLocationBundle(x)
 			select x)
 		{
-			if (loadSettings.GetLoadType(item2, conditions) == BundleLoadInfo.LoadType.Immediate)
+			if (loadSettings.GetLoadType(item2, conditions) == BundleLoadInfo.LoadType.Load)
 			{
 				string text = loadSettings.AppendVariantName(item2);
 				if (MonoSingleton<AssetBundlesLoader>.Instance.GetServerBundlesNames().Contains(text))
@@ -95,7 +95,7 @@ public class DownloadLocationBundlesOperation : GameLoadOperation
 
 	private IEnumerator UpdateProgress()
 	{
-		while (base.CurState == LoadOperationState.Running)
+		while (base.CurState == RSG.PromiseState.Pending)
 		{
 			ReportProgress(CalculateProgress());
 			yield return null;
@@ -131,14 +131,14 @@ public class DownloadLocationBundlesOperation : GameLoadOperation
 		SavesData localSaves = GlobalStorageController.Instance.LocalStorage.GetLocalSaves();
 		if (localSaves != null)
 		{
-			int locationIndex = localSaves.currentChapter.LocationIndex;
+			int locationIndex = localSaves.QB.LocationIndex;
 			if (locationIndex > 0)
 			{
 				return locationIndex;
 			}
 			// A location index of zero or less means it is unset, so it is derived from the saved
 			// chapter instead.
-			return ResourceManager.GetResource<BundlesLoadSettings>("BundlesLoadSettings").GetLocationIndexByChapterId(localSaves.currentChapter.CurrentChapter);
+			return ResourceManager.GetResource<BundlesLoadSettings>("BundlesLoadSettings").GetLocationIndexByChapterId(localSaves.QB.CurrentChapter);
 		}
 		// Without local saves the first location is assumed.
 		return 1;

@@ -11,8 +11,8 @@ public interface IDialogManager : IManager
     /// While true, queued dialogs are held back from opening.
     /// </summary>
     bool StopShowQueue { get; set; }
-    void Open<TDialog>(string dialogId, Action<PopupCallbackParameters> onClose = null, params object[] param) where TDialog : BaseDialog;
-    void OpenInQueue<TDialog>(string dialogId, Action<PopupCallbackParameters> onClose = null, params object[] param) where TDialog : BaseDialog;
+    void Open<TDialog>(string dialogName, Action<PopupCallbackParameters> callback = null, params object[] prms) where TDialog : BaseDialog;
+    void OpenInQueue<TDialog>(string dialogName, Action<PopupCallbackParameters> callback = null, params object[] prms) where TDialog : BaseDialog;
     void OpenFromRes<TDialog>(string dialogId, Action<PopupCallbackParameters> onClose = null, params object[] param) where TDialog : BaseDialog;
     void Close<T>() where T : BaseDialog;
     BaseDialog GetOpenedDialog<TDialog>() where TDialog : BaseDialog;

@@ -200,7 +200,7 @@ public class IapController : MonoSingleton<IapController>
     {
         WebGLUtils.AppFocus();
         UIBaseWindow window = UIMainController.Instance.GetWindow("BankPopup");
-        if (window.CurrentState == UIWindowState.Showed)
+        if (window.CurrentState == UIBaseWindow.WindowState.Open)
         {
             window.CloseWindow();
         }

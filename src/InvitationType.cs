@@ -1,4 +1,4 @@
 public enum InvitationType
 {
-    MainScene, ReminderBetweenLevels, Reward, ReminderLivesPopup
+    MainScene, ReminderBetweenLevels, Reward, ReminderLivesPopup, Rateus
 }

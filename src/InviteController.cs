@@ -226,7 +226,7 @@ public class InviteController : IGameUnit
     string GetInviteReference()
     {
         SocialSettings socialSettings = ResourceManager.GetSocialSettings();
-        SocialNativeShareParams socialNativeShareParams =
+        var socialNativeShareParams =
             socialSettings.GetNativeShareParams(SocialShareType.InviteFriends, string.Empty);
         return socialNativeShareParams.GetURI();
     }

@@ -114,7 +114,7 @@ public class PassersController : MonoSingleton<PassersController>
 		{
 			_unavailablePoints.Add(data.characterName, positionName);
 		}
-		CharacterSystem.BaseCharacter baseCharacter = MonoSingleton<GameController>.Instance.Characters.CreateCharacterInScene(data.characterName, namedPoint, Vector3.zero, useFactory: true);
+		CharacterSystem.BaseCharacter baseCharacter = MonoSingleton<GameController>.Instance.Characters.CreateCharacterInScene(data.characterName, namedPoint, Vector3.zero, true);
 		if (!(baseCharacter == null))
 		{
 			baseCharacter.CharacterAI.isOutsideCharacter = true;

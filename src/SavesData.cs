@@ -196,7 +196,7 @@ public class SavesData
 		CB.UpdateCharactersData();
 	}
 
-	public void AddCharactersData(Assets.Scripts.Core.ICachedCharacter chr)
+	public void AddCharactersData(ICachedCharacter chr)
 	{
 		CB.AddCharactersData(chr);
 	}

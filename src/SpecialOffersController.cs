@@ -175,7 +175,7 @@ public class SpecialOffersController
                         x.OpenWindow(offer, offerSO);
                         MonoSingleton<Assets.Scripts.Core.StorageController>.Instance.IAPHistory.AddOfferView(offer);
                     },
-                    inQueque ? GameEventsPriority.Low : GameEventsPriority.Immediate
+                    inQueque ? GameEventsPriority.Lower : GameEventsPriority.Highest
                 )
             );
             return true;

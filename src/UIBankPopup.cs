@@ -76,7 +76,12 @@ public class UIBankPopup : UIPopupWindow
 
     public void SetSource(string sourceTypeId, string sourceId, string itemId = null)
     {
-        MonoSingleton<IapController>.Instance.SetSourceParams(new SourceParameters { sourceTypeId = sourceTypeId, sourceId = sourceId, itemId = itemId });
+        SetSource(new SourceParameters { sourceTypeId = sourceTypeId, sourceId = sourceId, itemId = itemId });
+    }
+
+    public void SetSource(SourceParameters sourceParameters)
+    {
+        MonoSingleton<IapController>.Instance.SetSourceParams(sourceParameters);
     }
 
     /// <summary>

@@ -141,9 +141,9 @@ public class UIFinishTournamentPopUp : UIBaseWindow
             // Clearing the tournament after success makes the reward icon click do nothing
             // afterwards.
             _m3Tour = null;
-        } else if (status == GameServerResponseStatus.Error)
+        } else if (status == GameServerResponseStatus.WWWError)
         {
-            // Only Error opens the connection dialog; any other non-Ok status just closes.
+            // Only WWWError opens the connection dialog; any other non-Ok status just closes.
             ManagerLocator.Get<IDialogManager>().OpenFromRes<BaseDialog>("LostConnectionDialog", null, TypeMessage.ActionRequireNetwork);
         }
 

@@ -30,7 +30,7 @@ public class UIFriendsContainer : UIContainerWithPool<UIFriend, Friend>
         foreach (var item in objFriends)
         {
             string friendName = InviteController.GetFriendName(item, out bool isFBFriend, facebookFriendsById);
-            Add(new Friend() { FriendInfo2 = item, DisplayName = friendName, IsFBFriend = isFBFriend}, dirty:false);
+            Add(new Friend() { FriendInfo2 = item, DisplayName = friendName, IsFBFriend = isFBFriend});
         }
     }
 

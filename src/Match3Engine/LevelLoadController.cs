@@ -35,6 +35,12 @@ namespace Match3Engine
 
         public Match3LevelType Match3LevelType => new Match3LevelType { match3Type = Match3Type, key = PromoType };
 
+        /// <summary>Made once by the game and kept across scene loads, with the board under it.</summary>
+        protected override void Init()
+        {
+            DontDestroyOnLoad(gameObject);
+        }
+
         /// <summary>Back to the plain levels after an event's levels.</summary>
         public static void DisableEvent()
         {

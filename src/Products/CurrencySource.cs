@@ -15,7 +15,7 @@ namespace Products
             MonoSingleton<GameController>.Instance.CurrencyGetter.FindForCoins().AddCoins(count, false, false, true);
         }
 
-        public override UIBaseProduct GetUI()
+        public override UIProductBase GetUI()
         {
             return null;
         }

@@ -15,8 +15,14 @@ public sealed class GameHost : IDisposable
     {
         [FirstScene] = new[] { "LoadMain" },
         ["GameStart"] = new[] { "StartScene" },
-        ["MenuScene"] = new[] { "UIMain", "MainBootstrapper", "GameController" },
+        ["MenuScene"] = new[] { "MainBootstrapper", "UIMain", "GameController" },
         ["GardenScene"] = new[] { "Locations", "MainCamera", "Characters" },
+    };
+
+    private static readonly Dictionary<string, string> Tags = new Dictionary<string, string>
+    {
+        ["MainCamera"] = "MainCamera",
+        ["Characters"] = "CharTag",
     };
 
     private readonly LocalGameServer _server;
@@ -52,7 +58,12 @@ public sealed class GameHost : IDisposable
         foreach (string root in roots)
         {
             GameObject prefab = Resources.Load<GameObject>("Scenes/" + scene.name + "/" + root);
-            UnityEngine.Object.Instantiate(prefab).name = prefab.name;
+            GameObject go = UnityEngine.Object.Instantiate(prefab);
+            go.name = prefab.name;
+            if (Tags.TryGetValue(root, out string tag))
+            {
+                go.tag = tag;
+            }
         }
     }
 

@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the game's manager interfaces (match-3 types, currencies).
+/// </summary>
+public interface IBaseManager
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A source of the reminders' settings.
+/// </summary>
+public interface IRemindersSettings
+{
+}

@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// One reminder entry of the reminders settings.
+/// </summary>
+[Serializable]
+public class Reminder
+{
+}
