@@ -117,7 +117,7 @@ public class CameraController : MonoBehaviour
     public void UpdateCameraSettings()
     {
         var settings = ResourceManager.GetSceneSettings();
-        maxOrthographicSize = AppUtils.GetAssetBundleVariant() == DeviceResolution.SD ? settings.maxOrthographicSizeSD : settings.maxOrthographicSizeHD;
+        maxOrthographicSize = AppUtils.GetAssetBundleVariant() == AssetBundlesVariant.GraphicsSD ? settings.maxOrthographicSizeSD : settings.maxOrthographicSizeHD;
         maxOrthographicSizeTouch = maxOrthographicSize;
     }
 

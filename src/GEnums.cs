@@ -7,8 +7,8 @@ public static class GEnums
     {
         Nut = 6,
         Juice = 8,
-        Umbrella = 50,
-        Cellphone = 51,
+        Umbrella = 56,
+        Cellphone = 57,
         Animal = 55,
         AnimalRoad = 56,
         PopcornBag = 60,

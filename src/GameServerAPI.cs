@@ -6,16 +6,17 @@ using SimpleJSON;
 
 /// <summary>
 /// Sends the typed interfaces' requests: a signed POST of the data as JSON to {base URL}v2/{path},
-/// with the bearer token when credentials are given; the reply's "data" is read into the response type.
+/// authorized as the given type (bearer by default) when credentials are given; the reply's "data" is
+/// read into the response type.
 /// </summary>
 public class GameServerAPI
 {
-    public void Post<TPostData, TResponse>(GameServerPostRequest<TPostData, TResponse> request, IGameServerCredentials credentials = null)
+    public void Post<TPostData, TResponse>(GameServerPostRequest<TPostData, TResponse> request, IGameServerCredentials credentials = null, GameServerAuthType authType = GameServerAuthType.Bearer)
     {
-        GameServer.Instance.StartCoroutine(PostRoutine(request, credentials));
+        GameServer.Instance.StartCoroutine(PostRoutine(request, credentials, authType));
     }
 
-    private IEnumerator PostRoutine<TPostData, TResponse>(GameServerPostRequest<TPostData, TResponse> request, IGameServerCredentials credentials)
+    private IEnumerator PostRoutine<TPostData, TResponse>(GameServerPostRequest<TPostData, TResponse> request, IGameServerCredentials credentials, GameServerAuthType authType)
     {
         byte[] body = Encoding.UTF8.GetBytes(request.postData == null ? "{}" : SerializationUtils.SerializeIfNotString(request.postData));
         var headers = new Dictionary<string, string>
@@ -23,9 +24,9 @@ public class GameServerAPI
             { "Content-Type", "application/json" },
             { "X-Signature", StringCipher.ComputeHmac(body, ConstantsNetwork.GetServerKeyBytes()) }
         };
-        if (credentials != null && credentials.IsAuthorized(GameServerAuthType.Bearer))
+        if (credentials != null && credentials.IsAuthorized(authType))
         {
-            headers.Add("Authorization", credentials.GetAuthorizationString(GameServerAuthType.Bearer));
+            headers.Add("Authorization", credentials.GetAuthorizationString(authType));
         }
         var www = new UnityEngine.WWW(ConstantsNetwork.GetBaseURL() + "v2/" + request.path, body, headers);
         yield return www;

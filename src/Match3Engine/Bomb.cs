@@ -29,7 +29,7 @@ namespace Match3Engine
         {
             base.OnDestroy();
             if (FieldAssistant.HasInstance)
-                FieldAssistant.Instance.RemoveCachedItem(this);
+                FieldAssistant.Instance.GetCachedMonoItems<Bomb>()?.Remove(this);
         }
 
         /// <summary>Sets the line of a radius-0 bomb: 0 is horizontal, anything else vertical.</summary>
@@ -81,9 +81,10 @@ namespace Match3Engine
 
             AudioAssistant.Instance.Shot(AudioFXData.CrushClipName);
             SessionAssistant.logic.CollectEnergy(Energy, this);
-            SessionAssistant.logic.AddTournamentPoints(
-                BoostManager.Instance.GetExplosionPoints(ExplosionMix, Radius, SessionAssistant.logic.EndTPointsMultiplier),
-                transform.position, FlyingElementAnimType.M3UpThenTarget);
+            if (GameController.Instance.IsUserReadyForTournaments())
+                SessionAssistant.logic.AddTournamentPoints(
+                    BoostManager.Instance.GetExplosionPoints(ExplosionMix, Radius, SessionAssistant.logic.EndTPointsMultiplier),
+                    transform.position, FlyingElementAnimType.M3UpThenTarget);
             if (destroing)
             {
                 SessionAssistant.logic.Collect(new CollectItemData

@@ -35,7 +35,6 @@ namespace Match3Engine
                 var distance = Vector2.Distance(new Vector2(X, Y), new Vector2(target.x, target.y));
                 slots.Add(new BoostManager.SlotDistance { slot = target, distance = distance, explosionType = BoostManager.ExplosionType.Radial });
             }
-
         }
     }
 }

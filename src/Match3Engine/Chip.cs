@@ -96,7 +96,7 @@ namespace Match3Engine
         public void Swap(Side side)
         {
             if (SwapUnlocked() && parentSlot && parentSlot[side])
-                SessionAssistant.Instance.SwapChips(this, side, false, null, null);
+                AnimationAssistant.Instance.SwapChipTo(this, side, null, null);
         }
 
         /// <summary>Leaves the slot without being destroyed.</summary>

@@ -17,6 +17,7 @@ namespace Match3Engine
             _maxFreezeLevel = maxFreezeLevel;
             _blockLevel = blockLevel;
             _spawnCount = spawnCount;
+            LockGravity = true;
         }
 
         /// <summary>Covers random free chips with ice, or thickens ice below the maximum level.</summary>

@@ -271,9 +271,13 @@ namespace Match3Engine
             FieldAssistant.Instance.ReplaceRandomChipToRainbow(RandomSlotForRainbowCondition);
         }
 
+        /// <summary>Adds the points; they fly from the board to the HUD's counter.</summary>
         public void AddTournamentPoints(int points, Vector3 from, FlyingElementAnimType animType)
         {
             TournamentPoints += points;
+            var window = FindObjectOfType<UIMatch3Window>();
+            if (window)
+                window.PlayTournamentPointsAnim(points, from, animType);
         }
 
         /// <summary>A plain chip that may become a bomb: goal chips that no longer spawn are kept.</summary>

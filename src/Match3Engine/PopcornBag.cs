@@ -16,6 +16,7 @@ namespace Match3Engine
         public void Initialize(int spawnCount)
         {
             _spawnCount = spawnCount;
+            LockGravity = true;
         }
 
         public Vector3 GetChipCenter()

@@ -54,7 +54,11 @@ namespace Core.InputModule.GameHandlers
             {
                 SessionAssistant.Instance.EventCount++;
                 if (bomb.ActivatePowerup())
+                {
                     SessionAssistant.Instance.MovesCount--;
+                    SessionAssistant.logic.OnMoveMade();
+                }
+
                 return;
             }
 
