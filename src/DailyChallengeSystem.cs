@@ -44,7 +44,7 @@ public class DailyChallengeSystem : IGameUnit
     {
         _challenges.Clear();
         _current = null;
-        var asset = MonoSingleton<AssetBundlesLoader>.Instance.GetSettingsAsset<TextAsset>("settings", null, "DailyChallenges", "json");
+        var asset = MonoSingleton<AssetBundlesLoader>.Instance.GetBundleAssetByName<TextAsset>("settings", "DailyChallenges", true);
         if (asset == null)
         {
             return;

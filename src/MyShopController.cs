@@ -88,7 +88,7 @@ public class MyShopController : IGameUnit
         }
 
         if (CheckForChahges(items))
-            GameController.Instance.UINotifications.SetViewedNotifier("Shop");
+            GameController.Instance.UINotifications.SetViewedNotifier("Shop", false);
     }
 
     /// <summary>
@@ -416,7 +416,7 @@ public class MyShopController : IGameUnit
         // The pet skin is unlocked only after the pet and its character are created. The character
         // is then dressed in that skin.
         GameController.Instance.MagicBox.GetPetSkinById(shopElement.SkinId).Locked = false;
-        shopElement.Character.SetCharacterSkin(shopElement.SkinId);
+        animalCollectionElement.Character.SetCharacterSkin(shopElement.SkinId);
     }
 
     /// <summary>

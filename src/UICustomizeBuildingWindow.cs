@@ -201,7 +201,7 @@ public class UICustomizeBuildingWindow : UIBaseWindow
         if (!isCharacterVersionOfThisAnimailPreviewed)
         {
             MonoSingleton<GameController>.Instance.MyPets
-                .CreatePetCharacter(skinToPurchase, enableCharacterAi: true);
+                .CreatePetCharacter((AnimalCollectionElement)skinToPurchase);
             _targetCharacter = skinToPurchase.Character;
         }
         else

@@ -74,7 +74,7 @@ public class UIFUEFrendies : UIRichFUEObject
         {
             if (!StorageController.Instance.Progress.FbRewardReceived)
             {
-                ManagerLocator.Get<IDialogManager>().Open("RewardReceivedDialog");
+                ManagerLocator.Get<IDialogManager>().Open<BaseDialog>("RewardReceivedDialog");
                 // The action runs immediately and then every frame, so ShowFrendiesPopUp is called
                 // again each frame.
                 SetUpdateAction(() =>

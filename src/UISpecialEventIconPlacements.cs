@@ -31,7 +31,7 @@ public class UISpecialEventIconPlacements : MonoBehaviour {
       return;
     }
 
-    List<IconPart> iconParts = specialEvents.GetParts<IconPart>();
+    var iconParts = specialEvents.GetParts<IconPart>();
     foreach (IconPart iconPart in iconParts) {
       UpdateIcon(iconPart);
     }

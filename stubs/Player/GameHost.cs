@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -31,6 +32,8 @@ public sealed class GameHost : IDisposable
 
     private GameHost()
     {
+        // The game's scripts, loaded as the player loads them before the first scene.
+        Assembly.Load("Game");
         _server = new LocalGameServer();
         SceneManager.OnSceneBuilding += Build;
         SceneManager.LoadScene(FirstScene);
