@@ -1,12 +1,10 @@
-using System;
-using System.Collections;
 using UnityEngine;
 
 /// <summary>
 /// A shop element for a building or one of its skins: the building named ElementName, the skin
 /// SkinId.
 /// </summary>
-public abstract class BuildingCollectionElementBase : ShopElement
+public abstract class BuildingCollectionElementBase : CollectionElementBase
 {
     protected BuildingCollectionElementBase(UIShopElementData shopElementData)
         : base(shopElementData)
@@ -60,22 +58,5 @@ public abstract class BuildingCollectionElementBase : ShopElement
     protected override Vector3 GetTargetPosition()
     {
         return Building != null && Building.Object != null ? Building.Object.transform.position : Vector3.zero;
-    }
-
-    /// <summary>
-    /// Moves the camera to the building; the callback runs once it has arrived.
-    /// </summary>
-    protected override void FocusOnTarget(Action targetReachedCallback = null)
-    {
-        var camera = MonoSingleton<GameController>.Instance.GetMainCamera();
-        camera.MoveCameraByTargetPosition(GetTargetPosition(), camera.CutsceneLerpValue);
-        if (targetReachedCallback != null)
-            MonoSingleton<GameController>.Instance.StartCoroutine(WaitForCamera(camera, targetReachedCallback));
-    }
-
-    private static IEnumerator WaitForCamera(CameraController camera, Action callback)
-    {
-        yield return new CameraIsMovingToTargetYieldInstruction(camera);
-        callback();
     }
 }

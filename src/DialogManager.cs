@@ -243,9 +243,8 @@ public class DialogManager : IDialogManager, IManager
 
     public void CloseAllOpenedDialogs(Action onCLose = null)
     {
-        // Close callbacks remove items from _openedDialogs during this ForEach, which List rejects
-        // while enumerating.
-        _openedDialogs.ForEach(s => s.Close());
+        // Close callbacks remove items from _openedDialogs, so a copy is walked.
+        _openedDialogs.ToList().ForEach(s => s.Close());
         if (onCLose != null)
             onCLose();
     }

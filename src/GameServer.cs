@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Text;
 using Assets.Scripts.Network.GameServerInterfaces;
-using EncryptStringSample;
 using M3Tournaments;
 using SimpleJSON;
 using UnityEngine;
@@ -180,17 +177,7 @@ public class GameServer : MonoSingleton<GameServer>
 
     private IEnumerator PostRoutine(string path, string json, GameServerAuthType authType, GameServerResponseDataType dataType, GameServerCallback callback)
     {
-        byte[] body = Encoding.UTF8.GetBytes(json ?? "{}");
-        var headers = new Dictionary<string, string>
-        {
-            { "Content-Type", "application/json" },
-            { "X-Signature", StringCipher.ComputeHmac(body, ConstantsNetwork.GetServerKeyBytes()) }
-        };
-        if (_account != null && _account.IsAuthorized(authType))
-        {
-            headers.Add("Authorization", _account.GetAuthorizationString(authType));
-        }
-        var www = new WWW(ConstantsNetwork.GetBaseURL() + "v2/" + path, body, headers);
+        var www = GameServerAPI.Send(path, json, _account, authType);
         yield return www;
         GameServerResponse response = ReadResponse(www, dataType);
         SetOnline(response.status != GameServerResponseStatus.WWWError);
@@ -200,25 +187,9 @@ public class GameServer : MonoSingleton<GameServer>
     private GameServerResponse ReadResponse(WWW www, GameServerResponseDataType dataType)
     {
         var response = new GameServerResponse { dataType = dataType };
-        if (!string.IsNullOrEmpty(www.error))
-        {
-            response.status = GameServerResponseStatus.WWWError;
-            response.gameErrorMessage = www.error;
-            return response;
-        }
-        response.responseString = www.text;
-        JSONNode json;
-        try
-        {
-            json = JSONNode.Parse(www.text);
-        }
-        catch (Exception)
-        {
-            json = null;
-        }
+        JSONNode json = GameServerAPI.ReadStatus(www, response);
         if (json == null)
         {
-            response.status = GameServerResponseStatus.ParseError;
             return response;
         }
         long serverTime;
@@ -227,14 +198,10 @@ public class GameServer : MonoSingleton<GameServer>
             _timer.UpdateServerTS(serverTime);
             _eventHandler.OnGameServerTimerUpdated();
         }
-        if (json["status"].Value != "ok")
+        if (response.status != GameServerResponseStatus.Ok)
         {
-            response.status = GameServerResponseStatus.GameError;
-            response.errorCode = json["code"].AsInt;
-            response.gameErrorMessage = json["message"].Value;
             return response;
         }
-        response.status = GameServerResponseStatus.Ok;
         if (dataType == GameServerResponseDataType.JSONClass)
         {
             response.data = json["data"].AsObject;

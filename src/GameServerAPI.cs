@@ -18,7 +18,21 @@ public class GameServerAPI
 
     private IEnumerator PostRoutine<TPostData, TResponse>(GameServerPostRequest<TPostData, TResponse> request, IGameServerCredentials credentials, GameServerAuthType authType)
     {
-        byte[] body = Encoding.UTF8.GetBytes(request.postData == null ? "{}" : SerializationUtils.SerializeIfNotString(request.postData));
+        var www = Send(request.path, request.postData == null ? null : SerializationUtils.SerializeIfNotString(request.postData), credentials, authType);
+        yield return www;
+        var response = ReadResponse<TResponse>(www);
+        if (request.callback != null)
+        {
+            request.callback(response);
+        }
+    }
+
+    /// <summary>
+    /// Starts the signed POST of json ("{}" when null) to {base URL}v2/{path}.
+    /// </summary>
+    public static UnityEngine.WWW Send(string path, string json, IGameServerCredentials credentials, GameServerAuthType authType)
+    {
+        byte[] body = Encoding.UTF8.GetBytes(json ?? "{}");
         var headers = new Dictionary<string, string>
         {
             { "Content-Type", "application/json" },
@@ -28,23 +42,20 @@ public class GameServerAPI
         {
             headers.Add("Authorization", credentials.GetAuthorizationString(authType));
         }
-        var www = new UnityEngine.WWW(ConstantsNetwork.GetBaseURL() + "v2/" + request.path, body, headers);
-        yield return www;
-        var response = ReadResponse<TResponse>(www);
-        if (request.callback != null)
-        {
-            request.callback(response);
-        }
+        return new UnityEngine.WWW(ConstantsNetwork.GetBaseURL() + "v2/" + path, body, headers);
     }
 
-    private static GameServerResponse<T> ReadResponse<T>(UnityEngine.WWW www)
+    /// <summary>
+    /// Sets the response's status (Ok, or the error) from the reply; returns the parsed reply, or null
+    /// when there is none (a transport or parse error).
+    /// </summary>
+    public static JSONNode ReadStatus(UnityEngine.WWW www, GameServerResponse response)
     {
-        var response = new GameServerResponse<T>();
         if (!string.IsNullOrEmpty(www.error))
         {
             response.status = GameServerResponseStatus.WWWError;
             response.gameErrorMessage = www.error;
-            return response;
+            return null;
         }
         response.responseString = www.text;
         JSONNode json;
@@ -59,19 +70,32 @@ public class GameServerAPI
         if (json == null)
         {
             response.status = GameServerResponseStatus.ParseError;
-            return response;
+            return null;
         }
         if (json["status"].Value != "ok")
         {
             response.status = GameServerResponseStatus.GameError;
             response.errorCode = json["code"].AsInt;
             response.gameErrorMessage = json["message"].Value;
+        }
+        else
+        {
+            response.status = GameServerResponseStatus.Ok;
+        }
+        return json;
+    }
+
+    private static GameServerResponse<T> ReadResponse<T>(UnityEngine.WWW www)
+    {
+        var response = new GameServerResponse<T>();
+        var json = ReadStatus(www, response);
+        if (json == null || response.status != GameServerResponseStatus.Ok)
+        {
             return response;
         }
         try
         {
             response.value = SerializationUtils.Deserialize<T>(json["data"].ToString());
-            response.status = GameServerResponseStatus.Ok;
         }
         catch (System.Exception)
         {

@@ -1,7 +1,7 @@
 namespace Match3Engine
 {
     /// <summary>An alarm clock: it rings off when a match happens next to it or it is blown up.</summary>
-    public class AlarmClock : Chip
+    public class AlarmClock : ObstacleChip
     {
         private int _alarm;
 
@@ -10,20 +10,10 @@ namespace Match3Engine
             _alarm = alarm;
         }
 
-        protected override bool DoMatch()
-        {
-            return false;
-        }
-
         protected override bool DoMatchNear(int nearId)
         {
             PlayAnimation("Ring" + _alarm);
             return Crush();
-        }
-
-        protected override bool DoExplode()
-        {
-            return DoMatchNear(-1);
         }
     }
 }

@@ -6,7 +6,7 @@ namespace Match3Engine
     /// An animal walking its road (the AnimalRoad substrates of its id, in road order): each hit
     /// next to it takes it one step on; at the road's end it is collected.
     /// </summary>
-    public class Animal : Chip
+    public class Animal : ObstacleChip
     {
         public int animId;
         public bool isTarget;
@@ -26,11 +26,6 @@ namespace Match3Engine
             _step = road.FindIndex(r => r.slot == parentSlot);
         }
 
-        protected override bool DoMatch()
-        {
-            return false;
-        }
-
         protected override bool DoMatchNear(int nearId)
         {
             if (isTarget || destroing)
@@ -47,11 +42,6 @@ namespace Match3Engine
             if (other)
                 from.SetChip(other);
             return true;
-        }
-
-        protected override bool DoExplode()
-        {
-            return DoMatchNear(-1);
         }
     }
 }

@@ -1,7 +1,7 @@
 namespace Match3Engine
 {
     /// <summary>A boat carrying a colour: matches of its colour next to it charge it; charged, it sails off and is collected.</summary>
-    public class Boat : Chip
+    public class Boat : ObstacleChip
     {
         private int _colorId;
         private int _energy;
@@ -14,11 +14,6 @@ namespace Match3Engine
             _direction = moveSide == 0 ? UnityEngine.Vector3.up : moveSide == 1 ? UnityEngine.Vector3.down : moveSide == 2 ? UnityEngine.Vector3.left : UnityEngine.Vector3.right;
         }
 
-        protected override bool DoMatch()
-        {
-            return false;
-        }
-
         protected override bool DoMatchNear(int nearId)
         {
             if (nearId >= 0 && nearId != _colorId)
@@ -27,11 +22,6 @@ namespace Match3Engine
                 return true;
             transform.position += _direction * FieldAssistant.Instance.slotOffset;
             return Crush();
-        }
-
-        protected override bool DoExplode()
-        {
-            return DoMatchNear(-1);
         }
     }
 }

@@ -1,18 +1,13 @@
 namespace Match3Engine
 {
     /// <summary>A bottle of ladybugs: each hit next to it lets one out; empty, it breaks.</summary>
-    public class Bottle : Chip
+    public class Bottle : ObstacleChip
     {
         private int _ladybugs;
 
         public void Initialize(int ladybugs)
         {
             _ladybugs = ladybugs;
-        }
-
-        protected override bool DoMatch()
-        {
-            return false;
         }
 
         protected override bool DoMatchNear(int nearId)
@@ -25,11 +20,6 @@ namespace Match3Engine
             }
 
             return Crush();
-        }
-
-        protected override bool DoExplode()
-        {
-            return DoMatchNear(-1);
         }
     }
 }

@@ -1,7 +1,7 @@
 namespace Match3Engine
 {
     /// <summary>A cap over free moves: cracked by a match next to it, it gives its moves to the player.</summary>
-    public class Cap : Chip
+    public class Cap : ObstacleChip
     {
         private int _moves;
 
@@ -10,22 +10,12 @@ namespace Match3Engine
             _moves = moves;
         }
 
-        protected override bool DoMatch()
-        {
-            return false;
-        }
-
         protected override bool DoMatchNear(int nearId)
         {
             if (!Crush())
                 return false;
             SessionAssistant.logic.AddExtraMoves(_moves);
             return true;
-        }
-
-        protected override bool DoExplode()
-        {
-            return DoMatchNear(-1);
         }
     }
 }

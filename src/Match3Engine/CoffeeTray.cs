@@ -1,18 +1,13 @@
 namespace Match3Engine
 {
     /// <summary>A 2x2 coffee tray: hits next to it take its cups one by one; empty, it is collected.</summary>
-    public class CoffeeTray : Chip
+    public class CoffeeTray : ObstacleChip
     {
         private int _cups = 4;
 
         public void Initialize()
         {
             LockGravity = true;
-        }
-
-        protected override bool DoMatch()
-        {
-            return false;
         }
 
         protected override bool DoMatchNear(int nearId)
@@ -24,11 +19,6 @@ namespace Match3Engine
             }
 
             return Crush();
-        }
-
-        protected override bool DoExplode()
-        {
-            return DoMatchNear(-1);
         }
     }
 }

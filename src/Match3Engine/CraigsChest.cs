@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Match3Engine
 {
     /// <summary>A 2x2 chest: a hit next to it opens it, and it leaves a chest item that falls to be collected.</summary>
-    public class CraigsChest : Chip
+    public class CraigsChest : ObstacleChip
     {
         public void Initialize()
         {
@@ -25,17 +25,7 @@ namespace Match3Engine
             return true;
         }
 
-        protected override bool DoMatch()
-        {
-            return false;
-        }
-
         protected override bool DoMatchNear(int nearId)
-        {
-            return Open();
-        }
-
-        protected override bool DoExplode()
         {
             return Open();
         }

@@ -1,18 +1,13 @@
 namespace Match3Engine
 {
     /// <summary>A fruit box: hits next to it fill it level by level; full, it is collected.</summary>
-    public class Fruitbox : Chip
+    public class Fruitbox : ObstacleChip
     {
         private int _level;
 
         public void Initialize(int level)
         {
             _level = level;
-        }
-
-        protected override bool DoMatch()
-        {
-            return false;
         }
 
         protected override bool DoMatchNear(int nearId)
@@ -24,11 +19,6 @@ namespace Match3Engine
             }
 
             return Crush();
-        }
-
-        protected override bool DoExplode()
-        {
-            return DoMatchNear(-1);
         }
     }
 }

@@ -1,7 +1,7 @@
 namespace Match3Engine
 {
     /// <summary>A garden box: hits next to it fill it level by level; full, it is collected.</summary>
-    public class GardenBox : Chip
+    public class GardenBox : ObstacleChip
     {
         private int _goalId;
         private int _level;
@@ -13,11 +13,6 @@ namespace Match3Engine
             id = goalId;
         }
 
-        protected override bool DoMatch()
-        {
-            return false;
-        }
-
         protected override bool DoMatchNear(int nearId)
         {
             if (++_level < Constants.GARDENBOX_MAX_LEVEL)
@@ -27,11 +22,6 @@ namespace Match3Engine
             }
 
             return Crush();
-        }
-
-        protected override bool DoExplode()
-        {
-            return DoMatchNear(-1);
         }
     }
 }

@@ -4,7 +4,7 @@ namespace Match3Engine
     /// A 2x2 iceberg: each turn it freezes chips around the board (while its freeze level allows)
     /// and hits next to it melt it block by block.
     /// </summary>
-    public class Iceberg : Chip
+    public class Iceberg : ObstacleChip
     {
         private int _maxFreezeLevel;
         private int _blockLevel;
@@ -49,17 +49,7 @@ namespace Match3Engine
             return Crush();
         }
 
-        protected override bool DoMatch()
-        {
-            return false;
-        }
-
         protected override bool DoMatchNear(int nearId)
-        {
-            return Hit();
-        }
-
-        protected override bool DoExplode()
         {
             return Hit();
         }

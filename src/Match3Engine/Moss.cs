@@ -6,7 +6,7 @@ namespace Match3Engine
     /// Moss: it cracks when a match happens next to it; after a turn in which no moss cracked,
     /// it spreads onto one plain chip beside it.
     /// </summary>
-    public class Moss : Chip
+    public class Moss : ObstacleChip
     {
         private static bool _crushed;
         private static int _turnFrame = -1;
@@ -40,20 +40,10 @@ namespace Match3Engine
             fa.GetNewChip<Moss>("Moss", target).Initialize(_skinId);
         }
 
-        protected override bool DoMatch()
-        {
-            return false;
-        }
-
         protected override bool DoMatchNear(int nearId)
         {
             _crushed = true;
             return Crush();
-        }
-
-        protected override bool DoExplode()
-        {
-            return DoMatchNear(-1);
         }
     }
 }

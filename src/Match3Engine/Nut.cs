@@ -1,16 +1,7 @@
 namespace Match3Engine
 {
     /// <summary>A nut (id 6): it does not match, it cracks when a match happens next to it or it is blown up.</summary>
-    public class Nut : Chip
+    public class Nut : ObstacleChip
     {
-        protected override bool DoMatch()
-        {
-            return false;
-        }
-
-        protected override bool DoMatchNear(int nearId)
-        {
-            return Crush();
-        }
     }
 }

@@ -1,16 +1,7 @@
 namespace Match3Engine
 {
     /// <summary>A popcorn piece thrown out by a popcorn bag; it does not match and pops when hit next to it.</summary>
-    public class Popcorn : Chip
+    public class Popcorn : ObstacleChip
     {
-        protected override bool DoMatch()
-        {
-            return false;
-        }
-
-        protected override bool DoMatchNear(int nearId)
-        {
-            return Crush();
-        }
     }
 }

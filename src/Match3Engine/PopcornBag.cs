@@ -6,7 +6,7 @@ namespace Match3Engine
     /// A 2x2 bag: hits next to it make it throw popcorn onto plain chips around the board, and
     /// once it has thrown all its popcorn it is gone.
     /// </summary>
-    public class PopcornBag : Chip
+    public class PopcornBag : ObstacleChip
     {
         private int _spawnCount;
         private int _hits;
@@ -42,21 +42,11 @@ namespace Match3Engine
                 Crush();
         }
 
-        protected override bool DoMatch()
-        {
-            return false;
-        }
-
         protected override bool DoMatchNear(int nearId)
         {
             _hits++;
             PlayAnimation("Hit");
             return true;
-        }
-
-        protected override bool DoExplode()
-        {
-            return DoMatchNear(-1);
         }
     }
 }

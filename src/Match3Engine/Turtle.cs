@@ -1,7 +1,7 @@
 namespace Match3Engine
 {
     /// <summary>A turtle (turtle goal, id 52): it hides when a match of one of its colours happens next to it.</summary>
-    public class Turtle : Chip
+    public class Turtle : ObstacleChip
     {
         private bool _moveRight;
         private string _colors;
@@ -13,21 +13,11 @@ namespace Match3Engine
             transform.localScale = new UnityEngine.Vector3(_moveRight ? 1 : -1, 1, 1);
         }
 
-        protected override bool DoMatch()
-        {
-            return false;
-        }
-
         protected override bool DoMatchNear(int nearId)
         {
             if (nearId >= 0 && _colors.Length > 0 && _colors.IndexOf((char)('0' + nearId)) < 0)
                 return false;
             return Crush();
-        }
-
-        protected override bool DoExplode()
-        {
-            return DoMatchNear(-1);
         }
     }
 }

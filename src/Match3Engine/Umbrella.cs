@@ -4,48 +4,7 @@ namespace Match3Engine
     /// An umbrella: each match of its colour next to it (any colour when it has none) or each
     /// explosion takes a level; the last one counts it for the umbrella goal (id 56).
     /// </summary>
-    public class Umbrella : Chip
+    public class Umbrella : LayeredChip
     {
-        public int level;
-        public int color;
-
-        public void Initialize(int startLevel, int startColor)
-        {
-            level = startLevel;
-            color = startColor;
-        }
-
-        private bool Hit()
-        {
-            if (destroing)
-                return false;
-            if (--level > 0)
-            {
-                PlayAnimation("Hit");
-                return true;
-            }
-
-            return Crush();
-        }
-
-        protected override bool DoMatch()
-        {
-            return false;
-        }
-
-        protected override bool DoMatchNear(int nearId)
-        {
-            return (color < 0 || nearId == color) && Hit();
-        }
-
-        protected override bool DoExplode()
-        {
-            return Hit();
-        }
-
-        protected override bool DoClear()
-        {
-            return Hit();
-        }
     }
 }

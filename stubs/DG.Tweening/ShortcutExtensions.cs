@@ -67,21 +67,19 @@ namespace DG.Tweening
             DOTween.To(() => target.color, x => target.color = x, endValue, duration).SetTarget(target);
 
         // Fades move only alpha; the other channels are read live each step.
-        public static Tweener DOFade(this Graphic target, float endValue, float duration) =>
-            Float(() => target.color.a, a =>
+        private static Tweener Fade(DOGetter<Color> getter, DOSetter<Color> setter, float endValue, float duration, object target) =>
+            Float(() => getter().a, a =>
             {
-                Color c = target.color;
+                Color c = getter();
                 c.a = a;
-                target.color = c;
+                setter(c);
             }, endValue, duration, target);
 
+        public static Tweener DOFade(this Graphic target, float endValue, float duration) =>
+            Fade(() => target.color, c => target.color = c, endValue, duration, target);
+
         public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration) =>
-            Float(() => target.color.a, a =>
-            {
-                Color c = target.color;
-                c.a = a;
-                target.color = c;
-            }, endValue, duration, target);
+            Fade(() => target.color, c => target.color = c, endValue, duration, target);
 
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration) =>
             Float(() => target.alpha, x => target.alpha = x, endValue, duration, target);

@@ -1,152 +1,71 @@
 // Stand-in for DOTween's TweenSettingsExtensions (not the real package): chained settings, callbacks and the Sequence building calls.
+using System;
 using UnityEngine;
 
 namespace DG.Tweening
 {
     public static class TweenSettingsExtensions
     {
-        private static bool Open(Tween t) => t != null && t.active && !t.creationLocked;
+        private static bool Alive(Tween t) => t != null && t.active;
 
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween
+        private static bool Open(Tween t) => Alive(t) && !t.creationLocked;
+
+        // Applies a setting when allowed (most need a live tween, some one not yet started); the tween comes back for chaining either way.
+        private static T Set<T>(T t, bool allowed, Action<T> apply) where T : Tween
         {
-            if (t != null && t.active)
+            if (allowed)
             {
-                t.easeType = ease;
+                apply(t);
             }
             return t;
         }
 
-        public static T SetEase<T>(this T t, AnimationCurve animCurve) where T : Tween
-        {
-            if (t != null && t.active)
-            {
-                t.easeType = Ease.INTERNAL_Custom;
-                t.easeCurve = animCurve;
-            }
-            return t;
-        }
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween => Set(t, Alive(t), x => x.easeType = ease);
 
-        public static T SetDelay<T>(this T t, float delay) where T : Tween
+        public static T SetEase<T>(this T t, AnimationCurve animCurve) where T : Tween => Set(t, Alive(t), x =>
         {
-            if (Open(t))
-            {
-                t.delay = delay;
-                t.delayComplete = delay <= 0f;
-            }
-            return t;
-        }
+            x.easeType = Ease.INTERNAL_Custom;
+            x.easeCurve = animCurve;
+        });
 
-        public static T SetLoops<T>(this T t, int loops) where T : Tween
+        public static T SetDelay<T>(this T t, float delay) where T : Tween => Set(t, Open(t), x =>
         {
-            if (Open(t))
-            {
-                t.loops = loops < -1 ? -1 : loops == 0 ? 1 : loops;
-            }
-            return t;
-        }
+            x.delay = delay;
+            x.delayComplete = delay <= 0f;
+        });
 
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
-        {
-            if (Open(t))
-            {
-                t.SetLoops(loops);
-                t.loopType = loopType;
-            }
-            return t;
-        }
+        public static T SetLoops<T>(this T t, int loops) where T : Tween =>
+            Set(t, Open(t), x => x.loops = loops < -1 ? -1 : loops == 0 ? 1 : loops);
 
-        public static T SetTarget<T>(this T t, object target) where T : Tween
+        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween => Set(t, Open(t), x =>
         {
-            if (t != null && t.active)
-            {
-                t.target = target;
-            }
-            return t;
-        }
+            x.SetLoops(loops);
+            x.loopType = loopType;
+        });
 
-        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween
-        {
-            if (t != null && t.active)
-            {
-                t.onStart = action;
-            }
-            return t;
-        }
+        public static T SetTarget<T>(this T t, object target) where T : Tween => Set(t, Alive(t), x => x.target = target);
 
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween
-        {
-            if (t != null && t.active)
-            {
-                t.onUpdate = action;
-            }
-            return t;
-        }
+        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween => Set(t, Alive(t), x => x.onStart = action);
 
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
-        {
-            if (t != null && t.active)
-            {
-                t.onComplete = action;
-            }
-            return t;
-        }
+        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween => Set(t, Alive(t), x => x.onUpdate = action);
 
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween
-        {
-            if (t != null && t.active)
-            {
-                t.onKill = action;
-            }
-            return t;
-        }
+        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween => Set(t, Alive(t), x => x.onComplete = action);
+
+        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween => Set(t, Alive(t), x => x.onKill = action);
 
         // A tween joins a sequence only when it is alive and not already nested, and while the sequence has not started.
         private static bool CanAdd(Sequence s, Tween t) =>
-            Open(s) && t != null && t.active && t.sequenceParent == null && t != s;
+            Open(s) && Alive(t) && t.sequenceParent == null && t != s;
 
-        public static Sequence Append(this Sequence s, Tween t)
-        {
-            if (CanAdd(s, t))
-            {
-                s.DoInsert(s.duration, t);
-            }
-            return s;
-        }
+        public static Sequence Append(this Sequence s, Tween t) => Set(s, CanAdd(s, t), x => x.DoInsert(x.duration, t));
 
-        public static Sequence Join(this Sequence s, Tween t)
-        {
-            if (CanAdd(s, t))
-            {
-                s.DoInsert(s.lastTweenInsertTime, t);
-            }
-            return s;
-        }
+        public static Sequence Join(this Sequence s, Tween t) => Set(s, CanAdd(s, t), x => x.DoInsert(x.lastTweenInsertTime, t));
 
-        public static Sequence Insert(this Sequence s, float atPosition, Tween t)
-        {
-            if (CanAdd(s, t))
-            {
-                s.DoInsert(atPosition, t);
-            }
-            return s;
-        }
+        public static Sequence Insert(this Sequence s, float atPosition, Tween t) => Set(s, CanAdd(s, t), x => x.DoInsert(atPosition, t));
 
-        public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
-        {
-            if (Open(s) && callback != null)
-            {
-                s.DoInsertCallback(s.duration, callback);
-            }
-            return s;
-        }
+        public static Sequence AppendCallback(this Sequence s, TweenCallback callback) =>
+            Set(s, Open(s) && callback != null, x => x.DoInsertCallback(x.duration, callback));
 
-        public static Sequence PrependInterval(this Sequence s, float interval)
-        {
-            if (Open(s))
-            {
-                s.DoPrependInterval(interval);
-            }
-            return s;
-        }
+        public static Sequence PrependInterval(this Sequence s, float interval) => Set(s, Open(s), x => x.DoPrependInterval(interval));
     }
 }

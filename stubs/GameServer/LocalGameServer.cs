@@ -26,7 +26,15 @@ public sealed class LocalGameServer : IDisposable
                 _listener.Prefixes.Add(url);
             }
         }
-        _listener.Start();
+        try
+        {
+            _listener.Start();
+        }
+        catch (HttpListenerException)
+        {
+            // Another player on this machine already serves the address.
+            return;
+        }
         Task.Run(Serve);
     }
 

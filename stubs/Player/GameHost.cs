@@ -16,7 +16,7 @@ public sealed class GameHost : IDisposable
     {
         [FirstScene] = new[] { "LoadMain" },
         ["GameStart"] = new[] { "StartScene" },
-        ["MenuScene"] = new[] { "MainBootstrapper", "UIMain", "GameController" },
+        ["MenuScene"] = new[] { "GameController", "MainBootstrapper", "UIMain" },
         ["GardenScene"] = new[] { "Locations", "MainCamera", "Characters" },
     };
 

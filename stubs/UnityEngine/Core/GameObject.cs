@@ -118,7 +118,8 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() => _components.OfType<T>().ToArray();
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        // The object it is called on is searched even when inactive; its children only when active (or includeInactive).
+        public T GetComponentInChildren<T>(bool includeInactive = false) => _components.OfType<T>().Concat(GetComponentsInChildren<T>(includeInactive)).FirstOrDefault();
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {

@@ -3,42 +3,17 @@ namespace UnityEngine
 {
     public sealed class RectTransform : Transform
     {
-        private Vector2 _anchoredPosition;
         private float _z;
-        private Vector2 _anchorMin = new Vector2(0.5f, 0.5f);
-        private Vector2 _anchorMax = new Vector2(0.5f, 0.5f);
-        private Vector2 _pivot = new Vector2(0.5f, 0.5f);
-        private Vector2 _sizeDelta = new Vector2(100f, 100f);
 
-        public Vector2 anchoredPosition
-        {
-            get => _anchoredPosition;
-            set => _anchoredPosition = value;
-        }
+        public Vector2 anchoredPosition { get; set; }
 
-        public Vector2 anchorMin
-        {
-            get => _anchorMin;
-            set => _anchorMin = value;
-        }
+        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
 
-        public Vector2 anchorMax
-        {
-            get => _anchorMax;
-            set => _anchorMax = value;
-        }
+        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
 
-        public Vector2 pivot
-        {
-            get => _pivot;
-            set => _pivot = value;
-        }
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
-        public Vector2 sizeDelta
-        {
-            get => _sizeDelta;
-            set => _sizeDelta = value;
-        }
+        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
 
         private Rect ParentRect => _parent is RectTransform p ? p.rect : new Rect(0f, 0f, 0f, 0f);
 
@@ -48,7 +23,7 @@ namespace UnityEngine
             get
             {
                 Rect r = ParentRect;
-                return new Vector2(r.x + r.width * Lerp(_anchorMin.x, _anchorMax.x, _pivot.x), r.y + r.height * Lerp(_anchorMin.y, _anchorMax.y, _pivot.y));
+                return new Vector2(r.x + r.width * Lerp(anchorMin.x, anchorMax.x, pivot.x), r.y + r.height * Lerp(anchorMin.y, anchorMax.y, pivot.y));
             }
         }
 
@@ -59,12 +34,12 @@ namespace UnityEngine
             get
             {
                 Vector2 a = AnchorReference;
-                return new Vector3(a.x + _anchoredPosition.x, a.y + _anchoredPosition.y, _z);
+                return new Vector3(a.x + anchoredPosition.x, a.y + anchoredPosition.y, _z);
             }
             set
             {
                 Vector2 a = AnchorReference;
-                _anchoredPosition = new Vector2(value.x - a.x, value.y - a.y);
+                anchoredPosition = new Vector2(value.x - a.x, value.y - a.y);
                 _z = value.z;
             }
         }
@@ -74,31 +49,31 @@ namespace UnityEngine
             get
             {
                 Rect r = ParentRect;
-                float w = _sizeDelta.x + r.width * (_anchorMax.x - _anchorMin.x);
-                float h = _sizeDelta.y + r.height * (_anchorMax.y - _anchorMin.y);
-                return new Rect(-_pivot.x * w, -_pivot.y * h, w, h);
+                float w = sizeDelta.x + r.width * (anchorMax.x - anchorMin.x);
+                float h = sizeDelta.y + r.height * (anchorMax.y - anchorMin.y);
+                return new Rect(-pivot.x * w, -pivot.y * h, w, h);
             }
         }
 
         public Vector2 offsetMin
         {
-            get => _anchoredPosition - _sizeDelta * _pivot;
+            get => anchoredPosition - sizeDelta * pivot;
             set
             {
                 Vector2 offset = value - offsetMin;
-                _sizeDelta -= offset;
-                _anchoredPosition += offset * (Vector2.one - _pivot);
+                sizeDelta -= offset;
+                anchoredPosition += offset * (Vector2.one - pivot);
             }
         }
 
         public Vector2 offsetMax
         {
-            get => _anchoredPosition + _sizeDelta * (Vector2.one - _pivot);
+            get => anchoredPosition + sizeDelta * (Vector2.one - pivot);
             set
             {
                 Vector2 offset = value - offsetMax;
-                _sizeDelta += offset;
-                _anchoredPosition += offset * _pivot;
+                sizeDelta += offset;
+                anchoredPosition += offset * pivot;
             }
         }
 
@@ -120,12 +95,12 @@ namespace UnityEngine
                 localPosition = other.localPosition;
                 return;
             }
-            _anchoredPosition = o._anchoredPosition;
+            anchoredPosition = o.anchoredPosition;
             _z = o._z;
-            _anchorMin = o._anchorMin;
-            _anchorMax = o._anchorMax;
-            _pivot = o._pivot;
-            _sizeDelta = o._sizeDelta;
+            anchorMin = o.anchorMin;
+            anchorMax = o.anchorMax;
+            pivot = o.pivot;
+            sizeDelta = o.sizeDelta;
         }
     }
 }

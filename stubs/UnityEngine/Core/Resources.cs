@@ -1,6 +1,6 @@
 // Stand-in for Unity (not the engine): UnityEngine.Resources - loads from the Resources folder beside the build.
 // Name.prefab.json: {"name","active","components":[{"type","fields"}],"children":[...]} (a "Transform"/"RectTransform" entry sets its properties);
-// Name.json: a ScriptableObject's serialized fields; any other file: a TextAsset; art types: a blank placeholder with the name.
+// Name.json: a ScriptableObject's serialized fields ("m_Script" may name its class); any other file: a TextAsset; art types: a blank placeholder with the name.
 // In fields, an object reference is a Resources path ("UI/Icon") or, inside a prefab, {"path":"Child/Sub","type":"X"}.
 using System;
 using System.Collections.Generic;
@@ -44,10 +44,14 @@ namespace UnityEngine
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type))
             {
-                if (!File.Exists(file + ".json") || type.IsAbstract) return null;
+                if (!File.Exists(file + ".json")) return null;
+                JObject json = JObject.Parse(File.ReadAllText(file + ".json"));
+                // The asset may name its own class, as a .asset's m_Script does (needed when asked for by a base type).
+                type = FindType((string)json["m_Script"], type) ?? type;
+                if (type.IsAbstract) return null;
                 var so = (ScriptableObject)SerializedFields.New(type);
                 so.name = name;
-                Fill(so, JObject.Parse(File.ReadAllText(file + ".json")), null);
+                Fill(so, json, null);
                 EngineLoop.Send(so, "Awake");
                 EngineLoop.Send(so, "OnEnable");
                 return so;
@@ -113,19 +117,20 @@ namespace UnityEngine
             (target as ISerializationCallbackReceiver)?.OnAfterDeserialize();
         }
 
-        // A component type by name or full name, from any loaded assembly.
-        private static Type FindType(string name)
+        // A component type (or other baseType) by name or full name, from any loaded assembly.
+        private static Type FindType(string name, Type baseType = null)
         {
             if (name == null) return null;
-            if (s_types.TryGetValue(name, out Type t)) return t;
+            baseType = baseType ?? typeof(Component);
+            if (s_types.TryGetValue(baseType.Name + ":" + name, out Type t)) return t;
             t = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a =>
                 {
                     try { return a.GetTypes(); }
                     catch (ReflectionTypeLoadException e) { return e.Types.Where(x => x != null).ToArray(); }
                 })
-                .Where(x => typeof(Component).IsAssignableFrom(x) && !x.IsAbstract)
+                .Where(x => baseType.IsAssignableFrom(x) && !x.IsAbstract)
                 .FirstOrDefault(x => x.FullName == name || x.Name == name);
-            return s_types[name] = t;
+            return s_types[baseType.Name + ":" + name] = t;
         }
 
         internal static void Reset() => s_loaded.Clear();

@@ -9,8 +9,6 @@ namespace UnityEngine
         internal Transform _parent;
         internal readonly List<Transform> _children = new List<Transform>();
         private Vector3 _localPosition;
-        private Quaternion _localRotation = Quaternion.identity;
-        private Vector3 _localScale = Vector3.one;
 
         public virtual Vector3 localPosition
         {
@@ -18,22 +16,14 @@ namespace UnityEngine
             set => _localPosition = value;
         }
 
-        public Quaternion localRotation
-        {
-            get => _localRotation;
-            set => _localRotation = value;
-        }
+        public Quaternion localRotation { get; set; } = Quaternion.identity;
 
-        public Vector3 localScale
-        {
-            get => _localScale;
-            set => _localScale = value;
-        }
+        public Vector3 localScale { get; set; } = Vector3.one;
 
         public Vector3 localEulerAngles
         {
-            get => _localRotation.eulerAngles;
-            set => _localRotation = Quaternion.Euler(value);
+            get => localRotation.eulerAngles;
+            set => localRotation = Quaternion.Euler(value);
         }
 
         public Vector3 position
@@ -44,8 +34,8 @@ namespace UnityEngine
 
         public Quaternion rotation
         {
-            get => _parent == null ? _localRotation : _parent.rotation * _localRotation;
-            set => _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
+            get => _parent == null ? localRotation : _parent.rotation * localRotation;
+            set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
 
         public Vector3 eulerAngles
@@ -60,24 +50,24 @@ namespace UnityEngine
 
         public Vector3 up => rotation * Vector3.up;
 
-        internal Vector3 LossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.LossyScale, _localScale);
+        internal Vector3 LossyScale => _parent == null ? localScale : Vector3.Scale(_parent.LossyScale, localScale);
 
         public Vector3 TransformPoint(Vector3 point)
         {
-            Vector3 p = localPosition + _localRotation * Vector3.Scale(_localScale, point);
+            Vector3 p = localPosition + localRotation * Vector3.Scale(localScale, point);
             return _parent == null ? p : _parent.TransformPoint(p);
         }
 
         internal Vector3 InverseTransformPoint(Vector3 point)
         {
             if (_parent != null) point = _parent.InverseTransformPoint(point);
-            Vector3 v = Quaternion.Inverse(_localRotation) * (point - localPosition);
-            return new Vector3(Div(v.x, _localScale.x), Div(v.y, _localScale.y), Div(v.z, _localScale.z));
+            Vector3 v = Quaternion.Inverse(localRotation) * (point - localPosition);
+            return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
         }
 
         private static float Div(float a, float b) => b == 0f ? 0f : a / b;
 
-        public void Rotate(Vector3 eulers) => _localRotation = _localRotation * Quaternion.Euler(eulers);
+        public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
 
         public Transform parent
         {
@@ -113,7 +103,7 @@ namespace UnityEngine
                 position = wp;
                 rotation = wr;
                 Vector3 ps = p == null ? Vector3.one : p.LossyScale;
-                _localScale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
+                localScale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
             }
             if (go._isAsset || go._destroyed || wasActive == go.activeInHierarchy) return;
             if (wasActive) go.OnHierarchyDeactivated();
@@ -166,8 +156,8 @@ namespace UnityEngine
         internal virtual void CopyFrom(Transform other)
         {
             _localPosition = other._localPosition;
-            _localRotation = other._localRotation;
-            _localScale = other._localScale;
+            localRotation = other.localRotation;
+            localScale = other.localScale;
         }
 
         internal void MoveTo(Transform replacement)

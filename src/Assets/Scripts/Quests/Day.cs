@@ -23,13 +23,7 @@ namespace Assets.Scripts.Quests
                 var quest = Quest.ReadXml(sub, false);
                 quest.ParentDay = day;
                 day.Quests.Add(quest.Id, quest);
-                QuestGroup group;
-                if (!day.QuestGroups.TryGetValue(quest.GroupId, out group))
-                {
-                    group = new QuestGroup(quest.GroupId);
-                    day.QuestGroups.Add(quest.GroupId, group);
-                }
-                group.AddQuest(quest);
+                quest.AddToGroup(day.QuestGroups);
             }
             return day;
         }
@@ -69,9 +63,7 @@ namespace Assets.Scripts.Quests
         /// </summary>
         public void RunZeroQuests()
         {
-            var quest = Quests.Values.FirstOrDefault(x => x.AutoStart && x.Status == Quest.State.Available);
-            if (quest != null && !Cutscene.ActionManager.Instance.IsRunning)
-                quest.Start(false, false, false, false);
+            Quest.RunZeroQuests(Quests.Values);
         }
 
         public void Update()

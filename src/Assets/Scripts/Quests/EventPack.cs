@@ -29,13 +29,7 @@ namespace Assets.Scripts.Quests
                 var quest = Quest.ReadXml(reader, true);
                 quest.ParentEventPack = pack;
                 pack.EventPackQuests.Add(quest.Id, quest);
-                QuestGroup group;
-                if (!pack.QuestGroups.TryGetValue(quest.GroupId, out group))
-                {
-                    group = new QuestGroup(quest.GroupId);
-                    pack.QuestGroups.Add(quest.GroupId, group);
-                }
-                group.AddQuest(quest);
+                quest.AddToGroup(pack.QuestGroups);
             }
             return pack;
         }
@@ -57,9 +51,7 @@ namespace Assets.Scripts.Quests
 
         public void RunZeroQuests()
         {
-            var quest = EventPackQuests.Values.FirstOrDefault(x => x.AutoStart && x.Status == Quest.State.Available);
-            if (quest != null && !Cutscene.ActionManager.Instance.IsRunning)
-                quest.Start(false, false, false, false);
+            Quest.RunZeroQuests(EventPackQuests.Values);
         }
 
         public void Update()

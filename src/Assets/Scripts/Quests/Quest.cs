@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 using Assets.Scripts.Cutscene;
 using UnityEngine;
@@ -87,6 +88,30 @@ namespace Assets.Scripts.Quests
         {
             var value = reader.GetAttribute(name);
             return string.IsNullOrEmpty(value) ? 0 : int.Parse(value);
+        }
+
+        /// <summary>
+        /// Adds the quest to its group among groups, making the group with its first quest.
+        /// </summary>
+        public void AddToGroup(Dictionary<string, QuestGroup> groups)
+        {
+            QuestGroup group;
+            if (!groups.TryGetValue(GroupId, out group))
+            {
+                group = new QuestGroup(GroupId);
+                groups.Add(GroupId, group);
+            }
+            group.AddQuest(this);
+        }
+
+        /// <summary>
+        /// Starts the first available quest marked auto, unless a cutscene is running.
+        /// </summary>
+        public static void RunZeroQuests(IEnumerable<Quest> quests)
+        {
+            var quest = quests.FirstOrDefault(x => x.AutoStart && x.Status == State.Available);
+            if (quest != null && !ActionManager.Instance.IsRunning)
+                quest.Start(false, false, false, false);
         }
 
         public void MakeAvailable(bool save)
