@@ -59,13 +59,19 @@ public class Match3Manager : ScriptableObject, IMatch3Manager
         MonoSingleton<SceneLoader>.Instance.LoadGardenScene();
     }
 
+    /// <summary>
+    /// Credits the level's coins and keys (the HUD shows them through the completion dialog) and
+    /// moves on to the next level; the caller saves.
+    /// </summary>
     public void CompleteMatch3Level(LevelFinishData data)
     {
+        ICrossCurrencyManager currency = MonoSingleton<GameController>.Instance.CurrencyGetter;
+        currency.FindForCoins().AddCoins(data.coins, true, true, false);
+        currency.FindForKeys().AddKeys(data.addKeys, true, false);
         ProgressData progress = StorageController.Instance.Progress;
         progress.WinningStreak++;
         progress.LosingStreak = 0;
         AddMatch3Level();
-        Match3LevelStarted(false);
     }
 
     /// <summary>

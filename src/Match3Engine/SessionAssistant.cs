@@ -374,7 +374,7 @@ namespace Match3Engine
             var fa = FieldAssistant.Instance;
             shuffling = true;
             var slots = fa.allSlots.FindAll(s => fa.CanReplaceChip(s) && s.GetChip().powerup == PowerupTypes.None);
-            for (var attempt = 0; attempt < 20; attempt++)
+            for (var attempt = 0; attempt < 100; attempt++)
             {
                 var chips = slots.ConvertAll(s => s.GetChip());
                 foreach (var slot in slots)

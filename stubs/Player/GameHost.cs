@@ -58,6 +58,7 @@ public sealed class GameHost : IDisposable
         {
             return;
         }
+        Console.WriteLine("Player: scene " + scene.name + " at " + Time.time.ToString("0.00") + " s");
         foreach (string root in roots)
         {
             GameObject prefab = Resources.Load<GameObject>("Scenes/" + scene.name + "/" + root);

@@ -2,10 +2,11 @@
 // Usage: Player [frames]  (frames of 1/30 s, run at that pace; the default reaches the garden).
 using System;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public static class Program
 {
-    public const int DefaultFrames = 600;
+    public const int DefaultFrames = 300;
 
     public static int Main(string[] args)
     {
@@ -18,6 +19,7 @@ public static class Program
             }
             EngineLoop.ApplicationQuit();
         }
+        Console.WriteLine("Player: quit after " + frames + " frames in scene " + SceneManager.GetActiveScene().name);
         return 0;
     }
 }
