@@ -1,6 +1,7 @@
 // Stand-in for the game's server (not the server): a plain HTTP listener at the serverUrl of each
-// Resources/Environments setting (this machine) that answers the requests the game makes at start - versions, the bundle list (the folders of Resources/Bundles),
-// device login - each as {"status": "ok", "ts": ms, "data": ...}; any other path is 404.
+// Resources/Environments setting (this machine) that answers the requests the game makes at start -
+// versions, the bundle list (the folders of Resources/Bundles), device login - each as
+// {"status": "ok", "ts": ms, "data": ...}; any other path is 404.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,34 +14,43 @@ using Newtonsoft.Json.Linq;
 
 public sealed class LocalGameServer : IDisposable
 {
-    private readonly HttpListener _listener = new HttpListener();
+    private readonly List<string> _urls;
     private readonly Dictionary<string, string> _accounts = new Dictionary<string, string>();
+    private HttpListener _listener;
+    private volatile bool _disposed;
 
     public LocalGameServer()
     {
-        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "Environments"), "*.json"))
-        {
-            string url = (string)JObject.Parse(File.ReadAllText(file))["serverUrl"];
-            if (!_listener.Prefixes.Contains(url))
-            {
-                _listener.Prefixes.Add(url);
-            }
-        }
+        _urls = Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "Environments"), "*.json")
+            .Select(file => (string)JObject.Parse(File.ReadAllText(file))["serverUrl"]).Distinct().ToList();
+        bool listening = TryListen();
+        Task.Run(() => Serve(listening));
+    }
+
+    private bool TryListen()
+    {
+        _listener = new HttpListener();
+        _urls.ForEach(_listener.Prefixes.Add);
         try
         {
             _listener.Start();
+            return true;
         }
         catch (HttpListenerException)
         {
-            // Another player on this machine already serves the address.
-            return;
+            return false;
         }
-        Task.Run(Serve);
     }
 
-    private async Task Serve()
+    private async Task Serve(bool listening)
     {
-        while (_listener.IsListening)
+        // Another player on this machine may hold the address: it is taken over once free.
+        while (!listening && !_disposed)
+        {
+            await Task.Delay(100);
+            listening = !_disposed && TryListen();
+        }
+        while (!_disposed && _listener.IsListening)
         {
             HttpListenerContext context;
             try
@@ -87,5 +97,9 @@ public sealed class LocalGameServer : IDisposable
         return null;
     }
 
-    public void Dispose() => _listener.Close();
+    public void Dispose()
+    {
+        _disposed = true;
+        _listener.Close();
+    }
 }
