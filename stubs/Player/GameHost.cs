@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -36,6 +37,7 @@ public sealed class GameHost : IDisposable
         Assembly.Load("Game");
         _server = new LocalGameServer();
         SceneManager.OnSceneBuilding += Build;
+        AndroidJavaObject.OnCall += AcceptNativeDialog;
         SceneManager.LoadScene(FirstScene);
     }
 
@@ -71,8 +73,21 @@ public sealed class GameHost : IDisposable
         }
     }
 
+    // The device's user accepts a native dialog the game shows: its first button.
+    private static void AcceptNativeDialog(string className, string methodName, object[] args)
+    {
+        if (methodName == "showDialog")
+        {
+            foreach (AndroidJavaProxy callback in args.OfType<AndroidJavaProxy>())
+            {
+                callback.Invoke("onFirstButtonClick", new object[0]);
+            }
+        }
+    }
+
     public void Dispose()
     {
+        AndroidJavaObject.OnCall -= AcceptNativeDialog;
         SceneManager.OnSceneBuilding -= Build;
         _server.Dispose();
     }

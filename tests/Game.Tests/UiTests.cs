@@ -1,0 +1,257 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Assets.Scripts.Core;
+using Match3Engine.FUE;
+using UnityEngine;
+using Xunit;
+
+public class UiTests
+{
+    // The menu scene's objects: the bootstrapper's Awake registers the dialog manager (its Start,
+    // the game load, is kept from running), the loader registers the dialogs, the game controller
+    // is there before the UI root preloads its windows (which look it up); the save is a new one.
+    private static IDialogManager Boot()
+    {
+        EngineLoop.Reset();
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
+        var bootstrapper = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/MenuScene/MainBootstrapper"));
+        bootstrapper.GetComponent<MainBootstrapper>().enabled = false;
+        ResourceLocator.RegisterDialogs(Resources.Load<DialogDataBase>(DialogDataBase.NAME));
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/MenuScene/GameController"));
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/MenuScene/UIMain"));
+        StorageController.Instance.SavesData = new SavesData();
+        StorageController.Instance.SavesData.Fix();
+        Language.SwitchLanguage(LanguageCode.EN);
+        EngineLoop.Step(EngineLoop.DefaultStep);
+        return ManagerLocator.Get<IDialogManager>();
+    }
+
+    [Fact]
+    public void StartingALevelShowsTheLoadingScreenWithAHintUntilTheLevelSceneIsIn()
+    {
+        Boot();
+        var screen = UIMainController.Instance.GetWindow<UISceneLoadingScreen>(UIConstants.WINDOW_SCENE_LOADING_SCREEN);
+
+        SceneLoader.Instance.TryStartMatch3();
+        Assert.True(screen.IsWindowVisible());
+        Assert.Single(screen.Hints, x => x.activeSelf);
+        EngineLoop.Run(3);
+        Assert.Equal(GameConstants.MATCH3_SCENE, SceneLoader.Instance.CurrentSceneName);
+        Assert.True(GameController.Instance.isMatch3Mode);
+        Assert.True(screen.IsWindowCompletelyClosed());
+        EngineLoop.Run(40);
+
+        Assert.DoesNotContain(screen.Hints, x => x.activeSelf);
+    }
+
+    [Fact]
+    public void MailPopupShowsTheMailAndReportsItsButtonOnce()
+    {
+        Boot();
+        var mail = new Mail("welcome");
+        mail.ReadXml(System.Xml.XmlReader.Create(new StringReader(
+            "<mail name=\"welcome\" prefabName=\"MailPopup\" titleTextKey=\"Mail.Welcome.Title\" mailTextKey=\"Mail.Welcome\">" +
+            "<reward type=\"booster\" booster=\"BoosterSwap\" amount=\"1\"/></mail>")));
+        var results = new List<PopupCallbackType>();
+        StorageController.Instance.SavesData.SetUserInput("name", "Alice");
+
+        var popup = new MailSystem().AddMailAndOpen(mail, x => results.Add(x.CallbackType));
+        Assert.True(popup.IsWindowCompletelyOpen() && popup.gameObject.activeSelf);
+        Assert.Equal("Welcome to the garden!", popup.titleTextElement.text);
+        Assert.Equal(new[] { "Hello, Alice! Here is a gift to start with.", "" }, popup.textElements.Select(x => x.text));
+        Assert.Equal("Ok", popup.buttonTextElement.text);
+
+        popup.OnContinueButtonClick();
+        popup.OnContinueButtonClick();
+        popup.CloseWindow();
+
+        Assert.Equal(new[] { PopupCallbackType.Accepted }, results);
+        Assert.True(popup.IsWindowCompletelyClosed() && !popup.gameObject.activeSelf);
+        Assert.Same(popup, new MailSystem().AddMailAndOpen(mail, null));
+    }
+
+    [Fact]
+    public void TutorialShowsItsStagesAndClosesWhenTheLastOneEnds()
+    {
+        var dialogs = Boot();
+        var fue = new FUEController();
+
+        Assert.True(fue.TryShowFUEConditionsByName("infinite_lives", false, new InfiniteLivesFUEParams { Minutes = 90 }));
+        var dialog = (GameFUEDialog)dialogs.GetDialogByName<BaseDialog>("GameFUEDialog");
+        var stages = dialog.GetComponentInChildren<UIFUEInfiniteLives>().stages;
+        Assert.True(dialog.IsOpened && UIMainController.Instance.BlockEscapeButton);
+        Assert.True(stages[0].root.activeSelf && !stages[1].root.activeSelf);
+        Assert.Equal("Infinite lives for 90 minutes!", dialog.textElement.text);
+        Assert.False(fue.TryShowFUEConditionsByName("infinite_lives"));
+        Assert.False(fue.TryShowFUEConditionsByName("no_such_tutorial"));
+
+        dialog.OnPopupClick();
+        Assert.True(!stages[0].root.activeSelf && stages[1].root.activeSelf);
+        EngineLoop.Run(60, 0.05f);
+        Assert.True(dialog.IsOpened);
+        EngineLoop.Run(30, 0.05f);
+
+        Assert.False(UIMainController.Instance.BlockEscapeButton);
+        Assert.False(dialogs.HasOpenedDialogs());
+        Assert.True(dialog == null);
+    }
+
+    [Fact]
+    public void ScheduledTutorialsShowInTheGardenWhileBoosterOnesWaitForTheLevelWindow()
+    {
+        var dialogs = Boot();
+        var fue = new FUEController();
+        string booster = fue.GetUnlockBoosterFUEKey(BoosterType.Swap);
+        fue.ScheduleFUE("infinite_lives");
+        fue.ScheduleFUE(booster);
+        fue.ScheduleFUE("infinite_lives");
+
+        fue.ShowGardenSceneFUE();
+
+        Assert.NotNull(dialogs.GetDialogByName<BaseDialog>(UIConstants.DIALOG_GAME_FUE));
+        Assert.Equal(new[] { booster }, StorageController.Instance.SavesData.ScheduledFUEs);
+        Assert.True(fue.IsBoosterFUEScheduled(out string name) && name == booster);
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void Match3TutorialStepShowsWaitsForATapOrItsTimeAndGivesTheBoardBack(bool tap)
+    {
+        Match3Tests.StartLevel(1);
+        var player = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Match3/FUEPlayer")).GetComponent<Match3FUEPlayer>();
+        var mechanic = ResourceManager.GetResource<FUESettings>(GameConstants.PATH_TO_FUE_SETTINGS).GetFUE(1, Match3Engine.Match3Type.Default, "").GetMechanic(Match3Engine.Match3Type.Default, "", 1);
+        var hud = ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController");
+
+        player.Play(mechanic);
+        EngineLoop.Run(30);
+        Assert.Same(player, FUEController.fueInProgress);
+        Assert.True(player.popup.panel.gameObject.activeSelf && player.popup.circleMask.gameObject.activeSelf);
+        Assert.Equal("Collect these to win the level!", player.popup.textElement.text);
+        Assert.False(hud.PauseButton.interactable);
+
+        EngineLoop.Run(15, 1f);
+        Assert.Same(player, FUEController.fueInProgress);
+        if (tap)
+            player.popup.OnPopupClick();
+        EngineLoop.Run(tap ? 3 : 6, 1f);
+
+        Assert.True(FUEController.fueInProgress == null);
+        Assert.False(player.popup.panel.gameObject.activeSelf || player.popup.circleMask.gameObject.activeSelf);
+        Assert.True(hud.PauseButton.interactable);
+    }
+
+    [Fact]
+    public void QueuedDialogsOpenOneAtATimeAndReportHowTheyClosed()
+    {
+        var dialogs = Boot();
+        var results = new List<string>();
+
+        dialogs.OpenInQueue<BaseDialog>("GameInfoDialog", x => results.Add("info " + x.CallbackType), "Levels_restriction_popup", false);
+        dialogs.OpenInQueue<BaseDialog>(UIConstants.DIALOG_THANKS_FOR_PURCHASE, x => results.Add("thanks " + x.CallbackType));
+        dialogs.OpenInQueue<BaseDialog>(UIConstants.DIALOG_THANKS_FOR_PURCHASE, x => results.Add("again " + x.CallbackType));
+        dialogs.Open<BaseDialog>("GameInfoDialog", x => results.Add("twice " + x.CallbackType));
+        Assert.Equal(new[] { "GameInfoDialog" }, dialogs.GetDialogs().Select(x => x.nameId));
+
+        dialogs.StopShowQueue = true;
+        dialogs.GetLastDialog().OnAcceptButtonClick();
+        Assert.False(dialogs.HasOpenedDialogs());
+        dialogs.StopShowQueue = false;
+        dialogs.OpenNextDialogInQueue();
+        var thanks = dialogs.GetLastDialog();
+        Assert.Equal(UIConstants.DIALOG_THANKS_FOR_PURCHASE, thanks.nameId);
+        dialogs.Close<ThankForPurchaseDialog>();
+        EngineLoop.Run(30);
+
+        Assert.Equal("info Accepted", results[0]);
+        Assert.Equal(new[] { "info", "thanks" }, results.Select(x => x.Split(' ')[0]).Distinct());
+        Assert.False(dialogs.HasOpenedDialogs());
+        Assert.True(thanks == null);
+        Assert.Throws<NotImplementedException>(() => dialogs.Open<BaseDialog>("NoSuchDialog"));
+    }
+
+    [Fact]
+    public void AcceptingADialogCanCloseAllTheOthers()
+    {
+        var dialogs = Boot();
+        var closed = new List<string>();
+        dialogs.Open<BaseDialog>("GameInfoDialog", x => closed.Add("info " + x.CallbackType));
+        dialogs.Open<BaseDialog>(UIConstants.DIALOG_THANKS_FOR_PURCHASE, res =>
+        {
+            if (res.CallbackType == PopupCallbackType.Accepted)
+                dialogs.CloseAllOpenedDialogs(() => closed.Add("all"));
+        });
+
+        dialogs.GetLastDialog().OnAcceptButtonClick();
+
+        Assert.Equal(new[] { "info None", "all" }, closed);
+        Assert.False(dialogs.HasOpenedDialogs());
+    }
+
+    [Fact]
+    public void BackKeyInTheGardenAsksToQuitAndClosesTheLastDialog()
+    {
+        var dialogs = Boot();
+        SceneLoader.Instance.Load(GameConstants.GARDEN_SCENE, null, false);
+        EngineLoop.Run(3);
+
+        PressBack();
+        var quit = dialogs.GetDialogByName<BaseDialog>(UIConstants.DIALOG_QUIT_GAME);
+        Assert.True(quit.IsOpened);
+        PressBack();
+        Assert.False(quit.IsOpened);
+
+        new FUEController().TryShowFUEConditionsByName("infinite_lives", true);
+        PressBack();
+        Assert.True(dialogs.GetLastDialog().IsOpened);
+    }
+
+    private static void PressBack()
+    {
+        Input.SetKey(KeyCode.Escape, true);
+        EngineLoop.Step(EngineLoop.DefaultStep);
+        Input.SetKey(KeyCode.Escape, false);
+        EngineLoop.Step(EngineLoop.DefaultStep);
+    }
+
+    [Fact]
+    public void BadgesFollowTheSaveFlagsAndParentsShowAnyAvailableChild()
+    {
+        Boot();
+        var game = GameController.Instance;
+        game.UINotifications = new UINotificationsController();
+        game.UINotifications.Init();
+        var progress = StorageController.Instance.SavesData.Progress;
+        progress.UINotifications = 0;
+        progress.AddUInotificationFlags(UINotificationsFlags.NewQuest);
+
+        var quests = Badge(UIConstants.UI_NOTIFICATION_KEY_QUESTS);
+        var journal = Badge(UIConstants.UI_NOTIFICATION_KEY_JOURNAL);
+        var wardrobe = Badge(UIConstants.UI_NOTIFICATION_KEY_WARDROBE);
+        Assert.True(quests.Item2.activeSelf && journal.Item2.activeSelf);
+        Assert.False(wardrobe.Item2.activeSelf);
+
+        quests.Item1.ViewNotifier();
+        journal.Item1.UpdateGameObject();
+        Assert.False(progress.CheckUINotificationFlags(UINotificationsFlags.NewQuest));
+        Assert.False(quests.Item2.activeSelf || journal.Item2.activeSelf);
+    }
+
+    // A badge as a menu item holds it: the notification component and the mark it turns on.
+    private static Tuple<UINotification, GameObject> Badge(string key)
+    {
+        var go = new GameObject(key);
+        go.SetActive(false);
+        var mark = new GameObject("Mark");
+        mark.SetActive(false);
+        mark.transform.SetParent(go.transform);
+        var badge = go.AddComponent<UINotification>();
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        typeof(UINotification).GetField("_notifierId", flags).SetValue(badge, key);
+        typeof(UINotification).GetField("_notifierGameObject", flags).SetValue(badge, mark);
+        go.SetActive(true);
+        return Tuple.Create(badge, mark);
+    }
+}
