@@ -1,0 +1,387 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Assets.Scripts.Core;
+using GameUtils;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+/// <summary>
+/// The game as MenuScene and GardenScene hold it, built by GameController.Reset over a save in a
+/// fresh GAME_DATA_PATH, with the settings bundle loaded as the game loader loads it.
+/// </summary>
+internal static class EconomyWorld
+{
+    public static GameController Start(string dataPath = null)
+    {
+        EngineLoop.Reset();
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath ?? Directory.CreateTempSubdirectory().FullName);
+        // The save cache lives in a plain static, which the engine's Reset does not clear.
+        typeof(GlobalStorageController).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        ManagerLocator.Register<IDialogManager>(new DialogManager(new GameObject("Dialogs").transform));
+        ResourceLocator.RegisterFromResDialogs(Resources.Load<DialogDataBase>("DialogsFromResources"));
+        ResourceLocator.RegisterDialogs(Resources.Load<DialogDataBase>("DialogDataBase"));
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/MenuScene/GameController"));
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/MenuScene/UIMain"));
+        foreach (string root in new[] { "Locations", "MainCamera", "Characters" })
+        {
+            GameObject go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/GardenScene/" + root));
+            go.name = root;
+            go.tag = root == "MainCamera" ? "MainCamera" : root == "Characters" ? "CharTag" : go.tag;
+        }
+        AssetBundlesLoader.Instance.LoadAssetBundle("settings", false, null, default);
+        EngineLoop.Step(EngineLoop.DefaultStep);
+        GameController gc = GameController.Instance;
+        try
+        {
+            gc.Reset();
+        }
+        catch (ArgumentException e) when (e.StackTrace.Contains(nameof(WPController)))
+        {
+            // The garden's waypoint prefab is not in the data: Reset stops at the waypoints unit,
+            // after every unit the economy uses.
+            typeof(GameController).GetProperty("GameStarted").SetValue(gc, true);
+        }
+        return gc;
+    }
+
+    public static ProgressData Progress => StorageController.Instance.Progress;
+
+    /// <summary>
+    /// Dialogs the economy opens whose prefabs come from bundles the data lacks, as plain dialogs
+    /// that only open and close.
+    /// </summary>
+    public static void AddPlainDialogs(bool fromRes, params string[] names)
+    {
+        DialogDataBase db = fromRes ? ResourceLocator.DialogFromResSO : ResourceLocator.DialogDataBaseSO;
+        foreach (string name in names)
+        {
+            var prefab = new GameObject(name);
+            prefab.SetActive(false);
+            var reference = ScriptableObject.CreateInstance<Dialog.ReferenceSO.DirectReferenceDialog>();
+            reference.name = name;
+            reference.asset = prefab.AddComponent<WaitBackgroundDialog>();
+            reference.asset.nameId = name;
+            db.dialogs.Add(reference);
+        }
+    }
+}
+
+public class EconomyTests
+{
+    [Fact]
+    public void RewardsListFromJsonGrantsEachReward()
+    {
+        GameController gc = EconomyWorld.Start();
+        EconomyWorld.Progress.Hearts = 1;
+        var json = SimpleJSON.JSONNode.Parse("[{\"id\":\"coins\",\"amount\":300},{\"id\":\"boosterswap\",\"amount\":2},{\"id\":\"livesrefill\",\"amount\":1}]").AsArray;
+
+        var rewards = new RewardsList(json);
+        rewards.ReceiveAllRewards();
+
+        Assert.Equal(300, EconomyWorld.Progress.Coins);
+        Assert.Equal(2, gc.GetBoosterCount(BoosterType.Swap));
+        Assert.Equal(ResourceManager.GetGameSettings().maxHearts, gc.GetHearts());
+        Assert.Equal(300 + 2 * ResourceManager.GetGameSettings().GetBoosterPrice(BoosterType.Swap), rewards.GetTotalCoinsValue());
+    }
+
+    [Theory]
+    [InlineData(1200, true)]
+    [InlineData(1199, false)]
+    public void BoostersAreBoughtOnlyWithEnoughCoins(int coins, bool bought)
+    {
+        GameController gc = EconomyWorld.Start();
+        int price = ResourceManager.GetGameSettings().GetBoosterPrice(BoosterType.Broom);
+        Assert.Equal(600, price);
+        EconomyWorld.Progress.Coins = coins;
+
+        Assert.Equal(bought, gc.TryBuyBoosters(BoosterType.Broom, 2));
+
+        Assert.Equal(bought ? coins - 2 * price : coins, EconomyWorld.Progress.Coins);
+        Assert.Equal(bought ? 2 : 0, gc.GetBoosterCount(BoosterType.Broom));
+        Assert.Equal(bought ? 2 : 0, gc.GameResources.GetBoughtBoosters().TryGetValue(BoosterType.Broom, out int n) ? n : 0);
+        Assert.Equal(bought, gc.UseBooster(BoosterType.Broom));
+    }
+
+    [Fact]
+    public void LostHeartsRefillOneEachRecoveryTimeUpToTheCap()
+    {
+        GameController gc = EconomyWorld.Start();
+        GameSettings settings = ResourceManager.GetGameSettings();
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.True(gc.TrySubstractHeart("test"));
+        }
+        EngineLoop.Step(1f);
+        Assert.Equal(2, gc.GetHearts());
+        Assert.True(gc.IsWaitingForNextHeart(out int fullAt));
+        int now = DateTimeUtils.GetCurrentTime();
+        Assert.InRange(gc.GetHeartRecoveryTimeLeft(), settings.heartRecoveryTime - 2, settings.heartRecoveryTime);
+        Assert.InRange(fullAt - now, 3 * settings.heartRecoveryTime - 2, 3 * settings.heartRecoveryTime);
+
+        // An absence of a bit more than two recovery times: two hearts, the third still running.
+        EconomyWorld.Progress.NextHeartRecoveryTime = now - settings.heartRecoveryTime - 10;
+        EngineLoop.Step(1f);
+        Assert.Equal(4, gc.GetHearts());
+        Assert.InRange(gc.GetHeartRecoveryTimeLeft(), settings.heartRecoveryTime - 12, settings.heartRecoveryTime - 8);
+
+        EconomyWorld.Progress.NextHeartRecoveryTime = now - 10 * settings.heartRecoveryTime;
+        EngineLoop.Step(1f);
+        Assert.Equal(settings.maxHearts, gc.GetHearts());
+        Assert.False(gc.IsWaitingForNextHeart(out _));
+
+        // A recovery time beyond the longest wait is pulled back to it.
+        gc.TrySubstractHeart();
+        EngineLoop.Step(1f);
+        EconomyWorld.Progress.NextHeartRecoveryTime = now + 10 * settings.maxHeartRecoveryTime;
+        EngineLoop.Step(1f);
+        Assert.InRange(gc.GetHeartRecoveryTimeLeft(), settings.maxHeartRecoveryTime - 2, settings.maxHeartRecoveryTime);
+    }
+
+    [Fact]
+    public void HeartsAreCappedAndUnlimitedLivesKeepThem()
+    {
+        GameController gc = EconomyWorld.Start();
+        EconomyWorld.Progress.Hearts = 3;
+        BaseReward.CreateRewardByType(RewardType.OneLiveRefill, 4).ReceiveReward();
+        Assert.Equal(ResourceManager.GetGameSettings().maxHearts, gc.GetHearts());
+
+        EconomyWorld.Progress.Hearts = 0;
+        Assert.False(gc.TrySubstractHeart());
+        BaseReward.CreateRewardByType(RewardType.InfiniteLives, 2).ReceiveReward();
+        Assert.Equal(5, gc.GetHearts());
+        Assert.Equal(120, gc.GetTimeLeftNotLoseHearts());
+        Assert.False(gc.TrySubstractHeart());
+        Assert.Equal(5, gc.GetHearts());
+
+        EngineLoop.Run(130, 1.01f);
+        Assert.Equal(0, gc.GetTimeLeftNotLoseHearts());
+        Assert.True(gc.TrySubstractHeart());
+        Assert.Equal(4, gc.GetHearts());
+    }
+
+    /// <summary>
+    /// The store as GameController.FullReset starts it, with the products of the game's data.
+    /// </summary>
+    private static IAPProduct StoreProduct(string key)
+    {
+        IapController.CreateInstance(true);
+        IapController iap = IapController.Instance;
+        iap.ReadAdditionalProductsData();
+        GameController.Instance.SpecialOffers = new SpecialOffersController();
+        iap.InitializePaymentSystem();
+        Assert.True(iap.IsInitialized());
+        IAPProduct product = iap.ProductsStorage.GetItemByProductKey(key);
+        Assert.Contains(product, iap.GetAvaliableProducts());
+        return product;
+    }
+
+    [Fact]
+    public void UnpaidPurchaseGrantsNothing()
+    {
+        EconomyWorld.Start();
+        IAPProduct product = StoreProduct("coins_pack_1");
+        TXN_RESULT? result = null;
+
+        IapController.Instance.BuyProductID(product, (p, r, key, id) => result = r);
+        EngineLoop.Run(3);
+
+        Assert.Equal(TXN_RESULT.Error, result);
+        Assert.Equal(0, EconomyWorld.Progress.Coins);
+        Assert.False(StorageController.Instance.IAPHistory.IsDepositor());
+    }
+
+    [Fact]
+    public void PaidPurchaseIsGrantedOnlyOnceTheServerAcceptsIt()
+    {
+        EconomyWorld.Start();
+        EconomyWorld.AddPlainDialogs(true, "SuccessDialog");
+        IAPProduct product = StoreProduct("coins_pack_2");
+        UnityPurchasing.StandInPurchaseReceipt =
+            "{\"Store\":\"GooglePlay\",\"TransactionID\":\"t1\",\"Payload\":\"{\\\"json\\\":\\\"{\\\\\\\"orderId\\\\\\\":\\\\\\\"o1\\\\\\\"}\\\",\\\"signature\\\":\\\"s\\\"}\"}";
+        TXN_RESULT? result = null;
+
+        IapController.Instance.BuyProductID(product, (p, r, key, id) => result = r);
+        EngineLoop.Run(30);
+
+        // No game server validates it here, so the purchase stays pending and nothing is granted.
+        Assert.Equal(TXN_RESULT.Pending, result);
+        Assert.Equal(0, EconomyWorld.Progress.Coins);
+        Assert.False(StorageController.Instance.IAPHistory.IsDepositor());
+
+        // What the store flow does once the server accepts it.
+        IapController.Instance.OnProductPurchased(product, new MetaData());
+        Assert.Equal(TXN_RESULT.Authorized, result);
+        Assert.Equal(6000, EconomyWorld.Progress.Coins);
+        Assert.True(StorageController.Instance.IAPHistory.IsDepositor());
+        Assert.Equal(5, StorageController.Instance.IAPHistory.GetTotalMoneySpentCeil());
+    }
+
+    [Fact]
+    public void ShownAdRewardsUntilTheLocationCapIsReached()
+    {
+        GameController gc = EconomyWorld.Start();
+        EconomyWorld.AddPlainDialogs(false, "RewardReceivedDialog");
+        // The game's audio object, which ads mute (no scene of the data holds it yet).
+        var audio = new GameObject("AudioManager");
+        var ambient = audio.AddComponent<AmbientSoundPlayerController>();
+        ambient.player1 = new AmbientSoundPlayerController.AmbientSoundPlayer { source = audio.AddComponent<AudioSource>() };
+        ambient.player2 = new AmbientSoundPlayerController.AmbientSoundPlayer { source = audio.AddComponent<AudioSource>() };
+        AudioManager am = audio.AddComponent<AudioManager>();
+        am.gameMusic = am.uiAudioSource = am.uiAudioSourceWithPitch = audio.AddComponent<AudioSource>();
+        am.ambientPlayers = ambient;
+        // As GameController.FullReset adds it: the units of the local ads settings load on reset.
+        gc.Ads = new AdsController();
+        gc.Ads.OnGameReset();
+        Assert.True(gc.Ads.IsAdAvailable(AdLocation.Default, out AdUnit unit));
+
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.True(gc.Ads.IsAdAvailable(AdLocation.Default, out _));
+            gc.Ads.ShowAd(unit, AdLocation.Default);
+            EngineLoop.Run(2);
+        }
+
+        Assert.Equal(75, EconomyWorld.Progress.Coins);
+        Assert.Equal(3, EconomyWorld.Progress.AdsViews);
+        Assert.False(gc.Ads.IsAdAvailable(AdLocation.Default, out _));
+        Assert.True(gc.Ads.IsAdWaiting(AdLocation.Default, out _));
+        Assert.InRange(unit.GetAdUnitLocation(AdLocation.Default).TimeLeft, 60 * 60 - 5, 60 * 60);
+
+        // The lives ad is offered only with no hearts left, and gives one.
+        Assert.False(gc.Ads.ShouldDisplay(AdLocation.NoLives));
+        EconomyWorld.Progress.Hearts = 0;
+        Assert.True(gc.Ads.ShouldDisplay(AdLocation.NoLives));
+        Assert.True(gc.Ads.IsAdAvailable(AdLocation.NoLives, out AdUnit lives));
+        gc.Ads.ShowAd(lives, AdLocation.NoLives);
+        EngineLoop.Run(2);
+        Assert.Equal(1, gc.GetHearts());
+        Assert.Equal(75, EconomyWorld.Progress.Coins);
+        Assert.True(gc.Ads.AdViewForLivesBeforeLevel);
+    }
+
+    [Fact]
+    public void MailIsClaimedOnceForItsRewards()
+    {
+        GameController gc = EconomyWorld.Start();
+        Mail mail = gc.MailSystem.GetMailById("welcome");
+
+        gc.MailSystem.ClaimMail(mail);
+        Assert.Equal(0, EconomyWorld.Progress.Coins);
+
+        gc.MailSystem.AddMail(mail.Id);
+        gc.MailSystem.ClaimMail(mail);
+        gc.MailSystem.ClaimMail(mail);
+
+        Assert.Equal(150, EconomyWorld.Progress.Coins);
+        Assert.Equal(1, gc.GetBoosterCount(BoosterType.Swap));
+        Assert.Empty(gc.MailSystem.GetMailIds());
+    }
+
+    [Fact]
+    public void DailyBonusGrantsOnceADayAndMissedDaysSetTheStreakBack()
+    {
+        GameController gc = EconomyWorld.Start();
+        using (new LocalGameServer())
+        {
+            // The bonus is given only on the server's clock.
+            bool answered = false;
+            GameServer.Instance.TryLogin(() => answered = true);
+            for (int i = 0; i < 300 && !answered; i++)
+            {
+                System.Threading.Thread.Sleep(10);
+                EngineLoop.Step(EngineLoop.DefaultStep);
+            }
+        }
+        ProgressData progress = EconomyWorld.Progress;
+        DailyBonusController bonus = gc.DailyBonus;
+
+        // Two circles of three days: 50, 100, ... then 100, 200, ...
+        bonus.Initialize();
+        bonus.Initialize();
+        Assert.Equal((50, 1), (progress.Coins, progress.DailyBonusCounter));
+
+        progress.LastTimeUpdatedDailyBonus -= 86400;
+        bonus.Initialize();
+        Assert.Equal((150, 2), (progress.Coins, progress.DailyBonusCounter));
+
+        // One missed day goes back to the first day of the circle.
+        progress.DailyBonusCounter = 5;
+        progress.LastTimeUpdatedDailyBonus -= 2 * 86400;
+        bonus.Initialize();
+        Assert.Equal((250, 4), (progress.Coins, progress.DailyBonusCounter));
+
+        // More missed days, or the last day passed, start the streak over.
+        progress.LastTimeUpdatedDailyBonus -= 3 * 86400;
+        bonus.Initialize();
+        Assert.Equal((300, 1), (progress.Coins, progress.DailyBonusCounter));
+        progress.DailyBonusCounter = 6;
+        progress.LastTimeUpdatedDailyBonus -= 86400;
+        bonus.Initialize();
+        Assert.Equal((350, 1), (progress.Coins, progress.DailyBonusCounter));
+    }
+
+    [Fact]
+    public void TournamentScoreStaysPendingAndSavedUntilTheServerTakesIt()
+    {
+        string dir = Directory.CreateTempSubdirectory().FullName;
+        GameController gc = EconomyWorld.Start(dir);
+        var tournaments = Assert.IsType<Match3TournamentsController>(gc.M3Tournaments);
+        tournaments.UpdateTournaments(new System.Collections.Generic.List<M3Tournaments.M3TournamentDTO>
+        {
+            new M3Tournaments.M3TournamentDTO { m3TourId = "d1", m3TourType = M3Tournaments.M3TournamentType.Day, status = M3Tournaments.M3TournamentStatus.Progress, score = 100, endTime = DateTimeUtils.GetCurrentTime() + 3600 }
+        });
+
+        tournaments.PostScore(50);
+        EngineLoop.Run(10);
+        Assert.Equal(150, tournaments.GetActualScoreByType(M3Tournaments.M3TournamentType.Day));
+        Assert.Equal(50, tournaments.GetActualScoreByType(M3Tournaments.M3TournamentType.Week));
+        StorageController.Instance.SaveAll();
+
+        gc = EconomyWorld.Start(dir);
+        Assert.Equal(150, gc.M3Tournaments.GetActualScoreByType(M3Tournaments.M3TournamentType.Day));
+    }
+
+    [Fact]
+    public void RouletteSpinsOnlyWithAFreeSpinAndGivesGiftSpinsUpToItsLimit()
+    {
+        GameController gc = EconomyWorld.Start();
+        Roulette wheel = gc.Roulette.GetRouletteById("wheel");
+
+        Assert.False(gc.Roulette.Spin(wheel, out _));
+        Assert.True(gc.Roulette.GetGiftSpin(wheel));
+        Assert.False(gc.Roulette.GetGiftSpin(wheel));
+        Assert.Equal(1, gc.Roulette.GetFreeSpinsCount(wheel));
+
+        Assert.True(gc.Roulette.Spin(wheel, out RouletteSector sector));
+        // The wheel's sectors give coins or boosters.
+        GameSettings settings = ResourceManager.GetGameSettings();
+        int received = EconomyWorld.Progress.Coins + gc.GetBoosterCount(BoosterType.Swap) * settings.GetBoosterPrice(BoosterType.Swap)
+            + gc.GetBoosterCount(BoosterType.Broom) * settings.GetBoosterPrice(BoosterType.Broom);
+        Assert.True(received > 0);
+        Assert.Equal(sector.GetRewardList().GetTotalCoinsValue(), received);
+        Assert.False(gc.Roulette.GetGiftSpin(wheel));
+        Assert.False(gc.Roulette.Spin(wheel, out _));
+    }
+
+    [Fact]
+    public void DailyChallengeIsCompletedByWinningItsLevelsInTurn()
+    {
+        GameController gc = EconomyWorld.Start();
+        DailyChallenge challenge = gc.DailyChallenges.GetCurrentPlayingChallenge();
+        Assert.Equal("dc_garden", challenge.Id);
+        Assert.True(challenge.IsAvailable());
+        Assert.Equal(new[] { 1, 2 }, challenge.GetMatch3Levels());
+
+        gc.DailyChallenges.OnLevelFinished();
+        Assert.Equal(DailyChallengeState.Progress, challenge.CurrentState);
+        Assert.Equal(new[] { 2 }, challenge.GetMatch3Levels(true));
+
+        gc.DailyChallenges.OnLevelFinished();
+        Assert.Equal(DailyChallengeState.Completed, challenge.CurrentState);
+        Assert.Equal(DailyChallengeAvailabilty.Completed, challenge.GetAvailability());
+        Assert.Equal(new[] { 2 }, challenge.GetRewardLevels());
+        Assert.Equal(300, challenge.GetRewardByLevelNumber(2).amount);
+    }
+}
