@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using Match3Engine.FUE;
 using Match3Level;
 using UnityEngine;
 
@@ -60,7 +61,7 @@ namespace Match3Engine
         {
             if (_balance == null)
                 _balance = ReadXml<LevelsBalance>(BalancePath);
-            var group = _balance?.groups == null ? null : System.Array.Find(_balance.groups, g => g.type == Match3Type && g.promoType == PromoType);
+            var group = _balance?.groups == null ? null : System.Array.Find(_balance.groups, g => g.type == Match3Type && (g.promoType ?? "") == (PromoType ?? ""));
             return group != null && level >= 1 && level <= group.levels.Length ? group.levels[level - 1] : null;
         }
 
@@ -109,7 +110,11 @@ namespace Match3Engine
             return GetLevelTasks(CurrentLevel);
         }
 
-        /// <summary>Builds the level's board and starts play.</summary>
+        /// <summary>
+        /// Builds the level's board and starts play, with the level's tutorial (FUESettings) over it
+        /// unless tutorials are off. Progress keeps no record of tutorials seen: a passed level (below
+        /// the type's current one) shows its tutorial again only when the mechanic plays always.
+        /// </summary>
         public void LoadLevel(int level)
         {
             var fd = GetFieldData(level);
@@ -125,6 +130,12 @@ namespace Match3Engine
             ChipSet.SetFruits(fd.fruits);
             FieldAssistant.Instance.CreateField(new Field(fd.width, fd.height), fd);
             SessionAssistant.Instance.StartSession(level, fd, currLevelBalance.steps > 0 ? currLevelBalance.steps : DefaultMoves);
+
+            var key = PromoType ?? "";
+            var fue = ResourceManager.GetResource<FUESettings>(GameConstants.PATH_TO_FUE_SETTINGS);
+            var mechanic = fue.disableFUE ? null : fue.GetFUE(level, Match3Type, key)?.GetMechanic(Match3Type, key, level);
+            if (mechanic && (mechanic.playAlways || level >= GameController.Instance.GetCurrentMatch3TypeByType(Match3Type).GetMatch3Level()))
+                Instantiate(ResourceManager.GetResource<Match3FUEPlayer>("Match3", "FUEPlayer"), HUDCanvas.transform).Play(mechanic);
         }
 
         public void LoadCurrLevel()

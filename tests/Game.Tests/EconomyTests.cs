@@ -223,14 +223,6 @@ public class EconomyTests
     {
         GameController gc = EconomyWorld.Start();
         EconomyWorld.AddPlainDialogs(false, "RewardReceivedDialog");
-        // The game's audio object, which ads mute (no scene of the data holds it yet).
-        var audio = new GameObject("AudioManager");
-        var ambient = audio.AddComponent<AmbientSoundPlayerController>();
-        ambient.player1 = new AmbientSoundPlayerController.AmbientSoundPlayer { source = audio.AddComponent<AudioSource>() };
-        ambient.player2 = new AmbientSoundPlayerController.AmbientSoundPlayer { source = audio.AddComponent<AudioSource>() };
-        AudioManager am = audio.AddComponent<AudioManager>();
-        am.gameMusic = am.uiAudioSource = am.uiAudioSourceWithPitch = audio.AddComponent<AudioSource>();
-        am.ambientPlayers = ambient;
         // As GameController.FullReset adds it: the units of the local ads settings load on reset.
         gc.Ads = new AdsController();
         gc.Ads.OnGameReset();
@@ -243,6 +235,8 @@ public class EconomyTests
             EngineLoop.Run(2);
         }
 
+        // Ads mute the scene's audio while they play; a closed one gives the sound back.
+        Assert.False(AudioManager.Instance.uiAudioSource.mute);
         Assert.Equal(75, EconomyWorld.Progress.Coins);
         Assert.Equal(3, EconomyWorld.Progress.AdsViews);
         Assert.False(gc.Ads.IsAdAvailable(AdLocation.Default, out _));

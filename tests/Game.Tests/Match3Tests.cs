@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using Core.InputModule.GameHandlers;
 using Match3Engine;
 using UnityEngine;
 using Xunit;
@@ -14,8 +13,9 @@ public class Match3Tests
     internal static readonly string[] Plain = { "230123", "012301", "230123", "012301", "230123", "012301" };
 
     // The bootstrapper's dialog manager, the game loader's dialog database, the menu scene's roots and
-    // the saves, then the level loader made as GameController makes it, loading a shipped level.
-    internal static FieldAssistant StartLevel(int level)
+    // the saves, then the level loader made as GameController makes it, loading a shipped level; a
+    // tutorial the level opens with is closed with a tap unless kept.
+    internal static FieldAssistant StartLevel(int level, bool keepTutorial = false)
     {
         EngineLoop.Reset();
         UnityEngine.Random.InitState(level);
@@ -34,6 +34,11 @@ public class Match3Tests
         Object.Instantiate(ResourceManager.GetResource<LevelLoadController>("Match3", "LevelLoadController"));
         LevelLoadController.Instance.LoadLevel(level);
         EngineLoop.Run(40);
+        if (!keepTutorial && FUEController.fueInProgress)
+        {
+            FUEController.fueInProgress.popup.OnPopupClick();
+            EngineLoop.Run(3);
+        }
         return FieldAssistant.Instance;
     }
 
@@ -73,14 +78,9 @@ public class Match3Tests
 
     internal static void Settle() => EngineLoop.Run(90);
 
-    // What a booster button does on a click once a booster is owned (the button's click sound needs
-    // an AudioManager, which no scene object gives yet).
-    private static void SelectBooster(BoosterType type, IHandlerVisitor visitor)
-    {
-        GameController.Instance.SelectBooster(type);
-        ControlAssistant.Instance.SetVisitor(visitor);
-        ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController").RefreshBoosterButtons();
-    }
+    // A player's tap on a booster button of the level's HUD: the button's click event, as wired in the HUD.
+    private static void TapBooster(Func<HUDController, BoosterButton> button) =>
+        button(ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController")).uiButton.buttonRef.onClick.Invoke();
 
     [Fact]
     public void DraggedSwapThatMatchesClearsRefillsCountsTheGoalAndSpendsAMove()
@@ -161,7 +161,7 @@ public class Match3Tests
         GameController.Instance.AddBooster(BoosterType.Broom, 1);
         var chip = ChipAt(2, 2);
 
-        SelectBooster(BoosterType.Broom, HammerHandlerVisitor.GetInstance());
+        TapBooster(h => h.HammerBoosterButton);
         Tap(2, 2);
         Settle();
 
@@ -181,7 +181,7 @@ public class Match3Tests
         Paint("....", "....", "....", "....", "....", "001023");
         var (a, b) = (ChipAt(2, 2), ChipAt(3, 2));
 
-        SelectBooster(BoosterType.Swap, SwapBoosterHandlerVisitor.GetInstance());
+        TapBooster(h => h.SwapBoosterButton);
         Drag(2, 2, 3, 2);
         Settle();
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Core;
-using Match3Engine.FUE;
 using UnityEngine;
 using Xunit;
 
@@ -120,15 +119,11 @@ public class UiTests
     [InlineData(false)]
     public void Match3TutorialStepShowsWaitsForATapOrItsTimeAndGivesTheBoardBack(bool tap)
     {
-        Match3Tests.StartLevel(1);
-        var player = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Match3/FUEPlayer")).GetComponent<Match3FUEPlayer>();
-        var mechanic = ResourceManager.GetResource<FUESettings>(GameConstants.PATH_TO_FUE_SETTINGS).GetFUE(1, Match3Engine.Match3Type.Default, "").GetMechanic(Match3Engine.Match3Type.Default, "", 1);
+        Match3Tests.StartLevel(1, keepTutorial: true);
+        var player = FUEController.fueInProgress;
         var hud = ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController");
 
-        player.Play(mechanic);
-        EngineLoop.Run(30);
-        Assert.Same(player, FUEController.fueInProgress);
-        Assert.True(player.popup.panel.gameObject.activeSelf && player.popup.circleMask.gameObject.activeSelf);
+        Assert.True(player && player.popup.panel.gameObject.activeSelf && player.popup.circleMask.gameObject.activeSelf);
         Assert.Equal("Collect these to win the level!", player.popup.textElement.text);
         Assert.False(hud.PauseButton.interactable);
 

@@ -39,6 +39,7 @@ namespace Match3Engine.FUE
             }
 
             popup.Hide();
+            SessionAssistant.logic.AnalyticsCollector.OnTutorCompleted(mechanic.name);
             FUEController.fueInProgress = null;
         }
     }

@@ -1,4 +1,5 @@
-// Stand-in for Unity (not the engine): UnityEngine.Events - UnityAction delegates and UnityEvent with runtime listeners.
+// Stand-in for Unity (not the engine): UnityEngine.Events - UnityAction delegates and UnityEvent with runtime listeners
+// and, on UnityEvent, the inspector's persistent calls (a target's method without arguments), called first as in Unity.
 using System;
 using System.Collections.Generic;
 
@@ -12,6 +13,7 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         private List<Delegate> _calls;
+        [SerializeField] private PersistentCallGroup m_PersistentCalls;
 
         protected void AddCall(Delegate call) => (_calls ??= new List<Delegate>()).Add(call);
 
@@ -19,13 +21,39 @@ namespace UnityEngine.Events
 
         // Listeners added while the event runs are called from the next Invoke, as in Unity.
         protected Delegate[] Calls() => _calls == null ? Array.Empty<Delegate>() : _calls.ToArray();
+
+        protected void InvokePersistent()
+        {
+            if (m_PersistentCalls?.m_Calls == null) return;
+            foreach (PersistentCall c in m_PersistentCalls.m_Calls)
+            {
+                ((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), c.m_Target, c.m_MethodName))();
+            }
+        }
+    }
+
+    [Serializable]
+    internal class PersistentCallGroup
+    {
+        public List<PersistentCall> m_Calls;
+    }
+
+    [Serializable]
+    internal class PersistentCall
+    {
+        public Object m_Target;
+        public string m_MethodName;
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => AddCall(call);
-        public void Invoke() { foreach (var c in Calls()) ((UnityAction)c)(); }
+        public void Invoke()
+        {
+            InvokePersistent();
+            foreach (var c in Calls()) ((UnityAction)c)();
+        }
     }
 
     [Serializable]
