@@ -28,6 +28,7 @@ public class Match3Manager : ScriptableObject, IMatch3Manager
             ProgressData progress = StorageController.Instance.Progress;
             progress.Match3Level++;
             progress.M3LevelReached = Mathf.Max(progress.M3LevelReached, progress.Match3Level);
+            MonoSingleton<GameController>.Instance.AddBoostersReward();
             return;
         }
         GetMatch3Data(_type, _promoType).level++;

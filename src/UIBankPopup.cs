@@ -48,6 +48,7 @@ public class UIBankPopup : UIPopupWindow
 
     public override void OpenWindow()
     {
+        MonoSingleton<GameController>.Instance.SpecialOffers?.InitBankOffers(Location());
         OpenInit();
         base.OpenWindow();
         BringToTheForeground();

@@ -80,6 +80,7 @@ namespace Match3Engine
             slots.Sort((a, b) => a.distance.CompareTo(b.distance));
 
             AudioAssistant.Instance.Shot(AudioFXData.CrushClipName);
+            SessionAssistant.logic.AnalyticsCollector?.OnBombsExploded(1);
             SessionAssistant.logic.CollectEnergy(Energy, this);
             if (GameController.Instance.IsUserReadyForTournaments())
                 SessionAssistant.logic.AddTournamentPoints(

@@ -31,7 +31,10 @@ namespace Match3Engine
                     prefab = Resources.Load<GameObject>(ContentPath + _type + "/" + itemName);
                 if (!prefab)
                     prefab = Resources.Load<GameObject>(ContentPath + itemName);
+                if (!prefab)
+                    return null;
                 content[itemName] = prefab;
+                AudioAssistant.Instance.LoadTilesSounds();
             }
 
             return prefab;

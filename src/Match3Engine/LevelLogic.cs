@@ -89,6 +89,8 @@ namespace Match3Engine
             foreach (var miniLogic in _miniLogics)
                 miniLogic.Initialize(fd);
 
+            foreach (var handler in _handlers)
+                EventManager.Instance.Unsubscribe(handler);
             _handlers.Clear();
             _handlers.Add(LevelLoadController.Instance.CurrSequenceLength > 0
                 ? new SequenceLevelFinishHandler()
@@ -98,12 +100,29 @@ namespace Match3Engine
                 if (handler is IMatch3TaskLogicHandler taskHandler)
                     _handlers.Add(taskHandler);
             }
+            if (GameController.HasInstance && GameController.Instance.SpecialEvents != null)
+                _handlers.AddRange(GameController.Instance.SpecialEvents.GetParts<Match3TaskLogicEventPart>());
 
             _handlers.Sort((a, b) => a.Prior.CompareTo(b.Prior));
             foreach (var handler in _handlers)
+            {
                 handler.Init(this);
+                EventManager.Instance.Subscribe(handler);
+            }
 
             AnalyticsCollector = new Match3LevelAnalyticsCollector(this);
+            foreach (var handler in _handlers)
+            {
+                handler.StartLevel();
+                StartCoroutine(handler.SetExtraBoosters());
+            }
+        }
+
+        /// <summary>The level's task handlers answer EventManager's calls only while it lasts.</summary>
+        private void OnDestroy()
+        {
+            foreach (var handler in _handlers)
+                EventManager.Instance.Unsubscribe(handler);
         }
 
         private void AddMiniLogic<T>(bool needed) where T : LevelMiniLogic
@@ -196,6 +215,8 @@ namespace Match3Engine
         public IEnumerator FinishLevelRoutine(bool skipBonus)
         {
             IsFinished = true;
+            foreach (var handler in _handlers)
+                handler.OnSendRewardsBeforeConvert();
             var session = SessionAssistant.Instance;
             var bonusBombs = 0;
             if (ConvertLeftMovesToPowerups && !skipBonus)

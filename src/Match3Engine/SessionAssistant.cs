@@ -260,6 +260,7 @@ namespace Match3Engine
                 bomb = "Bomb_R0";
 
             EventCount++;
+            logic?.AnalyticsCollector?.OnTilesCollected(slots.Count);
             foreach (var slot in slots)
                 slot.ProcessMatch(true, true);
 
