@@ -65,6 +65,7 @@ namespace Match3Engine
             MovementId = 0;
             _energy = 0;
             _firstMoveDone = false;
+            UpdateEnergyBar();
             ABLevelData = GameController.HasInstance ? GameController.Instance.AB?.GetABLevelData(levelNum) : null;
             ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController").ClearCollectPanel();
 
@@ -285,11 +286,20 @@ namespace Match3Engine
             _energy += count;
             AnalyticsCollector.OnEnergyCollected();
             OnCollectEnergy?.Invoke(count);
-            if (_energy < MaxEnergyForRainbow || IsFinished)
-                return;
+            if (_energy >= MaxEnergyForRainbow && !IsFinished)
+            {
+                _energy = 0;
+                FieldAssistant.Instance.ReplaceRandomChipToRainbow(RandomSlotForRainbowCondition);
+            }
+            UpdateEnergyBar();
+        }
 
-            _energy = 0;
-            FieldAssistant.Instance.ReplaceRandomChipToRainbow(RandomSlotForRainbowCondition);
+        /// <summary>The HUD's energy bar shows how far the energy is towards the next rainbow.</summary>
+        private void UpdateEnergyBar()
+        {
+            var energyBar = ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController").GetEnergyBar();
+            if (energyBar)
+                energyBar.Value = (float)_energy / MaxEnergyForRainbow;
         }
 
         /// <summary>Adds the points; they fly from the board to the HUD's counter.</summary>
