@@ -36,10 +36,12 @@ namespace Match3Engine
 
         public Match3LevelType Match3LevelType => new Match3LevelType { match3Type = Match3Type, key = PromoType };
 
-        /// <summary>Made once by the game and kept across scene loads, with the board under it.</summary>
+        /// <summary>Made once by the game and kept across scene loads, with the board under it; its
+        /// audio assistant preloads the level's sounds.</summary>
         protected override void Init()
         {
             DontDestroyOnLoad(gameObject);
+            match3GameObject.GetComponentInChildren<AudioAssistant>(true).LoadSouds();
         }
 
         /// <summary>Back to the plain levels after an event's levels.</summary>
