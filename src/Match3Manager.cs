@@ -120,7 +120,7 @@ public class Match3Manager : ScriptableObject, IMatch3Manager
 
     public void ShowStartWindow()
     {
-        ManagerLocator.Get<IDialogManager>().Open<Match3LevelDialog>(UIConstants.WINDOW_TASK_FOR_LEVEL_ADVANCED, null, WindowType.Default);
+        ManagerLocator.Get<IDialogManager>().GetStaticDialog<Match3LevelDialog>(UIConstants.DIALOG_TASK_FOR_LEVEL_ADVANCED).OpenWindow(WindowType.Default);
     }
 
     public void LoadCurrentLevel()

@@ -249,4 +249,34 @@ public class UiTests
         go.SetActive(true);
         return Tuple.Create(badge, mark);
     }
+
+    [Fact]
+    public void PlayInTheGardenShowsTheLevelWindowWhosePlayButtonStartsTheLevel()
+    {
+        GardenTests.StartGarden();
+        GardenTests.PlayWelcome();
+        var dialogs = ManagerLocator.Get<IDialogManager>();
+        // The journal the play button closes has no prefab yet: a bare closed one stands in.
+        var journal = new GameObject("JournalDialog", typeof(Animation)).AddComponent<JournalDialog>();
+        journal.nameId = UIConstants.DIALOG_JOURNAL;
+        var reference = ScriptableObject.CreateInstance<Dialog.ReferenceSO.DirectReferenceDialog>();
+        reference.name = journal.nameId;
+        reference.asset = journal;
+        reference.IsStatic = true;
+        ResourceLocator.DialogDataBaseSO.dialogs.Add(reference);
+        dialogs.ProccessDialogs();
+        int level = GameController.Instance.CurrentMatch3Getter.GetMatch3Level();
+
+        UIMainController.Instance.GetWindow<UIGameWindow>(UIConstants.WINDOW_GAME_UI).OnStartMatch3ButtonClick();
+        var window = dialogs.GetStaticDialog<Match3LevelDialog>(UIConstants.DIALOG_TASK_FOR_LEVEL_ADVANCED);
+        Assert.True(window.IsOpened);
+        Assert.Equal("Level " + level, window.transform.Find("Title").GetComponent<TMPro.TMP_Text>().text);
+        Assert.Equal(Match3Engine.LevelLoadController.Instance.GetLevelTasks(level).Count, window.transform.Find("Tasks").childCount);
+        window.transform.Find("Play").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        EngineLoop.Run(3);
+
+        Assert.False(window.IsOpened);
+        Assert.Equal(GameConstants.MATCH3_SCENE, SceneLoader.Instance.CurrentSceneName);
+        Assert.True(GameController.Instance.isMatch3Mode);
+    }
 }
