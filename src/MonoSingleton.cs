@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// One component per type: found in the scene or created on first use; Init runs once, from Awake.
+/// One component per type: found in the scene or created on first use (a created one outlives
+/// scene loads); Init runs once, from Awake.
 /// </summary>
 public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
 {
@@ -40,6 +41,7 @@ public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
             _instance = null;
         }
         var gameObject = new GameObject(typeof(T).Name);
+        DontDestroyOnLoad(gameObject);
         var instance = gameObject.AddComponent<T>();
         _instance = instance;
         return instance;

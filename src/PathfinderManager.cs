@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The scene's navigation object: one WaypointPathfinder a zone, in WaypointsZone order.
+/// The garden's navigation object: one WaypointPathfinder a zone, in WaypointsZone order. It
+/// outlives scene loads; the waypoint system hides it in the match-3 scene.
 /// </summary>
 public class PathfinderManager : MonoBehaviour
 {
@@ -12,6 +13,7 @@ public class PathfinderManager : MonoBehaviour
     private void Awake()
     {
         Instance = this;
+        DontDestroyOnLoad(gameObject);
         foreach (var pathfinder in waypointPathfinders)
         {
             pathfinder.Initialize();

@@ -58,7 +58,8 @@ public class SceneLoader : MonoSingleton<SceneLoader>
     }
 
     /// <summary>
-    /// Starts the current match-3 level; without lives the player is offered more instead.
+    /// Starts the current match-3 level once its scene is in; without lives the player is offered
+    /// more instead.
     /// </summary>
     public void TryStartMatch3()
     {
@@ -68,7 +69,7 @@ public class SceneLoader : MonoSingleton<SceneLoader>
             ManagerLocator.Get<IDialogManager>().Open<MoreLivesDialog>(UIConstants.DIALOG_MORE_LIVES);
             return;
         }
-        Load(GameConstants.MATCH3_SCENE, null);
+        Load(GameConstants.MATCH3_SCENE, () => game.CurrentMatch3Getter.LoadCurrentLevel());
     }
 
     public void LoadGardenScene()

@@ -30,7 +30,7 @@ public class UiTests
     [Fact]
     public void StartingALevelShowsTheLoadingScreenWithAHintUntilTheLevelSceneIsIn()
     {
-        Boot();
+        GardenTests.StartGarden();
         var screen = UIMainController.Instance.GetWindow<UISceneLoadingScreen>(UIConstants.WINDOW_SCENE_LOADING_SCREEN);
 
         SceneLoader.Instance.TryStartMatch3();
@@ -278,5 +278,7 @@ public class UiTests
         Assert.False(window.IsOpened);
         Assert.Equal(GameConstants.MATCH3_SCENE, SceneLoader.Instance.CurrentSceneName);
         Assert.True(GameController.Instance.isMatch3Mode);
+        Assert.True(Match3Engine.SessionAssistant.Instance.isPlaying);
+        Assert.Equal(level, Match3Engine.LevelLoadController.CurrentLevel);
     }
 }
