@@ -49,6 +49,8 @@ public class HUDController : BaseDialogAdvanced
 
     public void ShowHUD()
     {
+        if (!IsOpened)
+            Open();
         _hudRoot.SetActive(true);
         UpdateCoinsCount();
         UpdateStarsCount();

@@ -69,7 +69,11 @@ public class SceneLoader : MonoSingleton<SceneLoader>
             ManagerLocator.Get<IDialogManager>().Open<MoreLivesDialog>(UIConstants.DIALOG_MORE_LIVES);
             return;
         }
-        Load(GameConstants.MATCH3_SCENE, () => game.CurrentMatch3Getter.LoadCurrentLevel());
+        Load(GameConstants.MATCH3_SCENE, () =>
+        {
+            game.CurrentMatch3Getter.LoadCurrentLevel();
+            ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController").ShowHUD();
+        });
     }
 
     public void LoadGardenScene()

@@ -67,7 +67,10 @@ public class GardenTests
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath ?? NewDataPath());
         // A new process: the save storage (a plain static, holding its path and the last save) anew.
         typeof(GlobalStorageController).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        ManagerLocator.Register<IDialogManager>(new DialogManager(new GameObject("MainBootstrapper").transform));
+        // The bootstrapper holding the dialogs stays for the whole game, as its Awake has it.
+        var bootstrapper = new GameObject("MainBootstrapper");
+        UnityEngine.Object.DontDestroyOnLoad(bootstrapper);
+        ManagerLocator.Register<IDialogManager>(new DialogManager(bootstrapper.transform));
         ResourceLocator.RegisterFromResDialogs(Resources.Load<DialogDataBase>("DialogsFromResources"));
         Spawn("MenuScene", "GameController");
         Spawn("MenuScene", "UIMain");

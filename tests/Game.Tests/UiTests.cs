@@ -280,5 +280,10 @@ public class UiTests
         Assert.True(GameController.Instance.isMatch3Mode);
         Assert.True(Match3Engine.SessionAssistant.Instance.isPlaying);
         Assert.Equal(level, Match3Engine.LevelLoadController.CurrentLevel);
+        var hud = dialogs.GetStaticDialog<HUDController>("HUDController");
+        Assert.True(hud.IsOpened);
+        Assert.NotNull(hud.GetCollectPanelSlot(Match3Engine.LevelLoadController.Instance.GetLevelTasks(level).Keys.First()));
+        // Level 1's tutorial starts by pointing at that goal.
+        Assert.True(FUEController.fueInProgress.popup.panel.gameObject.activeInHierarchy);
     }
 }
