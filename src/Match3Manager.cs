@@ -61,12 +61,13 @@ public class Match3Manager : ScriptableObject, IMatch3Manager
     }
 
     /// <summary>
-    /// Credits the level's coins and keys (the HUD shows them through the completion dialog) and
+    /// Credits the level's coins and its key (one a won level, shown by the completion dialog) and
     /// moves on to the next level; the caller saves.
     /// </summary>
     public void CompleteMatch3Level(LevelFinishData data)
     {
         ICrossCurrencyManager currency = MonoSingleton<GameController>.Instance.CurrencyGetter;
+        data.addKeys = 1;
         currency.FindForCoins().AddCoins(data.coins, true, true, false);
         currency.FindForKeys().AddKeys(data.addKeys, true, false);
         ProgressData progress = StorageController.Instance.Progress;

@@ -1,0 +1,58 @@
+using Assets.Scripts.Quests;
+using UnityEngine;
+using Xunit;
+
+public class LevelLoopTests
+{
+    [Fact]
+    public void LevelPlayedFromTheGardenAndWonReturnsToTheGardenOneLevelOnWithItsReward()
+    {
+        new UiTests().PlayInTheGardenShowsTheLevelWindowWhosePlayButtonStartsTheLevel();
+        var game = GameController.Instance;
+        int level = Match3Engine.LevelLoadController.CurrentLevel;
+        var chapter = QuestSystem.Instance.GetCurrentChapter();
+        int coins = game.CurrencyGetter.GetCurrency(CrossCurrency.Coins), keys = game.GetStars();
+        FUEController.fueInProgress.popup.OnPopupClick();
+        EngineLoop.Run(3);
+        for (int i = 0; i < 4 && !Match3Engine.SessionAssistant.logic.IsFinished; i++)
+        {
+            Match3Tests.Paint(Match3Tests.Plain);
+            Match3Tests.Paint("....", "....", "....", "....", "....", "001023");
+            Match3Tests.Drag(2, 0, 3, 0);
+            Match3Tests.Settle();
+        }
+        EngineLoop.Run(600);
+        var complete = ManagerLocator.Get<IDialogManager>().GetDialogByName<BaseDialog>("CompleteLevelDialog");
+
+        // The garden's roots are built again when its scene loads, as on the way in.
+        var build = (System.Action<UnityEngine.SceneManagement.Scene>)System.Delegate.CreateDelegate(typeof(System.Action<UnityEngine.SceneManagement.Scene>),
+            typeof(GardenTests).GetMethod("BuildGarden", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static));
+        UnityEngine.SceneManagement.SceneManager.OnSceneBuilding += build;
+        try
+        {
+            complete.transform.Find("Continue").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            for (int i = 0; i < 100 && SceneLoader.Instance.CurrentSceneName != GameConstants.GARDEN_SCENE; i++)
+            {
+                EngineLoop.Step(0.1f);
+            }
+            EngineLoop.Run(5);
+        }
+        finally
+        {
+            UnityEngine.SceneManagement.SceneManager.OnSceneBuilding -= build;
+        }
+
+        Assert.Equal(GameConstants.GARDEN_SCENE, SceneLoader.Instance.CurrentSceneName);
+        Assert.False(game.isMatch3Mode);
+        Assert.False(Match3Engine.SessionAssistant.Instance.isPlaying);
+        Assert.Equal(level + 1, game.CurrentMatch3Getter.GetMatch3Level());
+        Assert.Equal("+ " + (game.CurrencyGetter.GetCurrency(CrossCurrency.Coins) - coins), complete.transform.Find("Coins").GetComponent<TMPro.TMP_Text>().text);
+        Assert.True(game.CurrencyGetter.GetCurrency(CrossCurrency.Coins) > coins);
+        Assert.Equal(keys + 1, game.GetStars());
+        Assert.True(PathfinderManager.Instance.gameObject.activeInHierarchy);
+        Assert.Same(chapter, QuestSystem.Instance.GetCurrentChapter());
+        GardenTests.PlayQuest("Training_FirstBuilding");
+        Assert.Equal(Quest.State.Complete, QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Status);
+        Assert.Equal(new Vector3(10f, 0f, 0f), game.Characters.GetCharacterByName("Alice").transform.position);
+    }
+}
