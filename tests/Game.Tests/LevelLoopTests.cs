@@ -51,8 +51,17 @@ public class LevelLoopTests
         Assert.Equal(keys + 1, game.GetStars());
         Assert.True(PathfinderManager.Instance.gameObject.activeInHierarchy);
         Assert.Same(chapter, QuestSystem.Instance.GetCurrentChapter());
+        // The loading screen has gone and the journal shows the quest the won key pays for.
+        Assert.True(UIMainController.Instance.GetWindow<UISceneLoadingScreen>(UIConstants.WINDOW_SCENE_LOADING_SCREEN).IsWindowCompletelyClosed());
+        var dialogs = ManagerLocator.Get<IDialogManager>();
+        var journal = dialogs.GetStaticDialog<JournalDialog>(UIConstants.DIALOG_JOURNAL);
+        Assert.True(journal.IsOpened);
+        Assert.True(journal.questsContainer._list["Training_FirstBuilding"].ButtonStarsComplete.gameObject.activeInHierarchy);
         GardenTests.PlayQuest("Training_FirstBuilding");
         Assert.Equal(Quest.State.Complete, QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Status);
         Assert.Equal(new Vector3(10f, 0f, 0f), game.Characters.GetCharacterByName("Alice").transform.position);
+
+        UIMainController.Instance.GetWindow<UIGameWindow>(UIConstants.WINDOW_GAME_UI).OnStartMatch3ButtonClick();
+        Assert.True(dialogs.GetStaticDialog<Match3LevelDialog>(UIConstants.DIALOG_TASK_FOR_LEVEL_ADVANCED).IsOpened);
     }
 }

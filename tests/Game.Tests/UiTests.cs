@@ -256,15 +256,6 @@ public class UiTests
         GardenTests.StartGarden();
         GardenTests.PlayWelcome();
         var dialogs = ManagerLocator.Get<IDialogManager>();
-        // The journal the play button closes has no prefab yet: a bare closed one stands in.
-        var journal = new GameObject("JournalDialog", typeof(Animation)).AddComponent<JournalDialog>();
-        journal.nameId = UIConstants.DIALOG_JOURNAL;
-        var reference = ScriptableObject.CreateInstance<Dialog.ReferenceSO.DirectReferenceDialog>();
-        reference.name = journal.nameId;
-        reference.asset = journal;
-        reference.IsStatic = true;
-        ResourceLocator.DialogDataBaseSO.dialogs.Add(reference);
-        dialogs.ProccessDialogs();
         int level = GameController.Instance.CurrentMatch3Getter.GetMatch3Level();
 
         UIMainController.Instance.GetWindow<UIGameWindow>(UIConstants.WINDOW_GAME_UI).OnStartMatch3ButtonClick();
