@@ -229,4 +229,22 @@ public class GardenTests
         Assert.Equal(PlantElement.PlantPourStatus.GetReward, pumpkin.currentPourState);
         Assert.Equal("Ripe", shown());
     }
+
+    [Fact]
+    public void JournalTabsListTheShippedStoryPhotoAndFriendAsSaved()
+    {
+        StartGarden();
+        var journal = ManagerLocator.Get<IDialogManager>().GetStaticDialog<JournalDialog>(UIConstants.DIALOG_JOURNAL);
+        UIMainController.Instance.GetWindow<UIGameWindow>(UIConstants.WINDOW_GAME_UI).ForceOpenJournal();
+        journal.OpenStoryPhotoTab(true);
+        UIStoryPhoto photo = journal.GetComponentInChildren<UIStoryPhotosContainer>().GetAllItems()["story_1"];
+        Assert.True(photo.gameObject.activeInHierarchy);
+        Assert.True(photo.goLocked.activeSelf);
+        Assert.False(photo.photoImage.enabled);
+
+        journal.OpenJournalFriendsTab(true);
+        UIJournalFriend friend = journal.GetComponentInChildren<UIJournalFriendsContainer>().GetAllItems()["friend_alice"];
+        Assert.True(friend.gameObject.activeInHierarchy);
+        Assert.Equal(friend.Origin.LocalizedName, friend.NametextElement.text);
+    }
 }
