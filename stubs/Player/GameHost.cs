@@ -3,11 +3,17 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using UnityEngine;
+using Match3Engine;
+using TMPro;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public sealed class GameHost : IDisposable
 {
@@ -31,6 +37,12 @@ public sealed class GameHost : IDisposable
     private readonly Stopwatch _clock = Stopwatch.StartNew();
     private int _frame;
 
+    /// <summary>Frames run after each command of the user's.</summary>
+    public const float TapPause = 0.5f;
+
+    /// <summary>Frames wait for real time to pass (off in tests, where only the server's answers need it).</summary>
+    public bool Paced { get; set; } = true;
+
     private GameHost()
     {
         // The game's scripts, loaded as the player loads them before the first scene.
@@ -47,12 +59,132 @@ public sealed class GameHost : IDisposable
     public void Frame()
     {
         int wait = (int)(++_frame * EngineLoop.DefaultStep * 1000 - _clock.ElapsedMilliseconds);
-        if (wait > 0)
+        if (Paced && wait > 0)
         {
             Thread.Sleep(wait);
         }
         EngineLoop.Step(EngineLoop.DefaultStep);
     }
+
+    /// <summary>One command of the user's input, as the Player reads it from standard input.</summary>
+    public void Command(string line)
+    {
+        string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return;
+        }
+        try
+        {
+            Run(words);
+        }
+        catch (Exception e)
+        {
+            // As in the player, an exception in a script's handler is logged and the game goes on.
+            UnityEngine.Debug.LogException(e);
+        }
+        Wait(TapPause);
+    }
+
+    private void Run(string[] words)
+    {
+        switch (words[0])
+        {
+            case "tap":
+                Tap(string.Join(" ", words.Skip(1)));
+                break;
+            case "drag":
+                int[] slots = words.Skip(1).Select(int.Parse).ToArray();
+                Drag(slots[0], slots[1], slots[2], slots[3]);
+                break;
+            case "back":
+                Back();
+                break;
+            case "wait":
+                Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
+                break;
+            case "look":
+                Console.WriteLine(Look());
+                break;
+            default:
+                Console.WriteLine("Player: unknown command " + words[0]);
+                break;
+        }
+    }
+
+    /// <summary>A touch on the active, interactable Button or Toggle of that name ("Name" or "Parent/Name"); the one drawn last wins.</summary>
+    public void Tap(string name)
+    {
+        Selectable target = Tappable().LastOrDefault(s => PathOf(s.transform).EndsWith("/" + name));
+        if (target == null)
+        {
+            Console.WriteLine("Player: nothing to tap named " + name);
+            return;
+        }
+        var touch = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
+        ((IPointerClickHandler)target).OnPointerClick(touch);
+    }
+
+    /// <summary>On the match-3 board: the press on slot (x, y), the move to (toX, toY) and the release, a frame each.</summary>
+    public void Drag(int x, int y, int toX, int toY)
+    {
+        FieldAssistant field = FieldAssistant.HasInstance ? FieldAssistant.Instance : null;
+        if (field == null || field.field == null || field.GetSlot(x, y) == null || field.GetSlot(toX, toY) == null)
+        {
+            Console.WriteLine("Player: no board to drag on");
+            return;
+        }
+        Camera camera = ControlAssistant.Instance.controlCamera ? ControlAssistant.Instance.controlCamera : Camera.main;
+        Input.mousePosition = camera.WorldToScreenPoint(field.GetSlot(x, y).transform.position);
+        Input.SetMouseButton(0, true);
+        Frame();
+        Input.mousePosition = camera.WorldToScreenPoint(field.GetSlot(toX, toY).transform.position);
+        Frame();
+        Input.SetMouseButton(0, false);
+        Frame();
+    }
+
+    /// <summary>The device's back key, pressed for a frame.</summary>
+    public void Back()
+    {
+        Input.SetKey(KeyCode.Escape, true);
+        Frame();
+        Input.SetKey(KeyCode.Escape, false);
+        Frame();
+    }
+
+    /// <summary>Frames at their pace for that many seconds.</summary>
+    public void Wait(float seconds)
+    {
+        for (float t = 0f; t < seconds; t += EngineLoop.DefaultStep)
+        {
+            Frame();
+        }
+    }
+
+    /// <summary>What can be tapped now, and the texts on screen.</summary>
+    public string Look()
+    {
+        var screen = new StringBuilder("tap:");
+        foreach (string name in Tappable().Select(s => s.name.Replace("(Clone)", "")).Distinct())
+        {
+            screen.Append(" [" + name + "]");
+        }
+        screen.Append("\ntexts:");
+        IEnumerable<string> texts = UnityEngine.Object.FindObjectsOfType<TMP_Text>().Select(t => t.text)
+            .Concat(UnityEngine.Object.FindObjectsOfType<Text>().Select(t => t.text));
+        foreach (string text in texts.Where(t => !string.IsNullOrWhiteSpace(t)))
+        {
+            screen.Append(" \"" + text + "\"");
+        }
+        return screen.ToString();
+    }
+
+    private static IEnumerable<Selectable> Tappable() =>
+        UnityEngine.Object.FindObjectsOfType<Selectable>().Where(s => (s is Button || s is Toggle) && s.IsActive() && s.IsInteractable());
+
+    // A copy made by Instantiate answers to its original's name.
+    private static string PathOf(Transform t) => t == null ? "" : PathOf(t.parent) + "/" + t.name.Replace("(Clone)", "");
 
     private static void Build(Scene scene)
     {
