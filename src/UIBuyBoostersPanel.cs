@@ -142,6 +142,7 @@ public class UIBuyBoostersPanel : MonoBehaviour
             {
                 case BoosterType.Bomb:
                 case BoosterType.DoubleIcecream:
+                case BoosterType.MixAndDouble:
                 case BoosterType.TripleAndDouble:
                 case BoosterType.Deprecated:
                 case BoosterType.IcecreamBox:
