@@ -43,6 +43,12 @@ public sealed class GameHost : IDisposable
     /// <summary>Frames wait for real time to pass (off in tests, where only the server's answers need it).</summary>
     public bool Paced { get; set; } = true;
 
+    /// <summary>The server stand-in on this machine, whose data a test may set.</summary>
+    public LocalGameServer Server => _server;
+
+    /// <summary>The game called Application.Quit: the player has stopped.</summary>
+    public bool HasQuit { get; private set; }
+
     private GameHost()
     {
         // The game's scripts, loaded as the player loads them before the first scene.
@@ -50,6 +56,7 @@ public sealed class GameHost : IDisposable
         _server = new LocalGameServer();
         SceneManager.OnSceneBuilding += Build;
         AndroidJavaObject.OnCall += AcceptNativeDialog;
+        Application.quitting += () => HasQuit = true;
         SceneManager.LoadScene(FirstScene);
     }
 

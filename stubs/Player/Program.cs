@@ -23,13 +23,16 @@ public static class Program
             if (input)
             {
                 string line;
-                while ((line = Console.ReadLine()) != null)
+                while (!host.HasQuit && (line = Console.ReadLine()) != null)
                 {
                     Console.WriteLine("> " + line);
                     host.Command(line);
                 }
             }
-            EngineLoop.ApplicationQuit();
+            if (!host.HasQuit)
+            {
+                EngineLoop.ApplicationQuit();
+            }
         }
         Console.WriteLine("Player: quit in scene " + SceneManager.GetActiveScene().name);
         return 0;

@@ -101,11 +101,21 @@ namespace UnityEngine
         // No browser here: nothing is opened.
         public static void OpenURL(string url) { }
 
+        // The player quits: OnApplicationQuit to every behaviour, then quitting tells the host, which stops.
+        public static event Action quitting;
+
+        public static void Quit()
+        {
+            EngineLoop.ApplicationQuit();
+            quitting?.Invoke();
+        }
+
         internal static void RaiseLog(string condition, string stackTrace, LogType type) => logMessageReceived?.Invoke(condition, stackTrace, type);
 
         internal static void Reset()
         {
             logMessageReceived = null;
+            quitting = null;
             targetFrameRate = -1;
         }
     }

@@ -138,6 +138,10 @@ namespace UnityEngine
         // JSON members are the serialized fields, as JsonUtility and the inspector see them.
         private sealed class SerializedFieldsResolver : DefaultContractResolver
         {
+            // A component that is also a collection (Animation) is filled by its fields all the same.
+            protected override JsonContract CreateContract(Type objectType) =>
+                typeof(Object).IsAssignableFrom(objectType) ? CreateObjectContract(objectType) : base.CreateContract(objectType);
+
             protected override List<MemberInfo> GetSerializableMembers(Type objectType) => SerializedFields.Of(objectType).GroupBy(f => f.Name).Select(g => (MemberInfo)g.First()).ToList();
 
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
