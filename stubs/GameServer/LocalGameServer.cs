@@ -1,7 +1,7 @@
 // Stand-in for the game's server (not the server): a plain HTTP listener at the serverUrl of each
 // Resources/Environments setting (this machine) that answers the game's requests from its own memory:
-// versions, the bundle list (the folders of Resources/Bundles), device login, the check (its time,
-// nothing pending), the events and offers it holds, friends, push rewards (none), saves kept, tracker
+// versions and push rewards (from its data), the bundle list (the folders of Resources/Bundles), device login, the check (its time,
+// nothing pending), the events and offers it holds, friends, saves kept, tracker
 // and log lines taken, match-3 tournaments of each period (day, week, month) with the scores sent and
 // their leaderboards; a purchase is never validated (billing stays unpaid). A reply is
 // {"status": "ok", "ts": ms, "data": ...} or {"status": "error", "code", "message"}; other paths are 404.
@@ -34,6 +34,13 @@ public sealed class LocalGameServer : IDisposable
         bool listening = TryListen();
         Task.Run(() => Serve(listening));
     }
+
+    /// <summary>The versions the server lists ("android": the recommended build, "androidLeast": the least one); as the
+    /// server outlives the game, they hold across the game's starts.</summary>
+    public static JObject Versions { get; } = new JObject();
+
+    /// <summary>The push rewards the server lists (PNRewardDTO: key, rewards), held across the game's starts.</summary>
+    public static JArray PNRewards { get; } = new JArray();
 
     /// <summary>The special events the server lists (SpecialEventDTO: id, start, end).</summary>
     public JArray Events { get; } = new JArray();
@@ -100,7 +107,7 @@ public sealed class LocalGameServer : IDisposable
         switch (path)
         {
             case "v2/versions":
-                return Ok(new JObject());
+                return Ok(Versions);
             case "v2/login":
                 string device = (string)request["device_id"] ?? "";
                 if (!_accounts.ContainsKey(device))
@@ -111,7 +118,7 @@ public sealed class LocalGameServer : IDisposable
             case "v2/offers.list":
                 return Ok(Offers);
             case "v2/pnrewards":
-                return Ok(new JArray());
+                return Ok(PNRewards);
             case "v2/log":
                 return Ok(new JObject());
         }
