@@ -77,7 +77,7 @@ public class Match3Manager : ScriptableObject, IMatch3Manager
     }
 
     /// <summary>
-    /// A level lost (or left) while started: the streaks turn and a life is taken.
+    /// A level lost (or left) while started: the streaks turn and a life is taken unless lives are infinite.
     /// </summary>
     public void LoseMatch3Level(string type = "")
     {
@@ -88,7 +88,7 @@ public class Match3Manager : ScriptableObject, IMatch3Manager
         {
             Saves.Match3Block.DefaultLevelLosingStreak++;
         }
-        MonoSingleton<GameController>.Instance.RemoveOneHeart(type);
+        MonoSingleton<GameController>.Instance.TrySubstractHeart(type);
         Match3LevelStarted(false);
     }
 

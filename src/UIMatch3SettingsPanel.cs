@@ -2,7 +2,7 @@ using Match3Engine;
 using UnityEngine;
 
 /// <summary>The match-3 pause panel: leaving the level counts as a loss and goes back to the garden.</summary>
-public class UIMatch3SettingsPanel : MonoBehaviour
+public class UIMatch3SettingsPanel : UIBaseWindow
 {
     public void OnButtonCloseMatch3Click()
     {
@@ -11,6 +11,7 @@ public class UIMatch3SettingsPanel : MonoBehaviour
         SessionAssistant.Instance.EndSession();
         LevelLoadController.Instance.OnLevelEnd(false);
         GameController.Instance.CurrentMatch3Getter.LoseMatch3Level("window settings");
+        HideWindowImmediately();
         SceneLoader.Instance.LoadGardenScene();
     }
 }
