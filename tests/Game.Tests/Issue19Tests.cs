@@ -23,7 +23,7 @@ public class Issue19Tests
     {
         SessionAssistant.Instance.MovesCount = 1;
         Match3Tests.Paint(Match3Tests.Plain);
-        Match3Tests.Paint("....", "....", "....", "....", "....", "112103");
+        Match3Tests.Paint("....", "....", "....", "....", "....", "001023");
         user.Drag(2, 0, 3, 0);
         user.Wait(4);
     }
