@@ -31,8 +31,6 @@ namespace M3Creator {
                 res.maxLevel = bAb.maxLevel;
                 XmlAddAttribute[] attributes = new XmlAddAttribute[bAb.attributes.Length];
                 for (int i = 0; i < attributes.Length; i++) {
-                    // Copies array entries, so changes to entries are shared with the origin
-                    // unless XmlAddAttribute is a value type.
                     attributes[i] = bAb.attributes[i];
                 }
 

@@ -8,8 +8,7 @@ namespace M3Creator {
 				return;
 			}
 
-			// On export a stored colour of 6 is written as 10; the attribute object itself is
-			// modified, so the edited value changes too.
+			// On export a stored colour of 6 is written as 10.
 			if ("cellphoneColor".Equals(attribute.attName)) {
 				var tryNumber = int.Parse(attribute.attValue);
 				if (tryNumber == 6) {

@@ -11,8 +11,7 @@ namespace M3Creator {
 
 			if ("fruitBox".Equals(attribute.attName)) {
 				var tryNumber = int.Parse(attribute.attValue);
-				// On export a stored value of 7 is written as 10; the attribute object itself is
-				// modified as well.
+				// On export a stored value of 7 is written as 10.
 				if (tryNumber == 7) {
 					attribute.attValue = "10";
 				}

@@ -56,7 +56,6 @@ namespace M3Creator
             var instance = Instantiate(_goalPrefab);
             instance.elementName = originGoal.elementName;
             instance.isActive = originGoal.isActive;
-            // A new array, but its elements are the template's attribute objects.
             instance.attributes = new XmlAddAttribute[originGoal.attributes.Length];
             instance.elemName.text = instance.elementName;
             instance.transform.SetParent(_goalsRoot);

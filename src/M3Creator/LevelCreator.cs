@@ -196,11 +196,11 @@ namespace M3Creator
 
             if (rows.Length < fieldSize.y)
             {
-                for (int i = rows.Length; i < fieldSize.x; i++)
+                for (int i = rows.Length; i < fieldSize.y; i++)
                 {
                     for (int j = 0; j < fieldSize.x; j++)
                     {
-                        field[j, 0].ActivateCell(false);
+                        field[j, fieldSize.y - 1 - i].ActivateCell(false);
                     }
                 }
             }

@@ -8,8 +8,7 @@ namespace M3Creator {
 				return;
 			}
 
-			// On export colour 6 is written as 10; the attribute object itself is modified as
-			// well.
+			// On export colour 6 is written as 10.
 			if ("umbC".Equals(attribute.attName)) {
 				var tryNumber = int.Parse(attribute.attValue);
 				if (tryNumber == 6) {

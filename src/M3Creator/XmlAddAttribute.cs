@@ -4,11 +4,11 @@ namespace M3Creator
 {
     /// <summary>One attribute a tile writes on its level cell ("Clmn") element, as the editor shows it.</summary>
     [Serializable]
-    public class XmlAddAttribute
+    public struct XmlAddAttribute
     {
         public string attName;
         public string attValue;
         public AttributeValueType valueType;
-        public bool isEditable = true;
+        public bool isEditable;
     }
 }

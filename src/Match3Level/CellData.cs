@@ -23,7 +23,7 @@ namespace Match3Level
         [XmlAttribute("fruitBox")] public int fruitBox = -1;
         [XmlAttribute("countFreeMoves")] public int countFreeMoves;
         [XmlAttribute("umbrella")] public int umbrella;
-        [XmlAttribute("umbrellaColor")] public int umbrellaColor = -1;
+        [XmlAttribute("umbC")] public int umbrellaColor = -1;
         [XmlAttribute("cellphoneLevel")] public int cellphoneLevel;
         [XmlAttribute("cellphoneColor")] public int cellphoneColor;
         [XmlAttribute("bombPower")] public int bombPower;
@@ -40,7 +40,7 @@ namespace Match3Level
         [XmlAttribute("cBCapacity")] public int cBCapacity;
         [XmlAttribute("lizardBirth")] public bool lizardBirth;
         [XmlAttribute("lizardExtBirth")] public bool lizardExtBirth;
-        [XmlAttribute("lizardColor")] public int lizardColor = -1;
+        [XmlAttribute("lizardCol")] public int lizardColor = -1;
         [XmlAttribute("lizardStartColor")] public int lizardStartColor = -1;
         [XmlAttribute("iceberg")] public bool iceberg;
         [XmlAttribute("icebergMaxFreezeLevel")] public int icebergMaxFreezeLevel;

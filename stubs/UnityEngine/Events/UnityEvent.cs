@@ -1,5 +1,5 @@
 // Stand-in for Unity (not the engine): UnityEngine.Events - UnityAction delegates and UnityEvent with runtime listeners
-// and, on UnityEvent, the inspector's persistent calls (a target's method without arguments), called first as in Unity.
+// and the inspector's persistent calls (a target's method without arguments, or taking the event's value), called first as in Unity.
 using System;
 using System.Collections.Generic;
 
@@ -28,6 +28,16 @@ namespace UnityEngine.Events
             foreach (PersistentCall c in m_PersistentCalls.m_Calls)
             {
                 ((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), c.m_Target, c.m_MethodName))();
+            }
+        }
+
+        // A call on an event with a value gets that value, as the editor's dynamic parameter does.
+        protected void InvokePersistent<T0>(T0 arg0)
+        {
+            if (m_PersistentCalls?.m_Calls == null) return;
+            foreach (PersistentCall c in m_PersistentCalls.m_Calls)
+            {
+                ((UnityAction<T0>)Delegate.CreateDelegate(typeof(UnityAction<T0>), c.m_Target, c.m_MethodName))(arg0);
             }
         }
     }
@@ -60,6 +70,10 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => AddCall(call);
-        public void Invoke(T0 arg0) { foreach (var c in Calls()) ((UnityAction<T0>)c)(arg0); }
+        public void Invoke(T0 arg0)
+        {
+            InvokePersistent(arg0);
+            foreach (var c in Calls()) ((UnityAction<T0>)c)(arg0);
+        }
     }
 }
