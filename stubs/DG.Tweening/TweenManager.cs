@@ -9,10 +9,13 @@ namespace DG.Tweening
     {
         private static readonly List<Tween> Active = new List<Tween>();
         private static DOTweenComponent _component;
+        // As in DOTween, a tween killed inside the update loop gets its OnKill once the loop has ended.
+        private static bool _updating;
+        private static readonly List<Tween> KilledInUpdate = new List<Tween>();
 
         static TweenManager()
         {
-            EngineLoop.OnReset += () => Active.Clear();
+            EngineLoop.OnReset += () => { Active.Clear(); KilledInUpdate.Clear(); _updating = false; };
         }
 
         internal static T Add<T>(T t) where T : Tween
@@ -31,6 +34,7 @@ namespace DG.Tweening
 
         internal static void Update(float deltaTime, float unscaledDeltaTime)
         {
+            _updating = true;
             foreach (var t in Active.ToArray())
             {
                 // As DOTween's safe mode does, a tween whose target was destroyed is killed.
@@ -42,6 +46,13 @@ namespace DG.Tweening
                 {
                     t.Update(t.isIndependentUpdate ? unscaledDeltaTime : deltaTime);
                 }
+            }
+            _updating = false;
+            var killed = KilledInUpdate.ToArray();
+            KilledInUpdate.Clear();
+            foreach (var t in killed)
+            {
+                t.onKill?.Invoke();
             }
         }
 
@@ -55,6 +66,11 @@ namespace DG.Tweening
             t.isPlaying = false;
             Active.Remove(t);
             (t as Sequence)?.KillContent();
+            if (_updating)
+            {
+                KilledInUpdate.Add(t);
+                return;
+            }
             t.onKill?.Invoke();
         }
 

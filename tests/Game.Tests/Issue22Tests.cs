@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Core;
 using UnityEngine;
@@ -56,6 +57,42 @@ public class Issue22Tests
         user.Wait(3);
         Assert.Equal("150", HudCoins());
         Assert.Equal(150, StorageController.Instance.Progress.Coins);
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void ASpinRewardLetsTheRouletteBeSpunFromItsScreen()
+    {
+        using var user = new User();
+        RouletteController roulettes = GameController.Instance.Roulette;
+        Roulette wheel = roulettes.GetRouletteById("wheel");
+        // Its spins are also sold.
+        Assert.Equal("wheel_spin", wheel.GetIAPProduct().Key);
+        // A spin reward, as a tournament's rewards give it, and the roulette shown as they show it.
+        new RewardsList(new List<RewardData> { new RewardData { type = RewardType.RouletteSpin, itemId = "wheel" } }).ReceiveAllRewards();
+        roulettes.ShowRouletteWindow("wheel");
+        user.Wait(1);
+        user.Tap("Spin");
+        user.Wait(1);
+        _out.WriteLine(user.Look());
+        Assert.Contains("[Bubble3]", user.Look());
+        int coins = StorageController.Instance.Progress.Coins;
+        int boosters = GameController.Instance.GetBoosterCount(BoosterType.Swap) + GameController.Instance.GetBoosterCount(BoosterType.Broom);
+
+        user.Tap("Bubble3");
+        user.Wait(3);
+        _out.WriteLine(user.Look());
+
+        Assert.Equal(0, roulettes.GetFreeSpinsCount(wheel));
+        Assert.True(StorageController.Instance.Progress.Coins > coins
+            || GameController.Instance.GetBoosterCount(BoosterType.Swap) + GameController.Instance.GetBoosterCount(BoosterType.Broom) > boosters);
+        // No spin left: another tap gives nothing.
+        coins = StorageController.Instance.Progress.Coins;
+        user.Tap("Bubble1");
+        Assert.Equal(coins, StorageController.Instance.Progress.Coins);
+        user.Tap("RouletteWindow/Close");
+        Assert.DoesNotContain("[Bubble1]", user.Look());
+        _out.WriteLine(string.Join("\n", user.Exceptions));
         Assert.Empty(user.Exceptions);
     }
 }
