@@ -3,7 +3,7 @@
 // versions, the bundle list (the folders of Resources/Bundles), device login, the check (its time,
 // nothing pending), the events and offers it holds, friends, push rewards (none), saves kept, tracker
 // and log lines taken, match-3 tournaments of each period (day, week, month) with the scores sent and
-// their leaderboards; a purchase is never validated (billing stays unpaid). A reply is
+// their leaderboards; a purchase is validated once when its receipt is one the billing stand-in issued. A reply is
 // {"status": "ok", "ts": ms, "data": ...} or {"status": "error", "code", "message"}; other paths are 404.
 using System;
 using System.Collections.Generic;
@@ -24,6 +24,7 @@ public sealed class LocalGameServer : IDisposable
     private readonly Dictionary<string, string> _saves = new Dictionary<string, string>();
     private readonly Dictionary<string, Dictionary<string, bool>> _friends = new Dictionary<string, Dictionary<string, bool>>();
     private readonly Dictionary<string, Tournament> _tournaments = new Dictionary<string, Tournament>();
+    private readonly HashSet<string> _validatedReceipts = new HashSet<string>();
     private HttpListener _listener;
     private volatile bool _disposed;
 
@@ -138,7 +139,14 @@ public sealed class LocalGameServer : IDisposable
             case "v2/tracker.event":
                 return Ok(new JObject());
             case "v2/payments.validate":
-                return Error(402, "failed validation");
+                // The client sends the receipt's payload: accepted once if the billing stand-in issued it.
+                string payload = (string)request["receipt"];
+                bool issued = UnityEngine.Purchasing.UnityPurchasing.IssuedReceipts().Any(x => PayloadOf(x.receipt) == payload);
+                if (payload == null || !issued || !_validatedReceipts.Add(payload))
+                {
+                    return Error(402, "failed validation");
+                }
+                return Ok(new JObject { ["test"] = false });
             case "v2/ifriends.connect":
                 string friend = (string)request["friendsId"];
                 if (friend != player && _accounts.ContainsValue(friend))
@@ -188,6 +196,19 @@ public sealed class LocalGameServer : IDisposable
                 return Ok(ended.Dto(player));
         }
         return null;
+    }
+
+    // A store receipt as Unity IAP gives it: {"Store", "TransactionID", "Payload"}.
+    private static string PayloadOf(string receipt)
+    {
+        try
+        {
+            return (string)JObject.Parse(receipt)["Payload"];
+        }
+        catch (JsonReaderException)
+        {
+            return null;
+        }
     }
 
     private Dictionary<string, bool> Friends(string player)

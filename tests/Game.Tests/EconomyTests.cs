@@ -196,7 +196,6 @@ public class EconomyTests
     public void PaidPurchaseIsGrantedOnlyOnceTheServerAcceptsIt()
     {
         EconomyWorld.Start();
-        EconomyWorld.AddPlainDialogs(true, "SuccessDialog");
         IAPProduct product = StoreProduct("coins_pack_2");
         UnityPurchasing.StandInPurchaseReceipt =
             "{\"Store\":\"GooglePlay\",\"TransactionID\":\"t1\",\"Payload\":\"{\\\"json\\\":\\\"{\\\\\\\"orderId\\\\\\\":\\\\\\\"o1\\\\\\\"}\\\",\\\"signature\\\":\\\"s\\\"}\"}";

@@ -95,4 +95,31 @@ public class Issue22Tests
         _out.WriteLine(string.Join("\n", user.Exceptions));
         Assert.Empty(user.Exceptions);
     }
+
+    [Fact]
+    public void APaidPurchaseShowsSuccessDialogAndItsAnimation()
+    {
+        using var user = new User();
+        // The test pays: the billing stand-in hands out this receipt.
+        UnityEngine.Purchasing.UnityPurchasing.StandInPurchaseReceipt =
+            "{\"Store\":\"GooglePlay\",\"TransactionID\":\"t1\",\"Payload\":\"{\\\"json\\\":\\\"{\\\\\\\"orderId\\\\\\\":\\\\\\\"o1\\\\\\\"}\\\",\\\"signature\\\":\\\"s\\\"}\"}";
+        int swaps = GameController.Instance.GetBoosterCount(BoosterType.Swap);
+        user.Tap("Coins");
+        // The coins tab (its tab button is the bank's own).
+        UIMainController.Instance.GetWindow<UIBankPopup>("BankPopup").OnCoinsTabClick();
+        _out.WriteLine(user.Look());
+        // The last cell: boosters_pack, 2.99.
+        Assert.Contains("\"2.99\"", user.Look());
+        user.Tap("Product");
+        var dialogs = ManagerLocator.Get<IDialogManager>();
+        Assert.True(user.Until(() => dialogs.GetDialogByName<BaseDialog>("SuccessDialog") != null));
+        Assert.Equal(swaps + 3, GameController.Instance.GetBoosterCount(BoosterType.Swap));
+
+        user.Tap("SuccessDialog/Close");
+        Assert.NotNull(dialogs.GetDialogByName<BaseDialog>("ReceivePurchaseAnimationDialog"));
+        user.Wait(3);
+        Assert.Null(dialogs.GetDialogByName<BaseDialog>("ReceivePurchaseAnimationDialog"));
+        _out.WriteLine(string.Join("\n", user.Exceptions));
+        Assert.Empty(user.Exceptions);
+    }
 }

@@ -1,15 +1,32 @@
 // Stand-in for Unity IAP's UnityEngine.Purchasing.UnityPurchasing (not the engine): a billing stand-in that answers
-// unpaid. Initialize hands the listener a store holding the configured products (no price is known: 0, no currency);
+// unpaid. Initialize hands the listener a store holding the configured products at the prices of its catalogue (the
+// game's StoreProductsData, in USD; 0 for a product it does not list);
 // every purchase fails with PaymentDeclined unless a test sets the stand-in-only StandInPurchaseReceipt, in which case
-// the purchase succeeds with that receipt and ProcessPurchase is called. Restoring finds nothing.
+// the purchase succeeds with that receipt and ProcessPurchase is called; the receipts it issued are kept for the game's
+// server stand-in to validate. Restoring finds nothing.
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace UnityEngine.Purchasing
 {
     public static class UnityPurchasing
     {
-        static UnityPurchasing() => EngineLoop.OnReset += () => StandInPurchaseReceipt = null;
+        static UnityPurchasing() => EngineLoop.OnReset += () =>
+        {
+            StandInPurchaseReceipt = null;
+            lock (Issued) Issued.Clear();
+        };
+
+        // The receipts handed out with a purchase, with their product's id.
+        private static readonly List<(string receipt, string productId)> Issued = new List<(string, string)>();
+
+        /// <summary>Stand-in only: the receipts issued (as the store's record of them), for the server stand-in.</summary>
+        internal static List<(string receipt, string productId)> IssuedReceipts()
+        {
+            lock (Issued) return Issued.ToList();
+        }
 
         /// <summary>Stand-in only: null (the default) makes purchases fail; a receipt string makes them succeed.</summary>
         public static string StandInPurchaseReceipt { get; set; }
@@ -17,10 +34,17 @@ namespace UnityEngine.Purchasing
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             Product[] products = builder.products
-                .Select(d => new Product(d, new ProductMetadata(0m, "")))
+                .Select(d => new Product(d, new ProductMetadata(PriceOf(d.id), "USD")))
                 .ToArray();
             var store = new Store(listener, new ProductCollection(products));
             listener.OnInitialized(store, store);
+        }
+
+        private static decimal PriceOf(string id)
+        {
+            var catalogue = Resources.Load<TextAsset>("StoreProductsData");
+            JToken product = catalogue == null ? null : JObject.Parse(catalogue.text)["ProductsData"]?.FirstOrDefault(p => (string)p["productKey"] == id);
+            return product == null ? 0m : (decimal)product["price"];
         }
 
         private sealed class Store : IStoreController, IExtensionProvider, IAppleExtensions
@@ -44,6 +68,7 @@ namespace UnityEngine.Purchasing
                 }
                 product.receipt = StandInPurchaseReceipt;
                 product.transactionID = Guid.NewGuid().ToString("N");
+                lock (Issued) Issued.Add((product.receipt, product.definition.id));
                 _listener.ProcessPurchase(new PurchaseEventArgs(product));
             }
 
