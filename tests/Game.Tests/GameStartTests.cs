@@ -80,6 +80,8 @@ public class GameStartTests : IDisposable
     public void SecondStartLoadsTheProgressTheFirstOneSaved()
     {
         StartGame();
+        // The first quest plays as the garden shows; nothing is saved while it runs.
+        GardenTests.PlayWelcome();
         GameController.Instance.CurrencyGetter.FindForCoins().AddCoins(7);
         int coins = StorageController.Instance.Progress.Coins;
         EngineLoop.ApplicationQuit();
