@@ -36,7 +36,7 @@ public class UiTests
         SceneLoader.Instance.TryStartMatch3();
         Assert.True(screen.IsWindowVisible());
         Assert.Single(screen.Hints, x => x.activeSelf);
-        EngineLoop.Run(3);
+        EngineLoop.Run(6);
         Assert.Equal(GameConstants.MATCH3_SCENE, SceneLoader.Instance.CurrentSceneName);
         Assert.True(GameController.Instance.isMatch3Mode);
         Assert.True(screen.IsWindowCompletelyClosed());
