@@ -49,6 +49,19 @@ public class FUEConditionsLoader
             x.Progress.AddFUEFlags(ProgressData.FUEFlags.FirstEnableCoin);
         });
 
+        yield return new FUEConditions("dc_quest_by_frendies", null, x =>
+        {
+            if (!FueUtils.CheckFUEFlags(x.Progress.FUE, ProgressData.FUEFlags.None,
+                ProgressData.FUEFlags.FirstEnableFrendies))
+                return false;
+
+            List<Quest> quests = QuestSystem.Instance.GetCurrentChapter().GetCurrentDay().GetAvailableQuests();
+            return quests.Any<Quest>((n) => n.CanPassQuestByFrendies());
+        }, x =>
+        {
+            x.Progress.AddFUEFlags(ProgressData.FUEFlags.FirstEnableFrendies);
+        });
+
         
         // The params give 60, which the infinite lives tutorial uses for its pluralized text.
         yield return new FUEConditions("infinite_lives",

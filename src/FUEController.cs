@@ -41,8 +41,9 @@ public class FUEController
             conditions.OverrideFUEParams(fueParams);
         }
 
-        conditions.PostAction(saves);
+        // Marked shown only once the dialog has loaded the tutorial without failing.
         ShowFUE(fueName, conditions.FUEParams, immediately);
+        conditions.PostAction(saves);
         return true;
     }
 

@@ -55,7 +55,7 @@ public class JournalDialog : BaseDialogAdvanced
     public void OpenDialog()
     {
         Open();
-        OpenQuestsTab(false);
+        OpenQuestsTab(true);
     }
 
     /// <summary>

@@ -22,7 +22,8 @@ public class ProgressData
         FreeHammerReceived = 128,
         FreeSwapReceived = 256,
         TournamentLevelCompleted = 512,
-        TournamentStarted = 1024
+        TournamentStarted = 1024,
+        FirstEnableFrendies = 2048
     }
 
     private const int StartHearts = 5;

@@ -110,6 +110,9 @@ public class GardenTests
         for (int i = 0; i < 100 && ActionManager.Instance.IsRunning; i++)
         {
             EngineLoop.Step(0.1f);
+            // The cutscene's line waits for a tap.
+            var accept = UnityEngine.Object.FindObjectsOfType<CharacterDialog>().Select(x => x.transform.Find("Accept")).FirstOrDefault(x => x.gameObject.activeSelf);
+            accept?.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             var alice = GameController.Instance.Characters.GetCharacterByName("Alice");
             if (alice != null)
             {
