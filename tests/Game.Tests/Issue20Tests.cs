@@ -77,4 +77,80 @@ public class Issue20Tests
         Assert.True(Dialogs.GetStaticDialog<Match3LevelDialog>(UIConstants.DIALOG_TASK_FOR_LEVEL_ADVANCED).IsOpened);
         Assert.Empty(user.Exceptions);
     }
+
+    [Fact]
+    public void TheCoinsTutorialShowsWithTheJournalsNewRowAndATapClosesItForGood()
+    {
+        using var user = new User();
+        user.Wait(3);
+
+        user.Tap("Journal");
+        user.Wait(1);
+        Assert.Contains("No keys? Finish a quest with coins!", user.Look());
+        user.Tap("Next");
+        user.Wait(1);
+        Assert.Null(Dialogs.GetDialogByName<BaseDialog>("GameFUEDialog"));
+
+        user.Tap("JournalDialog/Close");
+        user.Wait(1);
+        user.Tap("Journal");
+        user.Wait(1);
+        Assert.Null(Dialogs.GetDialogByName<BaseDialog>("GameFUEDialog"));
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Theory]
+    [InlineData("dc_quest_by_frendies", "Friend points can finish this quest!", 1)]
+    [InlineData("dc_daily_bonus", "Come back every day for a bigger bonus!", 1)]
+    [InlineData("dc_inter_icon", "Tap the icon to look inside!", 2)]
+    [InlineData("dc_levelStar", "Win this level to earn a key!", 2)]
+    [InlineData("dc_out_of_moves", "Out of moves? Buy more and finish the level!", 1)]
+    [InlineData("dc_level_completed", "Well done! Your points count in the tournament.", 1)]
+    public void EachGardenTutorialShowsAndClosesWithATap(string name, string text, int taps)
+    {
+        using var user = new User();
+        user.Wait(3);
+        if (name == "dc_quest_by_frendies")
+        {
+            QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Frendies = 1;
+        }
+        if (name == "dc_levelStar")
+        {
+            Match3Engine.LevelLoadController.Instance.currFieldData = new Match3Level.FieldData { complexity = 1 };
+        }
+
+        Assert.True(GameController.Instance.FUE.TryShowFUEConditionsByName(name));
+        user.Wait(1);
+        Assert.Contains(text, user.Look());
+        for (int i = 0; i < taps; i++)
+        {
+            user.Tap("Next");
+        }
+        user.Wait(1);
+
+        Assert.Null(Dialogs.GetDialogByName<BaseDialog>("GameFUEDialog"));
+        Assert.False(GameController.Instance.FUE.TryShowFUEConditionsByName(name));
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void TheJournalTabButtonsShowTheirTabs()
+    {
+        using var user = new User();
+        user.Wait(3);
+        user.Tap("Journal");
+        user.Wait(1);
+        user.Tap("Next");
+
+        user.Tap("TabButtons/Shop");
+        Assert.True(Journal.IsMyShopTabOpened);
+        user.Tap("TabButtons/Friends");
+        Assert.Contains("Alice", user.Look());
+        user.Tap("TabButtons/StoryPhotos");
+        user.Tap("TabButtons/HistoryPhotos");
+        Assert.True(Journal.transform.Find("Tabs/HistoryPhotos").gameObject.activeSelf);
+        user.Tap("TabButtons/Quests");
+        Assert.Contains("Build the gazebo", user.Look());
+        Assert.Empty(user.Exceptions);
+    }
 }

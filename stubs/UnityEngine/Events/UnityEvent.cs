@@ -1,5 +1,5 @@
 // Stand-in for Unity (not the engine): UnityEngine.Events - UnityAction delegates and UnityEvent with runtime listeners
-// and, on UnityEvent, the inspector's persistent calls (a target's method without arguments), called first as in Unity.
+// and, on UnityEvent, the inspector's persistent calls (a target's method, without or with one int, string or bool argument), called first as in Unity.
 using System;
 using System.Collections.Generic;
 
@@ -27,7 +27,7 @@ namespace UnityEngine.Events
             if (m_PersistentCalls?.m_Calls == null) return;
             foreach (PersistentCall c in m_PersistentCalls.m_Calls)
             {
-                ((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), c.m_Target, c.m_MethodName))();
+                c.Invoke();
             }
         }
     }
@@ -43,6 +43,30 @@ namespace UnityEngine.Events
     {
         public Object m_Target;
         public string m_MethodName;
+        // Unity's PersistentListenerMode: 3 an int, 5 a string, 6 a bool from m_Arguments; otherwise no argument.
+        public int m_Mode;
+        public ArgumentCache m_Arguments;
+
+        public void Invoke()
+        {
+            switch (m_Mode)
+            {
+                case 3: Create<UnityAction<int>>()(m_Arguments.m_IntArgument); break;
+                case 5: Create<UnityAction<string>>()(m_Arguments.m_StringArgument); break;
+                case 6: Create<UnityAction<bool>>()(m_Arguments.m_BoolArgument); break;
+                default: Create<UnityAction>()(); break;
+            }
+        }
+
+        private T Create<T>() where T : Delegate => (T)Delegate.CreateDelegate(typeof(T), m_Target, m_MethodName);
+    }
+
+    [Serializable]
+    internal class ArgumentCache
+    {
+        public int m_IntArgument;
+        public string m_StringArgument;
+        public bool m_BoolArgument;
     }
 
     [Serializable]
