@@ -37,6 +37,9 @@ public sealed class GameHost : IDisposable
     private readonly Stopwatch _clock = Stopwatch.StartNew();
     private int _frame;
 
+    /// <summary>Seconds the garden is watched once the game has started, before the user's input.</summary>
+    public const float StartSettle = 3f;
+
     /// <summary>Frames run after each command of the user's.</summary>
     public const float TapPause = 0.5f;
 

@@ -22,6 +22,7 @@ public static class Program
             }
             if (input)
             {
+                host.Wait(GameHost.StartSettle);
                 string line;
                 while (!host.HasQuit && (line = Console.ReadLine()) != null)
                 {

@@ -96,6 +96,10 @@ public class Issue13Tests
         Assert.True(user.Until(() => SceneLoader.Instance.CurrentSceneName == GameConstants.GARDEN_SCENE && !Game.isMatch3Mode, 30f));
         user.Wait(3);
         Assert.Equal(3, Game.CurrentMatch3Getter.GetMatch3Level());
+        // The won key opened the journal on the quest it pays for, with its coins tutorial.
+        user.Tap("Next");
+        user.Tap("JournalDialog/Close");
+        user.Wait(1);
 
         user.Tap("Play");
         Assert.Contains("\"A new booster! Tap it to use it.\"", user.Look());

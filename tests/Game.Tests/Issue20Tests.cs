@@ -103,8 +103,8 @@ public class Issue20Tests
     [InlineData("dc_quest_by_frendies", "Friend points can finish this quest!", 1)]
     [InlineData("dc_daily_bonus", "Come back every day for a bigger bonus!", 1)]
     [InlineData("dc_inter_icon", "Tap the icon to look inside!", 2)]
-    [InlineData("dc_levelStar", "Win this level to earn a key!", 2)]
-    [InlineData("dc_out_of_moves", "Out of moves? Buy more and finish the level!", 1)]
+    [InlineData("dc_levelStar", "A star level is harder: it pays more!", 2)]
+    [InlineData("dc_out_of_moves", "Out of moves! Buy a few more to finish the level.", 1)]
     [InlineData("dc_level_completed", "Well done! Your points count in the tournament.", 1)]
     public void EachGardenTutorialShowsAndClosesWithATap(string name, string text, int taps)
     {

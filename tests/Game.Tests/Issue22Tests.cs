@@ -105,8 +105,7 @@ public class Issue22Tests
             "{\"Store\":\"GooglePlay\",\"TransactionID\":\"t1\",\"Payload\":\"{\\\"json\\\":\\\"{\\\\\\\"orderId\\\\\\\":\\\\\\\"o1\\\\\\\"}\\\",\\\"signature\\\":\\\"s\\\"}\"}";
         int swaps = GameController.Instance.GetBoosterCount(BoosterType.Swap);
         user.Tap("Coins");
-        // The coins tab (its tab button is the bank's own).
-        UIMainController.Instance.GetWindow<UIBankPopup>("BankPopup").OnCoinsTabClick();
+        user.Tap("ShowCoins");
         _out.WriteLine(user.Look());
         // The last cell: boosters_pack, 2.99.
         Assert.Contains("\"2.99\"", user.Look());

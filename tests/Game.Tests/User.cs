@@ -54,6 +54,8 @@ public sealed class User : IDisposable
         }
         _host.Wait(1f);
         _host.Paced = false;
+        // The garden settles (the loading screen closes, the first quest plays) before the user's input.
+        _host.Wait(GameHost.StartSettle);
     }
 
     public void Tap(string name) => _host.Command("tap " + name);

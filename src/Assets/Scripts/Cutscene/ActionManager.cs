@@ -106,6 +106,9 @@ namespace Assets.Scripts.Cutscene
             }
             if (!IsRunning && OnQuestFinish != null)
                 OnQuestFinish();
+            // Dialogs queued while the actions ran (the dialog queue waits for them) open now.
+            if (!IsRunning)
+                ManagerLocator.Get<IDialogManager>().OpenNextDialogInQueue();
         }
 
         /// <summary>
