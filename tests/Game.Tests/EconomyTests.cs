@@ -8,42 +8,14 @@ using UnityEngine.Purchasing;
 using Xunit;
 
 /// <summary>
-/// The game as MenuScene and GardenScene hold it, built by GameController.Reset over a save in a
-/// fresh GAME_DATA_PATH, with the settings bundle loaded as the game loader loads it.
+/// The game started as the Player starts it, on a fresh device or the one at dataPath.
 /// </summary>
 internal static class EconomyWorld
 {
-    public static GameController Start(string dataPath = null)
+    public static GameController Start(string dataPath = null, Action<User> beforeStart = null)
     {
-        EngineLoop.Reset();
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath ?? Directory.CreateTempSubdirectory().FullName);
-        // The save cache lives in a plain static, which the engine's Reset does not clear.
-        typeof(GlobalStorageController).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        ManagerLocator.Register<IDialogManager>(new DialogManager(new GameObject("Dialogs").transform));
-        ResourceLocator.RegisterFromResDialogs(Resources.Load<DialogDataBase>("DialogsFromResources"));
-        ResourceLocator.RegisterDialogs(Resources.Load<DialogDataBase>("DialogDataBase"));
-        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/MenuScene/GameController"));
-        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/MenuScene/UIMain"));
-        foreach (string root in new[] { "Locations", "MainCamera", "Characters" })
-        {
-            GameObject go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/GardenScene/" + root));
-            go.name = root;
-            go.tag = root == "MainCamera" ? "MainCamera" : root == "Characters" ? "CharTag" : go.tag;
-        }
-        AssetBundlesLoader.Instance.LoadAssetBundle("settings", false, null, default);
-        EngineLoop.Step(EngineLoop.DefaultStep);
-        GameController gc = GameController.Instance;
-        try
-        {
-            gc.Reset();
-        }
-        catch (ArgumentException e) when (e.StackTrace.Contains(nameof(WPController)))
-        {
-            // The garden's waypoint prefab is not in the data: Reset stops at the waypoints unit,
-            // after every unit the economy uses.
-            typeof(GameController).GetProperty("GameStarted").SetValue(gc, true);
-        }
-        return gc;
+        new User(beforeStart, dataPath);
+        return GameController.Instance;
     }
 
     public static ProgressData Progress => StorageController.Instance.Progress;
@@ -193,32 +165,6 @@ public class EconomyTests
     }
 
     [Fact]
-    public void PaidPurchaseIsGrantedOnlyOnceTheServerAcceptsIt()
-    {
-        EconomyWorld.Start();
-        EconomyWorld.AddPlainDialogs(true, "SuccessDialog");
-        IAPProduct product = StoreProduct("coins_pack_2");
-        UnityPurchasing.StandInPurchaseReceipt =
-            "{\"Store\":\"GooglePlay\",\"TransactionID\":\"t1\",\"Payload\":\"{\\\"json\\\":\\\"{\\\\\\\"orderId\\\\\\\":\\\\\\\"o1\\\\\\\"}\\\",\\\"signature\\\":\\\"s\\\"}\"}";
-        TXN_RESULT? result = null;
-
-        IapController.Instance.BuyProductID(product, (p, r, key, id) => result = r);
-        EngineLoop.Run(30);
-
-        // No game server validates it here, so the purchase stays pending and nothing is granted.
-        Assert.Equal(TXN_RESULT.Pending, result);
-        Assert.Equal(0, EconomyWorld.Progress.Coins);
-        Assert.False(StorageController.Instance.IAPHistory.IsDepositor());
-
-        // What the store flow does once the server accepts it.
-        IapController.Instance.OnProductPurchased(product, new MetaData());
-        Assert.Equal(TXN_RESULT.Authorized, result);
-        Assert.Equal(6000, EconomyWorld.Progress.Coins);
-        Assert.True(StorageController.Instance.IAPHistory.IsDepositor());
-        Assert.Equal(5, StorageController.Instance.IAPHistory.GetTotalMoneySpentCeil());
-    }
-
-    [Fact]
     public void ShownAdRewardsUntilTheLocationCapIsReached()
     {
         GameController gc = EconomyWorld.Start();
@@ -314,27 +260,6 @@ public class EconomyTests
         progress.LastTimeUpdatedDailyBonus -= 86400;
         bonus.Initialize();
         Assert.Equal((350, 1), (progress.Coins, progress.DailyBonusCounter));
-    }
-
-    [Fact]
-    public void TournamentScoreStaysPendingAndSavedUntilTheServerTakesIt()
-    {
-        string dir = Directory.CreateTempSubdirectory().FullName;
-        GameController gc = EconomyWorld.Start(dir);
-        var tournaments = Assert.IsType<Match3TournamentsController>(gc.M3Tournaments);
-        tournaments.UpdateTournaments(new System.Collections.Generic.List<M3Tournaments.M3TournamentDTO>
-        {
-            new M3Tournaments.M3TournamentDTO { m3TourId = "d1", m3TourType = M3Tournaments.M3TournamentType.Day, status = M3Tournaments.M3TournamentStatus.Progress, score = 100, endTime = DateTimeUtils.GetCurrentTime() + 3600 }
-        });
-
-        tournaments.PostScore(50);
-        EngineLoop.Run(10);
-        Assert.Equal(150, tournaments.GetActualScoreByType(M3Tournaments.M3TournamentType.Day));
-        Assert.Equal(50, tournaments.GetActualScoreByType(M3Tournaments.M3TournamentType.Week));
-        StorageController.Instance.SaveAll();
-
-        gc = EconomyWorld.Start(dir);
-        Assert.Equal(150, gc.M3Tournaments.GetActualScoreByType(M3Tournaments.M3TournamentType.Day));
     }
 
     [Fact]

@@ -12,8 +12,7 @@ public class LevelLoopTests
         int level = Match3Engine.LevelLoadController.CurrentLevel;
         var chapter = QuestSystem.Instance.GetCurrentChapter();
         int coins = game.CurrencyGetter.GetCurrency(CrossCurrency.Coins), keys = game.GetStars();
-        FUEController.fueInProgress.popup.OnPopupClick();
-        EngineLoop.Run(3);
+        User.Current.Tap("FUEPlayer/Tap");
         for (int i = 0; i < 4 && !Match3Engine.SessionAssistant.logic.IsFinished; i++)
         {
             Match3Tests.Paint(Match3Tests.Plain);
@@ -24,29 +23,16 @@ public class LevelLoopTests
         EngineLoop.Run(600);
         var complete = ManagerLocator.Get<IDialogManager>().GetDialogByName<BaseDialog>("CompleteLevelDialog");
 
-        // The garden's roots are built again when its scene loads, as on the way in.
-        var build = (System.Action<UnityEngine.SceneManagement.Scene>)System.Delegate.CreateDelegate(typeof(System.Action<UnityEngine.SceneManagement.Scene>),
-            typeof(GardenTests).GetMethod("BuildGarden", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static));
-        UnityEngine.SceneManagement.SceneManager.OnSceneBuilding += build;
-        try
-        {
-            complete.transform.Find("Continue").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-            for (int i = 0; i < 100 && SceneLoader.Instance.CurrentSceneName != GameConstants.GARDEN_SCENE; i++)
-            {
-                EngineLoop.Step(0.1f);
-            }
-            EngineLoop.Run(5);
-        }
-        finally
-        {
-            UnityEngine.SceneManagement.SceneManager.OnSceneBuilding -= build;
-        }
+        string shown = complete.transform.Find("Coins").GetComponent<TMPro.TMP_Text>().text;
+        User.Current.Tap("CompleteLevelDialog/Continue");
+        User.Current.Until(() => SceneLoader.Instance.CurrentSceneName == GameConstants.GARDEN_SCENE);
+        User.Current.Wait(0.5f);
 
         Assert.Equal(GameConstants.GARDEN_SCENE, SceneLoader.Instance.CurrentSceneName);
         Assert.False(game.isMatch3Mode);
         Assert.False(Match3Engine.SessionAssistant.Instance.isPlaying);
         Assert.Equal(level + 1, game.CurrentMatch3Getter.GetMatch3Level());
-        Assert.Equal("+ " + (game.CurrencyGetter.GetCurrency(CrossCurrency.Coins) - coins), complete.transform.Find("Coins").GetComponent<TMPro.TMP_Text>().text);
+        Assert.Equal("+ " + (game.CurrencyGetter.GetCurrency(CrossCurrency.Coins) - coins), shown);
         Assert.True(game.CurrencyGetter.GetCurrency(CrossCurrency.Coins) > coins);
         Assert.Equal(keys + 1, game.GetStars());
         Assert.True(PathfinderManager.Instance.gameObject.activeInHierarchy);
@@ -61,7 +47,7 @@ public class LevelLoopTests
         Assert.Equal(Quest.State.Complete, QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Status);
         Assert.Equal(new Vector3(10f, 0f, 0f), game.Characters.GetCharacterByName("Alice").transform.position);
 
-        UIMainController.Instance.GetWindow<UIGameWindow>(UIConstants.WINDOW_GAME_UI).OnStartMatch3ButtonClick();
+        User.Current.Tap("Play");
         Assert.True(dialogs.GetStaticDialog<Match3LevelDialog>(UIConstants.DIALOG_TASK_FOR_LEVEL_ADVANCED).IsOpened);
     }
 }

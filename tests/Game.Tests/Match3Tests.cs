@@ -1,43 +1,26 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using Match3Engine;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
 public class Match3Tests
 {
     // A 6x6 board with no match: colour (x + 2y) % 4. Rows are written top (y = 5) to bottom (y = 0).
     internal static readonly string[] Plain = { "230123", "012301", "230123", "012301", "230123", "012301" };
 
-    // The bootstrapper's dialog manager, the game loader's dialog database, the menu scene's roots and
-    // the saves, then the level loader made as GameController makes it, loading a shipped level; a
-    // tutorial the level opens with is closed with a tap unless kept.
+    // The game started as the Player starts it, the player at that level: the garden's Play, then the
+    // level window's; a tutorial the level opens with is closed with a tap unless kept.
     internal static FieldAssistant StartLevel(int level, bool keepTutorial = false)
     {
-        EngineLoop.Reset();
+        var user = new User();
         UnityEngine.Random.InitState(level);
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
-        // A fresh launch: the local storage (kept in a static) reads the new folder.
-        typeof(GlobalStorageController).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        ManagerLocator.Register<IDialogManager>(new DialogManager(new GameObject("Dialogs").transform));
-        ResourceLocator.RegisterDialogs(Resources.Load<DialogDataBase>(DialogDataBase.NAME), () => ManagerLocator.Get<IDialogManager>().ProccessDialogs());
-        foreach (var root in new[] { "GameController", "UIMain" })
-            Object.Instantiate(Resources.Load<GameObject>("Scenes/MenuScene/" + root));
-        Assets.Scripts.Core.StorageController.Instance.ReadAll();
-        // What GameController.Reset gives the match-3 game (the whole reset needs the garden scene).
-        GameController.Instance.InitManagers();
-        GameController.Instance.FUE = new FUEController();
-        GameController.Instance.GameResources = new GameResourcesController();
-        Object.Instantiate(ResourceManager.GetResource<LevelLoadController>("Match3", "LevelLoadController"));
-        LevelLoadController.Instance.LoadLevel(level);
-        EngineLoop.Run(40);
+        Assets.Scripts.Core.StorageController.Instance.Progress.Match3Level = level;
+        user.Tap("Play");
+        user.Tap("Match3LevelDialog/Play");
+        user.Wait(1f);
         if (!keepTutorial && FUEController.fueInProgress)
         {
-            FUEController.fueInProgress.popup.OnPopupClick();
-            EngineLoop.Run(3);
+            user.Tap("FUEPlayer/Tap");
         }
         return FieldAssistant.Instance;
     }
@@ -61,26 +44,15 @@ public class Match3Tests
 
     internal static Chip ChipAt(int x, int y) => FieldAssistant.Instance.GetSlot(x, y).GetChip();
 
-    // The mouse pressed on one slot, moved to another and released, a frame each, as the desktop handler reads it.
-    internal static void Drag(int x, int y, int toX, int toY)
-    {
-        var cam = ControlAssistant.Instance.controlCamera;
-        Input.mousePosition = cam.WorldToScreenPoint(FieldAssistant.Instance.GetSlot(x, y).transform.position);
-        Input.SetMouseButton(0, true);
-        EngineLoop.Step(0.033f);
-        Input.mousePosition = cam.WorldToScreenPoint(FieldAssistant.Instance.GetSlot(toX, toY).transform.position);
-        EngineLoop.Step(0.033f);
-        Input.SetMouseButton(0, false);
-        EngineLoop.Step(0.033f);
-    }
+    // The user's drag from one slot to another on the board.
+    internal static void Drag(int x, int y, int toX, int toY) => User.Current.Drag(x, y, toX, toY);
 
     internal static void Tap(int x, int y) => Drag(x, y, x, y);
 
     internal static void Settle() => EngineLoop.Run(90);
 
     // A player's tap on a booster button of the level's HUD: the button's click event, as wired in the HUD.
-    private static void TapBooster(Func<HUDController, BoosterButton> button) =>
-        button(ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController")).uiButton.buttonRef.onClick.Invoke();
+    private static void TapBooster(string name) => User.Current.Tap("HUDController/Root/Boosters/" + name);
 
     [Fact]
     public void DraggedSwapThatMatchesClearsRefillsCountsTheGoalAndSpendsAMove()
@@ -161,7 +133,7 @@ public class Match3Tests
         GameController.Instance.AddBooster(BoosterType.Broom, 1);
         var chip = ChipAt(2, 2);
 
-        TapBooster(h => h.HammerBoosterButton);
+        TapBooster("Hammer");
         Tap(2, 2);
         Settle();
 
@@ -181,7 +153,7 @@ public class Match3Tests
         Paint("....", "....", "....", "....", "....", "001023");
         var (a, b) = (ChipAt(2, 2), ChipAt(3, 2));
 
-        TapBooster(h => h.SwapBoosterButton);
+        TapBooster("Swap");
         Drag(2, 2, 3, 2);
         Settle();
 

@@ -51,11 +51,13 @@ public class SaveTests
         GameController gc = EconomyWorld.Start(dir);
         gc.CurrencyGetter.FindForCoins().AddCoins(500);
         string path = Path.Combine(dir, StorageController.SAVE_FILENAME_MSG_PACK);
-        byte[] file = File.ReadAllBytes(path);
-        file[file.Length - 1] ^= 0x5A;
-        File.WriteAllBytes(path, file);
 
-        gc = EconomyWorld.Start(dir);
+        gc = EconomyWorld.Start(dir, user =>
+        {
+            byte[] file = File.ReadAllBytes(path);
+            file[file.Length - 1] ^= 0x5A;
+            File.WriteAllBytes(path, file);
+        });
 
         Assert.Equal(0, StorageController.Instance.Progress.Coins);
         Assert.Equal(5, gc.GetHearts());
@@ -66,11 +68,13 @@ public class SaveTests
     {
         string dir = Directory.CreateTempSubdirectory().FullName;
         EconomyWorld.Start(dir);
-        var old = new SavesData { Progress = new ProgressData { Coins = 42, Hearts = 2 }, GR = new GameResourcesBlock() };
-        old.GR.AddBooster(BoosterType.Broom, 2);
-        new LocalStorage().SaveUserProgress(old);
 
-        GameController gc = EconomyWorld.Start(dir);
+        GameController gc = EconomyWorld.Start(dir, user =>
+        {
+            var old = new SavesData { Progress = new ProgressData { Coins = 42, Hearts = 2 }, GR = new GameResourcesBlock(), QB = new QuestBlock() };
+            old.GR.AddBooster(BoosterType.Broom, 2);
+            new LocalStorage().SaveUserProgress(old);
+        });
 
         Assert.Equal(42, StorageController.Instance.Progress.Coins);
         Assert.Equal(2, gc.GetHearts());

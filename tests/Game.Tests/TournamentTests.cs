@@ -14,17 +14,11 @@ public class TournamentTests
     [Fact]
     public void TournamentFromTheServerAtStartTakesAWonLevelsScoreIntoItsLeaderboard()
     {
-        EngineLoop.Reset();
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
-        typeof(GlobalStorageController).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        using (GameHost host = GameHost.Start())
+        using (var user = new User())
         {
             // The garden asks for the tournaments as it opens.
-            Func<M3Tournament> day = () => GameController.HasInstance ? GameController.Instance.M3Tournaments?.GetTournamentByType(M3TournamentType.Day) : null;
-            for (int i = 0; i < Program.DefaultFrames && day() == null; i++)
-            {
-                host.Frame();
-            }
+            Func<M3Tournament> day = () => GameController.Instance.M3Tournaments?.GetTournamentByType(M3TournamentType.Day);
+            user.Until(() => day() != null);
             IMatch3TournamentController tournaments = GameController.Instance.M3Tournaments;
             int before = day().Score;
             Assert.InRange(day().EndTournamentTime - DateTimeUtils.GetCurrentTime(), 1, 86400);
@@ -41,10 +35,7 @@ public class TournamentTests
                 Match3Tests.Drag(2, 0, 3, 0);
                 Match3Tests.Settle();
             }
-            for (int i = 0; i < 600 && day().Score == before; i++)
-            {
-                host.Frame();
-            }
+            user.Until(() => day().Score != before, 20f);
             int points = SessionAssistant.logic.TournamentPoints;
             Assert.True(points > 0);
             Assert.Equal(before + points, day().Score);
@@ -52,10 +43,7 @@ public class TournamentTests
 
             List<M3TournamentLeaderboard> boards = null;
             tournaments.GetLeaderboardData((ok, list) => boards = list);
-            for (int i = 0; i < 100 && boards == null; i++)
-            {
-                host.Frame();
-            }
+            user.Until(() => boards != null);
             M3TournamentLeaderboard board = boards.Single(b => b.type == M3TournamentType.Day);
             Assert.Equal(day().Id, board.id);
             M3TournamentLeaderboardDTO mine = Assert.Single(board.list, row => row.mine);

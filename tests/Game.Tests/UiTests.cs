@@ -8,29 +8,17 @@ using Xunit;
 
 public class UiTests
 {
-    // The menu scene's objects: the bootstrapper's Awake registers the dialog manager (its Start,
-    // the game load, is kept from running), the loader registers the dialogs, the game controller
-    // is there before the UI root preloads its windows (which look it up); the save is a new one.
+    // The game started as the Player starts it.
     private static IDialogManager Boot()
     {
-        EngineLoop.Reset();
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
-        var bootstrapper = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/MenuScene/MainBootstrapper"));
-        bootstrapper.GetComponent<MainBootstrapper>().enabled = false;
-        ResourceLocator.RegisterDialogs(Resources.Load<DialogDataBase>(DialogDataBase.NAME));
-        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/MenuScene/GameController"));
-        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/MenuScene/UIMain"));
-        StorageController.Instance.SavesData = new SavesData();
-        StorageController.Instance.SavesData.Fix();
-        Language.SwitchLanguage(LanguageCode.EN);
-        EngineLoop.Step(EngineLoop.DefaultStep);
+        new User();
         return ManagerLocator.Get<IDialogManager>();
     }
 
     [Fact]
     public void StartingALevelShowsTheLoadingScreenWithAHintUntilTheLevelSceneIsIn()
     {
-        GardenTests.StartGarden();
+        Boot();
         var screen = UIMainController.Instance.GetWindow<UISceneLoadingScreen>(UIConstants.WINDOW_SCENE_LOADING_SCREEN);
 
         SceneLoader.Instance.TryStartMatch3();
@@ -189,82 +177,52 @@ public class UiTests
     public void BackKeyInTheGardenAsksToQuitAndClosesTheLastDialog()
     {
         var dialogs = Boot();
-        SceneLoader.Instance.Load(GameConstants.GARDEN_SCENE, null, false);
-        EngineLoop.Run(3);
 
-        PressBack();
+        User.Current.Back();
         var quit = dialogs.GetDialogByName<BaseDialog>(UIConstants.DIALOG_QUIT_GAME);
         Assert.True(quit.IsOpened);
-        PressBack();
+        User.Current.Back();
         Assert.False(quit.IsOpened);
 
         new FUEController().TryShowFUEConditionsByName("infinite_lives", true);
-        PressBack();
+        User.Current.Back();
         Assert.True(dialogs.GetLastDialog().IsOpened);
-    }
-
-    private static void PressBack()
-    {
-        Input.SetKey(KeyCode.Escape, true);
-        EngineLoop.Step(EngineLoop.DefaultStep);
-        Input.SetKey(KeyCode.Escape, false);
-        EngineLoop.Step(EngineLoop.DefaultStep);
     }
 
     [Fact]
     public void BadgesFollowTheSaveFlagsAndParentsShowAnyAvailableChild()
     {
         Boot();
-        var game = GameController.Instance;
-        game.UINotifications = new UINotificationsController();
-        game.UINotifications.Init();
+        var game = UIMainController.Instance.GetWindow<UIGameWindow>(UIConstants.WINDOW_GAME_UI).transform;
         var progress = StorageController.Instance.SavesData.Progress;
         progress.UINotifications = 0;
         progress.AddUInotificationFlags(UINotificationsFlags.NewQuest);
+        var journal = game.Find("journalButtonAnimation/Journal").GetComponent<UINotification>();
+        var wardrobe = game.Find("Wardrobe").GetComponent<UINotification>();
 
-        var quests = Badge(UIConstants.UI_NOTIFICATION_KEY_QUESTS);
-        var journal = Badge(UIConstants.UI_NOTIFICATION_KEY_JOURNAL);
-        var wardrobe = Badge(UIConstants.UI_NOTIFICATION_KEY_WARDROBE);
-        Assert.True(quests.Item2.activeSelf && journal.Item2.activeSelf);
-        Assert.False(wardrobe.Item2.activeSelf);
+        journal.UpdateGameObject();
+        wardrobe.UpdateGameObject();
+        Assert.True(game.Find("journalButtonAnimation/Journal/Badge").gameObject.activeSelf);
+        Assert.False(game.Find("Wardrobe/Badge").gameObject.activeSelf);
 
-        quests.Item1.ViewNotifier();
-        journal.Item1.UpdateGameObject();
+        GameController.Instance.UINotifications.SetViewedNotifier(UIConstants.UI_NOTIFICATION_KEY_QUESTS, true);
+        journal.UpdateGameObject();
         Assert.False(progress.CheckUINotificationFlags(UINotificationsFlags.NewQuest));
-        Assert.False(quests.Item2.activeSelf || journal.Item2.activeSelf);
-    }
-
-    // A badge as a menu item holds it: the notification component and the mark it turns on.
-    private static Tuple<UINotification, GameObject> Badge(string key)
-    {
-        var go = new GameObject(key);
-        go.SetActive(false);
-        var mark = new GameObject("Mark");
-        mark.SetActive(false);
-        mark.transform.SetParent(go.transform);
-        var badge = go.AddComponent<UINotification>();
-        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-        typeof(UINotification).GetField("_notifierId", flags).SetValue(badge, key);
-        typeof(UINotification).GetField("_notifierGameObject", flags).SetValue(badge, mark);
-        go.SetActive(true);
-        return Tuple.Create(badge, mark);
+        Assert.False(game.Find("journalButtonAnimation/Journal/Badge").gameObject.activeSelf);
     }
 
     [Fact]
     public void PlayInTheGardenShowsTheLevelWindowWhosePlayButtonStartsTheLevel()
     {
-        GardenTests.StartGarden();
-        GardenTests.PlayWelcome();
-        var dialogs = ManagerLocator.Get<IDialogManager>();
+        var dialogs = Boot();
         int level = GameController.Instance.CurrentMatch3Getter.GetMatch3Level();
 
-        UIMainController.Instance.GetWindow<UIGameWindow>(UIConstants.WINDOW_GAME_UI).OnStartMatch3ButtonClick();
+        User.Current.Tap("Play");
         var window = dialogs.GetStaticDialog<Match3LevelDialog>(UIConstants.DIALOG_TASK_FOR_LEVEL_ADVANCED);
         Assert.True(window.IsOpened);
         Assert.Equal("Level " + level, window.transform.Find("Title").GetComponent<TMPro.TMP_Text>().text);
         Assert.Equal(Match3Engine.LevelLoadController.Instance.GetLevelTasks(level).Count, window.transform.Find("Tasks").childCount);
-        window.transform.Find("Play").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-        EngineLoop.Run(3);
+        User.Current.Tap("Match3LevelDialog/Play");
 
         Assert.False(window.IsOpened);
         Assert.Equal(GameConstants.MATCH3_SCENE, SceneLoader.Instance.CurrentSceneName);

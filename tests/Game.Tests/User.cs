@@ -5,22 +5,26 @@ using System.Reflection;
 using Assets.Scripts.Core;
 using UnityEngine;
 
-// A user with the Player: the game started through GameHost on a fresh device (its own data folder),
-// run until GameController has started; then the user's input as the Player reads it.
+// A user with the Player: the game started through GameHost on a device (a data folder, fresh unless
+// given), run until GameController has started; then the user's input as the Player reads it.
 public sealed class User : IDisposable
 {
-    private readonly string _previousDataPath = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+    private static readonly string OriginalDataPath = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
     private GameHost _host;
 
-    public string DataPath { get; } = Directory.CreateTempSubdirectory("game-").FullName;
+    /// <summary>The user of the game running now; a new start ends the one before.</summary>
+    public static User Current { get; private set; }
+
+    public string DataPath { get; }
 
     /// <summary>Exceptions the game logged (an exception in a promise callback is logged as an error).</summary>
     public List<string> Exceptions { get; } = new List<string>();
 
-    public GameHost Host => _host;
-
-    public User(Action<User> beforeStart = null)
+    public User(Action<User> beforeStart = null, string dataPath = null)
     {
+        Current?.Dispose();
+        Current = this;
+        DataPath = dataPath ?? Directory.CreateTempSubdirectory("game-").FullName;
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
         Start(beforeStart);
     }
@@ -28,17 +32,13 @@ public sealed class User : IDisposable
     /// <summary>The game quit and started again in a new process, on the same device.</summary>
     public void Restart(Action<User> beforeStart = null)
     {
-        EngineLoop.ApplicationQuit();
-        _host.Dispose();
+        Quit();
         Start(beforeStart);
     }
 
     private void Start(Action<User> beforeStart)
     {
-        EngineLoop.Reset();
-        // What a new process starts with: the game's storage, a static that keeps the data path and the
-        // saves read, is made again.
-        typeof(GlobalStorageController).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        NewProcess();
         Application.logMessageReceived += (text, stackTrace, type) =>
         {
             if (type == LogType.Exception || text.Contains("Exception:"))
@@ -48,12 +48,16 @@ public sealed class User : IDisposable
         };
         beforeStart?.Invoke(this);
         _host = GameHost.Start();
-        for (int i = 0; i < Program.DefaultFrames && !(GameController.HasInstance && GameController.Instance.GameStarted); i++)
-        {
-            _host.Frame();
-        }
-        _host.Wait(1f);
-        _host.Paced = false;
+        Until(() => GameController.HasInstance && GameController.Instance.GameStarted, Program.DefaultFrames * EngineLoop.DefaultStep);
+        Until(() => false, 1f);
+    }
+
+    // What a new process starts with: the engine's objects, and the game's storage (a static that keeps
+    // the data path and the saves read).
+    private static void NewProcess()
+    {
+        EngineLoop.Reset();
+        typeof(GlobalStorageController).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     public void Tap(string name) => _host.Command("tap " + name);
@@ -70,27 +74,32 @@ public sealed class User : IDisposable
     public bool Until(Func<bool> condition, float seconds = 10f)
     {
         _host.Paced = true;
-        try
+        for (float t = 0f; t < seconds && !condition(); t += EngineLoop.DefaultStep)
         {
-            for (float t = 0f; t < seconds && !condition(); t += EngineLoop.DefaultStep)
-            {
-                _host.Frame();
-            }
-            return condition();
+            _host.Frame();
         }
-        finally
+        _host.Paced = false;
+        return condition();
+    }
+
+    private void Quit()
+    {
+        if (_host != null)
         {
-            _host.Paced = false;
+            EngineLoop.ApplicationQuit();
+            _host.Dispose();
+            _host = null;
         }
     }
 
     public void Dispose()
     {
-        EngineLoop.ApplicationQuit();
-        _host.Dispose();
-        EngineLoop.Reset();
-        typeof(GlobalStorageController).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", _previousDataPath);
-        Directory.Delete(DataPath, true);
+        Quit();
+        if (Current == this)
+        {
+            Current = null;
+            NewProcess();
+            Environment.SetEnvironmentVariable("GAME_DATA_PATH", OriginalDataPath);
+        }
     }
 }
