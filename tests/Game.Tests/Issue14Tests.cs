@@ -1,0 +1,85 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Assets.Scripts.Core;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class Issue14Tests
+{
+    private static T Open<T>() where T : BaseDialog =>
+        Object.FindObjectsOfType<T>().FirstOrDefault(x => x.IsOpened && x.gameObject.activeInHierarchy);
+
+    private static void WatchGardenAd(User user)
+    {
+        user.Tap("watchAdElementWithTimer/button");
+        user.Tap("RewardedVideoDialog/Watch");
+        user.Tap("RewardReceivedDialog/Close");
+        user.Wait(1);
+    }
+
+    [Fact]
+    public void HeartsButtonOpensLivesDialogWithSendAndAsk()
+    {
+        using var user = new User();
+
+        user.Tap("Hearts");
+
+        Assert.NotNull(Open<LivesDialog>());
+        string screen = user.Look();
+        Assert.Contains("[Send]", screen);
+        Assert.Contains("[Ask]", screen);
+        // At full hearts the lives ad is not offered.
+        Assert.DoesNotContain("[Watch]", screen);
+        user.Tap("LivesDialog/Close");
+        user.Wait(1);
+        Assert.Null(Open<LivesDialog>());
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void GardenAdElementOpensRewardedVideoAndWatchingGivesItsCoinsWithSoundBackOn()
+    {
+        using var user = new User();
+        int coins = GameController.Instance.CurrencyGetter.GetCurrency(CrossCurrency.Coins);
+
+        user.Tap("watchAdElementWithTimer/button");
+        Assert.NotNull(Open<RewardedVideoDialog>());
+        Assert.Contains("\"25\"", user.Look());
+
+        user.Tap("RewardedVideoDialog/Watch");
+
+        Assert.Equal(coins + 25, GameController.Instance.CurrencyGetter.GetCurrency(CrossCurrency.Coins));
+        Assert.NotNull(Open<RewardReceivedDialog>());
+        Assert.False(AudioManager.Instance.gameMusic.mute);
+        Assert.Null(GameController.Instance.Ads.CurrentUnit);
+        Assert.Equal(1, StorageController.Instance.Progress.AdsViews);
+
+        user.Tap("RewardReceivedDialog/Close");
+        user.Wait(1);
+        Assert.Null(Open<RewardReceivedDialog>());
+        Assert.Equal((coins + 25).ToString(), UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").coinsCountTextElement.text);
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void GardenAdCapThenShowsItsTimer()
+    {
+        using var user = new User();
+
+        for (int i = 0; i < 3; i++)
+        {
+            WatchGardenAd(user);
+        }
+
+        var element = Object.FindObjectsOfType<UIAdsElement>().Single(x => x.name == "watchAdElementWithTimer");
+        Assert.True(element.gameObject.activeInHierarchy);
+        Assert.False(element.transform.Find("button").GetComponent<Button>().interactable);
+        Assert.Matches(new Regex(@"^(\d+:)?\d\d:\d\d$"), element.transform.Find("textElement").GetComponent<TMP_Text>().text);
+        user.Tap("watchAdElementWithTimer/button");
+        Assert.Null(Open<RewardedVideoDialog>());
+        Assert.Equal(75, StorageController.Instance.Progress.Coins);
+        Assert.Empty(user.Exceptions);
+    }
+}
