@@ -23,6 +23,11 @@ public class QuestEnabledReward : BaseReward
             new RunZeroQuestsGameEvent());
     }
 
+    public override string GetUIPrefabName()
+    {
+        return "quest";
+    }
+
     public override string GetAnalyticsName()
     {
         return"quest_" + QuestId;

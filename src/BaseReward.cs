@@ -50,10 +50,7 @@ public abstract class BaseReward
 #region abstarct
 	public abstract void ReceiveReward(RecieveRewardData recieveData = default(RecieveRewardData));
 
-	public virtual string GetUIPrefabName()
-	{
-		throw new System.NotImplementedException();
-	}
+	public abstract string GetUIPrefabName();
 
 	public abstract string GetAnalyticsName();
 

@@ -71,6 +71,11 @@ public class BoostsPackReward : BaseReward
         });
     }
 
+    public override string GetUIPrefabName()
+    {
+        return "boostspack";
+    }
+
     public override string GetAnalyticsName()
     {
         // The pack has no analytics name of its own.

@@ -33,6 +33,11 @@ public class BuildingReward : BaseReward
         MonoSingleton<GameController>.Instance.GardenSceneGameEventsQueue.Enqueue(new RunZeroQuestsGameEvent());
     }
     
+    public override string GetUIPrefabName()
+    {
+        return "building";
+    }
+
     public override string GetAnalyticsName()
     {
         return $"building_{BuildingId}";

@@ -55,6 +55,11 @@ public class CustomizationReward : BaseReward
         }
     }
     
+    public override string GetUIPrefabName()
+    {
+        return "customization";
+    }
+
     public override string GetAnalyticsName()
     {
         return $"customization_{ObjectId}_{SkinId}";

@@ -52,6 +52,11 @@ public class DressReward : BaseReward
 		return animalSkin != null && animalSkin.Locked;
 	}
 
+	public override string GetUIPrefabName()
+	{
+		return "dress";
+	}
+
 	public override string GetAnalyticsName()
 	{
 		return $"skin_{DressId}";

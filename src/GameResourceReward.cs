@@ -18,6 +18,11 @@ public class GameResourceReward : BaseReward
         MonoSingleton<StorageController>.Instance.SavesData.GR.AddResources(_type, GetAmount());
     }
 
+    public override string GetUIPrefabName()
+    {
+        return _type.ToString().ToLower();
+    }
+
     public override string GetAnalyticsName()
     {
         // E.g. a type named Wood gives "game_resource_wood".

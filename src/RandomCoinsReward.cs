@@ -47,6 +47,11 @@ public class RandomCoinsReward : BaseReward
         return _lastCoinsReceived;
     }
 
+    public override string GetUIPrefabName()
+    {
+        return "coins";
+    }
+
     public override string GetAnalyticsName()
     {
         return "coins";

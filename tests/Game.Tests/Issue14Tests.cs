@@ -82,4 +82,61 @@ public class Issue14Tests
         Assert.Equal(75, StorageController.Instance.Progress.Coins);
         Assert.Empty(user.Exceptions);
     }
+
+    [Fact]
+    public void LivesDialogAskOpensTheFriendsListToAskForLives()
+    {
+        using var user = new User();
+
+        user.Tap("Hearts");
+        user.Tap("LivesDialog/Ask");
+        user.Until(() => !Open<AskSendLifesDialog>().transform.Find("Loading").gameObject.activeSelf);
+
+        Assert.Null(Open<LivesDialog>());
+        string screen = user.Look();
+        Assert.Contains("\"Ask for lives\"", screen);
+        Assert.Contains("\"Invite friends to play and send each other lives.\"", screen);
+        user.Tap("AskSendLifesDialog/Close");
+        user.Wait(1);
+        Assert.Null(Open<AskSendLifesDialog>());
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void HeartsNotificationOpensTheInboxWithAFreeSpin()
+    {
+        using var user = new User();
+        StorageController.Instance.SavesData.Roulette.AddFreeSpin("wheel");
+        UIMainController.Instance.NotifyActiveWindows(new UIEventsArgs { eventType = UIEventType.RouletteUpdated });
+
+        user.Tap("heartsNotificationElement");
+
+        var inbox = Open<LivesInboxDialog>();
+        Assert.NotNull(inbox);
+        Assert.Single(inbox.GetComponentsInChildren<UIRouletteInboxMessage>().Where(x => x.gameObject.activeInHierarchy));
+        user.Tap("LivesInboxDialog/Close");
+        user.Wait(1);
+        Assert.Null(Open<LivesInboxDialog>());
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void EveryRewardKindNamesAShippedPrefab()
+    {
+        foreach (RewardType type in System.Enum.GetValues(typeof(RewardType)))
+        {
+            BaseReward reward = type == RewardType.RouletteSpin ? new RouletteSpinReward("wheel") : BaseReward.CreateRewardByType(type, 2);
+            if (reward is SimpleDressReward || reward is PetSkinReward || reward is BuildingProgressReward
+                || reward is SimpleCustomizationReward || reward is AnimalReward)
+            {
+                continue;
+            }
+            Assert.True(Resources.Load<GameObject>("RewardPrefabs/" + reward.GetUIPrefabName()) != null, type.ToString());
+        }
+        foreach (BaseReward reward in new BaseReward[] { new DressReward("d"), new BuildingReward("b"), new CustomizationReward("o", "s"),
+            new QuestEnabledReward("q"), new GameResourceReward(CrossCurrency.Christmas, RewardType.Undefined, 1) })
+        {
+            Assert.NotNull(Resources.Load<GameObject>("RewardPrefabs/" + reward.GetUIPrefabName()).GetComponent<UIRewardItem>());
+        }
+    }
 }
