@@ -139,4 +139,46 @@ public class Issue14Tests
             Assert.NotNull(Resources.Load<GameObject>("RewardPrefabs/" + reward.GetUIPrefabName()).GetComponent<UIRewardItem>());
         }
     }
+
+    // Rule test: the hearts button opens LivesDialog only at full hearts, where its lives ad is hidden
+    // (the game opens MoreLivesDialog below full), so the dialog is opened here directly at no hearts.
+    [Fact]
+    public void LivesDialogWatchAdAtNoHeartsGivesAHeartAndShowsIt()
+    {
+        using var user = new User();
+        StorageController.Instance.Progress.Hearts = 0;
+        ManagerLocator.Get<IDialogManager>().Open<BaseDialog>("LivesDialog");
+
+        user.Tap("LivesDialog/WatchAd/Watch");
+
+        Assert.Equal(1, StorageController.Instance.Progress.Hearts);
+        var dialog = Open<RewardReceivedDialog>();
+        Assert.NotNull(dialog);
+        Assert.True(dialog.transform.Find("Lives").gameObject.activeSelf);
+        Assert.Equal("1", dialog.transform.Find("Lives/Amount").GetComponent<TMP_Text>().text);
+        Assert.True(GameController.Instance.Ads.AdViewForLivesBeforeLevel);
+        Assert.False(AudioManager.Instance.gameMusic.mute);
+        Assert.Empty(user.Exceptions);
+    }
+
+    // Rule test: the quest and tournament screens that open these are not reached here.
+    [Fact]
+    public void QuestRewardAndDetailRewardDialogsListTheirRewards()
+    {
+        using var user = new User();
+        var rewards = new RewardsList(new[] { new RewardData { type = RewardType.Coins, amount = 100 }, new RewardData { type = RewardType.BoosterSwap, amount = 2 } });
+        var dialogs = ManagerLocator.Get<IDialogManager>();
+
+        dialogs.Open<BaseDialog>("QuestRewardDialog", null, rewards);
+        Assert.Equal(2, Open<QuestRewardDialog>().GetComponentsInChildren<UIRewardItem>().Length);
+        user.Tap("QuestRewardDialog/Close");
+        user.Wait(1);
+        var point = Object.FindObjectsOfType<RectTransform>().First(x => x.name == "Hearts");
+        dialogs.Open<BaseDialog>("DetailRewardDialog", null, new M3TournamentReward { rewards = new[] { new RewardData { type = RewardType.Coins, amount = 5 } } }, point);
+
+        Assert.Null(Open<QuestRewardDialog>());
+        Assert.Contains("\"5\"", user.Look());
+        user.Tap("DetailRewardDialog/Close");
+        Assert.Empty(user.Exceptions);
+    }
 }
