@@ -1,33 +1,49 @@
+using System.Collections.Generic;
+using System.Globalization;
+using AppsFlyerSDK;
 using UnityEngine;
 
 /// <summary>
-/// Attribution analytics: the app's start, levels achieved and purchases, logged as they are sent.
+/// Attribution analytics: the app's start, levels achieved and purchases, sent to AppsFlyer.
 /// </summary>
 public class AppsFlyerAnalytics : MonoBehaviour
 {
+    [SerializeField] private string _devKey;
+    [SerializeField] private string _appId;
+
     private bool _started;
 
     public void StartAppsFlyer()
     {
+        if (_started)
+        {
+            return;
+        }
         _started = true;
-        Debug.Log("[AppsFlyer] start");
+        AppsFlyer.initSDK(_devKey, _appId);
+        AppsFlyer.startSDK();
     }
 
     public void TrackLevelAchieved(int levelId)
     {
-        TrackEvent("af_level_achieved", levelId.ToString());
+        TrackEvent(AFInAppEvents.LEVEL_ACHIEVED, new Dictionary<string, string> { { AFInAppEvents.LEVEL, levelId.ToString() } });
     }
 
     public void TrackPurchase(UnityEngine.Purchasing.Product product)
     {
-        TrackEvent("af_purchase", product.definition.id);
+        TrackEvent(AFInAppEvents.PURCHASE, new Dictionary<string, string>
+        {
+            { AFInAppEvents.CONTENT_ID, product.definition.id },
+            { AFInAppEvents.REVENUE, product.metadata.localizedPrice.ToString(CultureInfo.InvariantCulture) },
+            { AFInAppEvents.CURRENCY, product.metadata.isoCurrencyCode }
+        });
     }
 
-    private void TrackEvent(string eventName, string value)
+    private void TrackEvent(string eventName, Dictionary<string, string> values)
     {
         if (_started)
         {
-            Debug.Log(string.Format("[AppsFlyer] {0}: {1}", eventName, value));
+            AppsFlyer.sendEvent(eventName, values);
         }
     }
 }

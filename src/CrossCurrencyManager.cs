@@ -127,7 +127,9 @@ public class CrossCurrencyManager : ScriptableObject, ICrossCurrencyManager, ICo
         {
             StorageController.Instance.SavesData.GR.AddResources(currency, value);
         }
-        Saved(currency == CrossCurrency.Coins ? UIEventType.CoinsUpdated : UIEventType.FrendiesUpdated, GetCurrency(currency), ignoreSave, refreshUI);
+        UIEventType eventType = currency == CrossCurrency.Coins ? UIEventType.CoinsUpdated
+            : currency == CrossCurrency.Frendies ? UIEventType.FrendiesUpdated : UIEventType.Currency;
+        Saved(eventType, GetCurrency(currency), ignoreSave, refreshUI);
     }
 
     private static void Saved(UIEventType eventType, int newValue, bool ignoreSave, bool refreshUI)

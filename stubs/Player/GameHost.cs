@@ -23,7 +23,7 @@ public sealed class GameHost : IDisposable
     {
         [FirstScene] = new[] { "LoadMain" },
         ["GameStart"] = new[] { "StartScene" },
-        ["MenuScene"] = new[] { "GameController", "MainBootstrapper", "UIMain" },
+        ["MenuScene"] = new[] { "Analytics", "GameController", "MainBootstrapper", "UIMain" },
         ["GardenScene"] = new[] { "Locations", "MainCamera", "Characters" },
     };
 
