@@ -7,20 +7,22 @@ using UnityEngine;
 
 /// <summary>
 /// Asset bundles of the game. A bundle is the folder Resources/Bundles/{bundle name}: loading one
-/// takes a frame and makes its assets available, by name at its top or by their asset path
+/// takes a frame (one without a folder fails) and makes its assets available, by name at its top or by their asset path
 /// ("Assets/Ui/Shop.prefab" is Ui/Shop in it). The bundle lists (server and built-in) give versions.
 /// </summary>
 public class AssetBundlesLoader : MonoSingleton<AssetBundlesLoader>
 {
     private const string BundlesFolder = "Bundles/";
     private const string SettingsBundle = "settings";
+    private const string CacheFile = "bundles_cache.txt";
 
     public event Action<string> OnAssetBundleLoad;
 
     private readonly Dictionary<string, BundleParams> _bundleParams = new Dictionary<string, BundleParams>();
     private readonly Dictionary<string, BundleParams> _streamingAssetsParams = new Dictionary<string, BundleParams>();
     private readonly Dictionary<string, int> _loadedVersions = new Dictionary<string, int>();
-    private readonly HashSet<string> _loading = new HashSet<string>();
+    private readonly Dictionary<string, List<Action<bool>>> _loading = new Dictionary<string, List<Action<bool>>>();
+    private Dictionary<string, int> _cachedVersions;
 
     protected override void Init()
     {
@@ -97,11 +99,12 @@ public class AssetBundlesLoader : MonoSingleton<AssetBundlesLoader>
     }
 
     /// <summary>
-    /// Bundles ship with the game's data, so every one is already on the device.
+    /// True when the bundle was loaded on this device before at the version the lists give now.
     /// </summary>
     public bool IsBundleCached(string bundleName)
     {
-        return true;
+        int version;
+        return GetCachedVersions().TryGetValue(bundleName, out version) && version == GetBundleFullVersion(bundleName);
     }
 
     public bool IsAssetBundleLoaded(string bundleName)
@@ -120,8 +123,8 @@ public class AssetBundlesLoader : MonoSingleton<AssetBundlesLoader>
     }
 
     /// <summary>
-    /// Loads the bundle over the next frame, then calls back and raises OnAssetBundleLoad; a bundle
-    /// already loaded or loading is not loaded twice.
+    /// Loads the bundle over the next frame, then calls back every caller waiting for it and, once
+    /// loaded, raises OnAssetBundleLoad; a bundle already loaded or loading is not loaded twice.
     /// </summary>
     public void LoadAssetBundle(string bundleName, bool withDependencies, Action<bool> callback, BundleLoadType loadType)
     {
@@ -130,10 +133,14 @@ public class AssetBundlesLoader : MonoSingleton<AssetBundlesLoader>
             callback?.Invoke(true);
             return;
         }
-        if (_loading.Add(bundleName))
+        List<Action<bool>> callbacks;
+        if (_loading.TryGetValue(bundleName, out callbacks))
         {
-            StartCoroutine(Load(bundleName, callback));
+            callbacks.Add(callback);
+            return;
         }
+        _loading[bundleName] = new List<Action<bool>> { callback };
+        StartCoroutine(Load(bundleName));
     }
 
     public void UnloadAssetBundle(string bundleName, bool unloadAllObjects)
@@ -188,16 +195,51 @@ public class AssetBundlesLoader : MonoSingleton<AssetBundlesLoader>
         return GetSettingsAsset<TextAsset>(bundleName, null, assetName, "xml");
     }
 
-    private IEnumerator Load(string bundleName, Action<bool> callback)
+    private IEnumerator Load(string bundleName)
     {
         yield return null;
+        List<Action<bool>> callbacks = _loading[bundleName];
         _loading.Remove(bundleName);
-        _loadedVersions[bundleName] = GetBundleFullVersion(bundleName);
-        if (ResourceManager.GetGeneralSettings().DebugMode)
+        bool loaded = Directory.Exists(Path.Combine(Application.dataPath, "Resources", BundlesFolder + bundleName));
+        if (loaded)
         {
-            Debug.Log("Bundle loaded: " + bundleName);
+            _loadedVersions[bundleName] = GetBundleFullVersion(bundleName);
+            SetCached(bundleName, _loadedVersions[bundleName]);
+            if (ResourceManager.GetGeneralSettings().DebugMode)
+            {
+                Debug.Log("Bundle loaded: " + bundleName);
+            }
         }
-        callback?.Invoke(true);
-        OnAssetBundleLoad?.Invoke(bundleName);
+        else
+        {
+            Debug.LogError("Bundle not found: " + bundleName);
+        }
+        foreach (Action<bool> callback in callbacks)
+        {
+            callback?.Invoke(loaded);
+        }
+        if (loaded)
+        {
+            OnAssetBundleLoad?.Invoke(bundleName);
+        }
+    }
+
+    // The versions of the bundles loaded on this device, kept in its data folder as "name version" lines.
+    private Dictionary<string, int> GetCachedVersions()
+    {
+        if (_cachedVersions == null)
+        {
+            string path = Path.Combine(Application.persistentDataPath, CacheFile);
+            _cachedVersions = File.Exists(path)
+                ? File.ReadAllLines(path).Select(x => x.Split(' ')).Where(x => x.Length == 2).ToDictionary(x => x[0], x => int.Parse(x[1]))
+                : new Dictionary<string, int>();
+        }
+        return _cachedVersions;
+    }
+
+    private void SetCached(string bundleName, int version)
+    {
+        GetCachedVersions()[bundleName] = version;
+        File.WriteAllLines(Path.Combine(Application.persistentDataPath, CacheFile), _cachedVersions.Select(x => x.Key + " " + x.Value));
     }
 }

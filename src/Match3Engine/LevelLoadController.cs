@@ -53,7 +53,11 @@ namespace Match3Engine
 
         private static T ReadXml<T>(string resourcePath)
         {
-            var asset = Resources.Load<TextAsset>(resourcePath);
+            return ReadXml<T>(Resources.Load<TextAsset>(resourcePath));
+        }
+
+        private static T ReadXml<T>(TextAsset asset)
+        {
             if (!asset)
                 return default;
             return new LevelLoaderXML(new MemoryStream(Encoding.UTF8.GetBytes(asset.text))).Load<T>();
@@ -67,11 +71,15 @@ namespace Match3Engine
             return group != null && level >= 1 && level <= group.levels.Length ? group.levels[level - 1] : null;
         }
 
-        /// <summary>The level's field, or null when the level does not exist.</summary>
+        /// <summary>The level's field, or null when the level does not exist; a player in an A/B group
+        /// gets the group's variant of a plain level where the group names one.</summary>
         public FieldData GetFieldData(int level)
         {
             var balance = GetLevelBalance(level);
-            return balance == null ? null : ReadXml<LevelData>(LevelsPath + balance.levelId)?.levelData;
+            if (balance == null)
+                return null;
+            var abLevel = Match3Type == Match3Type.Default && GameController.HasInstance ? GameController.Instance.AB?.GetABLevelData(level)?.LevelAsset.level : null;
+            return (abLevel ? ReadXml<LevelData>(abLevel) : ReadXml<LevelData>(LevelsPath + balance.levelId))?.levelData;
         }
 
         public int GetLevelСomplexity(int level)

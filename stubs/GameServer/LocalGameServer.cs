@@ -1,6 +1,6 @@
 // Stand-in for the game's server (not the server): a plain HTTP listener at the serverUrl of each
 // Resources/Environments setting (this machine) that answers the game's requests from its own memory:
-// versions, the bundle list (the folders of Resources/Bundles), device login, the check (its time,
+// versions, the bundle list (the folders of Resources/Bundles), device login (with its A/B groups), the check (its time,
 // nothing pending), the events and offers it holds, friends, push rewards (none), saves kept, tracker
 // and log lines taken, match-3 tournaments of each period (day, week, month) with the scores sent and
 // their leaderboards; a purchase is never validated (billing stays unpaid). A reply is
@@ -40,6 +40,9 @@ public sealed class LocalGameServer : IDisposable
 
     /// <summary>The special offers the server lists, with their segments.</summary>
     public JObject Offers { get; } = new JObject { ["segments"] = new JArray(), ["list"] = new JArray() };
+
+    /// <summary>The A/B test groups a login puts the player in (the game keeps one whose settings it ships).</summary>
+    public JArray AbGroups { get; } = new JArray { "levels_b" };
 
     private bool TryListen()
     {
@@ -107,7 +110,7 @@ public sealed class LocalGameServer : IDisposable
                 {
                     _accounts[device] = (_accounts.Count + 1).ToString();
                 }
-                return Ok(new JObject { ["id"] = _accounts[device], ["token"] = "token" + _accounts[device], ["session"] = "", ["ab"] = new JArray() });
+                return Ok(new JObject { ["id"] = _accounts[device], ["token"] = "token" + _accounts[device], ["session"] = "", ["ab"] = AbGroups.DeepClone() });
             case "v2/offers.list":
                 return Ok(Offers);
             case "v2/pnrewards":

@@ -43,6 +43,9 @@ public sealed class GameHost : IDisposable
     /// <summary>Frames wait for real time to pass (off in tests, where only the server's answers need it).</summary>
     public bool Paced { get; set; } = true;
 
+    /// <summary>The server stand-in on this machine, whose data a test may set.</summary>
+    public LocalGameServer Server => _server;
+
     private GameHost()
     {
         // The game's scripts, loaded as the player loads them before the first scene.

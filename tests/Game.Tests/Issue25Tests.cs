@@ -68,4 +68,55 @@ public class Issue25Tests
         Assert.Equal(frendies, hud.frendiesCounterTextElement.text);
         Assert.Empty(user.Exceptions);
     }
+
+    [Fact]
+    public void APlayerInAnABGroupPlaysItsLevel()
+    {
+        using var user = new User();
+        Assets.Scripts.Core.StorageController.Instance.Progress.Match3Level = 3;
+
+        user.Tap("Play");
+        Assert.Contains("\"15\"", user.Look());
+        user.Tap("Match3LevelDialog/Play");
+        user.Wait(2f);
+
+        // The server stand-in put the player in levels_b, whose level 3 asks 15 of each fruit on a board without holes.
+        Assert.True(SessionAssistant.Instance.isPlaying);
+        Assert.Equal(3, LevelLoadController.CurrentLevel);
+        Assert.Equal(15, LevelLoadController.Instance.currFieldData.goal1.count);
+        Assert.Equal(7 * 8, FieldAssistant.Instance.allSlots.Count);
+        Assert.Equal("levels_b", SessionAssistant.logic.ABLevelData.ABGroupName);
+        Assert.Equal("levels_test", SessionAssistant.logic.ABLevelData.TestingId);
+        Assert.Equal("levels_b", Assets.Scripts.Core.StorageController.Instance.SavesData.ABT.GroupName);
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void ABundleThatDoesNotExistFailsToEveryCallerAndTheCacheAnswersWhatWasLoaded()
+    {
+        using var user = new User();
+        var loader = AssetBundlesLoader.Instance;
+        var answers = new List<bool>();
+
+        loader.LoadAssetBundle("no_such_bundle", true, answers.Add, BundleLoadType.Resources);
+        loader.LoadAssetBundle("no_such_bundle", true, answers.Add, BundleLoadType.Resources);
+        user.Wait(0.5f);
+
+        Assert.Equal(new[] { false, false }, answers);
+        Assert.False(loader.IsAssetBundleLoaded("no_such_bundle"));
+        Assert.False(loader.IsBundleCached("no_such_bundle"));
+        Assert.Null(loader.GetBundleAssetByName<ABSettings>("no_such_bundle", "levels_b", true));
+
+        // A shipped bundle, loaded again by two callers at once, answers both; the initial ones are cached.
+        answers.Clear();
+        loader.UnloadAssetBundle("match3_levels", false);
+        loader.LoadAssetBundle("match3_levels", true, answers.Add, BundleLoadType.Resources);
+        loader.LoadAssetBundle("match3_levels", true, answers.Add, BundleLoadType.Resources);
+        user.Wait(0.5f);
+        Assert.Equal(new[] { true, true }, answers);
+        Assert.NotNull(loader.GetBundleAssetByName<ABSettings>("match3_levels", "levels_b", true));
+        Assert.All(new[] { "commonresources", "settings", "uibundle", "audioresources", "match3_levels", "localization" },
+            b => Assert.True(loader.IsBundleCached(b)));
+        Assert.Empty(user.Exceptions);
+    }
 }
