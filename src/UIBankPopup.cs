@@ -134,7 +134,6 @@ public class UIBankPopup : UIPopupWindow
         pack.transform.SetParent(_packsLayout.transform, false);
         _packsLayout.AddChild(pack.transform as RectTransform);
         pack.gameObject.SetActive(true);
-        OpenInit();
     }
 
     public void RemovePack(UIBaseSpecialOfferPopup pack)

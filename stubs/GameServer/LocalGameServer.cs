@@ -1,6 +1,6 @@
 // Stand-in for the game's server (not the server): a plain HTTP listener at the serverUrl of each
 // Resources/Environments setting (this machine) that answers the game's requests from its own memory:
-// versions and push rewards (from its data), the bundle list (the folders of Resources/Bundles), device login, the check (its time,
+// versions, push rewards, A/B groups, events and offers (starting from LocalGameServer.json beside it; tests add their own), the bundle list (the folders of Resources/Bundles), device login, the check (its time,
 // nothing pending), the events and offers it holds, friends, saves kept, tracker
 // and log lines taken, match-3 tournaments of each period (day, week, month) with the scores sent and
 // their leaderboards; a purchase is validated once when its receipt is one the billing stand-in issued. A reply is
@@ -28,6 +28,8 @@ public sealed class LocalGameServer : IDisposable
     private HttpListener _listener;
     private volatile bool _disposed;
 
+    private static readonly JObject s_data = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "LocalGameServer.json")));
+
     public LocalGameServer()
     {
         _urls = Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "Environments"), "*.json")
@@ -38,16 +40,19 @@ public sealed class LocalGameServer : IDisposable
 
     /// <summary>The versions the server lists ("android": the recommended build, "androidLeast": the least one); as the
     /// server outlives the game, they hold across the game's starts.</summary>
-    public static JObject Versions { get; } = new JObject();
+    public static JObject Versions { get; } = (JObject)s_data["versions"].DeepClone();
 
     /// <summary>The push rewards the server lists (PNRewardDTO: key, rewards), held across the game's starts.</summary>
-    public static JArray PNRewards { get; } = new JArray();
+    public static JArray PNRewards { get; } = (JArray)s_data["pnrewards"].DeepClone();
+
+    /// <summary>The A/B groups a player logs in with.</summary>
+    public static JArray ABGroups { get; } = (JArray)s_data["ab"].DeepClone();
 
     /// <summary>The special events the server lists (SpecialEventDTO: id, start, end).</summary>
-    public JArray Events { get; } = new JArray();
+    public JArray Events { get; } = (JArray)s_data["events"].DeepClone();
 
     /// <summary>The special offers the server lists, with their segments.</summary>
-    public JObject Offers { get; } = new JObject { ["segments"] = new JArray(), ["list"] = new JArray() };
+    public JObject Offers { get; } = (JObject)s_data["offers"].DeepClone();
 
     private bool TryListen()
     {
@@ -115,7 +120,7 @@ public sealed class LocalGameServer : IDisposable
                 {
                     _accounts[device] = (_accounts.Count + 1).ToString();
                 }
-                return Ok(new JObject { ["id"] = _accounts[device], ["token"] = "token" + _accounts[device], ["session"] = "", ["ab"] = new JArray() });
+                return Ok(new JObject { ["id"] = _accounts[device], ["token"] = "token" + _accounts[device], ["session"] = "", ["ab"] = ABGroups });
             case "v2/offers.list":
                 return Ok(Offers);
             case "v2/pnrewards":
