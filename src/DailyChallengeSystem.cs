@@ -114,6 +114,8 @@ public class DailyChallengeSystem : IGameUnit
         {
             challenge.RecalculateExpired();
         }
+        var current = GetCurrentPlayingChallenge();
+        UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").notificationsPanel.SetChallengeIcon(current != null && current.IsAvailable() ? current : null);
     }
 
     /// <summary>
@@ -133,23 +135,44 @@ public class DailyChallengeSystem : IGameUnit
     }
 
     /// <summary>
-    /// A won level of the challenge unlocks its next one; the last one completes it.
+    /// A won level of the challenge unlocks its next one; the last one completes it. Back in the
+    /// garden the challenge's map shows the progress, then the reward of the level count reached
+    /// (paid here) is shown.
     /// </summary>
     public void OnLevelFinished()
     {
         var challenge = GetCurrentPlayingChallenge();
-        if (challenge == null)
+        if (challenge == null || challenge.CurrentState == DailyChallengeState.Completed)
         {
             return;
         }
         challenge.AddCurrentUnlockCount();
-        if (challenge.GetCurrentMatch3UnlockCount() >= challenge.Match3LevelListLength())
+        int count = challenge.GetCurrentMatch3UnlockCount();
+        if (count >= challenge.Match3LevelListLength())
         {
             challenge.CurrentState = DailyChallengeState.Completed;
         }
         else if (challenge.CurrentState == DailyChallengeState.None)
         {
             challenge.CurrentState = DailyChallengeState.Progress;
+        }
+        var queue = MonoSingleton<GameController>.Instance.GardenSceneGameEventsQueue;
+        queue.Enqueue(new ShowPopupGameEvent<UIChallengesProgressPopup>(UIConstants.POPUP_CHALLENGE_PROGRESS, w =>
+        {
+            w.SetData(challenge, true);
+            w.OpenWindow();
+        }));
+        var rewardLevels = challenge.GetRewardLevels();
+        if (rewardLevels != null && rewardLevels.Contains(count))
+        {
+            var data = challenge.GetRewardByLevelNumber(count);
+            var reward = BaseReward.CreateRewardByType(data.type, data.amount, data.reqName, data.additionalName);
+            reward.ReceiveReward();
+            queue.Enqueue(new ShowPopupGameEvent<UIChallengeRewardPopUp>(UIConstants.POPUP_CHALLENGE_REWARD, w =>
+            {
+                w.SetData(challenge, data, reward);
+                w.OpenWindow();
+            }));
         }
         UIMainController.Instance.NotifyActiveWindows(_challengeUpdatedArgs);
     }
@@ -189,6 +212,7 @@ public class DailyChallengeSystem : IGameUnit
     /// </summary>
     public void TryPlayStartChallengeAction()
     {
+        UpdateChallangesInfo();
         var challenge = GetCurrentPlayingChallenge();
         if (challenge == null || !challenge.IsAvailable() || challenge.CurrentState != DailyChallengeState.None)
         {

@@ -57,6 +57,7 @@ public class Match3Manager : ScriptableObject, IMatch3Manager
 
     public void QuitMatch3Level()
     {
+        MonoSingleton<LevelLoadController>.Instance.CurrSequenceLength = 0;
         MonoSingleton<SceneLoader>.Instance.LoadGardenScene();
     }
 
@@ -128,7 +129,8 @@ public class Match3Manager : ScriptableObject, IMatch3Manager
     {
         LevelLoadController.Match3Type = _type;
         LevelLoadController.PromoType = _promoType;
-        MonoSingleton<LevelLoadController>.Instance.LoadLevel(GetMatch3Level());
+        var controller = MonoSingleton<LevelLoadController>.Instance;
+        controller.LoadLevel(controller.CurrSequenceLength > 0 ? LevelLoadController.CurrentLevel : GetMatch3Level());
         Match3LevelStarted(true);
     }
 

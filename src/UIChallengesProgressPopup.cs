@@ -420,6 +420,7 @@ public class UIChallengesProgressPopup : UIPopupWindow
         _challenge.SaveEndTime();
         CloseWindow();
         MonoSingleton<GameController>.Instance.GardenSceneGameEventsQueue.TryDequeueCurrentWindow();
+        MonoSingleton<Match3Engine.LevelLoadController>.Instance.StartLevelSequence(levels);
         MonoSingleton<SceneLoader>.Instance.TryStartMatch3();
     }
 

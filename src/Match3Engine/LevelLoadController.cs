@@ -145,6 +145,14 @@ namespace Match3Engine
             LoadLevel(CurrentLevel);
         }
 
+        /// <summary>The levels (consecutive) are played as a sequence from the first one.</summary>
+        public void StartLevelSequence(int[] levels)
+        {
+            CurrentLevel = levels[0];
+            CurrSequenceNum = 1;
+            CurrSequenceLength = levels.Length;
+        }
+
         public void LoadNextLevelFromSequence()
         {
             CurrSequenceNum++;

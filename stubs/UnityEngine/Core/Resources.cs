@@ -40,7 +40,11 @@ namespace UnityEngine
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 if (type != typeof(GameObject)) return ((GameObject)Load(path, typeof(GameObject)))?.GetComponent(type);
-                return File.Exists(file + ".prefab.json") ? Prefab(JObject.Parse(File.ReadAllText(file + ".prefab.json"))) : null;
+                string prefab = file + ".prefab.json";
+                // Unity's Resources paths are case-insensitive.
+                if (!File.Exists(prefab) && Directory.Exists(Path.GetDirectoryName(prefab)))
+                    prefab = Directory.EnumerateFiles(Path.GetDirectoryName(prefab)).FirstOrDefault(f => string.Equals(Path.GetFileName(f), Path.GetFileName(prefab), StringComparison.OrdinalIgnoreCase)) ?? prefab;
+                return File.Exists(prefab) ? Prefab(JObject.Parse(File.ReadAllText(prefab))) : null;
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type))
             {
