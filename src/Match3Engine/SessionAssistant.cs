@@ -374,7 +374,7 @@ namespace Match3Engine
         {
             var fa = FieldAssistant.Instance;
             shuffling = true;
-            var slots = fa.allSlots.FindAll(s => fa.CanReplaceChip(s) && s.GetChip().powerup == PowerupTypes.None);
+            var slots = fa.allSlots.FindAll(s => fa.CanReplaceChip(s) && s.GetChip() is Berry && s.GetChip().powerup == PowerupTypes.None);
             for (var attempt = 0; attempt < 100; attempt++)
             {
                 var chips = slots.ConvertAll(s => s.GetChip());
