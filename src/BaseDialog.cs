@@ -144,6 +144,8 @@ public abstract class BaseDialog : MonoBehaviour, IDialog
         if (OnClose != null)
         {
             OnClose(popupCallbackParameters);
+            // Close does not call it again.
+            OnClose = null;
         }
 
         Close();

@@ -5,6 +5,8 @@ public class LostConnectionDialog : TextDialog
 {
     protected override void OnOpen(params object[] param)
     {
-        _messageText.text = Language.Get(_textKey + "." + param[0], "Popups");
+        // The start's request passes its TypeMessage in an array.
+        object type = param[0] is TypeMessage[] types ? types[0] : param[0];
+        _messageText.text = Language.Get(_textKey + "." + type, "Popups");
     }
 }

@@ -32,7 +32,7 @@ public sealed class LocalGameServer : IDisposable
     {
         _urls = Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "Environments"), "*.json")
             .Select(file => (string)JObject.Parse(File.ReadAllText(file))["serverUrl"]).Distinct().ToList();
-        bool listening = TryListen();
+        bool listening = !Down && TryListen();
         Task.Run(() => Serve(listening));
     }
 
@@ -42,6 +42,12 @@ public sealed class LocalGameServer : IDisposable
 
     /// <summary>The push rewards the server lists (PNRewardDTO: key, rewards), held across the game's starts.</summary>
     public static JArray PNRewards { get; } = new JArray();
+
+    /// <summary>Set when the server starts, it is down: nothing listens at its address until this is cleared.</summary>
+    public static bool Down { get; set; }
+
+    /// <summary>It answers at its address (not while Down, nor while another player holds the address).</summary>
+    public bool Listening => _listener != null && _listener.IsListening;
 
     /// <summary>The special events the server lists (SpecialEventDTO: id, start, end).</summary>
     public JArray Events { get; } = new JArray();
@@ -66,11 +72,11 @@ public sealed class LocalGameServer : IDisposable
 
     private async Task Serve(bool listening)
     {
-        // Another player on this machine may hold the address: it is taken over once free.
+        // Another player on this machine may hold the address, or the server is down: it is taken over once free and up.
         while (!listening && !_disposed)
         {
             await Task.Delay(100);
-            listening = !_disposed && TryListen();
+            listening = !_disposed && !Down && TryListen();
         }
         while (!_disposed && _listener.IsListening)
         {
@@ -287,6 +293,6 @@ public sealed class LocalGameServer : IDisposable
     public void Dispose()
     {
         _disposed = true;
-        _listener.Close();
+        _listener?.Close();
     }
 }
