@@ -57,16 +57,24 @@ public sealed class LocalGameServer : IDisposable
 
     private bool TryListen()
     {
-        _listener = new HttpListener();
-        _urls.ForEach(_listener.Prefixes.Add);
-        try
+        // Not once disposed: a listener started then would hold the address for good.
+        lock (_urls)
         {
-            _listener.Start();
-            return true;
-        }
-        catch (HttpListenerException)
-        {
-            return false;
+            if (_disposed)
+            {
+                return false;
+            }
+            _listener = new HttpListener();
+            _urls.ForEach(_listener.Prefixes.Add);
+            try
+            {
+                _listener.Start();
+                return true;
+            }
+            catch (HttpListenerException)
+            {
+                return false;
+            }
         }
     }
 
@@ -292,7 +300,10 @@ public sealed class LocalGameServer : IDisposable
 
     public void Dispose()
     {
-        _disposed = true;
-        _listener?.Close();
+        lock (_urls)
+        {
+            _disposed = true;
+            _listener?.Close();
+        }
     }
 }
