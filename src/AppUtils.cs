@@ -63,11 +63,11 @@ public static class AppUtils
     }
 
     /// <summary>
-    /// The store's install referrer; only the Android store gives one.
+    /// The store's install referrer, as the Android store gives it.
     /// </summary>
     public static string GetInstallReferrer()
     {
-        return string.Empty;
+        return AndroidUtils.GetInstallReferrer();
     }
 
     /// <summary>

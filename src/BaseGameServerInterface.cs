@@ -15,11 +15,11 @@ public abstract class BaseGameServerInterface
     protected GameServerAPI API { get; private set; }
 
     /// <summary>
-    /// The account the last login stored on this device.
+    /// The player's account: the login's, with its session, else the one the last login stored on this device.
     /// </summary>
     protected IGameServerCredentials CurrentCredentials
     {
-        get { return new GameServerAccount(PlayerPrefs.GetString(Constants.GetKeyGameId(), string.Empty), PlayerPrefs.GetString(Constants.GetKeyGameToken(), string.Empty)); }
+        get { return GameServer.Instance.Account; }
     }
 
     protected void OnResponse<T>(GameServerResponse<T> response, Action<T> callback)

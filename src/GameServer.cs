@@ -21,6 +21,14 @@ public class GameServer : MonoSingleton<GameServer>
     private bool _isOnline;
 
     public InviteGameServerInterface Invite { get; private set; }
+
+    /// <summary>
+    /// The player's account (null before any login on this device).
+    /// </summary>
+    public GameServerAccount Account
+    {
+        get { return _account; }
+    }
     public SpecialEventsGameServerInterface SpecialEvents { get; private set; }
     public M3TournamentGameServerInterface M3Tournament { get; private set; }
 

@@ -129,7 +129,7 @@ public sealed class LocalGameServer : IDisposable
                 {
                     _accounts[device] = (_accounts.Count + 1).ToString();
                 }
-                return Ok(new JObject { ["id"] = _accounts[device], ["token"] = "token" + _accounts[device], ["session"] = "", ["ab"] = new JArray() });
+                return Ok(new JObject { ["id"] = _accounts[device], ["token"] = "token" + _accounts[device], ["session"] = "session" + _accounts[device], ["ab"] = new JArray() });
             case "v2/offers.list":
                 return Ok(Offers);
             case "v2/pnrewards":
@@ -142,8 +142,8 @@ public sealed class LocalGameServer : IDisposable
             string dir = Path.Combine(AppContext.BaseDirectory, "Resources", "Bundles");
             return Ok(new JObject(Directory.GetDirectories(dir).Select(d => new JProperty(Path.GetFileName(d), 1))));
         }
-        // The rest is asked as a logged-in player ("Bearer token{id}").
-        string player = _accounts.Values.FirstOrDefault(id => auth == "Bearer token" + id);
+        // The rest is asked as a logged-in player ("Bearer token{id}", or the login's "Session session{id}").
+        string player = _accounts.Values.FirstOrDefault(id => auth == "Bearer token" + id || auth == "Session session" + id);
         if (player == null)
         {
             return Error(InvalidToken, "invalid token");

@@ -49,6 +49,12 @@ public sealed class GameHost : IDisposable
     /// <summary>The game called Application.Quit: the player has stopped.</summary>
     public bool HasQuit { get; private set; }
 
+    /// <summary>The notifications the device is to show (their time, title and text), as the game has scheduled them.</summary>
+    public List<string> Notifications { get; } = new List<string>();
+
+    /// <summary>The install referrer the store gives the device (set before a start).</summary>
+    public static string InstallReferrer { get; set; } = "";
+
     private GameHost()
     {
         // The game's scripts, loaded as the player loads them before the first scene.
@@ -56,6 +62,8 @@ public sealed class GameHost : IDisposable
         _server = new LocalGameServer();
         SceneManager.OnSceneBuilding += Build;
         AndroidJavaObject.OnCall += AcceptNativeDialog;
+        AndroidJavaObject.OnCall += ShowNotification;
+        AndroidJavaObject.Answer = (className, name, args) => name == "getReferrer" ? InstallReferrer : null;
         Application.quitting += () => HasQuit = true;
         SceneManager.LoadScene(FirstScene);
     }
@@ -224,9 +232,26 @@ public sealed class GameHost : IDisposable
         }
     }
 
+    // The device shows each notification the game schedules at its time, until the game cancels them.
+    private void ShowNotification(string className, string methodName, object[] args)
+    {
+        if (methodName == "scheduleNotification")
+        {
+            string time = DateTimeOffset.FromUnixTimeSeconds(Convert.ToInt64(args[3])).LocalDateTime.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture);
+            Notifications.Add(time + " " + args[1] + ": " + args[2]);
+            Console.WriteLine("Player: the device will show at " + Notifications[Notifications.Count - 1]);
+        }
+        else if (methodName == "cancelAllNotifications")
+        {
+            Notifications.Clear();
+        }
+    }
+
     public void Dispose()
     {
         AndroidJavaObject.OnCall -= AcceptNativeDialog;
+        AndroidJavaObject.OnCall -= ShowNotification;
+        AndroidJavaObject.Answer = null;
         SceneManager.OnSceneBuilding -= Build;
         _server.Dispose();
     }

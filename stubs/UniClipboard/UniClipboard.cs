@@ -7,4 +7,9 @@ public static class UniClipboard
     {
         _text = text ?? string.Empty;
     }
+
+    public static string GetText()
+    {
+        return _text;
+    }
 }
