@@ -4,6 +4,7 @@ using System.Net.Http;
 using System.Reflection;
 using System.Text;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 using Xunit;
 
 public class Issue24bTests
@@ -103,6 +104,30 @@ public class Issue24bTests
         {
             GameHost.InstallReferrer = "";
         }
+    }
+
+    [Fact]
+    public void TheFeedbackDialogTakesARating()
+    {
+        using var user = new User();
+        var storage = Assets.Scripts.Core.StorageController.Instance;
+        storage.Progress.Match3Level = 20;
+        storage.SavesData.UF.levelSeed = 20;
+        // What the return to the garden after a won level calls.
+        GameController.Instance.CheckForLevelCompletedReminders();
+        user.Wait(1);
+        Assert.Contains("[Star4]", user.Look());
+        Transform stars = ManagerLocator.Get<IDialogManager>().GetDialogByName<BaseDialog>("LevelFeedbackDialog").transform.Find("Stars");
+        Transform star4 = stars.Find("Star4"), star5 = stars.Find("Star5");
+
+        user.Tap("Star4");
+        user.Wait(3);
+
+        Assert.True(star4.localScale.x > 0f);
+        Assert.Equal(0f, star5.localScale.x);
+        Assert.DoesNotContain("[Star1]", user.Look());
+        Assert.True(storage.SavesData.UF.lastLevelFeedbackTime > 0);
+        Assert.Empty(user.Exceptions);
     }
 
     // A request to the server stand-in as another device sends it.
