@@ -35,7 +35,7 @@ public sealed class LocalGameServer : IDisposable
     {
         _urls = Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "Environments"), "*.json")
             .Select(file => (string)JObject.Parse(File.ReadAllText(file))["serverUrl"]).Distinct().ToList();
-        bool listening = TryListen();
+        bool listening = !Down && TryListen();
         Task.Run(() => Serve(listening));
     }
 
@@ -49,6 +49,12 @@ public sealed class LocalGameServer : IDisposable
     /// <summary>The A/B groups a player logs in with.</summary>
     public static JArray ABGroups { get; } = (JArray)s_data["ab"].DeepClone();
 
+    /// <summary>Set when the server starts, it is down: nothing listens at its address until this is cleared.</summary>
+    public static bool Down { get; set; }
+
+    /// <summary>It answers at its address (not while Down, nor while another player holds the address).</summary>
+    public bool Listening => _listener != null && _listener.IsListening;
+
     /// <summary>The special events the server lists (SpecialEventDTO: id, start, end).</summary>
     public JArray Events { get; } = (JArray)s_data["events"].DeepClone();
 
@@ -57,26 +63,34 @@ public sealed class LocalGameServer : IDisposable
 
     private bool TryListen()
     {
-        _listener = new HttpListener();
-        _urls.ForEach(_listener.Prefixes.Add);
-        try
+        // Not once disposed: a listener started then would hold the address for good.
+        lock (_urls)
         {
-            _listener.Start();
-            return true;
-        }
-        catch (HttpListenerException)
-        {
-            return false;
+            if (_disposed)
+            {
+                return false;
+            }
+            _listener = new HttpListener();
+            _urls.ForEach(_listener.Prefixes.Add);
+            try
+            {
+                _listener.Start();
+                return true;
+            }
+            catch (HttpListenerException)
+            {
+                return false;
+            }
         }
     }
 
     private async Task Serve(bool listening)
     {
-        // Another player on this machine may hold the address: it is taken over once free.
+        // Another player on this machine may hold the address, or the server is down: it is taken over once free and up.
         while (!listening && !_disposed)
         {
             await Task.Delay(100);
-            listening = !_disposed && TryListen();
+            listening = !_disposed && !Down && TryListen();
         }
         while (!_disposed && _listener.IsListening)
         {
@@ -121,7 +135,7 @@ public sealed class LocalGameServer : IDisposable
                 {
                     _accounts[device] = (_accounts.Count + 1).ToString();
                 }
-                return Ok(new JObject { ["id"] = _accounts[device], ["token"] = "token" + _accounts[device], ["session"] = "", ["ab"] = ABGroups });
+                return Ok(new JObject { ["id"] = _accounts[device], ["token"] = "token" + _accounts[device], ["session"] = "session" + _accounts[device], ["ab"] = ABGroups });
             case "v2/offers.list":
                 return Ok(Offers);
             case "v2/pnrewards":
@@ -134,8 +148,8 @@ public sealed class LocalGameServer : IDisposable
             string dir = Path.Combine(AppContext.BaseDirectory, "Resources", "Bundles");
             return Ok(new JObject(Directory.GetDirectories(dir).Select(d => new JProperty(Path.GetFileName(d), 1))));
         }
-        // The rest is asked as a logged-in player ("Bearer token{id}").
-        string player = _accounts.Values.FirstOrDefault(id => auth == "Bearer token" + id);
+        // The rest is asked as a logged-in player ("Bearer token{id}", or the login's "Session session{id}").
+        string player = _accounts.Values.FirstOrDefault(id => auth == "Bearer token" + id || auth == "Session session" + id);
         if (player == null)
         {
             return Error(InvalidToken, "invalid token");
@@ -292,7 +306,10 @@ public sealed class LocalGameServer : IDisposable
 
     public void Dispose()
     {
-        _disposed = true;
-        _listener.Close();
+        lock (_urls)
+        {
+            _disposed = true;
+            _listener?.Close();
+        }
     }
 }
