@@ -41,7 +41,6 @@ public class GardenRulesTests
     public void TimedQuestWaitsForItsBuildingBeforeItCompletesAndUnlocksWhatFollows()
     {
         GardenTests.StartGarden();
-        GardenTests.PlayWelcome();
         Quest quest = QuestSystem.Instance.GetQuestByName("Training_FirstBuilding");
         Quest next = QuestSystem.Instance.GetQuestByName("Training_Decorate");
         Building gazebo = GameController.Instance.Locations.GetBuildingByName("Gazebo");
@@ -71,7 +70,6 @@ public class GardenRulesTests
     public void CompletingTheLockingQuestOpensItsWaypointForTheNextPath()
     {
         GardenTests.StartGarden();
-        GardenTests.PlayWelcome();
         GardenTests.PlayQuest("Training_FirstBuilding");
         List<IPathPoint> path = null;
 
@@ -91,14 +89,12 @@ public class GardenRulesTests
     [InlineData(2, Quest.State.Complete, Building.State.Built, "gazebo_frame")]
     public void QuestAndBuildingStatesComeBackAfterARestart(int questsPlayed, Quest.State second, Building.State state, string skin)
     {
-        string data = GardenTests.NewDataPath();
+        string data = System.IO.Directory.CreateTempSubdirectory().FullName;
         GardenTests.StartGarden(data);
-        GardenTests.PlayWelcome();
         if (questsPlayed > 1)
         {
             GardenTests.PlayQuest("Training_FirstBuilding");
         }
-        EngineLoop.ApplicationQuit();
 
         GardenTests.StartGarden(data);
 

@@ -1,107 +1,17 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Assets.Scripts.Cutscene;
 using Assets.Scripts.Quests;
-using RSG;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 // The garden's jobs, on the data in src/Resources (quests.xml and the stage assets of its quests,
 // buildings.xml, journal.xml, NavigationPoints, LocationAssets/Alice).
 public class GardenTests
 {
-    // The game's own loader (GameLoader) without its server branches: the initial bundles with the
-    // dialogs, and the garden scene.
-    private sealed class OfflineLoader : IGameLoader
-    {
-        public void Load(Action callback)
-        {
-            var bundles = new LoadInitialBundlesOperation();
-            var scene = new LoadSceneOperation();
-            bundles.Do();
-            scene.Do();
-            bundles.Done(() => ResourceLocator.RegisterDialogs(Resources.Load<DialogDataBase>("DialogDataBase"),
-                () => ManagerLocator.Get<IDialogManager>().ProccessDialogs()));
-            Promise.All(bundles, scene).Done(callback);
-        }
-
-        public float GetProgressValue() => 1f;
-    }
-
-    private static void Spawn(string scene, string root, string tag = null)
-    {
-        var prefab = Resources.Load<GameObject>("Scenes/" + scene + "/" + root);
-        GameObject go = UnityEngine.Object.Instantiate(prefab);
-        go.name = prefab.name;
-        if (tag != null)
-        {
-            go.tag = tag;
-        }
-    }
-
-    private static void BuildGarden(Scene scene)
-    {
-        if (scene.name == "GardenScene")
-        {
-            Spawn("GardenScene", "Locations");
-            Spawn("GardenScene", "MainCamera", "MainCamera");
-            Spawn("GardenScene", "Characters", "CharTag");
-        }
-    }
-
-    public static string NewDataPath()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), "garden-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        return dir;
-    }
-
-    // Starts the game as the menu scene's bootstrapper does (its dialogs, SceneLoader.LoadGame, then
-    // GameController.FullReset) and runs until the garden is shown; saves go to dataPath.
-    public static void StartGarden(string dataPath = null)
-    {
-        EngineLoop.Reset();
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath ?? NewDataPath());
-        // A new process: the save storage (a plain static, holding its path and the last save) anew.
-        typeof(GlobalStorageController).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        // The bootstrapper holding the dialogs stays for the whole game, as its Awake has it.
-        var bootstrapper = new GameObject("MainBootstrapper");
-        UnityEngine.Object.DontDestroyOnLoad(bootstrapper);
-        ManagerLocator.Register<IDialogManager>(new DialogManager(bootstrapper.transform));
-        ResourceLocator.RegisterFromResDialogs(Resources.Load<DialogDataBase>("DialogsFromResources"));
-        Spawn("MenuScene", "GameController");
-        Spawn("MenuScene", "UIMain");
-        bool loaded = false;
-        SceneManager.OnSceneBuilding += BuildGarden;
-        try
-        {
-            SceneLoader.Instance.LoadGame(new OfflineLoader(), () =>
-            {
-                GameController.Instance.FullReset();
-                loaded = true;
-            });
-            for (int i = 0; i < 100 && !loaded; i++)
-            {
-                EngineLoop.Step(0.1f);
-            }
-        }
-        finally
-        {
-            SceneManager.OnSceneBuilding -= BuildGarden;
-        }
-        Assert.True(loaded);
-        EngineLoop.Run(2);
-    }
-
-    // The first quest, started when the garden was shown, plays its one-second pause.
-    public static void PlayWelcome()
-    {
-        EngineLoop.Step(1.1f);
-        EngineLoop.Run(5);
-    }
+    // The game started as the Player starts it (its first quest played), on a fresh device or the one at dataPath.
+    public static void StartGarden(string dataPath = null) => new User(dataPath: dataPath);
 
     // A quest, started as the journal starts a bought one, runs to its end.
     public static void PlayQuest(string id, Action<Vector3> onFrame = null)
@@ -111,8 +21,10 @@ public class GardenTests
         {
             EngineLoop.Step(0.1f);
             // The cutscene's line waits for a tap.
-            var accept = UnityEngine.Object.FindObjectsOfType<CharacterDialog>().Select(x => x.transform.Find("Accept")).FirstOrDefault(x => x.gameObject.activeSelf);
-            accept?.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            if (UnityEngine.Object.FindObjectsOfType<CharacterDialog>().Any(x => x.transform.Find("Accept").gameObject.activeSelf))
+            {
+                User.Current.Tap("CharacterDialog/Accept");
+            }
             var alice = GameController.Instance.Characters.GetCharacterByName("Alice");
             if (alice != null)
             {
@@ -122,28 +34,9 @@ public class GardenTests
     }
 
     [Fact]
-    public void QuestStartsRunsItsActionsInOrderAndUnlocksTheNextOne()
-    {
-        StartGarden();
-        Quest welcome = QuestSystem.Instance.GetQuestByName("Training_Welcome");
-        Quest next = QuestSystem.Instance.GetQuestByName("Training_FirstBuilding");
-
-        // Shown, the garden started its first quest: the pause plays, the completion waits for it.
-        Assert.True(ActionManager.Instance.IsRunning);
-        Assert.Equal(Quest.State.Available, welcome.Status);
-        Assert.Equal(Quest.State.Locked, next.Status);
-
-        PlayWelcome();
-        Assert.False(ActionManager.Instance.IsRunning);
-        Assert.Equal(Quest.State.Complete, welcome.Status);
-        Assert.Equal(Quest.State.Available, next.Status);
-    }
-
-    [Fact]
     public void CharacterWalksTheFoundPathAroundALockedWaypointToItsTarget()
     {
         StartGarden();
-        PlayWelcome();
         float highest = float.MinValue;
 
         // The quest's GoToAction sends Alice from the gate to the house while the fountain between
@@ -163,8 +56,6 @@ public class GardenTests
         Func<string[]> shown = () => gazebo.Object.buildingSkins.Where(x => x.activeSelf).Select(x => x.name).ToArray();
         Assert.Equal(Building.State.Default, gazebo.CurrentState);
         Assert.Equal(new[] { "gazebo_ruin" }, shown());
-
-        PlayWelcome();
         PlayQuest("Training_FirstBuilding");
         Assert.Equal(Building.State.Built, gazebo.CurrentState);
         Assert.Equal(new[] { "gazebo_frame" }, shown());
@@ -183,7 +74,7 @@ public class GardenTests
     [Fact]
     public void JournalReadsItsDataAndKeepsWhatIsUnlockedOverARestart()
     {
-        string data = NewDataPath();
+        string data = Directory.CreateTempSubdirectory().FullName;
         StartGarden(data);
         JournalController journal = GameController.Instance.Journal;
         Assert.True(journal.GetAllJournalFriends().Single(x => x.Id == "friend_alice").Unlocked);
@@ -191,7 +82,6 @@ public class GardenTests
         Assert.Empty(journal.GetUnlockedStoryPhotos());
         Assert.Equal("history_1", journal.GetCurrentHistoricalPhotoId());
 
-        PlayWelcome();
         journal.UnlockStoryPhoto("story_1");
         StartGarden(data);
 
@@ -207,7 +97,6 @@ public class GardenTests
         PlantElement pumpkin = GameController.Instance.MagicBox.GetPlantElementByName("Pumpkin");
         Func<string> shown = () => bed.plants[0].growingStages.Single(x => x.activeSelf).name;
         Assert.True(pumpkin.Locked);
-        PlayWelcome();
         PlayQuest("Training_FirstBuilding");
 
         PlayQuest("Training_Decorate");

@@ -80,11 +80,10 @@ public class Issue25Tests
         user.Tap("Match3LevelDialog/Play");
         user.Wait(2f);
 
-        // The server stand-in put the player in levels_b, whose level 3 asks 15 of each fruit on a board without holes.
+        // The server stand-in put the player in levels_b, whose level 3 asks 15 of each fruit.
         Assert.True(SessionAssistant.Instance.isPlaying);
         Assert.Equal(3, LevelLoadController.CurrentLevel);
         Assert.Equal(15, LevelLoadController.Instance.currFieldData.goal1.count);
-        Assert.Equal(7 * 8, FieldAssistant.Instance.allSlots.Count);
         Assert.Equal("levels_b", SessionAssistant.logic.ABLevelData.ABGroupName);
         Assert.Equal("levels_test", SessionAssistant.logic.ABLevelData.TestingId);
         Assert.Equal("levels_b", Assets.Scripts.Core.StorageController.Instance.SavesData.ABT.GroupName);

@@ -34,7 +34,7 @@ public class SaveTests
         Assert.Equal(4, gc.CurrencyGetter.GetCurrency(CrossCurrency.Frendies));
         Assert.Equal(3, gc.GetBoosterCount(BoosterType.Swap));
         Assert.Equal(ResourceManager.GetGameSettings().maxHearts - 1, gc.GetHearts());
-        Assert.Equal(new[] { "mail_saved" }, storage.SavesData.GetMailIds());
+        Assert.Equal(new[] { "welcome", "mail_saved" }, storage.SavesData.GetMailIds());
         Assert.Equal(1, storage.AdsHistory.GetItem(AdLocation.NoLives).DayViews);
         Assert.Equal(1, storage.SavesData.Roulette.GetFreeSpinsCount("wheel"));
         Assert.True(storage.SavesData.Roulette.UseSpin("wheel", out RewardSourceType source));
@@ -79,7 +79,8 @@ public class SaveTests
         Assert.Equal(42, StorageController.Instance.Progress.Coins);
         Assert.Equal(2, gc.GetHearts());
         Assert.Equal(2, gc.GetBoosterCount(BoosterType.Broom));
-        Assert.Empty(StorageController.Instance.SavesData.GetMailIds());
+        // No mail was saved; the welcome quest, not in the old save, plays again and sends its own.
+        Assert.Equal(new[] { "welcome" }, StorageController.Instance.SavesData.GetMailIds());
         Assert.False(StorageController.Instance.IAPHistory.IsDepositor());
         Assert.Null(StorageController.Instance.AdsHistory.GetItem(AdLocation.Default));
     }
