@@ -119,12 +119,25 @@ public sealed class GameHost : IDisposable
         }
     }
 
-    /// <summary>A touch on the active, interactable Button or Toggle of that name ("Name" or "Parent/Name"); the one drawn last wins.</summary>
+    /// <summary>A touch on the active, interactable Button or Toggle of that name ("Name" or "Parent/Name"); the one drawn last wins.
+    /// Else on a scene object with a collider that takes touches, named so or inside one named so: down, up and click.</summary>
     public void Tap(string name)
     {
         Selectable target = Tappable().LastOrDefault(s => PathOf(s.transform).EndsWith("/" + name));
+        // Of copies side by side under one parent, the last sibling is drawn last.
+        target = Tappable().Where(s => target != null && s.transform.parent == target.transform.parent && s.name == target.name)
+            .OrderBy(s => s.transform.GetSiblingIndex()).LastOrDefault() ?? target;
         if (target == null)
         {
+            GameObject piece = Touchable().LastOrDefault(g => (PathOf(g.transform) + "/").Contains("/" + name + "/"));
+            if (piece != null)
+            {
+                var press = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
+                foreach (IPointerDownHandler h in piece.GetComponents<IPointerDownHandler>()) h.OnPointerDown(press);
+                foreach (IPointerUpHandler h in piece.GetComponents<IPointerUpHandler>()) h.OnPointerUp(press);
+                foreach (IPointerClickHandler h in piece.GetComponents<IPointerClickHandler>()) h.OnPointerClick(press);
+                return;
+            }
             Console.WriteLine("Player: nothing to tap named " + name);
             return;
         }
@@ -132,11 +145,24 @@ public sealed class GameHost : IDisposable
         ((IPointerClickHandler)target).OnPointerClick(touch);
     }
 
-    /// <summary>On the match-3 board: the press on slot (x, y), the move to (toX, toY) and the release, a frame each.</summary>
+    /// <summary>On the match-3 board: the press on slot (x, y), the move to (toX, toY) and the release, a frame each.
+    /// With no board shown: a finger (the mouse) on the screen from pixel (x, y) to (toX, toY), over ten frames.</summary>
     public void Drag(int x, int y, int toX, int toY)
     {
         FieldAssistant field = FieldAssistant.HasInstance ? FieldAssistant.Instance : null;
-        if (field == null || field.field == null || field.GetSlot(x, y) == null || field.GetSlot(toX, toY) == null)
+        if (field == null || field.field == null)
+        {
+            for (int i = 0; i <= 10; i++)
+            {
+                Input.mousePosition = Vector3.Lerp(new Vector3(x, y), new Vector3(toX, toY), i / 10f);
+                Input.SetMouseButton(0, true);
+                Frame();
+            }
+            Input.SetMouseButton(0, false);
+            Frame();
+            return;
+        }
+        if (field.GetSlot(x, y) == null || field.GetSlot(toX, toY) == null)
         {
             Console.WriteLine("Player: no board to drag on");
             return;
@@ -177,6 +203,11 @@ public sealed class GameHost : IDisposable
         {
             screen.Append(" [" + name + "]");
         }
+        screen.Append("\nscene:");
+        foreach (string name in Touchable().Select(g => g.transform.parent != null ? g.transform.parent.name : g.name).Distinct())
+        {
+            screen.Append(" [" + name + "]");
+        }
         screen.Append("\ntexts:");
         IEnumerable<string> texts = UnityEngine.Object.FindObjectsOfType<TMP_Text>().Select(t => t.text)
             .Concat(UnityEngine.Object.FindObjectsOfType<Text>().Select(t => t.text));
@@ -189,6 +220,9 @@ public sealed class GameHost : IDisposable
 
     private static IEnumerable<Selectable> Tappable() =>
         UnityEngine.Object.FindObjectsOfType<Selectable>().Where(s => (s is Button || s is Toggle) && s.IsActive() && s.IsInteractable());
+
+    private static IEnumerable<GameObject> Touchable() =>
+        UnityEngine.Object.FindObjectsOfType<Collider>().Where(c => c.gameObject.activeInHierarchy && c.GetComponent<IPointerClickHandler>() != null).Select(c => c.gameObject);
 
     // A copy made by Instantiate answers to its original's name.
     private static string PathOf(Transform t) => t == null ? "" : PathOf(t.parent) + "/" + t.name.Replace("(Clone)", "");

@@ -159,6 +159,8 @@ namespace Assets.Scripts.Quests
                     quest.MakeAvailable(false);
             }
             QuestSystem.Instance.SaveProgress();
+            // An auto quest it unlocked starts now, unless the stages still play.
+            QuestSystem.Instance.RunZeroQuests();
         }
 
         /// <summary>

@@ -1,0 +1,64 @@
+using System.Linq;
+using Assets.Scripts.Core;
+using Assets.Scripts.Quests;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+public class Issue15Tests
+{
+    private readonly ITestOutputHelper _out;
+
+    public Issue15Tests(ITestOutputHelper output)
+    {
+        _out = output;
+    }
+
+    private static Building Gazebo => GameController.Instance.Locations.GetBuildingByName("Gazebo");
+
+    private static bool Shows(string building, string skin) =>
+        GameObject.Find("Locations/" + building + "/" + skin) != null && GameObject.Find("Locations/" + building + "/" + skin).activeSelf;
+
+    [Fact]
+    public void TheBuiltGazeboTappedOpensItsCustomizationWhereASkinIsBought()
+    {
+        using var user = new User();
+        // Where the journal leads (the quests started there): the welcome, then the gazebo's quest; its build takes 5 s.
+        QuestSystem.Instance.GetQuestByName("Training_Welcome").Start(false, true);
+        user.Wait(2);
+        QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Start(false, true);
+        Assert.True(user.Until(() => Gazebo.CurrentState == Building.State.WaitingForButton, 8));
+        Assert.Contains("[Gazebo]", user.Look());
+
+        user.Tap("Gazebo");
+        _out.WriteLine(user.Look());
+        Assert.Equal(Quest.State.Complete, QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Status);
+        Assert.Equal(Building.State.Customizeable, Gazebo.CurrentState);
+        Assert.Contains("[Accept]", user.Look());
+
+        // The last skin, 50 coins: refused with none.
+        StorageController.Instance.Progress.Coins = 0;
+        user.Tap("Skins/Skin");
+        Assert.True(Shows("Gazebo", "gazebo_blue"));
+        user.Tap("Accept");
+        Assert.Equal(0, StorageController.Instance.Progress.Coins);
+        Assert.False(Gazebo.SkinOptions["gazebo_blue"].Purchased);
+        // The bank offers coins instead.
+        Assert.Contains("[ShowOffers]", user.Look());
+        user.Tap("BankPopup/Close");
+        _out.WriteLine(user.Look());
+
+        // The customization again, on a press of the gazebo, with 80 coins.
+        StorageController.Instance.Progress.Coins = 80;
+        user.Tap("Gazebo");
+        user.Tap("Skins/Skin");
+        user.Tap("Accept");
+        _out.WriteLine(user.Look());
+        Assert.Equal(30, StorageController.Instance.Progress.Coins);
+        Assert.Equal("gazebo_blue", Gazebo.CurrentSkin);
+        Assert.True(Shows("Gazebo", "gazebo_blue"));
+        Assert.False(Shows("Gazebo", "gazebo_white"));
+        _out.WriteLine(string.Join("\n", user.Exceptions));
+        Assert.Empty(user.Exceptions);
+    }
+}
