@@ -61,4 +61,55 @@ public class Issue15Tests
         _out.WriteLine(string.Join("\n", user.Exceptions));
         Assert.Empty(user.Exceptions);
     }
+
+    [Fact]
+    public void TheCameraPansZoomsAndFliesToABuilding()
+    {
+        using var user = new User();
+        CameraController camera = GameController.Instance.GetMainCamera();
+        Assert.True(camera.MainCamera.orthographic);
+        Vector3 start = camera.transform.position;
+        Assert.Equal(-10f, start.z);
+
+        // A finger drawn 200 px to the left: the garden follows it, the camera goes right.
+        user.Drag(540, 700, 340, 700);
+        user.Wait(2);
+        _out.WriteLine("after drag " + camera.transform.position);
+        Assert.True(camera.transform.position.x > start.x + 1f);
+        Assert.Equal(start.y, camera.transform.position.y, 1);
+
+        // Far beyond the garden: held at its edge.
+        user.Drag(1000, 700, 0, 700);
+        user.Drag(1000, 700, 0, 700);
+        user.Drag(1000, 700, 0, 700);
+        user.Drag(1000, 700, 0, 700);
+        user.Wait(2);
+        _out.WriteLine("at the edge " + camera.transform.position);
+        Assert.InRange(camera.transform.position.x, 10f, 20.01f);
+
+        // The wheel, a notch each way.
+        float size = camera.MainCamera.orthographicSize;
+        Input.SetAxis("Mouse ScrollWheel", -0.1f);
+        user.Wait(0.1f);
+        Input.SetAxis("Mouse ScrollWheel", 0f);
+        user.Wait(2);
+        _out.WriteLine("zoomed " + camera.MainCamera.orthographicSize);
+        Assert.True(camera.MainCamera.orthographicSize < size);
+        size = camera.MainCamera.orthographicSize;
+        Input.SetAxis("Mouse ScrollWheel", 0.1f);
+        user.Wait(0.1f);
+        Input.SetAxis("Mouse ScrollWheel", 0f);
+        user.Wait(2);
+        Assert.True(camera.MainCamera.orthographicSize > size);
+
+        // The gazebo called: the camera flies to it.
+        GameController.Instance.Locations.GetBuildingByName("Gazebo").Object.AimCamera();
+        user.Wait(3);
+        _out.WriteLine("at the gazebo " + camera.transform.position);
+        Vector3 gazebo = GameObject.Find("Locations/Gazebo/IconAttachPoint").transform.position;
+        Assert.Equal(gazebo.x, camera.transform.position.x, 1);
+        Assert.Equal(gazebo.y, camera.transform.position.y, 1);
+        _out.WriteLine(string.Join("\n", user.Exceptions));
+        Assert.Empty(user.Exceptions);
+    }
 }
