@@ -302,7 +302,7 @@ public class PlantationController : IGameUnit
                 return;
             }
 
-            UIGardenRewardWindow _window = null;
+            var _window = UIMainController.Instance.GetWindow<UIGardenRewardWindow>("GardenRewardWindow");
             // Coins scale with the number of seeds. For example, a rewardCount of 10 with 3 seeds
             // gives 30 coins.
             int rewardCount = plant.rewardCount * plant.CurrentSeedCount;

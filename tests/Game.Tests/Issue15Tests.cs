@@ -112,4 +112,62 @@ public class Issue15Tests
         _out.WriteLine(string.Join("\n", user.Exceptions));
         Assert.Empty(user.Exceptions);
     }
+
+    [Fact]
+    public void ThePumpkinBedWateredThreeTimesGrowsAndItsRewardPays()
+    {
+        using var user = new User();
+        PlantationController plantations = GameController.Instance.Plantation;
+        PlantElement pumpkin = GameController.Instance.MagicBox.GetPlantElementByName("Pumpkin");
+        Plantation bed = plantations.GetPlantationById("Pumpkin");
+        // Unlocked as Training_Decorate's action does; Alice is in the garden.
+        plantations.UnlockPlantation(pumpkin);
+        plantations.RefreshPlantation(bed);
+        GameController.Instance.Characters.CreateCharacterInScene("Alice", Vector3.zero, Vector3.zero);
+        user.Wait(1);
+
+        // Three pours, as the bed's water button gives them.
+        for (int i = 0; i < 3; i++)
+        {
+            plantations.PourPlantation(pumpkin, bed);
+            user.Wait(2);
+        }
+        Assert.Equal(PlantElement.PlantPourStatus.GetReward, pumpkin.currentPourState);
+        Assert.Equal(Plantation.PlantationGrowingState.Finishing, bed.GrowingState);
+        Assert.True(GameObject.Find("Locations/PumpkinBed/Plant/Ripe").activeSelf);
+
+        int coins = StorageController.Instance.Progress.Coins;
+        plantations.TakeReward(pumpkin, bed);
+        user.Wait(1);
+        _out.WriteLine(user.Look());
+        Assert.Contains("[Take]", user.Look());
+        user.Tap("Take");
+        Assert.Equal(coins + 10, StorageController.Instance.Progress.Coins);
+        Assert.Equal(0, pumpkin.currentPourCount);
+        Assert.DoesNotContain("[Take]", user.Look());
+        _out.WriteLine(string.Join("\n", user.Exceptions));
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void AliceWalksTheGarden()
+    {
+        using var user = new User();
+        QuestSystem.Instance.GetQuestByName("Training_Welcome").Start(false, true);
+        user.Wait(2);
+        QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Start(false, true);
+        user.Wait(10);
+        var alice = GameController.Instance.Characters.GetCharacterByName("Alice");
+        Assert.NotNull(alice.CharacterAI);
+        var seen = new System.Collections.Generic.HashSet<Vector3>();
+        for (int i = 0; i < 20; i++)
+        {
+            user.Wait(1);
+            seen.Add(alice.transform.position);
+        }
+        _out.WriteLine(string.Join(" ", seen));
+        Assert.True(seen.Count > 5);
+        _out.WriteLine(string.Join("\n", user.Exceptions));
+        Assert.Empty(user.Exceptions);
+    }
 }
