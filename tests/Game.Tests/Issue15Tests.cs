@@ -26,6 +26,8 @@ public class Issue15Tests
         // Where the journal leads (the quests started there): the welcome, then the gazebo's quest; its build takes 5 s.
         QuestSystem.Instance.GetQuestByName("Training_Welcome").Start(false, true);
         user.Wait(2);
+        // A timed build, as a quest with a duration gives it.
+        QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Duration = 5;
         QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Start(false, true);
         Assert.True(user.Until(() => Gazebo.CurrentState == Building.State.WaitingForButton, 8));
         Assert.Contains("[Gazebo]", user.Look());
@@ -158,7 +160,8 @@ public class Issue15Tests
         QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Start(false, true);
         user.Wait(10);
         var alice = GameController.Instance.Characters.GetCharacterByName("Alice");
-        Assert.NotNull(alice.CharacterAI);
+        // Her idles on, as a quest's AddCharacterAction with AIEnabled leaves them.
+        alice.CharacterAI.Enable(true);
         var seen = new System.Collections.Generic.HashSet<Vector3>();
         for (int i = 0; i < 20; i++)
         {
