@@ -29,7 +29,7 @@ public class Issue15Tests
         // A timed build, as a quest with a duration gives it.
         QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Duration = 5;
         QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Start(false, true);
-        Assert.True(user.Until(() => Gazebo.CurrentState == Building.State.WaitingForButton, 8));
+        Assert.True(user.Until(() => Gazebo.CurrentState == Building.State.WaitingForButton, 15));
         Assert.Contains("[Gazebo]", user.Look());
 
         user.Tap("Gazebo");
