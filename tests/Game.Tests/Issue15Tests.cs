@@ -1,0 +1,176 @@
+using System.Linq;
+using Assets.Scripts.Core;
+using Assets.Scripts.Quests;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+public class Issue15Tests
+{
+    private readonly ITestOutputHelper _out;
+
+    public Issue15Tests(ITestOutputHelper output)
+    {
+        _out = output;
+    }
+
+    private static Building Gazebo => GameController.Instance.Locations.GetBuildingByName("Gazebo");
+
+    private static bool Shows(string building, string skin) =>
+        GameObject.Find("Locations/" + building + "/" + skin) != null && GameObject.Find("Locations/" + building + "/" + skin).activeSelf;
+
+    [Fact]
+    public void TheBuiltGazeboTappedOpensItsCustomizationWhereASkinIsBought()
+    {
+        using var user = new User();
+        // Where the journal leads (the quests started there): the welcome, then the gazebo's quest; its build takes 5 s.
+        QuestSystem.Instance.GetQuestByName("Training_Welcome").Start(false, true);
+        user.Wait(2);
+        // A timed build, as a quest with a duration gives it.
+        QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Duration = 5;
+        QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Start(false, true);
+        Assert.True(user.Until(() => Gazebo.CurrentState == Building.State.WaitingForButton, 15));
+        Assert.Contains("[Gazebo]", user.Look());
+
+        user.Tap("Gazebo");
+        _out.WriteLine(user.Look());
+        Assert.Equal(Quest.State.Complete, QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Status);
+        Assert.Equal(Building.State.Customizeable, Gazebo.CurrentState);
+        Assert.Contains("[Accept]", user.Look());
+
+        // The last skin, 50 coins: refused with none.
+        StorageController.Instance.Progress.Coins = 0;
+        user.Tap("Skins/Skin");
+        Assert.True(Shows("Gazebo", "gazebo_blue"));
+        user.Tap("Accept");
+        Assert.Equal(0, StorageController.Instance.Progress.Coins);
+        Assert.False(Gazebo.SkinOptions["gazebo_blue"].Purchased);
+        // The bank offers coins instead.
+        Assert.Contains("[ShowOffers]", user.Look());
+        user.Tap("BankPopup/Close");
+        _out.WriteLine(user.Look());
+
+        // The customization again, on a press of the gazebo, with 80 coins.
+        StorageController.Instance.Progress.Coins = 80;
+        user.Tap("Gazebo");
+        user.Tap("Skins/Skin");
+        user.Tap("Accept");
+        _out.WriteLine(user.Look());
+        Assert.Equal(30, StorageController.Instance.Progress.Coins);
+        Assert.Equal("gazebo_blue", Gazebo.CurrentSkin);
+        Assert.True(Shows("Gazebo", "gazebo_blue"));
+        Assert.False(Shows("Gazebo", "gazebo_white"));
+        _out.WriteLine(string.Join("\n", user.Exceptions));
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void TheCameraPansZoomsAndFliesToABuilding()
+    {
+        using var user = new User();
+        CameraController camera = GameController.Instance.GetMainCamera();
+        Assert.True(camera.MainCamera.orthographic);
+        Vector3 start = camera.transform.position;
+        Assert.Equal(-10f, start.z);
+
+        // A finger drawn 200 px to the left: the garden follows it, the camera goes right.
+        user.Drag(540, 700, 340, 700);
+        user.Wait(2);
+        _out.WriteLine("after drag " + camera.transform.position);
+        Assert.True(camera.transform.position.x > start.x + 1f);
+        Assert.Equal(start.y, camera.transform.position.y, 1);
+
+        // Far beyond the garden: held at its edge.
+        user.Drag(1000, 700, 0, 700);
+        user.Drag(1000, 700, 0, 700);
+        user.Drag(1000, 700, 0, 700);
+        user.Drag(1000, 700, 0, 700);
+        user.Wait(2);
+        _out.WriteLine("at the edge " + camera.transform.position);
+        Assert.InRange(camera.transform.position.x, 10f, 20.01f);
+
+        // The wheel, a notch each way.
+        float size = camera.MainCamera.orthographicSize;
+        Input.SetAxis("Mouse ScrollWheel", -0.1f);
+        user.Wait(0.1f);
+        Input.SetAxis("Mouse ScrollWheel", 0f);
+        user.Wait(2);
+        _out.WriteLine("zoomed " + camera.MainCamera.orthographicSize);
+        Assert.True(camera.MainCamera.orthographicSize < size);
+        size = camera.MainCamera.orthographicSize;
+        Input.SetAxis("Mouse ScrollWheel", 0.1f);
+        user.Wait(0.1f);
+        Input.SetAxis("Mouse ScrollWheel", 0f);
+        user.Wait(2);
+        Assert.True(camera.MainCamera.orthographicSize > size);
+
+        // The gazebo called: the camera flies to it.
+        GameController.Instance.Locations.GetBuildingByName("Gazebo").Object.AimCamera();
+        user.Wait(3);
+        _out.WriteLine("at the gazebo " + camera.transform.position);
+        Vector3 gazebo = GameObject.Find("Locations/Gazebo/IconAttachPoint").transform.position;
+        Assert.Equal(gazebo.x, camera.transform.position.x, 1);
+        Assert.Equal(gazebo.y, camera.transform.position.y, 1);
+        _out.WriteLine(string.Join("\n", user.Exceptions));
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void ThePumpkinBedWateredThreeTimesGrowsAndItsRewardPays()
+    {
+        using var user = new User();
+        PlantationController plantations = GameController.Instance.Plantation;
+        PlantElement pumpkin = GameController.Instance.MagicBox.GetPlantElementByName("Pumpkin");
+        Plantation bed = plantations.GetPlantationById("Pumpkin");
+        // Unlocked as Training_Decorate's action does; Alice is in the garden.
+        plantations.UnlockPlantation(pumpkin);
+        plantations.RefreshPlantation(bed);
+        GameController.Instance.Characters.CreateCharacterInScene("Alice", Vector3.zero, Vector3.zero);
+        user.Wait(1);
+
+        // Three pours, as the bed's water button gives them.
+        for (int i = 0; i < 3; i++)
+        {
+            plantations.PourPlantation(pumpkin, bed);
+            user.Wait(2);
+        }
+        Assert.Equal(PlantElement.PlantPourStatus.GetReward, pumpkin.currentPourState);
+        Assert.Equal(Plantation.PlantationGrowingState.Finishing, bed.GrowingState);
+        Assert.True(GameObject.Find("Locations/PumpkinBed/Plant/Ripe").activeSelf);
+
+        int coins = StorageController.Instance.Progress.Coins;
+        plantations.TakeReward(pumpkin, bed);
+        user.Wait(1);
+        _out.WriteLine(user.Look());
+        Assert.Contains("[Take]", user.Look());
+        user.Tap("Take");
+        Assert.Equal(coins + 10, StorageController.Instance.Progress.Coins);
+        Assert.Equal(0, pumpkin.currentPourCount);
+        Assert.DoesNotContain("[Take]", user.Look());
+        _out.WriteLine(string.Join("\n", user.Exceptions));
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void AliceWalksTheGarden()
+    {
+        using var user = new User();
+        QuestSystem.Instance.GetQuestByName("Training_Welcome").Start(false, true);
+        user.Wait(2);
+        QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Start(false, true);
+        user.Wait(10);
+        var alice = GameController.Instance.Characters.GetCharacterByName("Alice");
+        // Her idles on, as a quest's AddCharacterAction with AIEnabled leaves them.
+        alice.CharacterAI.Enable(true);
+        var seen = new System.Collections.Generic.HashSet<Vector3>();
+        for (int i = 0; i < 20; i++)
+        {
+            user.Wait(1);
+            seen.Add(alice.transform.position);
+        }
+        _out.WriteLine(string.Join(" ", seen));
+        Assert.True(seen.Count > 5);
+        _out.WriteLine(string.Join("\n", user.Exceptions));
+        Assert.Empty(user.Exceptions);
+    }
+}
