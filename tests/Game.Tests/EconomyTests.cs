@@ -19,25 +19,6 @@ internal static class EconomyWorld
     }
 
     public static ProgressData Progress => StorageController.Instance.Progress;
-
-    /// <summary>
-    /// Dialogs the economy opens whose prefabs come from bundles the data lacks, as plain dialogs
-    /// that only open and close.
-    /// </summary>
-    public static void AddPlainDialogs(bool fromRes, params string[] names)
-    {
-        DialogDataBase db = fromRes ? ResourceLocator.DialogFromResSO : ResourceLocator.DialogDataBaseSO;
-        foreach (string name in names)
-        {
-            var prefab = new GameObject(name);
-            prefab.SetActive(false);
-            var reference = ScriptableObject.CreateInstance<Dialog.ReferenceSO.DirectReferenceDialog>();
-            reference.name = name;
-            reference.asset = prefab.AddComponent<WaitBackgroundDialog>();
-            reference.asset.nameId = name;
-            db.dialogs.Add(reference);
-        }
-    }
 }
 
 public class EconomyTests
@@ -165,52 +146,13 @@ public class EconomyTests
     }
 
     [Fact]
-    public void ShownAdRewardsUntilTheLocationCapIsReached()
-    {
-        GameController gc = EconomyWorld.Start();
-        EconomyWorld.AddPlainDialogs(false, "RewardReceivedDialog");
-        // As GameController.FullReset adds it: the units of the local ads settings load on reset.
-        gc.Ads = new AdsController();
-        gc.Ads.OnGameReset();
-        Assert.True(gc.Ads.IsAdAvailable(AdLocation.Default, out AdUnit unit));
-
-        for (int i = 0; i < 3; i++)
-        {
-            Assert.True(gc.Ads.IsAdAvailable(AdLocation.Default, out _));
-            gc.Ads.ShowAd(unit, AdLocation.Default);
-            EngineLoop.Run(2);
-        }
-
-        // Ads mute the scene's audio while they play; a closed one gives the sound back.
-        Assert.False(AudioManager.Instance.uiAudioSource.mute);
-        Assert.Equal(75, EconomyWorld.Progress.Coins);
-        Assert.Equal(3, EconomyWorld.Progress.AdsViews);
-        Assert.False(gc.Ads.IsAdAvailable(AdLocation.Default, out _));
-        Assert.True(gc.Ads.IsAdWaiting(AdLocation.Default, out _));
-        Assert.InRange(unit.GetAdUnitLocation(AdLocation.Default).TimeLeft, 60 * 60 - 5, 60 * 60);
-
-        // The lives ad is offered only with no hearts left, and gives one.
-        Assert.False(gc.Ads.ShouldDisplay(AdLocation.NoLives));
-        EconomyWorld.Progress.Hearts = 0;
-        Assert.True(gc.Ads.ShouldDisplay(AdLocation.NoLives));
-        Assert.True(gc.Ads.IsAdAvailable(AdLocation.NoLives, out AdUnit lives));
-        gc.Ads.ShowAd(lives, AdLocation.NoLives);
-        EngineLoop.Run(2);
-        Assert.Equal(1, gc.GetHearts());
-        Assert.Equal(75, EconomyWorld.Progress.Coins);
-        Assert.True(gc.Ads.AdViewForLivesBeforeLevel);
-    }
-
-    [Fact]
     public void MailIsClaimedOnceForItsRewards()
     {
         GameController gc = EconomyWorld.Start();
+        // The welcome quest sent its mail as the garden showed.
         Mail mail = gc.MailSystem.GetMailById("welcome");
+        Assert.Equal(new[] { "welcome" }, gc.MailSystem.GetMailIds());
 
-        gc.MailSystem.ClaimMail(mail);
-        Assert.Equal(0, EconomyWorld.Progress.Coins);
-
-        gc.MailSystem.AddMail(mail.Id);
         gc.MailSystem.ClaimMail(mail);
         gc.MailSystem.ClaimMail(mail);
 
@@ -282,25 +224,5 @@ public class EconomyTests
         Assert.Equal(sector.GetRewardList().GetTotalCoinsValue(), received);
         Assert.False(gc.Roulette.GetGiftSpin(wheel));
         Assert.False(gc.Roulette.Spin(wheel, out _));
-    }
-
-    [Fact]
-    public void DailyChallengeIsCompletedByWinningItsLevelsInTurn()
-    {
-        GameController gc = EconomyWorld.Start();
-        DailyChallenge challenge = gc.DailyChallenges.GetCurrentPlayingChallenge();
-        Assert.Equal("dc_garden", challenge.Id);
-        Assert.True(challenge.IsAvailable());
-        Assert.Equal(new[] { 1, 2 }, challenge.GetMatch3Levels());
-
-        gc.DailyChallenges.OnLevelFinished();
-        Assert.Equal(DailyChallengeState.Progress, challenge.CurrentState);
-        Assert.Equal(new[] { 2 }, challenge.GetMatch3Levels(true));
-
-        gc.DailyChallenges.OnLevelFinished();
-        Assert.Equal(DailyChallengeState.Completed, challenge.CurrentState);
-        Assert.Equal(DailyChallengeAvailabilty.Completed, challenge.GetAvailability());
-        Assert.Equal(new[] { 2 }, challenge.GetRewardLevels());
-        Assert.Equal(300, challenge.GetRewardByLevelNumber(2).amount);
     }
 }

@@ -86,7 +86,7 @@ public class GardenRulesTests
 
     [Theory]
     [InlineData(1, Quest.State.Available, Building.State.Default, "gazebo_ruin")]
-    [InlineData(2, Quest.State.Complete, Building.State.Built, "gazebo_frame")]
+    [InlineData(2, Quest.State.Complete, Building.State.Customizeable, "gazebo_white")]
     public void QuestAndBuildingStatesComeBackAfterARestart(int questsPlayed, Quest.State second, Building.State state, string skin)
     {
         string data = System.IO.Directory.CreateTempSubdirectory().FullName;

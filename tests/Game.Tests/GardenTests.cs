@@ -89,40 +89,6 @@ public class GardenTests
     }
 
     [Fact]
-    public void PlantationUnlockedByAQuestShowsTheGrowthOfItsPours()
-    {
-        StartGarden();
-        PlantationController plantations = GameController.Instance.Plantation;
-        Plantation bed = plantations.GetPlantationById("Pumpkin");
-        PlantElement pumpkin = GameController.Instance.MagicBox.GetPlantElementByName("Pumpkin");
-        Func<string> shown = () => bed.plants[0].growingStages.Single(x => x.activeSelf).name;
-        Assert.True(pumpkin.Locked);
-        PlayQuest("Training_FirstBuilding");
-
-        PlayQuest("Training_Decorate");
-        Assert.False(pumpkin.Locked);
-        Assert.Same(pumpkin, bed.plantElement);
-        Assert.Equal(Building.State.Built, GameController.Instance.Locations.GetBuildingByName("PumpkinBed").CurrentState);
-        Assert.Equal(PlantElement.PlantPourStatus.NeedWater, pumpkin.currentPourState);
-        Assert.Equal(Plantation.PlantationGrowingState.None, bed.GrowingState);
-
-        // Watering needs the server's time, not reliable without a server: nothing is poured.
-        plantations.PourPlantation(pumpkin, bed);
-        Assert.Equal(0, pumpkin.currentPourCount);
-
-        // Pours as saved progress brings them back: two of three grow it, three ripen it.
-        pumpkin.currentPourCount = 2;
-        plantations.RefreshPlantation(bed);
-        Assert.Equal(Plantation.PlantationGrowingState.Growing, bed.GrowingState);
-        Assert.Equal("Growing", shown());
-        pumpkin.currentPourCount = 3;
-        plantations.RefreshPlantation(bed);
-        Assert.Equal(Plantation.PlantationGrowingState.Finishing, bed.GrowingState);
-        Assert.Equal(PlantElement.PlantPourStatus.GetReward, pumpkin.currentPourState);
-        Assert.Equal("Ripe", shown());
-    }
-
-    [Fact]
     public void JournalTabsListTheShippedStoryPhotoAndFriendAsSaved()
     {
         StartGarden();

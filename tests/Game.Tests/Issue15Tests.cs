@@ -23,12 +23,12 @@ public class Issue15Tests
     public void TheBuiltGazeboTappedOpensItsCustomizationWhereASkinIsBought()
     {
         using var user = new User();
-        // Where the journal leads (the quests started there): the welcome, then the gazebo's quest; its build takes 5 s.
-        QuestSystem.Instance.GetQuestByName("Training_Welcome").Start(false, true);
-        user.Wait(2);
-        // A timed build, as a quest with a duration gives it.
+        // Where the journal leads (the quest started there): the gazebo's quest, a timed build of 5 s.
         QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Duration = 5;
         QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Start(false, true);
+        // Its cutscene's line waits for a tap.
+        Assert.True(user.Until(() => user.Look().Contains("[Accept]"), 15));
+        user.Tap("CharacterDialog/Accept");
         Assert.True(user.Until(() => Gazebo.CurrentState == Building.State.WaitingForButton, 15));
         Assert.Contains("[Gazebo]", user.Look());
 

@@ -53,7 +53,7 @@ public class Issue20Tests
         user.Tap("Journal");
         user.Wait(1);
         Assert.Contains("Plant pumpkins", user.Look());
-        Assert.Equal(new[] { "Training_Decorate" }, Journal.questsContainer._list.Keys);
+        Assert.Equal(new[] { "Training_Decorate", "Training_Customize" }, Journal.questsContainer._list.Keys);
         Assert.Empty(user.Exceptions);
     }
 
