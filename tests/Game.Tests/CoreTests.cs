@@ -58,8 +58,8 @@ public class CoreTests
     [Fact]
     public void SceneChangesReachListenersOnceLoadedAndALoadUnderWayIsNotInterrupted()
     {
-        EngineLoop.Reset();
-        var game = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/MenuScene/GameController")).GetComponent<GameController>();
+        new User();
+        var game = GameController.Instance;
         var changes = new List<string>();
         string first = SceneLoader.Instance.CurrentSceneName;
         SceneLoader.Instance.OnSceneChanged += (from, to) => changes.Add(from + ">" + to);
