@@ -35,6 +35,8 @@ public class ConfirmPurchaseDialog : BaseDialog
 
         ShopElement shopElement = _shopElement;
         bool byCoins = _buyByCoins;
+        // Answered first: the answer closes every open dialog, which must not take FullscreenEffectDialog.
+        OnAcceptButtonClick();
         shopElement.OnFastPurchase(false, () =>
         {
             if (byCoins)
@@ -47,6 +49,5 @@ public class ConfirmPurchaseDialog : BaseDialog
             }
             shop.UnlockElement(shopElement);
         });
-        OnAcceptButtonClick();
     }
 }

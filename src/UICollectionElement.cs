@@ -48,6 +48,15 @@ public class UICollectionElement : UILockedObject
         }
     }
 
+    /// <summary>
+    /// The price button: buys the lot at its first price, through ConfirmPurchaseDialog.
+    /// </summary>
+    public void OnPriceClick()
+    {
+        ShopElement element = Element;
+        MonoSingleton<GameController>.Instance.MyShop.Buy(element.prices[0], element);
+    }
+
     public override void OnIconSkinClick()
     {
         ((UIShopContainer)ParentContainer).selectedShopElement = this;
