@@ -140,16 +140,15 @@ public class Issue14Tests
         }
     }
 
-    // Rule test: the hearts button opens LivesDialog only at full hearts, where its lives ad is hidden
-    // (the game opens MoreLivesDialog below full), so the dialog is opened here directly at no hearts.
+    // Below full hearts the hearts button opens MoreLivesDialog, a LivesDialog; at none it offers the lives ad.
     [Fact]
-    public void LivesDialogWatchAdAtNoHeartsGivesAHeartAndShowsIt()
+    public void HeartsButtonAtNoHeartsOffersTheLivesAdWhichGivesAHeartAndShowsIt()
     {
         using var user = new User();
         StorageController.Instance.Progress.Hearts = 0;
-        ManagerLocator.Get<IDialogManager>().Open<BaseDialog>("LivesDialog");
+        user.Tap("Hearts");
 
-        user.Tap("LivesDialog/WatchAd/Watch");
+        user.Tap("MoreLivesDialog/Watch");
 
         Assert.Equal(1, StorageController.Instance.Progress.Hearts);
         var dialog = Open<RewardReceivedDialog>();
