@@ -10,6 +10,14 @@ public class UIProductsContainer : UIContainer<UIProductBase, IAPProduct>
         return origin.Key;
     }
 
+    // Each cell is named after its product.
+    protected override UIProductBase GetInstance(IAPProduct origin)
+    {
+        UIProductBase instance = base.GetInstance(origin);
+        instance.name = origin.Key;
+        return instance;
+    }
+
     public void Fill(IEnumerable<IAPProduct> products)
     {
         Clear();

@@ -109,7 +109,7 @@ public class Issue22Tests
         _out.WriteLine(user.Look());
         // The last cell: boosters_pack, 2.99.
         Assert.Contains("\"2.99\"", user.Look());
-        user.Tap("Product");
+        user.Tap("boosters_pack");
         var dialogs = ManagerLocator.Get<IDialogManager>();
         Assert.True(user.Until(() => dialogs.GetDialogByName<BaseDialog>("SuccessDialog") != null));
         Assert.Equal(swaps + 3, GameController.Instance.GetBoosterCount(BoosterType.Swap));
