@@ -1,31 +1,33 @@
 using System;
+using UnityEngine;
 
 /// <summary>
-/// Google Play games services. No Google Play account is signed in on this device: a sign-in is
-/// cancelled, so scores and achievements are not reported.
+/// Google Play games services, reached through the platform's social API; a finished sign-in
+/// tells the windows to update.
 /// </summary>
 public class AndroidGooglePlaySocialServicesPlatform : ISocialServicePlatform
 {
     public bool IsAuthenticated()
     {
-        return false;
+        return Social.localUser.authenticated;
     }
 
     public void Authenticate(bool isManually = false)
     {
+        Social.localUser.Authenticate(success =>
+        {
+            UIMainController.Instance.NotifyActiveWindows(new UIEventsArgs { eventType = UIEventType.SocialServicesUpdated });
+        });
     }
 
     public string GetLocalUserId()
     {
-        return null;
+        return Social.localUser.id;
     }
 
     public void ReportScore(long score, string board, Action<bool> callback)
     {
-        if (callback != null)
-        {
-            callback(false);
-        }
+        Social.ReportScore(score, board, callback);
     }
 
     public bool IsAchievementsSupported()
@@ -35,10 +37,7 @@ public class AndroidGooglePlaySocialServicesPlatform : ISocialServicePlatform
 
     public void ReportProgress(IAchievement achievment, Action<bool> callback)
     {
-        if (callback != null)
-        {
-            callback(false);
-        }
+        Social.ReportProgress(achievment.GooglePlayId, 100.0, callback);
     }
 
     public bool IsGooglePlayButtonVisible()
