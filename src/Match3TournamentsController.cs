@@ -162,6 +162,8 @@ public class Match3TournamentsController : IMatch3TournamentController, IUpdatea
         _pendingScore += score;
         _levels++;
         SavePendingScore();
+        // A level played for the tournaments: the first start dialog is done with.
+        MonoSingleton<StorageController>.Instance.Progress.AddFUEFlags(ProgressData.FUEFlags.TournamentLevelCompleted);
         
         PostPendingScore(callback);
     }

@@ -112,7 +112,7 @@ public class UIFinishTournamentPopUp : UIBaseWindow
 
         _isCheckRewards = true;
         // Rewards are granted only in the callback, after the server answers Ok.
-        GameController.Instance.M3Tournaments.FinishTournament(_m3Tour.Id, OnGetRewardCheckFinish, true);
+        GameController.Instance.M3Tournaments.FinishTournament(_m3Tour.Id, OnGetRewardCheckFinish, false);
     }
 
     public void OnGetRewardCheckFinish(GameServerResponseStatus status, M3TournamentDTO m3t)

@@ -47,6 +47,20 @@ namespace M3Tournaments
             API.Post(request, CurrentCredentials);
         }
 
+        /// <summary>
+        /// The player's name on the leaderboards; the server answers it back.
+        /// </summary>
+        public void SetName(string name, Action<GameServerResponseStatus> callback)
+        {
+            var request = new GameServerPostRequest<M3TournamentNameRD, M3TournamentNameRD>
+            {
+                path = "m3t.name",
+                postData = new M3TournamentNameRD { name = name },
+                callback = x => callback(x.status)
+            };
+            API.Post(request, CurrentCredentials);
+        }
+
         private void Post<T>(string path, T postData, Action<List<M3TournamentDTO>> callback)
         {
             var request = new GameServerPostRequest<T, M3TournamentRD>

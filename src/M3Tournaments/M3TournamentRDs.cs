@@ -15,6 +15,11 @@ namespace M3Tournaments
         public string id;
     }
 
+    public class M3TournamentNameRD
+    {
+        public string name;
+    }
+
     public class M3TournamentLeaderboardRD
     {
         public bool isAllUsers;

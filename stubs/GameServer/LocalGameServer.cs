@@ -2,7 +2,7 @@
 // Resources/Environments setting (this machine) that answers the game's requests from its own memory:
 // versions, push rewards, A/B groups, events and offers (starting from LocalGameServer.json beside it; tests add their
 // own), the bundle list (the folders of Resources/Bundles), device login (with its A/B groups), the check (its time,
-// nothing pending), the events and offers it holds, friends, saves kept, tracker
+// nothing pending, the player's tournaments), the events and offers it holds, friends, saves kept, tracker
 // and log lines taken, match-3 tournaments of each period (day, week, month) with the scores sent and
 // their leaderboards; a purchase is validated once when its receipt is one the billing stand-in issued. A reply is
 // {"status": "ok", "ts": ms, "data": ...} or {"status": "error", "code", "message"}; other paths are 404.
@@ -25,6 +25,7 @@ public sealed class LocalGameServer : IDisposable
     private readonly Dictionary<string, string> _saves = new Dictionary<string, string>();
     private readonly Dictionary<string, Dictionary<string, bool>> _friends = new Dictionary<string, Dictionary<string, bool>>();
     private readonly Dictionary<string, Tournament> _tournaments = new Dictionary<string, Tournament>();
+    private readonly Dictionary<string, string> _names = new Dictionary<string, string>();
     private readonly HashSet<string> _validatedReceipts = new HashSet<string>();
     private HttpListener _listener;
     private volatile bool _disposed;
@@ -104,8 +105,13 @@ public sealed class LocalGameServer : IDisposable
                 return;
             }
             string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-            JObject reply = Answer(context.Request.Url.AbsolutePath.TrimStart('/'), body.Length > 0 ? JObject.Parse(body) : new JObject(),
-                context.Request.Headers["Authorization"]);
+            JObject reply;
+            // A test may end a tournament meanwhile.
+            lock (_tournaments)
+            {
+                reply = Answer(context.Request.Url.AbsolutePath.TrimStart('/'), body.Length > 0 ? JObject.Parse(body) : new JObject(),
+                    context.Request.Headers["Authorization"]);
+            }
             context.Response.StatusCode = reply == null ? 404 : 200;
             byte[] bytes = Encoding.UTF8.GetBytes(reply == null ? "" : reply.ToString(Formatting.None));
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -157,7 +163,8 @@ public sealed class LocalGameServer : IDisposable
         switch (path)
         {
             case "v2/check":
-                return Ok(new JObject { ["payments"] = new JArray(), ["requests"] = 0, ["gifts"] = 0, ["ts"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() });
+                return Ok(new JObject { ["payments"] = new JArray(), ["requests"] = 0, ["gifts"] = 0, ["ts"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+                    ["m3Tournaments"] = TournamentsOf(player) });
             case "v2/events.list":
                 return Ok(Events);
             case "v2/saves.upload":
@@ -212,8 +219,12 @@ public sealed class LocalGameServer : IDisposable
                 return Ok(new JArray(Current().Select(t => new JObject
                 {
                     ["id"] = t.Id, ["type"] = t.Type, ["totalCount"] = t.Scores.Count,
-                    ["list"] = new JArray(t.Ranking().Select((id, i) => new JObject { ["id"] = id, ["rank"] = i + 1, ["score"] = t.Scores[id], ["mine"] = id == player })),
+                    ["list"] = new JArray(t.Ranking().Select((id, i) => new JObject { ["id"] = id, ["rank"] = i + 1, ["score"] = t.Scores[id], ["mine"] = id == player,
+                        ["name"] = _names.TryGetValue(id, out string name) ? name : null })),
                 })));
+            case "v2/m3t.name":
+                _names[player] = (string)request["name"];
+                return Ok(new JObject { ["name"] = _names[player] });
             case "v2/m3t.finish":
                 _tournaments.TryGetValue((string)request["id"] ?? "", out Tournament ended);
                 if (ended == null || ended.End > DateTimeOffset.UtcNow || !ended.Scores.ContainsKey(player) || !ended.Finished.Add(player))
@@ -275,6 +286,19 @@ public sealed class LocalGameServer : IDisposable
             current.Add(_tournaments[id]);
         }
         return current;
+    }
+
+    /// <summary>Ends the running tournament of that type (numbered as the client's M3TournamentType) now; the next one starts empty.</summary>
+    public void EndTournament(int type)
+    {
+        lock (_tournaments)
+        {
+            Tournament ended = Current()[type];
+            _tournaments.Remove(ended.Id);
+            ended.Id += "-ended";
+            ended.End = DateTimeOffset.UtcNow.AddSeconds(-1);
+            _tournaments[ended.Id] = ended;
+        }
     }
 
     /// <summary>The running tournaments, and the ended ones the player scored in and has not finished.</summary>

@@ -115,6 +115,9 @@ public sealed class GameHost : IDisposable
                 int[] slots = words.Skip(1).Select(int.Parse).ToArray();
                 Drag(slots[0], slots[1], slots[2], slots[3]);
                 break;
+            case "type":
+                Type(words[1], string.Join(" ", words.Skip(2)));
+                break;
             case "back":
                 Back();
                 break;
@@ -160,6 +163,25 @@ public sealed class GameHost : IDisposable
         Frame();
         Input.SetMouseButton(0, false);
         Frame();
+    }
+
+    /// <summary>Text typed into the active input field of that name ("Name" or "Parent/Name").</summary>
+    public void Type(string name, string text)
+    {
+        Selectable target = UnityEngine.Object.FindObjectsOfType<Selectable>()
+            .LastOrDefault(s => (s is InputField || s is TMP_InputField) && s.IsActive() && PathOf(s.transform).EndsWith("/" + name));
+        if (target is InputField field)
+        {
+            field.text = text;
+        }
+        else if (target is TMP_InputField tmpField)
+        {
+            tmpField.text = text;
+        }
+        else
+        {
+            Console.WriteLine("Player: nothing to type in named " + name);
+        }
     }
 
     /// <summary>The device's back key, pressed for a frame.</summary>

@@ -1,6 +1,6 @@
 // Stand-in for Unity (not the engine): UnityEngine.Events - UnityAction delegates and UnityEvent with runtime listeners
 // and the inspector's persistent calls (a target's method without arguments, with the event's own argument, or with
-// an int, string or bool set in m_Arguments by its m_Mode), called first as in Unity.
+// an object, int, string or bool set in m_Arguments by its m_Mode), called first as in Unity.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -32,6 +32,7 @@ namespace UnityEngine.Events
             {
                 (Type type, object value) = c.m_Mode switch
                 {
+                    PersistentListenerMode.Object => (c.m_Arguments.m_ObjectArgument.GetType(), c.m_Arguments.m_ObjectArgument),
                     PersistentListenerMode.Int => (typeof(int), c.m_Arguments.m_IntArgument),
                     PersistentListenerMode.String => (typeof(string), c.m_Arguments.m_StringArgument),
                     PersistentListenerMode.Bool => (typeof(bool), (object)c.m_Arguments.m_BoolArgument),
@@ -74,6 +75,7 @@ namespace UnityEngine.Events
     [Serializable]
     internal class ArgumentCache
     {
+        public Object m_ObjectArgument;
         public int m_IntArgument;
         public string m_StringArgument;
         public bool m_BoolArgument;
