@@ -84,7 +84,8 @@ public class Issue23bTests
         int score = Game.M3Tournaments.GetTournamentByType(M3Tournaments.M3TournamentType.Day).Score;
         _out.WriteLine(user.Look());
         Assert.True(score > 0);
-        Assert.Contains($"\"1\" \"{score}\"", user.Look());
+        // The rating shows the rank once the server's leaderboard has come.
+        Assert.True(user.Until(() => user.Look().Contains($"\"1\" \"{score}\""), 10f));
 
         // The player's name on the leaderboard.
         user.Tap("EditName");
