@@ -62,8 +62,8 @@ public class Match3Manager : ScriptableObject, IMatch3Manager
     }
 
     /// <summary>
-    /// Credits the level's coins and its key (one a won level, shown by the completion dialog) and
-    /// moves on to the next level; the caller saves.
+    /// Credits the level's coins and its key (one a won level, shown by the completion dialog),
+    /// moves on to the next level and tells the game units (events count it); the caller saves.
     /// </summary>
     public void CompleteMatch3Level(LevelFinishData data)
     {
@@ -75,6 +75,13 @@ public class Match3Manager : ScriptableObject, IMatch3Manager
         progress.WinningStreak++;
         progress.LosingStreak = 0;
         AddMatch3Level();
+        MonoSingleton<GameController>.Instance.RaiseEvent(new LevelCompletedEventArgs
+        {
+            eventType = GameEventType.LevelCompleted,
+            type = MonoSingleton<LevelLoadController>.Instance.Match3LevelType,
+            id = LevelLoadController.CurrentLevel,
+            isCompleted = true
+        });
     }
 
     /// <summary>

@@ -4,5 +4,6 @@
 public enum SpecialEventSaveKey
 {
     None = 0,
-    LastLevelGift = 1
+    LastLevelGift = 1,
+    RewardsTaken = 2
 }

@@ -1,0 +1,94 @@
+using Assets.Scripts.Core;
+using Match3Engine;
+using Xunit;
+
+// The special events the server stand-in serves (labrador, line, piggy bank), reached with taps from the garden.
+public class Issue16bTests
+{
+    private static GameController Game => GameController.Instance;
+
+    private static SpecialEventItem Event(string id) => Game.SpecialEvents.GetSpecialItemById(id);
+
+    private static bool InGarden() => SceneLoader.Instance.CurrentSceneName == GameConstants.GARDEN_SCENE && !Game.isMatch3Mode;
+
+    // From the garden's Play: the level window's Play, the level's tutorial text (if any) closed, then goals lined up until won.
+    private static void PlayAndWinLevel(User user)
+    {
+        user.Tap("Play");
+        user.Tap("Match3LevelDialog/Play");
+        Assert.True(user.Until(() => Game.isMatch3Mode && SessionAssistant.Instance.isPlaying, 30f));
+        user.Wait(2);
+        if (user.Look().Contains("[Tap]"))
+        {
+            user.Tap("FUEPlayer/Tap");
+            user.Wait(1);
+        }
+        string[] rows = { "001023", "110133", "220233" };
+        for (int i = 0; i < 18 && !SessionAssistant.logic.IsFinished; i++)
+        {
+            Match3Tests.Paint(Match3Tests.Plain);
+            Match3Tests.Paint("....", "....", "....", "....", "....", rows[i % 3]);
+            user.Drag(2, 0, 3, 0);
+            user.Wait(3);
+        }
+        Assert.True(SessionAssistant.logic.IsFinished);
+    }
+
+    [Theory]
+    [InlineData("Labrador", "LabradorMainDialogValentinesDay", "Valentine's Day with the Labrador")]
+    [InlineData("LineEvent", "DetailRewardDialogForEvent", "The line event")]
+    [InlineData("PiggyBank", "PiggyBankDialog", "Piggy bank")]
+    public void EachEventShowsItsIconWhoseTapOpensItsDialog(string icon, string dialog, string title)
+    {
+        using var user = new User();
+        Assert.True(user.Until(() => user.Look().Contains("[" + icon + "]")));
+
+        user.Tap(icon);
+        string screen = user.Look();
+        user.Tap(dialog + "/Close");
+        user.Wait(1);
+
+        Assert.Contains("\"" + title + "\"", screen);
+        Assert.Null(ManagerLocator.Get<IDialogManager>().GetDialogByName<BaseDialog>(dialog));
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void AWonLevelCountsForEachEventAndOpensTheLabradorAndLineWindowsInTheGarden()
+    {
+        using var user = new User();
+        Assert.True(user.Until(() => Event("line").IsAvailable() && Event("labrador").IsAvailable() && Event("piggybank").IsAvailable()));
+        // A reward part pays for the level before the one won, so the first window comes with the second level.
+        StorageController.Instance.Progress.Match3Level = 2;
+
+        PlayAndWinLevel(user);
+        user.Wait(5);
+        user.Tap("CompleteLevelDialog/Continue");
+        Assert.True(user.Until(InGarden, 30f));
+        user.Wait(3);
+        // The journal with the coins tutorial comes first after a won level.
+        user.Tap("Next");
+        user.Tap("JournalDialog/Close");
+        user.Wait(2);
+        string labrador = user.Look();
+        user.Tap("LabradorEventBackground/Close");
+        user.Wait(2);
+        string line = user.Look();
+        user.Tap("LineEventWindow/Reward1");
+        user.Wait(1);
+        string detail = user.Look();
+        user.Tap("DetailRewardDialog/Close");
+        user.Tap("LineEventWindow/Close");
+        user.Wait(1);
+
+        Assert.Contains("\"Valentine's Day with the Labrador\"", labrador);
+        Assert.Equal(1, Event("labrador").GetPart<RewardPart>().LasLevelGift);
+        // The line's level label shows the one level won; its first chest (100 coins) waits at 3.
+        Assert.Contains("\"The line event\" \"1\" \"3\" \"6\"", line);
+        Assert.Equal(1, Event("line").GetPart<LineEventPart>().ProgressLevels);
+        Assert.Contains("\"100\"", detail);
+        Assert.Equal(1, Event("piggybank").GetPart<RewardForNLevelsPart>().Progress);
+        Assert.False(UIMainController.Instance.GetWindow<UILineEventWindow>("LineEventWindow").IsWindowVisible());
+        Assert.Empty(user.Exceptions);
+    }
+}
