@@ -62,7 +62,8 @@ public class Issue16bTests
         StorageController.Instance.Progress.Match3Level = 2;
 
         PlayAndWinLevel(user);
-        user.Wait(5);
+        Assert.True(user.Until(() => ManagerLocator.Get<IDialogManager>().GetDialogByName<BaseDialog>("CompleteLevelDialog") != null, 30f));
+        user.Wait(2);
         user.Tap("CompleteLevelDialog/Continue");
         Assert.True(user.Until(InGarden, 30f));
         user.Wait(3);
