@@ -16,6 +16,8 @@ public class AssetBundlesLoader : MonoSingleton<AssetBundlesLoader>
     private const string SettingsBundle = "settings";
     private const string CacheFile = "bundles_cache.txt";
 
+    private static string CachePath => Path.Combine(Application.persistentDataPath, CacheFile);
+
     public event Action<string> OnAssetBundleLoad;
 
     private readonly Dictionary<string, BundleParams> _bundleParams = new Dictionary<string, BundleParams>();
@@ -229,9 +231,8 @@ public class AssetBundlesLoader : MonoSingleton<AssetBundlesLoader>
     {
         if (_cachedVersions == null)
         {
-            string path = Path.Combine(Application.persistentDataPath, CacheFile);
-            _cachedVersions = File.Exists(path)
-                ? File.ReadAllLines(path).Select(x => x.Split(' ')).Where(x => x.Length == 2).ToDictionary(x => x[0], x => int.Parse(x[1]))
+            _cachedVersions = File.Exists(CachePath)
+                ? File.ReadAllLines(CachePath).Select(x => x.Split(' ')).Where(x => x.Length == 2).ToDictionary(x => x[0], x => int.Parse(x[1]))
                 : new Dictionary<string, int>();
         }
         return _cachedVersions;
@@ -240,6 +241,6 @@ public class AssetBundlesLoader : MonoSingleton<AssetBundlesLoader>
     private void SetCached(string bundleName, int version)
     {
         GetCachedVersions()[bundleName] = version;
-        File.WriteAllLines(Path.Combine(Application.persistentDataPath, CacheFile), _cachedVersions.Select(x => x.Key + " " + x.Value));
+        File.WriteAllLines(CachePath, _cachedVersions.Select(x => x.Key + " " + x.Value));
     }
 }

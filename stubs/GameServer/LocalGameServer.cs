@@ -36,7 +36,7 @@ public sealed class LocalGameServer : IDisposable
     {
         _urls = Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "Environments"), "*.json")
             .Select(file => (string)JObject.Parse(File.ReadAllText(file))["serverUrl"]).Distinct().ToList();
-        bool listening = !Down && TryListen();
+        bool listening = TryListen();
         Task.Run(() => Serve(listening));
     }
 
@@ -64,10 +64,10 @@ public sealed class LocalGameServer : IDisposable
 
     private bool TryListen()
     {
-        // Not once disposed: a listener started then would hold the address for good.
+        // Not once disposed (a listener started then would hold the address for good), nor while down.
         lock (_urls)
         {
-            if (_disposed)
+            if (_disposed || Down)
             {
                 return false;
             }
@@ -91,7 +91,7 @@ public sealed class LocalGameServer : IDisposable
         while (!listening && !_disposed)
         {
             await Task.Delay(100);
-            listening = !_disposed && !Down && TryListen();
+            listening = TryListen();
         }
         while (!_disposed && _listener.IsListening)
         {

@@ -134,9 +134,10 @@ public sealed class GameHost : IDisposable
     /// Else on a scene object with a collider that takes touches, named so or inside one named so: down, up and click.</summary>
     public void Tap(string name)
     {
-        Selectable target = Tappable().LastOrDefault(s => PathOf(s.transform).EndsWith("/" + name));
+        List<Selectable> tappable = Tappable().ToList();
+        Selectable target = tappable.LastOrDefault(s => PathOf(s.transform).EndsWith("/" + name));
         // Of copies side by side under one parent, the last sibling is drawn last.
-        target = Tappable().Where(s => target != null && s.transform.parent == target.transform.parent && s.name == target.name)
+        target = tappable.Where(s => target != null && s.transform.parent == target.transform.parent && s.name == target.name)
             .OrderBy(s => s.transform.GetSiblingIndex()).LastOrDefault() ?? target;
         if (target == null)
         {
