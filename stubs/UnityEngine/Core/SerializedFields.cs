@@ -111,7 +111,9 @@ namespace UnityEngine
                     foreach (object item in list) newList.Add(CopyValue(item, map, depth));
                     return newList;
             }
-            if (value.GetType().IsValueType) return value;
+            // A struct of the game's (a [Serializable] one) is copied too: references in it point at the copies.
+            Type type = value.GetType();
+            if (type.IsValueType && (type.IsPrimitive || type.IsEnum || type.Namespace == "UnityEngine" || (type.Namespace ?? "").StartsWith("System"))) return value;
             if (depth >= MaxDepth) return null;
             object result = New(value.GetType());
             Copy(value, result, map, depth + 1);
