@@ -31,6 +31,13 @@ public class UICollectionElement : UILockedObject
         }
     }
 
+    // Each item is named after its lot.
+    protected override void OnOriginSet()
+    {
+        name = Origin.Id;
+        base.OnOriginSet();
+    }
+
     public override void UpdateImage()
     {
         ShopElement element = Element;
@@ -59,7 +66,11 @@ public class UICollectionElement : UILockedObject
 
     public override void OnIconSkinClick()
     {
-        ((UIShopContainer)ParentContainer).selectedShopElement = this;
+        // The wardrobe's shelf keeps no selection.
+        if (ParentContainer is UIShopContainer shop)
+        {
+            shop.selectedShopElement = this;
+        }
         Element.OnIconSkinClick();
     }
 }

@@ -46,4 +46,83 @@ public class Issue15bTests
         _out.WriteLine(string.Join("\n", user.Exceptions));
         Assert.Empty(user.Exceptions);
     }
+
+    [Fact]
+    public void ACatBoughtFromTheShopsAnimalsAppearsInTheGardenAndWalks()
+    {
+        using var user = new User();
+        StorageController.Instance.Progress.Coins = 100;
+        user.Tap("Journal");
+        user.Wait(1);
+        // The row's spawn brings the coins tutorial, closed by a tap.
+        user.Tap("Next");
+        user.Tap("TabButtons/Shop");
+        Assert.Contains("[cat]", user.Look());
+        Assert.Contains("\"40\"", user.Look());
+
+        user.Tap("cat/Price");
+        user.Wait(1);
+        user.Tap("ConfirmPurchaseDialog/Buy");
+        user.Wait(2);
+        _out.WriteLine(user.Look());
+        Assert.Equal(60, StorageController.Instance.Progress.Coins);
+        Assert.False(GameController.Instance.MagicBox.GetShopElementById("cat").Locked);
+        var cat = GameController.Instance.Characters.GetCharacterByName("Cat");
+        Assert.IsType<PetCharacter>(cat);
+        Assert.True(cat.gameObject.activeInHierarchy);
+        user.Tap("FullscreenEffectDialog/Close");
+
+        var seen = new HashSet<Vector3>();
+        for (int i = 0; i < 10; i++)
+        {
+            seen.Add(cat.transform.position);
+            user.Wait(1);
+        }
+        _out.WriteLine(string.Join(" ", seen));
+        Assert.True(seen.Count > 3);
+
+        // Kept in the save: the cat is there after a restart.
+        user.Restart();
+        Assert.NotNull(GameController.Instance.Characters.GetCharacterByName("Cat"));
+        Assert.False(GameController.Instance.MagicBox.GetShopElementById("cat").Locked);
+        _out.WriteLine(string.Join("\n", user.Exceptions));
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void AliceGardenerOutfitFromTheWardrobeIsPreviewedAndBought()
+    {
+        using var user = new User();
+        StorageController.Instance.Progress.Coins = 100;
+        // Alice in the garden, as the first building's quest brings her.
+        GameController.Instance.Characters.CreateCharacterInScene("Alice", Vector3.zero, Vector3.zero);
+        user.Wait(1);
+        var alice = GameController.Instance.Characters.GetCharacterByName("Alice");
+
+        _out.WriteLine(string.Join(",", System.Linq.Enumerable.Select(GameController.Instance.MagicBox.GetAllShopElements(), x => x.Id + ":" + x.shopElementType)));
+        user.Tap("Wardrobe");
+        user.Wait(1);
+        _out.WriteLine(user.Look());
+        Assert.Contains("[Gardener]", user.Look());
+        Assert.Contains("\"25\"", user.Look());
+
+        // The locked outfit: the camera flies to Alice and the preview shows her in it.
+        user.Tap("Gardener");
+        user.Wait(3);
+        _out.WriteLine(user.Look());
+        Assert.Null(ManagerLocator.Get<IDialogManager>().GetDialogByName<BaseDialog>("WardrobeDialog"));
+        Assert.Contains("[Accept]", user.Look());
+        Assert.Equal("Gardener", alice.GetActiveSkinName());
+
+        user.Tap("Accept");
+        user.Wait(1);
+        _out.WriteLine(user.Look());
+        Assert.Equal(75, StorageController.Instance.Progress.Coins);
+        Assert.False(GameController.Instance.MagicBox.GetShopElementById("Gardener").Locked);
+        Assert.Equal("Gardener", alice.GetActiveSkinName());
+        Assert.True(alice.transform.Find("Gardener").gameObject.activeSelf);
+        Assert.False(alice.transform.Find("Default").gameObject.activeSelf);
+        _out.WriteLine(string.Join("\n", user.Exceptions));
+        Assert.Empty(user.Exceptions);
+    }
 }

@@ -28,7 +28,7 @@ public class Issue20bTests
         OpenShop(user);
         Assert.Contains("\"20\"", user.Look());
 
-        user.Tap("Item/Price");
+        user.Tap("bench/Price");
         user.Wait(1);
         var confirm = Dialogs.GetDialogByName<BaseDialog>("ConfirmPurchaseDialog");
         Assert.NotNull(confirm);
@@ -59,7 +59,7 @@ public class Issue20bTests
         GameController.Instance.MyShop.UnlockLotSilent("bench");
         OpenShop(user);
 
-        user.Tap("Item/Price");
+        user.Tap("bench_stone/Price");
         user.Wait(1);
         user.Tap("ConfirmPurchaseDialog/Buy");
         user.Wait(2);
@@ -81,7 +81,7 @@ public class Issue20bTests
         StorageController.Instance.Progress.Coins = 10;
         OpenShop(user);
 
-        user.Tap("Item/Price");
+        user.Tap("bench/Price");
         user.Wait(1);
 
         Assert.True(UIMainController.Instance.GetWindow<UIBankPopup>("BankPopup").gameObject.activeInHierarchy);
