@@ -15,6 +15,13 @@ public class AnimalsController : MonoSingleton<AnimalsController>
     {
         _animals.Clear();
         _animals.AddRange(FindObjectsOfType<BaseAnimalAI>());
+        var settings = AssetBundlesLoader.Instance.GetBundleAssetByName<AnimalsDataBase>("settings", Constants.PATH_TO_ANIMALS_SETTINGS);
+        foreach (var animal in _animals)
+        {
+            var bird = animal as BirdMovementAI;
+            if (bird != null && settings != null)
+                bird.BehaviourMotion = new List<float>(settings.birdMovementTypes);
+        }
         _paused = false;
         UpdateAnimals();
     }

@@ -20,6 +20,7 @@ public class BirdMovement : MonoBehaviour
     public float spiralDuration = 2f;
 
     private float _spiralTime;
+    private Vector3 _spiralCentre;
 
     private void Update()
     {
@@ -39,11 +40,14 @@ public class BirdMovement : MonoBehaviour
             case AnimalMovementType.Spiral:
                 if (!isSpiralMovement)
                     break;
+                // Around the point reached: the AI has already moved on to the next one.
+                if (_spiralTime == 0f)
+                    _spiralCentre = birdTransform.position;
                 _spiralTime += Time.deltaTime;
                 float t = Mathf.Clamp01(_spiralTime / spiralDuration);
                 float angle = t * 4f * Mathf.PI;
                 float radius = spiralRadius * (1f - t);
-                birdTransform.position = target + new Vector3(Mathf.Cos(angle) * radius, 0f, Mathf.Sin(angle) * radius);
+                birdTransform.position = _spiralCentre + new Vector3(Mathf.Cos(angle) * radius, 0f, Mathf.Sin(angle) * radius);
                 if (t >= 1f)
                 {
                     isSpiralMovement = false;

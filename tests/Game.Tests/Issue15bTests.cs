@@ -99,7 +99,6 @@ public class Issue15bTests
         user.Wait(1);
         var alice = GameController.Instance.Characters.GetCharacterByName("Alice");
 
-        _out.WriteLine(string.Join(",", System.Linq.Enumerable.Select(GameController.Instance.MagicBox.GetAllShopElements(), x => x.Id + ":" + x.shopElementType)));
         user.Tap("Wardrobe");
         user.Wait(1);
         _out.WriteLine(user.Look());
@@ -122,6 +121,33 @@ public class Issue15bTests
         Assert.Equal("Gardener", alice.GetActiveSkinName());
         Assert.True(alice.transform.Find("Gardener").gameObject.activeSelf);
         Assert.False(alice.transform.Find("Default").gameObject.activeSelf);
+        _out.WriteLine(string.Join("\n", user.Exceptions));
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void TheSparrowFliesOnceTheBirdSeederQuestIsDoneAndLeaves()
+    {
+        using var user = new User();
+        Transform sparrow = GameObject.Find("Locations/Sparrow/Bird").transform;
+        Vector3 start = sparrow.position;
+        user.Wait(3);
+        Assert.Equal(start, sparrow.position);
+
+        // What the bird seeder quest's completion does (GameController.QuestCompleted); the quest is
+        // not in the shipped chapter.
+        AnimalsController.Instance.SpamAnimals(true);
+        var seen = new HashSet<Vector3>();
+        for (int i = 0; i < 40 && sparrow != null; i++)
+        {
+            seen.Add(sparrow.position);
+            user.Wait(1);
+        }
+        _out.WriteLine(string.Join(" ", seen));
+        Assert.True(seen.Count > 5);
+        // At its last point it leaves the garden.
+        Assert.True(sparrow == null);
+        Assert.Null(GameObject.Find("Locations/Sparrow"));
         _out.WriteLine(string.Join("\n", user.Exceptions));
         Assert.Empty(user.Exceptions);
     }
