@@ -93,10 +93,15 @@ public class Issue15bTests
     public void AliceGardenerOutfitFromTheWardrobeIsPreviewedAndBought()
     {
         using var user = new User();
-        StorageController.Instance.Progress.Coins = 100;
-        // Alice in the garden, as the first building's quest brings her.
-        GameController.Instance.Characters.CreateCharacterInScene("Alice", Vector3.zero, Vector3.zero);
+        // Before Alice comes (the first building's quest) her outfit can't be tried on.
+        user.Tap("Wardrobe");
+        user.Tap("Gardener");
+        user.Wait(3);
+        Assert.DoesNotContain("[Accept]", user.Look());
+        user.Tap("WardrobeDialog/Close");
+        GardenTests.PlayQuest("Training_FirstBuilding");
         user.Wait(1);
+        StorageController.Instance.Progress.Coins = 100;
         var alice = GameController.Instance.Characters.GetCharacterByName("Alice");
 
         user.Tap("Wardrobe");
@@ -110,10 +115,10 @@ public class Issue15bTests
         user.Wait(3);
         _out.WriteLine(user.Look());
         Assert.Null(ManagerLocator.Get<IDialogManager>().GetDialogByName<BaseDialog>("WardrobeDialog"));
-        Assert.Contains("[Accept]", user.Look());
+        Assert.True(Object.FindObjectOfType<PreviewDialog>().gameObject.activeInHierarchy);
         Assert.Equal("Gardener", alice.GetActiveSkinName());
 
-        user.Tap("Accept");
+        user.Tap("PreviewDialog/Window/Accept");
         user.Wait(1);
         _out.WriteLine(user.Look());
         Assert.Equal(75, StorageController.Instance.Progress.Coins);
