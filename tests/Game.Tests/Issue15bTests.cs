@@ -1,3 +1,4 @@
+using Assets.Scripts.Quests;
 using System.Collections.Generic;
 using Assets.Scripts.Core;
 using UnityEngine;
@@ -139,9 +140,21 @@ public class Issue15bTests
         user.Wait(3);
         Assert.Equal(start, sparrow.position);
 
-        // What the bird seeder quest's completion does (GameController.QuestCompleted); the quest is
-        // not in the shipped chapter.
-        AnimalsController.Instance.SpamAnimals(true);
+        // The bird seeder quest, the second chapter's last, bought from the journal.
+        foreach (string id in new[] { "Training_Welcome", "Training_FirstBuilding", "Training_Customize", "Training_Decorate" })
+        {
+            QuestSystem.Instance.GetQuestByName(id).Status = Quest.State.Complete;
+        }
+        QuestSystem.Instance.GetCurrentChapter().NextDay();
+        user.Wait(3);
+        QuestSystem.Instance.GetQuestByName("Meadow_Clear").Status = Quest.State.Complete;
+        QuestSystem.Instance.GetQuestByName("Meadow_Flowers").Status = Quest.State.Complete;
+        QuestSystem.Instance.GetQuestByName("L1D3Q8BirdSeeder").Status = Quest.State.Available;
+        GameController.Instance.CurrencyGetter.FindForKeys().AddKeys(1);
+        user.Tap("Journal");
+        user.Wait(1);
+        user.Tap("Next");
+        user.Tap("L1D3Q8BirdSeeder/Buttons/Stars");
         var seen = new HashSet<Vector3>();
         for (int i = 0; i < 40 && sparrow != null; i++)
         {
