@@ -58,6 +58,11 @@ public class BaseDialogEventDialog : BaseDialog
     {
         _specialEvent = specialEvent;
 
+        // The event popup the dialog holds shows the same event.
+        var popup = GetComponent<UIEventWindow>();
+        if (popup != null)
+            popup.Init(specialEvent);
+
         if (_timerUpdater != null)
             UpdateTimer();
     }
