@@ -37,6 +37,8 @@ public class Issue24cTests
             user.Wait(3);
         }
         user.Wait(10);
+        user.Tap("StreakCongratulationsDialog/Close");
+        user.Wait(1);
 
         Assert.True(SessionAssistant.logic.IsFinished);
         Assert.Contains("\"" + Language.Get("ShareMotivation.Text", "Popups") + "\"", user.Look());

@@ -21,6 +21,7 @@ public class LevelLoopTests
             Match3Tests.Settle();
         }
         EngineLoop.Run(600);
+        User.Current.Tap("StreakCongratulationsDialog/Close");
         var complete = ManagerLocator.Get<IDialogManager>().GetDialogByName<BaseDialog>("CompleteLevelDialog");
 
         string shown = complete.transform.Find("Coins").GetComponent<TMPro.TMP_Text>().text;
