@@ -186,8 +186,8 @@ public class UISeqLevelOutOfMovesWindow : UIBaseWindow
 
     public void ButtonPlayAction()
     {
-        // Acts only in Infinity mode with at least one heart. Otherwise the button does nothing.
-        if (MonoSingleton<GameController>.Instance.GetHearts() >= 1 && LevelLoadController.Match3Type == Match3Type.Infinity)
+        // Acts with at least one heart, or in Infinity mode. Otherwise the button does nothing.
+        if (MonoSingleton<GameController>.Instance.GetHearts() >= 1 || LevelLoadController.Match3Type == Match3Type.Infinity)
         {
             // If the coins are spent, the deal is applied and the window closes. Otherwise the
             // bank popup opens over it.
