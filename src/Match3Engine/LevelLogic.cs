@@ -32,11 +32,13 @@ namespace Match3Engine
         private int _movesCount;
         private int _energy;
         private bool _firstMoveDone;
+        private bool _timed;
 
         public int CurrLevelId { get; private set; }
         public int MovementId { get; private set; }
         public int FailsCount { get; private set; }
         public int TournamentPoints { get; private set; }
+        public float TimeLeft { get; private set; }
         public bool IsFinished { get; set; }
         public Match3LevelAnalyticsCollector AnalyticsCollector { get; private set; }
         public ABLevelData ABLevelData { get; private set; }
@@ -65,6 +67,8 @@ namespace Match3Engine
             MovementId = 0;
             _energy = 0;
             _firstMoveDone = false;
+            TimeLeft = LevelLoadController.Instance.currLevelBalance?.time ?? 0;
+            _timed = TimeLeft > 0;
             UpdateEnergyBar();
             ABLevelData = GameController.HasInstance ? GameController.Instance.AB?.GetABLevelData(levelNum) : null;
             ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController").ClearCollectPanel();
@@ -124,6 +128,17 @@ namespace Match3Engine
         {
             foreach (var handler in _handlers)
                 EventManager.Instance.Unsubscribe(handler);
+        }
+
+        /// <summary>A timed level's clock runs while it is played; at zero the level tries to finish.</summary>
+        private void Update()
+        {
+            if (!_timed || IsFinished || !SessionAssistant.Instance.isPlaying)
+                return;
+
+            TimeLeft = Mathf.Max(0, TimeLeft - Time.deltaTime);
+            if (TimeLeft <= 0)
+                TryFinishLevel();
         }
 
         private void AddMiniLogic<T>(bool needed) where T : LevelMiniLogic
@@ -188,7 +203,7 @@ namespace Match3Engine
             TryFinishLevel();
         }
 
-        /// <summary>Wins when every goal is reached, fails when no move is left or a mechanic failed the level.</summary>
+        /// <summary>Wins when every goal is reached, fails when no move is left, a mechanic failed the level or the time is up.</summary>
         public void TryFinishLevel()
         {
             if (IsFinished || !SessionAssistant.Instance.isPlaying)
@@ -206,6 +221,14 @@ namespace Match3Engine
                 FailsCount++;
                 foreach (var handler in _handlers)
                     handler.OnLevelWasFailed();
+            }
+            else if (_timed && TimeLeft <= 0 && SessionAssistant.Instance.CanIWait())
+            {
+                SessionAssistant.Instance.PauseSession();
+                IsFinished = true;
+                FailsCount++;
+                UIMainController.Instance.GetWindow<UITimeUpWindow>(UIConstants.WINDOW_TIME_UP)
+                    .SetData(SessionAssistant.logic.Collecting, FailsCount).OpenWindow();
             }
         }
 
@@ -250,7 +273,7 @@ namespace Match3Engine
                 handler.OnLevelWasFinished(data);
         }
 
-        /// <summary>Gives the player what was bought to go on after running out of moves.</summary>
+        /// <summary>Gives the player what was bought to go on after running out of moves or time.</summary>
         public void ApplyGoods(Goods goods)
         {
             if (goods is ExtraMoves extraMoves)
@@ -260,6 +283,7 @@ namespace Match3Engine
             else if (goods is ExtraBundle bundle)
             {
                 AddExtraMoves(bundle.MovesCount);
+                TimeLeft += bundle.TimeAdd;
                 AddBombs(bundle.BombsCount, 1);
                 AddBombs(bundle.DynamiteCount, 2);
                 AddBombs(bundle.WarheadsCount, 3);
