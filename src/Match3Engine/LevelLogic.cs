@@ -292,6 +292,8 @@ namespace Match3Engine
             IsFinished = false;
             SessionAssistant.Instance.isPlaying = true;
             ControlAssistant.Instance.UnlockInput();
+            // The dialog that sold the goods hid the HUD; the level goes on with it.
+            ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController").ShowHUD();
         }
 
         private void AddBombs(int count, int radius)

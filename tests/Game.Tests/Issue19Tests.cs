@@ -44,6 +44,7 @@ public class Issue19Tests
         Assert.True(StorageController.Instance.Progress.Coins < 5000);
         Assert.Null(Dialogs.GetDialogByName<BaseDialog>("OutOfMovesDialog"));
         Assert.Contains("\"5\"", user.Look());
+        Assert.Contains("Pause", user.Look());
         Assert.Empty(user.Exceptions);
     }
 
