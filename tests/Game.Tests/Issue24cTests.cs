@@ -24,8 +24,9 @@ public class Issue24cTests
             Assert.True(SocialController.Instance.IsShareAvailable(type));
             Assert.Contains("invite?id=", ResourceManager.GetSocialSettings().GetNativeShareParams(type, "1").GetURI());
         }
-        // Level 4 has a complexity: its win asks to share.
+        // Level 4 has a complexity: its win asks to share. The server's events (the streak's among them) are in.
         StorageController.Instance.Progress.Match3Level = 4;
+        Assert.True(user.Until(() => GameController.Instance.SpecialEvents.GetSpecialItemById("streak").IsAvailable()));
         user.Tap("Play");
         user.Tap("Match3LevelDialog/Play");
         user.Wait(2);
@@ -38,10 +39,11 @@ public class Issue24cTests
         }
         user.Wait(10);
         user.Tap("StreakCongratulationsDialog/Close");
-        user.Wait(1);
+        user.Until(() => Dialogs.GetDialogByName<BaseDialog>("ShareMotivationDialog") != null);
 
         Assert.True(SessionAssistant.logic.IsFinished);
-        Assert.Contains("\"" + Language.Get("ShareMotivation.Text", "Popups") + "\"", user.Look());
+        string look = user.Look();
+        Assert.True(look.Contains("\"" + Language.Get("ShareMotivation.Text", "Popups") + "\""), look);
         Assert.Null(Dialogs.GetDialogByName<BaseDialog>("CompleteLevelDialog"));
         user.Tap("Share");
         user.Wait(1);
