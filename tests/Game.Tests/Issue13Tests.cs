@@ -93,7 +93,7 @@ public class Issue13Tests
         }
         user.Wait(20);
         user.Tap("Continue");
-        Assert.True(user.Until(() => SceneLoader.Instance.CurrentSceneName == GameConstants.GARDEN_SCENE && !Game.isMatch3Mode, 30f));
+        Assert.True(user.Until(User.InGarden, 30f));
         user.Wait(3);
         Assert.Equal(3, Game.CurrentMatch3Getter.GetMatch3Level());
         // The won key opened the journal on the quest it pays for, with its coins tutorial.

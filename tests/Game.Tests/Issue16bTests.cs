@@ -9,29 +9,13 @@ public class Issue16bTests
 
     private static SpecialEventItem Event(string id) => Game.SpecialEvents.GetSpecialItemById(id);
 
-    private static bool InGarden() => SceneLoader.Instance.CurrentSceneName == GameConstants.GARDEN_SCENE && !Game.isMatch3Mode;
-
     // From the garden's Play: the level window's Play, the level's tutorial text (if any) closed, then goals lined up until won.
     private static void PlayAndWinLevel(User user)
     {
         user.Tap("Play");
         user.Tap("Match3LevelDialog/Play");
         Assert.True(user.Until(() => Game.isMatch3Mode && SessionAssistant.Instance.isPlaying, 30f));
-        user.Wait(2);
-        if (user.Look().Contains("[Tap]"))
-        {
-            user.Tap("FUEPlayer/Tap");
-            user.Wait(1);
-        }
-        string[] rows = { "001023", "110133", "220233" };
-        for (int i = 0; i < 18 && !SessionAssistant.logic.IsFinished; i++)
-        {
-            Match3Tests.Paint(Match3Tests.Plain);
-            Match3Tests.Paint("....", "....", "....", "....", "....", rows[i % 3]);
-            user.Drag(2, 0, 3, 0);
-            user.Wait(3);
-        }
-        Assert.True(SessionAssistant.logic.IsFinished);
+        Issue23Tests.WinLevel(user);
     }
 
     [Theory]
@@ -65,7 +49,7 @@ public class Issue16bTests
         Assert.True(user.Until(() => ManagerLocator.Get<IDialogManager>().GetDialogByName<BaseDialog>("CompleteLevelDialog") != null, 30f));
         user.Wait(2);
         user.Tap("CompleteLevelDialog/Continue");
-        Assert.True(user.Until(InGarden, 30f));
+        Assert.True(user.Until(User.InGarden, 30f));
         user.Wait(3);
         // The journal with the coins tutorial comes first after a won level.
         user.Tap("Next");

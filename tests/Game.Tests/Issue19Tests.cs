@@ -19,7 +19,7 @@ public class Issue19Tests
     }
 
     // The last move left (set here) is spent on a swap that leaves the goal unmet.
-    private static void LoseByMoves(User user)
+    internal static void LoseByMoves(User user)
     {
         SessionAssistant.Instance.MovesCount = 1;
         Match3Tests.Paint(Match3Tests.Plain);

@@ -9,7 +9,7 @@ public class Issue23Tests
     private static GameController Game => GameController.Instance;
 
     // The level's tutorial text (if any) closed, then goals lined up until the level is won.
-    private static void WinLevel(User user)
+    internal static void WinLevel(User user)
     {
         user.Wait(2);
         if (user.Look().Contains("[Tap]"))
@@ -28,8 +28,6 @@ public class Issue23Tests
         Assert.True(SessionAssistant.logic.IsFinished);
     }
 
-    private static bool InGarden() => SceneLoader.Instance.CurrentSceneName == GameConstants.GARDEN_SCENE && !Game.isMatch3Mode;
-
     [Fact]
     public void ChallengeIconOpensItsMapWhosePlayPlaysTheLevelsAndTheLastPaysTheReward()
     {
@@ -47,7 +45,7 @@ public class Issue23Tests
         WinLevel(user);
 
         // Back in the garden the map shows the first level done.
-        Assert.True(user.Until(InGarden, 30f));
+        Assert.True(user.Until(User.InGarden, 30f));
         user.Wait(3);
         Assert.Equal(1, challenge.GetCurrentMatch3UnlockCount());
         Assert.Equal(0, LevelLoadController.Instance.CurrSequenceLength);
@@ -59,7 +57,7 @@ public class Issue23Tests
         Assert.Equal(2, LevelLoadController.CurrentLevel);
         int coins = StorageController.Instance.Progress.Coins;
         WinLevel(user);
-        Assert.True(user.Until(InGarden, 30f));
+        Assert.True(user.Until(User.InGarden, 30f));
         user.Wait(3);
 
         Assert.Equal(DailyChallengeState.Completed, challenge.CurrentState);

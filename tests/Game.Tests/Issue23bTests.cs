@@ -18,8 +18,6 @@ public class Issue23bTests
 
     private static IDialogManager Dialogs => ManagerLocator.Get<IDialogManager>();
 
-    private static bool InGarden() => SceneLoader.Instance.CurrentSceneName == GameConstants.GARDEN_SCENE && !Game.isMatch3Mode;
-
     // The level's tutorial text (if any) closed, then three of a goal's colour (level 3: berries 3 and 4) lined up by
     // each drag until the level is won.
     private static void WinLevel(User user)
@@ -49,7 +47,7 @@ public class Issue23bTests
             user.Wait(1);
         }
         user.Tap("Continue");
-        Assert.True(user.Until(InGarden, 30f));
+        Assert.True(user.Until(User.InGarden, 30f));
         user.Wait(3);
         for (int i = 0; i < 5 && Dialogs.HasOpenedDialogs(); i++)
         {

@@ -25,23 +25,13 @@ public class Issue23cTests
         Assert.True(LevelLoadController.Instance.CurrSequenceLength > 0);
     }
 
-    // The last move left (set here) is spent on a swap that leaves the goals unmet.
-    private static void LoseByMoves(User user)
-    {
-        SessionAssistant.Instance.MovesCount = 1;
-        Match3Tests.Paint(Match3Tests.Plain);
-        Match3Tests.Paint("....", "....", "....", "....", "....", "001023");
-        user.Drag(2, 0, 3, 0);
-        user.Wait(4);
-    }
-
     [Fact]
     public void LostChallengeLevelShowsSeqOutOfMovesWhosePlayBuysMovesWhenCoinsSuffice()
     {
         using var user = new User();
         StartChallengeLevel(user);
         StorageController.Instance.Progress.Coins = 5000;
-        LoseByMoves(user);
+        Issue19Tests.LoseByMoves(user);
         Assert.True(OutOfMoves.IsWindowVisible());
         Assert.Contains("\"+5\"", user.Look());
 
@@ -61,7 +51,7 @@ public class Issue23cTests
         using var user = new User();
         StartChallengeLevel(user);
         StorageController.Instance.Progress.Coins = 0;
-        LoseByMoves(user);
+        Issue19Tests.LoseByMoves(user);
 
         user.Tap("SeqLevelOutOfMoves/Play");
 
@@ -77,7 +67,7 @@ public class Issue23cTests
         var challenge = Game.DailyChallenges.GetCurrentPlayingChallenge();
         StartChallengeLevel(user);
         int hearts = Game.GetHearts();
-        LoseByMoves(user);
+        Issue19Tests.LoseByMoves(user);
 
         user.Tap("SeqLevelOutOfMoves/Close");
         user.Wait(4);
@@ -105,7 +95,7 @@ public class Issue23cTests
             user.Wait(3);
         }
 
-        Assert.True(user.Until(() => SceneLoader.Instance.CurrentSceneName == GameConstants.GARDEN_SCENE && !Game.isMatch3Mode, 30f));
+        Assert.True(user.Until(User.InGarden, 30f));
         user.Wait(3);
         Assert.True(UIMainController.Instance.GetWindow<UIChallengesProgressPopup>("ChallengeProgressPopup").IsWindowVisible());
         Assert.False(OutOfMoves.gameObject.activeInHierarchy);

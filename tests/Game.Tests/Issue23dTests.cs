@@ -14,8 +14,6 @@ public class Issue23dTests
 
     private static bool IsOpen(string dialog) => Dialogs.GetDialogByName<BaseDialog>(dialog) != null;
 
-    private static bool InGarden() => SceneLoader.Instance.CurrentSceneName == GameConstants.GARDEN_SCENE && !Game.isMatch3Mode;
-
     // From the garden's Play: the level window's Play, the level's tutorial text (if any) closed.
     private static void StartLevel(User user)
     {
@@ -80,7 +78,7 @@ public class Issue23dTests
         Assert.True(user.Until(() => IsOpen("CompleteLevelDialog"), 30f));
         user.Wait(2);
         user.Tap("CompleteLevelDialog/Continue");
-        Assert.True(user.Until(InGarden, 30f));
+        Assert.True(user.Until(User.InGarden, 30f));
         user.Wait(3);
         // The journal with the coins tutorial, then the other events' windows come first.
         user.Tap("Next");

@@ -51,7 +51,7 @@ public class Issue24cTests
         Assert.Null(Dialogs.GetDialogByName<BaseDialog>("ShareMotivationDialog"));
         Assert.NotNull(Dialogs.GetDialogByName<BaseDialog>("CompleteLevelDialog"));
         user.Tap("CompleteLevelDialog/Continue");
-        Assert.True(user.Until(() => SceneLoader.Instance.CurrentSceneName == GameConstants.GARDEN_SCENE && !GameController.Instance.isMatch3Mode, 30f));
+        Assert.True(user.Until(User.InGarden, 30f));
         Assert.Equal(5, GameController.Instance.CurrentMatch3Getter.GetMatch3Level());
         Assert.Empty(user.Exceptions);
     }

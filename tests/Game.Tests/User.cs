@@ -74,6 +74,9 @@ public sealed class User : IDisposable
 
     public string Look() => _host.Look();
 
+    /// <summary>Back in the garden scene, out of the match-3 mode.</summary>
+    public static bool InGarden() => SceneLoader.Instance.CurrentSceneName == GameConstants.GARDEN_SCENE && !GameController.Instance.isMatch3Mode;
+
     /// <summary>Frames at their real pace until the condition holds (the server's answers take real time), at most that long.</summary>
     public bool Until(Func<bool> condition, float seconds = 10f)
     {
