@@ -65,6 +65,7 @@ public class UITournamentRatingWindow : UIBaseWindow
     /// </summary>
     private void Init()
     {
+        _leaderboard.Clear();
         ChangeTab(0);
 
         elements.SetActive(false);

@@ -220,7 +220,7 @@ public sealed class LocalGameServer : IDisposable
                 {
                     ["id"] = t.Id, ["type"] = t.Type, ["totalCount"] = t.Scores.Count,
                     ["list"] = new JArray(t.Ranking().Select((id, i) => new JObject { ["id"] = id, ["rank"] = i + 1, ["score"] = t.Scores[id], ["mine"] = id == player,
-                        ["name"] = _names.TryGetValue(id, out string name) ? name : null })),
+                        ["name"] = _names.TryGetValue(id, out string name) ? name : "" })),
                 })));
             case "v2/m3t.name":
                 _names[player] = (string)request["name"];

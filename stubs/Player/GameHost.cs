@@ -118,6 +118,9 @@ public sealed class GameHost : IDisposable
             case "back":
                 Back();
                 break;
+            case "type":
+                Type(words[1], string.Join(" ", words.Skip(2)));
+                break;
             case "wait":
                 Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
                 break;
@@ -155,6 +158,28 @@ public sealed class GameHost : IDisposable
         }
         var touch = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
         ((IPointerClickHandler)target).OnPointerClick(touch);
+    }
+
+    /// <summary>The device's keyboard: TEXT typed into the active InputField or TMP_InputField of that name ("Name" or
+    /// "Parent/Name"), else the one beside a label that reads so, in place of what it held; an InputField raises its
+    /// value-changed event.</summary>
+    public void Type(string name, string text)
+    {
+        List<Selectable> fields = UnityEngine.Object.FindObjectsOfType<Selectable>().Where(s => (s is InputField || s is TMP_InputField) && s.IsActive()).ToList();
+        Selectable field = fields.LastOrDefault(s => PathOf(s.transform).EndsWith("/" + name))
+            ?? fields.LastOrDefault(s => s.transform.parent != null && s.transform.parent.GetComponentsInChildren<Text>().Any(t => t.text == name));
+        if (field is InputField input)
+        {
+            input.text = text;
+        }
+        else if (field is TMP_InputField tmpInput)
+        {
+            tmpInput.text = text;
+        }
+        else
+        {
+            Console.WriteLine("Player: no text field named " + name);
+        }
     }
 
     /// <summary>On the match-3 board: the press on slot (x, y), the move to (toX, toY) and the release, a frame each.
@@ -207,13 +232,18 @@ public sealed class GameHost : IDisposable
         }
     }
 
-    /// <summary>What can be tapped now, and the texts on screen.</summary>
+    /// <summary>What can be tapped or typed into now, and the texts on screen.</summary>
     public string Look()
     {
         var screen = new StringBuilder("tap:");
         foreach (string name in Tappable().Select(s => s.name.Replace("(Clone)", "")).Distinct())
         {
             screen.Append(" [" + name + "]");
+        }
+        screen.Append("\ntype:");
+        foreach (Selectable field in UnityEngine.Object.FindObjectsOfType<Selectable>().Where(s => (s is InputField || s is TMP_InputField) && s.IsActive()))
+        {
+            screen.Append(" [" + field.name.Replace("(Clone)", "") + "]");
         }
         screen.Append("\nscene:");
         foreach (string name in Touchable().Select(g => g.transform.parent != null ? g.transform.parent.name : g.name).Distinct())

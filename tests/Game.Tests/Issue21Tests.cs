@@ -10,20 +10,6 @@ using Xunit;
 // The dev panels (cheat mode is on in the development settings) and the level creator they open.
 public class Issue21Tests
 {
-    // The user types into the input field of that name ("Name" or "Parent/Name") on screen.
-    private static void Type(string name, string text)
-    {
-        var field = Object.FindObjectsOfType<UnityEngine.UI.InputField>().Last(f => Path(f.transform).EndsWith("/" + name));
-        field.text = text;
-    }
-
-    private static void TypeTmp(string name, string text)
-    {
-        Object.FindObjectsOfType<TMPro.TMP_InputField>().Last(f => Path(f.transform).EndsWith("/" + name)).text = text;
-    }
-
-    private static string Path(Transform t) => t == null ? "" : Path(t.parent) + "/" + t.name.Replace("(Clone)", "");
-
     // From the garden: the level, its dev panel, the creator.
     private static void OpenCreator(User user)
     {
@@ -62,18 +48,24 @@ public class Issue21Tests
     private static FieldData ReadLevel(string file) => new LevelLoaderXML(file).Load<LevelData>().levelData;
 
     [Fact]
-    public void GardenDevPanelSetsCoinsAndKeys()
+    public void GardenDevPanelSetsCoinsKeysAndLevel()
     {
         using var user = new User();
         user.Tap("Cheats");
-        TypeTmp("DevPanel/CoinsInput", "777");
+        user.Type("DevPanel/CoinsInput", "777");
         user.Tap("SetCoins");
-        TypeTmp("DevPanel/KeysInput", "55");
+        user.Type("DevPanel/KeysInput", "55");
         user.Tap("SetKeys");
 
         Assert.Equal(777, Assets.Scripts.Core.StorageController.Instance.Progress.Coins);
         Assert.Equal(55, Assets.Scripts.Core.StorageController.Instance.Progress.Stars);
         Assert.Contains("\"777\"", user.Look());
+
+        user.Type("DevPanel/LevelInput", "3");
+        user.Tap("SetLevel");
+        user.Tap("Cheats");
+        user.Tap("Play");
+        Assert.Contains("\"Level 3\"", user.Look());
         Assert.Empty(user.Exceptions);
     }
 
@@ -109,17 +101,16 @@ public class Issue21Tests
                 }
             }
         }
-        Type("Fruits/Fruit0", "50");
-        Type("Fruits/Fruit2", "40");
+        user.Type("Fruits/Fruit0", "50");
+        user.Type("Fruits/Fruit2", "40");
         Paint(user, "Fruit0", "Cell_3_3");
         Paint(user, "Fruit2", "Cell_5_5");
         Paint(user, "Ice", "Cell_4_4");
         Object.FindObjectsOfType<UnityEngine.UI.Dropdown>().Single(d => d.name == "AddGoal").value = 1;
         user.Wait(0.1f);
         user.Tap("Goal/Active");
-        var sum = Object.FindObjectsOfType<GoalInfo>().Single(g => g.transform.Find("Name").GetComponent<UnityEngine.UI.Text>().text == "sum");
-        sum.transform.Find("Input").GetComponent<UnityEngine.UI.InputField>().text = "20";
-        Type("LevelCreator/Level", "7");
+        user.Type("sum", "20");
+        user.Type("LevelCreator/Level", "7");
         user.Tap("Save");
 
         XElement level = XDocument.Load(LevelFile(user, 7)).Root.Element("Level");
@@ -158,7 +149,7 @@ public class Issue21Tests
         user.Tap("Plus");
         user.Tap("Plus");
         user.Tap("CloseInfo");
-        Type("LevelCreator/Level", "8");
+        user.Type("LevelCreator/Level", "8");
         user.Tap("Save");
         string saved = File.ReadAllText(LevelFile(user, 8));
 
@@ -201,7 +192,7 @@ public class Issue21Tests
             File.Copy(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources", "Match3", "Levels", "level_4.xml"), LevelFile(u, 4));
         });
         OpenCreator(user);
-        Type("LevelCreator/Level", "4");
+        user.Type("LevelCreator/Level", "4");
         user.Tap("Load");
 
         Cell[] field = Object.FindObjectsOfType<Cell>();

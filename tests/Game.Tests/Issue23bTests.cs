@@ -83,18 +83,16 @@ public class Issue23bTests
         _out.WriteLine(user.Look());
         Assert.True(score > 0);
         // The rating shows the rank once the server's leaderboard has come.
-        Assert.True(user.Until(() => user.Look().Contains($"\"1\" \"{score}\""), 10f));
+        Assert.True(user.Until(() => user.Look().Contains($"\"1\" \"Player\" \"{score}\""), 10f));
 
-        // The player's name on the leaderboard.
+        // The player's name on the leaderboard: none is refused, the one typed comes back from the server.
         user.Tap("EditName");
-        // The user's typing, as the device's keyboard gives it.
-        Dialogs.GetDialogByName<BaseDialog>("UserInputDialog").GetComponentInChildren<TMPro.TMP_InputField>().text = "Gardener";
         user.Tap("UserInputDialog/Ok");
-        Assert.True(user.Until(() => Dialogs.GetDialogByName<BaseDialog>("UserInputDialog") == null, 10f));
-        string name = null;
-        Game.M3Tournaments.GetLeaderboardData((ok, list) => name = list[0].list.Single(x => x.mine).name);
-        Assert.True(user.Until(() => name != null, 10f));
-        Assert.Equal("Gardener", name);
+        Assert.NotNull(Dialogs.GetDialogByName<BaseDialog>("UserInputDialog"));
+        user.Type("UserInputDialog/Input", "Gardener");
+        user.Tap("UserInputDialog/Ok");
+        Assert.True(user.Until(() => user.Look().Contains($"\"1\" \"Gardener\" \"{score}\""), 10f));
+        Assert.Null(Dialogs.GetDialogByName<BaseDialog>("UserInputDialog"));
 
         user.Tap("TournamentRatingWindow/Close");
         user.Wait(1);

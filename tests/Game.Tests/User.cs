@@ -70,6 +70,8 @@ public sealed class User : IDisposable
 
     public void Back() => _host.Command("back");
 
+    public void Type(string name, string text) => _host.Command($"type {name} {text}");
+
     public void Wait(float seconds) => _host.Wait(seconds);
 
     public string Look() => _host.Look();
