@@ -32,9 +32,11 @@ public class RouletteInboxMessage : InboxMessage
     }
 
     /// <summary>
-    /// Clicking the item does nothing here; acceptance is handled elsewhere through the button.
+    /// Accepting the chest closes the inbox and opens its roulette.
     /// </summary>
     public override void OnItemClick()
     {
+        ManagerLocator.Get<IDialogManager>().Close<LivesInboxDialog>();
+        MonoSingleton<GameController>.Instance.Roulette.ShowRouletteWindow(_rouletteId);
     }
 }
