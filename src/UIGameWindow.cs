@@ -158,6 +158,7 @@ public class UIGameWindow : UIBaseWindow, ILocalize
             case UIEventType.ProgressLoaded:
                 OnProgressLoaded(new GameEventArgs());
                 notificationsPanel.UpdateHeartsNotifications();
+                notificationsPanel.OnMailAdded();
                 break;
             case UIEventType.RouletteUpdated:
                 UpdateSecretBank();
