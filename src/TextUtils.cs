@@ -31,7 +31,8 @@ public static class TextUtils
         return UserInputRegex.Replace(text, match =>
         {
             string input = GameController.Instance.GetUserInput(match.Groups[1].Value);
-            return string.IsNullOrEmpty(input) ? match.Value : input;
+            // A player who never gave a name is called by the default one.
+            return string.IsNullOrEmpty(input) ? Language.Get("PlayerNameDefault", "Common") : input;
         });
     }
 }
