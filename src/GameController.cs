@@ -404,8 +404,8 @@ public class GameController : MonoSingleton<GameController>
         // The seconds since the last session are turned into minutes by multiplying by 1/60.
         AbsenceTimeInMinutes = (DateTimeUtils.GetCurrentTime() - StorageController.Instance.GetLastSessionTime()) * 0.016666668f;
 
-        CheckReliableInfinityHearts();
         CheckForReturnBonus();
+        CheckReliableInfinityHearts();
         SimpleMonoSingleton<MessagesManager>.Instance.Init();
 
         if (SocialController.Instance.FriendsPlatform.IsLoggedIn())
