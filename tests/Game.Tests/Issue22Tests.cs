@@ -68,9 +68,10 @@ public class Issue22Tests
         Roulette wheel = roulettes.GetRouletteById("wheel");
         // Its spins are also sold.
         Assert.Equal("wheel_spin", wheel.GetIAPProduct().Key);
-        // A spin reward, as a tournament's rewards give it, and the roulette shown as they show it.
+        // A spin reward, as a tournament's rewards give it, accepted in the inbox.
         new RewardsList(new List<RewardData> { new RewardData { type = RewardType.RouletteSpin, itemId = "wheel" } }).ReceiveAllRewards();
-        roulettes.ShowRouletteWindow("wheel");
+        user.Tap("heartsNotificationElement");
+        user.Tap("Button");
         user.Wait(1);
         user.Tap("Spin");
         user.Wait(1);

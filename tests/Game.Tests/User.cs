@@ -64,6 +64,20 @@ public sealed class User : IDisposable
         typeof(GlobalStorageController).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
+    /// <summary>The device's save (a new one if there is none) changed before a start, as the game would have written it.</summary>
+    public static void EditSave(Action<SavesData> edit)
+    {
+        var storage = new LocalStorage();
+        SavesData saves = storage.GetLocalSaves();
+        if (saves == null)
+        {
+            saves = new SavesData();
+            saves.Fix();
+        }
+        edit(saves);
+        storage.SaveUserProgress(saves);
+    }
+
     public void Tap(string name) => _host.Command("tap " + name);
 
     public void Drag(int x, int y, int toX, int toY) => _host.Command($"drag {x} {y} {toX} {toY}");
