@@ -111,11 +111,7 @@ public class Issue24bTests
     {
         using var user = new User();
         var storage = Assets.Scripts.Core.StorageController.Instance;
-        storage.Progress.Match3Level = 20;
-        storage.SavesData.UF.levelSeed = 20;
-        // What the return to the garden after a won level calls.
-        GameController.Instance.CheckForLevelCompletedReminders();
-        user.Wait(1);
+        LanguageAndFeedbackTests.WinTheFeedbackLevel(user);
         Assert.Contains("[Star4]", user.Look());
         Transform stars = ManagerLocator.Get<IDialogManager>().GetDialogByName<BaseDialog>("LevelFeedbackDialog").transform.Find("Stars");
         Transform star4 = stars.Find("Star4"), star5 = stars.Find("Star5");

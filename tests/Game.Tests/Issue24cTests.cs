@@ -115,12 +115,7 @@ public class Issue24cTests
         user.Tap("InvitationDialog/Close");
         user.Wait(1);
 
-        var storage = StorageController.Instance;
-        storage.Progress.Match3Level = 20;
-        storage.SavesData.UF.levelSeed = 20;
-        // What the return to the garden after a won level calls.
-        GameController.Instance.CheckForLevelCompletedReminders();
-        user.Wait(1);
+        LanguageAndFeedbackTests.WinTheFeedbackLevel(user);
 
         Assert.Contains("\"" + Language.Get("LevelFeedback.Title", "Popups") + "\"", user.Look());
         Assert.Empty(user.Exceptions);

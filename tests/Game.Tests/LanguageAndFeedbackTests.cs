@@ -1,0 +1,134 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Assets.Scripts.Core;
+using Match3Engine;
+using UnityEngine;
+using Xunit;
+
+// Russian texts on the shipped screens; the level feedback dialog after its won level.
+public class LanguageAndFeedbackTests
+{
+    private static IDialogManager Dialogs => ManagerLocator.Get<IDialogManager>();
+
+    private static bool FeedbackOpen() => Dialogs.GetDialogByName<BaseDialog>("LevelFeedbackDialog") != null;
+
+    // The texts on screen that are a key ("Group.Key") rather than a text.
+    private static List<string> RawKeys(string look)
+    {
+        return Regex.Matches(look, "\"(\\w+(\\.\\w+)+)\"").Select(m => m.Groups[1].Value).ToList();
+    }
+
+    // The feedback level won from the garden through the HUD's dev panel; back in the garden, what the win
+    // opens before the feedback dialog closed.
+    internal static void WinTheFeedbackLevel(User user)
+    {
+        StorageController.Instance.Progress.Match3Level = 5;
+        user.Tap("Play");
+        user.Tap("Match3LevelDialog/Play");
+        Assert.True(user.Until(() => GameController.Instance.isMatch3Mode && SessionAssistant.Instance.isPlaying, 30f));
+        user.Wait(2);
+        user.Tap("Dev");
+        user.Tap("Finish");
+        Assert.True(user.Until(() => user.Look().Contains("[Continue]"), 30f));
+        user.Tap("Continue");
+        Assert.True(user.Until(User.InGarden, 30f));
+        user.Wait(3);
+        for (int i = 0; i < 8 && !FeedbackOpen(); i++)
+        {
+            user.Tap(user.Look().Contains("[Next]") ? "Next" : "Close");
+            user.Wait(2);
+        }
+        Assert.True(FeedbackOpen());
+    }
+
+    [Fact]
+    public void RussianChosenInSettingsShowsNoKeyInTheGardenTheChallengeMapTheTournamentAndTheEvents()
+    {
+        using var user = new User();
+        user.Tap("Settings");
+        user.Tap("RU");
+        user.Restart();
+        Assert.True(user.Until(() => user.Look().Contains("[Labrador]")));
+        var screens = new List<string> { user.Look() };
+
+        user.Tap("challengesNotificationElement");
+        screens.Add(user.Look());
+        user.Tap("ChallengeProgressPopup/Close");
+        user.Wait(1);
+        user.Tap("Tournament");
+        screens.Add(user.Look());
+        user.Tap("TournamentNotAvailableDialog/Close");
+        user.Wait(1);
+        StorageController.Instance.Progress.Match3Level = ResourceManager.GetTournamentSettings().minM3LevelForTournaments;
+        user.Tap("Tournament");
+        screens.Add(user.Look());
+        user.Tap("TournamentStart1Dialog/Close");
+        user.Wait(1);
+        foreach (var (icon, dialog) in new[] { ("Labrador", "LabradorMainDialogValentinesDay"), ("LineEvent", "DetailRewardDialogForEvent"), ("PiggyBank", "PiggyBankDialog"), ("StreakEvent", "StreakMainDialog") })
+        {
+            user.Tap(icon);
+            screens.Add(user.Look());
+            user.Tap(dialog + "/Close");
+            user.Wait(1);
+        }
+
+        Assert.Contains("\"Лабрадор\"", screens[0]);
+        Assert.Contains("\"Серия побед\"", screens[0]);
+        Assert.Contains("\"Ежедневное испытание\"", screens[1]);
+        Assert.Contains("\"" + Language.Get("Tournament.NotAvailable", "Popups") + "\"", screens[2]);
+        Assert.Contains("\"" + Language.Get("Tournament.Start1", "Popups") + "\"", screens[3]);
+        Assert.All(screens, s => Assert.Empty(RawKeys(s)));
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void AfterTheFeedbackLevelIsWonTheFeedbackDialogTakesOneRating()
+    {
+        using var user = new User();
+        var ratings = new List<string>();
+        Application.logMessageReceived += (text, stackTrace, type) =>
+        {
+            if (text.Contains("LevelFeedback {"))
+            {
+                ratings.Add(text);
+            }
+        };
+        WinTheFeedbackLevel(user);
+
+        user.Tap("Star4");
+        user.Tap("Star2");
+        user.Wait(3);
+
+        Assert.Equal(new[] { "[DevToDev] CustomEvent LevelFeedback {Level=6, Stars=4}" }, ratings);
+        Assert.False(FeedbackOpen());
+        Assert.True(StorageController.Instance.SavesData.UF.lastLevelFeedbackTime > 0);
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void TheFeedbackDialogClosedWithoutARatingChangesNothing()
+    {
+        using var user = new User();
+        var ratings = new List<string>();
+        Application.logMessageReceived += (text, stackTrace, type) =>
+        {
+            if (text.Contains("LevelFeedback {"))
+            {
+                ratings.Add(text);
+            }
+        };
+        WinTheFeedbackLevel(user);
+        var progress = StorageController.Instance.Progress;
+        int coins = progress.Coins, level = progress.Match3Level;
+
+        user.Tap("LevelFeedbackDialog/Close");
+        user.Wait(2);
+
+        Assert.False(FeedbackOpen());
+        Assert.Empty(ratings);
+        Assert.Equal(coins, progress.Coins);
+        Assert.Equal(level, progress.Match3Level);
+        Assert.Empty(user.Exceptions);
+    }
+}
