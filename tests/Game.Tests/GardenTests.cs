@@ -38,13 +38,19 @@ public class GardenTests
     {
         StartGarden();
         float highest = float.MinValue;
+        bool atHouse = false;
 
         // The quest's GoToAction sends Alice from the gate to the house while the fountain between
         // them stays locked until this very quest is complete: the way goes over the lawn (y 5, not 0).
-        PlayQuest("Training_FirstBuilding", p => highest = Mathf.Max(highest, p.y));
+        // Her own walk starts at the quest's end.
+        PlayQuest("Training_FirstBuilding", p =>
+        {
+            highest = Mathf.Max(highest, p.y);
+            atHouse |= p == new Vector3(10f, 0f, 0f);
+        });
 
         Assert.True(highest > 4.5f);
-        Assert.Equal(new Vector3(10f, 0f, 0f), GameController.Instance.Characters.GetCharacterByName("Alice").transform.position);
+        Assert.True(atHouse);
         Assert.Equal(Quest.State.Complete, QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Status);
     }
 

@@ -158,10 +158,11 @@ public class Issue15Tests
         QuestSystem.Instance.GetQuestByName("Training_Welcome").Start(false, true);
         user.Wait(2);
         QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Start(false, true);
+        // Its cutscene's line waits for a tap.
+        Assert.True(user.Until(() => user.Look().Contains("[Accept]"), 15));
+        user.Tap("CharacterDialog/Accept");
         user.Wait(10);
         var alice = GameController.Instance.Characters.GetCharacterByName("Alice");
-        // Her idles on, as a quest's AddCharacterAction with AIEnabled leaves them.
-        alice.CharacterAI.Enable(true);
         var seen = new System.Collections.Generic.HashSet<Vector3>();
         for (int i = 0; i < 20; i++)
         {

@@ -1,7 +1,6 @@
 using System.Linq;
 using Assets.Scripts.Cutscene;
 using Assets.Scripts.Quests;
-using UnityEngine;
 using Xunit;
 
 public class Issue20Tests
@@ -48,7 +47,6 @@ public class Issue20Tests
         Assert.False(ActionManager.Instance.IsRunning);
         Assert.False(cutscene.IsOpened);
         Assert.Equal(Quest.State.Complete, QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Status);
-        Assert.Equal(new Vector3(10f, 0f, 0f), GameController.Instance.Characters.GetCharacterByName("Alice").transform.position);
 
         user.Tap("Journal");
         user.Wait(1);

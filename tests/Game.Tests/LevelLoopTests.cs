@@ -44,9 +44,10 @@ public class LevelLoopTests
         var journal = dialogs.GetStaticDialog<JournalDialog>(UIConstants.DIALOG_JOURNAL);
         Assert.True(journal.IsOpened);
         Assert.True(journal.questsContainer._list["Training_FirstBuilding"].ButtonStarsComplete.gameObject.activeInHierarchy);
-        GardenTests.PlayQuest("Training_FirstBuilding");
+        bool atHouse = false;
+        GardenTests.PlayQuest("Training_FirstBuilding", p => atHouse |= p == new Vector3(10f, 0f, 0f));
         Assert.Equal(Quest.State.Complete, QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Status);
-        Assert.Equal(new Vector3(10f, 0f, 0f), game.Characters.GetCharacterByName("Alice").transform.position);
+        Assert.True(atHouse);
 
         User.Current.Tap("Play");
         Assert.True(dialogs.GetStaticDialog<Match3LevelDialog>(UIConstants.DIALOG_TASK_FOR_LEVEL_ADVANCED).IsOpened);
