@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Assets.Scripts.Quests;
 using UnityEngine;
 
 /// <summary>
@@ -23,6 +24,7 @@ public class AnimalsController : MonoSingleton<AnimalsController>
                 bird.BehaviourMotion = new List<float>(settings.birdMovementTypes);
         }
         _paused = false;
+        _spawnEnabled = QuestSystem.Instance.IsQuestCompleted("L1D3Q8BirdSeeder");
         UpdateAnimals();
     }
 
