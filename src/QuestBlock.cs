@@ -34,6 +34,7 @@ public class QuestBlock : ISavesData
 
         // Complete is applied after Available, so an id listed under both ends up Complete.
         ApplyData(Quest.State.Available);
+        ApplyData(Quest.State.Started);
         ApplyData(Quest.State.Complete);
 
         // Dependencies are recomputed after the statuses are set, because they depend on those
@@ -77,12 +78,13 @@ public class QuestBlock : ISavesData
         CurrentDay = MonoSingleton<QuestSystem>.Instance.GetCurrentChapter().CurrentDayId;
         LocationIndex = MonoSingleton<QuestSystem>.Instance.GetCurrentChapter().LocationIndex;
 
-        // The first save creates the Available and Complete sub-blocks; quests in any other state
-        // are not stored.
+        // The first save creates the Available, Started and Complete sub-blocks; quests in any other
+        // state are not stored.
         if (SubBlocks == null)
         {
             SubBlocks = new List<QuestSubBlock>();
             SubBlocks.Add(new QuestSubBlock { State = Quest.State.Available, Quests = new List<int>() });
+            SubBlocks.Add(new QuestSubBlock { State = Quest.State.Started, Quests = new List<int>() });
             SubBlocks.Add(new QuestSubBlock { State = Quest.State.Complete, Quests = new List<int>() });
         }
 

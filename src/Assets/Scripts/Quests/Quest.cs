@@ -17,7 +17,8 @@ namespace Assets.Scripts.Quests
             Locked,
             Available,
             Building,
-            Complete
+            Complete,
+            Started
         }
 
         public string Id;
@@ -105,11 +106,12 @@ namespace Assets.Scripts.Quests
         }
 
         /// <summary>
-        /// Starts the first available quest marked auto, unless a cutscene is running.
+        /// Starts the first quest left started (its stages cut short) or available and marked auto,
+        /// unless a cutscene is running.
         /// </summary>
         public static void RunZeroQuests(IEnumerable<Quest> quests)
         {
-            var quest = quests.FirstOrDefault(x => x.AutoStart && x.Status == State.Available);
+            var quest = quests.FirstOrDefault(x => x.Status == State.Started || x.AutoStart && x.Status == State.Available);
             if (quest != null && !ActionManager.Instance.IsRunning)
                 quest.Start(false, false, false, false);
         }
@@ -137,6 +139,12 @@ namespace Assets.Scripts.Quests
             }
             if (AnalyticsController.HasInstance)
                 AnalyticsController.Instance.TutorialSteps.OnQuestStarted(Id);
+            // One paid for in the journal is kept as started, so it plays again after a restart.
+            if (fromJournal)
+            {
+                Status = State.Started;
+                QuestSystem.Instance.SaveProgress();
+            }
             ActionManager.Instance.PlayQuest(this);
         }
 
