@@ -77,6 +77,26 @@ public sealed class User : IDisposable
     /// <summary>Back in the garden scene, out of the match-3 mode.</summary>
     public static bool InGarden() => SceneLoader.Instance.CurrentSceneName == GameConstants.GARDEN_SCENE && !GameController.Instance.isMatch3Mode;
 
+    /// <summary>From the garden: the level window's Play, the level won by the HUD's Dev panel (Finish), and its Continue back to the garden.</summary>
+    public void WinLevelByDev()
+    {
+        Tap("Play");
+        Tap("Match3LevelDialog/Play");
+        Until(() => GameController.Instance.isMatch3Mode && Match3Engine.SessionAssistant.Instance.isPlaying, 30f);
+        Wait(2);
+        // The panel stays open from the level before.
+        if (!Look().Contains("[Finish]"))
+        {
+            Tap("Dev");
+        }
+        Tap("Finish");
+        Until(() => ManagerLocator.Get<IDialogManager>().GetDialogByName<BaseDialog>("CompleteLevelDialog") != null, 30f);
+        Wait(2);
+        Tap("CompleteLevelDialog/Continue");
+        Until(InGarden, 30f);
+        Wait(3);
+    }
+
     /// <summary>Frames at their real pace until the condition holds (the server's answers take real time), at most that long.</summary>
     public bool Until(Func<bool> condition, float seconds = 10f)
     {
