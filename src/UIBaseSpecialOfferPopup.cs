@@ -9,6 +9,7 @@ public abstract class UIBaseSpecialOfferPopup : UIPopupWindow, ILocalize
 {
 	[SerializeField] private TMP_Text _titleTextElement;
 	[SerializeField] protected TMP_Text _descriptionTextElement;
+	[SerializeField] private TMP_Text _priceTextElement;
 	[System.NonSerialized] public ISpecialOffer _specialOffer;
 	[System.NonSerialized] protected SpecialOfferSO _specialOfferSO;
 
@@ -90,6 +91,11 @@ public abstract class UIBaseSpecialOfferPopup : UIPopupWindow, ILocalize
 		if (_descriptionTextElement)
 		{
 			_descriptionTextElement.text = _specialOfferSO.GetLocalizedDescriptionText();
+		}
+
+		if (_priceTextElement)
+		{
+			_priceTextElement.text = _specialOffer.GetLocalizedNewPriceText();
 		}
 	}
 

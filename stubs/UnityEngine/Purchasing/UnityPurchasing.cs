@@ -1,11 +1,13 @@
 // Stand-in for Unity IAP's UnityEngine.Purchasing.UnityPurchasing (not the engine): a billing stand-in that answers
 // unpaid. Initialize hands the listener a store holding the configured products at the prices of its catalogue (the
-// game's StoreProductsData, in USD; 0 for a product it does not list);
+// game's StoreProductsData, then StoreCatalogue.json beside it for the offers' products, in USD; 0 for a product
+// neither lists);
 // every purchase fails with PaymentDeclined unless a test sets the stand-in-only StandInPurchaseReceipt, in which case
 // the purchase succeeds with that receipt and ProcessPurchase is called; the receipts it issued are kept for the game's
 // server stand-in to validate. Restoring finds nothing.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -44,6 +46,8 @@ namespace UnityEngine.Purchasing
         {
             var catalogue = Resources.Load<TextAsset>("StoreProductsData");
             JToken product = catalogue == null ? null : JObject.Parse(catalogue.text)["ProductsData"]?.FirstOrDefault(p => (string)p["productKey"] == id);
+            product ??= JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "StoreCatalogue.json")))["ProductsData"]
+                .FirstOrDefault(p => (string)p["productKey"] == id);
             return product == null ? 0m : (decimal)product["price"];
         }
 
