@@ -195,7 +195,7 @@ public class RewardPart : EventPart
             if (windowName != null)
             {
                 MonoSingleton<GameController>.Instance.GardenSceneGameEventsQueue.Enqueue(
-                    new ShowPopupGameEvent<UISpecialEventWindow>(windowName, x => { x.OpenWindow(EventItem); },
+                    new ShowPopupGameEvent<UISpecialEventWindow>(windowName, x => { x.OpenWindow(EventItem, new UISpecialEventParams { changed = true }); },
                         GameEventsPriority.Normal, System.String.Empty));
 
             }

@@ -1,0 +1,66 @@
+using Assets.Scripts.Core;
+using Match3Engine;
+using Xunit;
+
+// What the special events pay and show, and the offer's price, reached with taps from the garden.
+public class EventPayoutTests
+{
+    private static GameController Game => GameController.Instance;
+
+    private static SpecialEventItem Event(string id) => Game.SpecialEvents.GetSpecialItemById(id);
+
+    private static int Coins => Game.CurrencyGetter.GetCurrency(CrossCurrency.Coins);
+
+    private static bool IsOpen(string dialog) => ManagerLocator.Get<IDialogManager>().GetDialogByName<BaseDialog>(dialog) != null;
+
+    // From the garden's Play: the level window's Play, then the level's cheat panel finishes it won; back in the garden.
+    // Gives the coins held once the level's own coins were paid.
+    private static int WinLevel(User user)
+    {
+        user.Tap("Play");
+        user.Tap("Match3LevelDialog/Play");
+        Assert.True(user.Until(() => Game.isMatch3Mode && SessionAssistant.Instance.isPlaying, 30f));
+        user.Wait(2);
+        user.Tap("Dev");
+        user.Tap("Finish");
+        Assert.True(user.Until(() => IsOpen("CompleteLevelDialog"), 30f));
+        user.Wait(2);
+        if (IsOpen("StreakCongratulationsDialog"))
+        {
+            user.Tap("StreakCongratulationsDialog/Close");
+        }
+        int coins = Coins;
+        user.Tap("CompleteLevelDialog/Continue");
+        Assert.True(user.Until(User.InGarden, 30f));
+        user.Wait(3);
+        return coins;
+    }
+
+    [Fact]
+    public void AWonLevelThatReachesTheLinesChestPaysItsCoins()
+    {
+        using var user = new User();
+        Assert.True(user.Until(() => Event("line").IsAvailable()));
+        // The reward part shows the line's window for the level before the one won; the line is one level short of its first chest.
+        StorageController.Instance.Progress.Match3Level = 2;
+        var line = Event("line").GetPart<LineEventPart>();
+        line.SetupProgres(2);
+
+        int coins = WinLevel(user);
+        user.Tap("Next");
+        user.Tap("JournalDialog/Close");
+        user.Wait(2);
+        user.Tap("LabradorEventBackground/Close");
+        user.Wait(2);
+        string screen = user.Look();
+        user.Wait(5);
+        user.Tap("LineEventWindow/Close");
+        user.Wait(1);
+
+        Assert.Contains("\"The line event\"", screen);
+        Assert.Equal(3, line.ProgressLevels);
+        Assert.Equal(coins + 100, Coins);
+        Assert.Null(line.GetPendingReward());
+        Assert.Empty(user.Exceptions);
+    }
+}
