@@ -63,4 +63,22 @@ public class EventPayoutTests
         Assert.Null(line.GetPendingReward());
         Assert.Empty(user.Exceptions);
     }
+
+    [Fact]
+    public void TheEventWithACurrencyShowsTheChristmasCounterOnTheHud()
+    {
+        using var user = new User();
+        Assert.True(user.Until(() => Event("labrador").IsAvailable()));
+        Assert.True(Event("labrador").HasPart<CurrencyPart>());
+
+        // The event's part turns its currency on from the save, once the event's server settings were saved there.
+        user.Restart();
+        var counter = UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").CCUpdater;
+        Assert.True(user.Until(() => counter.ThisObject.activeInHierarchy));
+
+        Assert.Equal(CrossCurrency.Christmas, counter.Currency);
+        Assert.True(Game.CurrencyGetter.IsAvaliable(CrossCurrency.Christmas));
+        Assert.Equal("0", counter.transform.Find("Value").GetComponent<TMPro.TMP_Text>().text);
+        Assert.Empty(user.Exceptions);
+    }
 }
