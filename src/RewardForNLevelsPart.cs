@@ -15,6 +15,11 @@ public class RewardForNLevelsPart : EventPart, IPopupActionHanlder
 
     public int Progress { get; private set; }
 
+    public BaseRewardPack Reward
+    {
+        get { return _reward; }
+    }
+
     public override void OnInit()
     {
     }

@@ -1,5 +1,7 @@
 /// <summary>
-/// A window showing one special event. Its state reads Active once fully open.
+/// A window showing one special event. Its state reads Active once fully open. Opened after a won
+/// level (its parameters say the progress changed), it pays the reward the event's reward part took
+/// for that level; windows that pay their own rewards pass no parameters to it.
 /// </summary>
 public class UISpecialEventWindow : UIPopupWindow
 {
@@ -14,5 +16,11 @@ public class UISpecialEventWindow : UIPopupWindow
     {
         _specialEvent = specialEvent;
         OpenWindow();
+
+        if (parameters != null && parameters.changed)
+        {
+            var rewardPart = specialEvent.GetPart<RewardPart>();
+            rewardPart.ApplyRewardForCurrentLevel(rewardPart.LasLevelGift);
+        }
     }
 }

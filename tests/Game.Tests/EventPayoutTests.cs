@@ -59,8 +59,69 @@ public class EventPayoutTests
 
         Assert.Contains("\"The line event\"", screen);
         Assert.Equal(3, line.ProgressLevels);
-        Assert.Equal(coins + 100, Coins);
+        // The first chest's 100 coins, beside the Labrador's 50 for the level.
+        Assert.Equal(coins + 100 + 50, Coins);
         Assert.Null(line.GetPendingReward());
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void AWonLevelPaysTheLabradorsPackForThatLevel()
+    {
+        using var user = new User();
+        Assert.True(user.Until(() => Event("labrador").IsAvailable()));
+        // The reward part pays for the level before the one won: level 1's pack, 50 coins.
+        StorageController.Instance.Progress.Match3Level = 2;
+
+        int coins = WinLevel(user);
+        user.Tap("Next");
+        user.Tap("JournalDialog/Close");
+        user.Wait(2);
+        string screen = user.Look();
+        user.Tap("LabradorEventBackground/Close");
+        user.Wait(2);
+        user.Tap("LineEventWindow/Close");
+        user.Wait(2);
+
+        Assert.Contains("\"Valentine's Day with the Labrador\"", screen);
+        Assert.Equal(1, Event("labrador").GetPart<RewardPart>().LasLevelGift);
+        Assert.Equal(coins + 50, Coins);
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void EachEventsDialogShowsItsProgressAndRewardsAfterAWonLevel()
+    {
+        using var user = new User();
+        Assert.True(user.Until(() => Event("labrador").IsAvailable() && Event("line").IsAvailable() && Event("piggybank").IsAvailable()));
+        StorageController.Instance.Progress.Match3Level = 2;
+
+        WinLevel(user);
+        user.Tap("Next");
+        user.Tap("JournalDialog/Close");
+        user.Wait(2);
+        user.Tap("LabradorEventBackground/Close");
+        user.Wait(2);
+        user.Tap("LineEventWindow/Close");
+        user.Wait(2);
+        user.Tap("StreakProgressWindow/Close");
+        user.Wait(1);
+        var screens = new System.Collections.Generic.List<string>();
+        foreach (var (icon, dialog) in new[] { ("Labrador", "LabradorMainDialogValentinesDay"), ("LineEvent", "DetailRewardDialogForEvent"), ("PiggyBank", "PiggyBankDialog") })
+        {
+            user.Tap(icon);
+            screens.Add(user.Look());
+            user.Tap(dialog + "/Close");
+            user.Wait(1);
+        }
+
+        // The Labrador's packs paid up to level 1 of 8; the line's one level toward its chests; the bank's one level of 10.
+        Assert.Contains("\"Valentine's Day with the Labrador\"", screens[0]);
+        Assert.Contains("\"1/8\" \"50\" \"50\" \"50\" \"2X\" \"200\"", screens[0]);
+        Assert.Contains("\"The line event\"", screens[1]);
+        Assert.Contains("\"1/6\" \"100\" \"300\"", screens[1]);
+        Assert.Contains("\"Piggy bank\"", screens[2]);
+        Assert.Contains("\"1/10\" \"1000\"", screens[2]);
         Assert.Empty(user.Exceptions);
     }
 
