@@ -142,4 +142,17 @@ public class EventPayoutTests
         Assert.Equal("0", counter.transform.Find("Value").GetComponent<TMPro.TMP_Text>().text);
         Assert.Empty(user.Exceptions);
     }
+
+    [Fact]
+    public void TheOfferInTheBankShowsItsProductsPrice()
+    {
+        using var user = new User();
+        Assert.True(user.Until(() => Game.SpecialOffers.IsOffersReceived() && IapController.Instance.IsInitialized()));
+
+        user.Tap("Coins");
+        string screen = user.Look();
+
+        Assert.Contains("\"2000 coins\" \"Twice the coins of a small pack\" \"1.99 USD\"", screen);
+        Assert.Empty(user.Exceptions);
+    }
 }
