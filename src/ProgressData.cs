@@ -116,6 +116,8 @@ public class ProgressData
     {
         Hearts = StartHearts;
         Match3Level = 1;
+        // A new player's session starts now: there is no absence to make up for.
+        SaveTime = DateTimeUtils.GetCurrentTime();
     }
 
     /// <summary>

@@ -21,6 +21,8 @@ public class MailTests
     public void ADeviceFourDaysAwayGetsTheReturnMailAndItsContinuePays()
     {
         using var user = new User();
+        // A new player has not been away.
+        Assert.DoesNotContain("\"" + Language.Get("Mail.Return.Title", "Mails") + "\"", user.Look());
         user.Restart(u => User.EditSave(s => s.Progress.SaveTime -= 4 * 24 * 60 * 60));
         Assert.Contains("\"" + Language.Get("Mail.Return.Title", "Mails") + "\"", user.Look());
         int coins = StorageController.Instance.Progress.Coins;
