@@ -56,12 +56,14 @@ public sealed class User : IDisposable
         Wait(GameHost.StartSettle);
     }
 
-    // What a new process starts with: the engine's objects, and the game's storage (a static that keeps
-    // the data path and the saves read).
+    // What a new process starts with: the engine's objects, the game's storage (a static that keeps
+    // the data path and the saves read) and the language (read again from the device's settings).
     private static void NewProcess()
     {
         EngineLoop.Reset();
         typeof(GlobalStorageController).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(Language).GetField("_current", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        ((System.Collections.IDictionary)typeof(Language).GetField("_groups", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
     }
 
     /// <summary>The device's save (a new one if there is none) changed before a start, as the game would have written it.</summary>
