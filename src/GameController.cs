@@ -489,6 +489,7 @@ public class GameController : MonoSingleton<GameController>
             Input.multiTouchEnabled = true;
             ManagerLocator.Get<IDialogManager>().StopShowQueue = false;
             UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").ShowHUD();
+            UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").UpdateElements();
             ManagerLocator.Get<IDialogManager>().OpenNextDialogInQueue();
         }
 

@@ -42,6 +42,12 @@ public class HUDController : BaseDialogAdvanced
 
     public bool IsBoosterButtonsShown => BoosterPanelTrans && BoosterPanelTrans.isElementShown;
 
+    /// <summary>The level's window (Match3Window) is one of UIMain's windows, told of the UI events.</summary>
+    private void Start()
+    {
+        UIMainController.Instance.AddWindow(GetComponentInChildren<UIMatch3Window>(true));
+    }
+
     public EnergyBar GetEnergyBar()
     {
         return EnergyBarSlider;

@@ -8,4 +8,11 @@ public class PNRewardDialog : TextDialog
         var rewards = (RewardsList)param[0];
         _messageText.text = string.Format(Language.Get(_textKey, "Popups"), rewards.GetTotalCoinsValue());
     }
+
+    public override void Close()
+    {
+        // The rewards were credited without a refresh of the HUD.
+        UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").UpdateElements();
+        base.Close();
+    }
 }

@@ -62,5 +62,6 @@ public class RewardForNLevelsPart : EventPart, IPopupActionHanlder
 
         _rewarded = true;
         new RewardsList(_reward.GetRewards().ToList()).ReceiveAllRewards(RewardSourceType.Default);
+        UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").UpdateElements();
     }
 }

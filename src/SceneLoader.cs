@@ -58,8 +58,8 @@ public class SceneLoader : MonoSingleton<SceneLoader>
     }
 
     /// <summary>
-    /// Starts the current match-3 level once its scene is in; without lives the player is offered
-    /// more instead.
+    /// Starts the current match-3 level once its scene is in, in place of the garden's HUD; without
+    /// lives the player is offered more instead.
     /// </summary>
     public void TryStartMatch3()
     {
@@ -72,13 +72,21 @@ public class SceneLoader : MonoSingleton<SceneLoader>
         Load(GameConstants.MATCH3_SCENE, () =>
         {
             game.CurrentMatch3Getter.LoadCurrentLevel();
+            UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").HideWindowImmediately();
             ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController").ShowHUD();
         });
     }
 
+    /// <summary>
+    /// Back from a level: the garden's HUD comes back and the level's goes.
+    /// </summary>
     public void LoadGardenScene()
     {
-        Load(GameConstants.GARDEN_SCENE, null);
+        Load(GameConstants.GARDEN_SCENE, () =>
+        {
+            UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").ShowWindowImmediately();
+            ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController").Close();
+        });
     }
 
     /// <summary>

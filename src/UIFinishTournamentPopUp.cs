@@ -127,6 +127,7 @@ public class UIFinishTournamentPopUp : UIBaseWindow
                     rl.ReceiveAllRewards(RewardSourceType.Tournament);
                     // Progress is saved right after granting so the received rewards are stored.
                     MonoSingleton<Assets.Scripts.Core.StorageController>.Instance.SaveAll(false);
+                    UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").UpdateElements();
                 
                     if (MonoSingleton<AnalyticsController>.HasInstance)
                     {

@@ -2,7 +2,8 @@ using Match3Engine;
 using TMPro;
 using UnityEngine;
 
-/// <summary>The HUD's level progress: the moves left and the tournament points.</summary>
+/// <summary>The HUD's level progress: the moves left (the seconds left on a timed level) and the
+/// tournament points.</summary>
 public class UIMatch3ProgressPanel : MonoBehaviour
 {
     public TMP_Text MovesCountLabel;
@@ -11,7 +12,9 @@ public class UIMatch3ProgressPanel : MonoBehaviour
     private void Update()
     {
         if (SessionAssistant.logic)
-            MovesCountLabel.text = SessionAssistant.logic.MovesCount.ToString();
+            MovesCountLabel.text = LevelLoadController.Instance.currLevelBalance?.time > 0
+                ? Mathf.CeilToInt(SessionAssistant.logic.TimeLeft).ToString()
+                : SessionAssistant.logic.MovesCount.ToString();
     }
 
     public void SetTPointsCount(int count)

@@ -218,17 +218,17 @@ namespace Match3Engine
             {
                 SessionAssistant.Instance.PauseSession();
                 IsFinished = true;
-                FailsCount++;
                 foreach (var handler in _handlers)
                     handler.OnLevelWasFailed();
+                FailsCount++;
             }
             else if (_timed && TimeLeft <= 0 && SessionAssistant.Instance.CanIWait())
             {
                 SessionAssistant.Instance.PauseSession();
                 IsFinished = true;
-                FailsCount++;
                 UIMainController.Instance.GetWindow<UITimeUpWindow>(UIConstants.WINDOW_TIME_UP)
                     .SetData(SessionAssistant.logic.Collecting, FailsCount).OpenWindow();
+                FailsCount++;
             }
         }
 

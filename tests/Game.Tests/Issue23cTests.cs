@@ -41,7 +41,7 @@ public class Issue23cTests
         Assert.False(OutOfMoves.IsWindowVisible());
         Assert.Equal(5, SessionAssistant.Instance.MovesCount);
         Assert.True(SessionAssistant.Instance.isPlaying);
-        Assert.Equal(3500, StorageController.Instance.Progress.Coins);
+        Assert.Equal(4100, StorageController.Instance.Progress.Coins);
         Assert.Empty(user.Exceptions);
     }
 

@@ -6,7 +6,7 @@ namespace Match3Engine.FUE
     /// <summary>
     /// Plays a match-3 tutorial: each step prepares the board, shows itself, waits for its
     /// condition and puts the board back before the next one. While it plays it is
-    /// FUEController.fueInProgress.
+    /// FUEController.fueInProgress; played, it goes.
     /// </summary>
     public class Match3FUEPlayer : MonoBehaviour
     {
@@ -41,6 +41,7 @@ namespace Match3Engine.FUE
             popup.Hide();
             SessionAssistant.logic.AnalyticsCollector.OnTutorCompleted(mechanic.name);
             FUEController.fueInProgress = null;
+            Destroy(gameObject);
         }
     }
 }
