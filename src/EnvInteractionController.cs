@@ -1,6 +1,6 @@
 /// <summary>
 /// Game unit for the player's interactions with the garden's environment. Nothing in the
-/// environment reacts to game events yet, so each handler has no work.
+/// environment reacts to game events, so each handler has no work.
 /// </summary>
 public class EnvInteractionController : IGameUnit
 {

@@ -34,11 +34,6 @@ namespace Facebook.Unity
             if (callback != null) callback(Result.Cancel());
         }
 
-        public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
-        {
-            if (callback != null) callback(Result.Cancel());
-        }
-
         public static void LogOut()
         {
             AccessToken.CurrentAccessToken = null;
@@ -60,11 +55,6 @@ namespace Facebook.Unity
             Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
         {
             if (callback != null) callback(Result.Cancel());
-        }
-
-        public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null)
-        {
-            Debug.Log(string.Format("[Facebook] LogAppEvent {0} {1} {2}", logEvent, valueToSum, Format(parameters)));
         }
 
         public static void LogPurchase(float logPurchase, string currency = null, Dictionary<string, object> parameters = null)

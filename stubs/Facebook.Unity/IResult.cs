@@ -22,13 +22,11 @@ namespace Facebook.Unity
 
     public interface IAppRequestResult : IResult
     {
-        string RequestID { get; }
         IEnumerable<string> To { get; }
     }
 
     public interface IShareResult : IResult
     {
-        string PostId { get; }
     }
 
     public interface IPayResult : IResult
@@ -43,9 +41,7 @@ namespace Facebook.Unity
         public string RawResult { get; private set; }
         public IDictionary<string, object> ResultDictionary { get; private set; }
         public AccessToken AccessToken { get { return null; } }
-        public string RequestID { get { return null; } }
         public IEnumerable<string> To { get { return null; } }
-        public string PostId { get { return null; } }
         public long ErrorCode { get; private set; }
 
         public static Result Cancel()

@@ -31,11 +31,6 @@ namespace GameDevWare.Serialization
             Expect(reader, JsonToken.StartArray, advance);
         }
 
-        public static void ReadArrayEnd(this IJsonReader reader, bool advance = true)
-        {
-            Expect(reader, JsonToken.EndArray, advance);
-        }
-
         public static string ReadMember(this IJsonReader reader, bool advance = true)
         {
             var name = (string)reader.RawValue;
