@@ -1,7 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-public class Issue22bTests
+// The bank: its products and prices, and a paid purchase.
+public class BankTests
 {
     [Fact]
     public void TheBanksCoinsTabShowsEachProductsAmountAndPrice()
@@ -20,6 +21,30 @@ public class Issue22bTests
             Assert.Equal(price, cell.priceTextElement.text);
         }
         Assert.Contains("\"1000\" \"0.99\" \"6000\" \"4.99\" \"3 3\" \"2.99\"", look);
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void APaidPurchaseShowsSuccessDialogAndItsAnimation()
+    {
+        using var user = new User();
+        // The test pays: the billing stand-in hands out this receipt.
+        UnityEngine.Purchasing.UnityPurchasing.StandInPurchaseReceipt =
+            "{\"Store\":\"GooglePlay\",\"TransactionID\":\"t1\",\"Payload\":\"{\\\"json\\\":\\\"{\\\\\\\"orderId\\\\\\\":\\\\\\\"o1\\\\\\\"}\\\",\\\"signature\\\":\\\"s\\\"}\"}";
+        int swaps = GameController.Instance.GetBoosterCount(BoosterType.Swap);
+        user.Tap("Coins");
+        user.Tap("ShowCoins");
+        // The last cell: boosters_pack, 2.99.
+        Assert.Contains("\"2.99\"", user.Look());
+        user.Tap("boosters_pack");
+        var dialogs = ManagerLocator.Get<IDialogManager>();
+        Assert.True(user.Until(() => dialogs.GetDialogByName<BaseDialog>("SuccessDialog") != null));
+        Assert.Equal(swaps + 3, GameController.Instance.GetBoosterCount(BoosterType.Swap));
+
+        user.Tap("SuccessDialog/Close");
+        Assert.NotNull(dialogs.GetDialogByName<BaseDialog>("ReceivePurchaseAnimationDialog"));
+        user.Wait(3);
+        Assert.Null(dialogs.GetDialogByName<BaseDialog>("ReceivePurchaseAnimationDialog"));
         Assert.Empty(user.Exceptions);
     }
 }

@@ -4,7 +4,7 @@ using Xunit;
 
 // Boosters of the level window: bought with coins, the bank when coins are short, the info of a locked
 // one, and the one unlocked by a won level with its tutorial.
-public class Issue13Tests
+public class BoosterTests
 {
     private static GameController Game => GameController.Instance;
 
@@ -79,27 +79,11 @@ public class Issue13Tests
     public void WonLevelThatUnlocksABoosterShowsItsTutorialAndItsButton()
     {
         using var user = new User();
-        OpenLevelWindow(user, 2);
-        user.Tap("Match3LevelDialog/Play");
-        user.Wait(2);
-        for (int i = 0; i < 12 && !Match3Engine.SessionAssistant.logic.IsFinished; i++)
-        {
-            // Three of a goal's colour lined up by the drag.
-            string colour = i % 2 == 0 ? "1" : "2";
-            Match3Tests.Paint(Match3Tests.Plain);
-            Match3Tests.Paint("....", "....", "....", "....", "....", colour + colour + "0" + colour + "33");
-            user.Drag(2, 0, 3, 0);
-            user.Wait(3);
-        }
-        user.Wait(20);
-        user.Tap("Continue");
-        Assert.True(user.Until(User.InGarden, 30f));
-        user.Wait(3);
+        user.StartLevel(2);
+        user.WinLevel();
+        // The won key opens the journal on the quest it pays for.
+        user.ContinueToGarden();
         Assert.Equal(3, Game.CurrentMatch3Getter.GetMatch3Level());
-        // The won key opened the journal on the quest it pays for, with its coins tutorial.
-        user.Tap("Next");
-        user.Tap("JournalDialog/Close");
-        user.Wait(1);
 
         user.Tap("Play");
         Assert.Contains("\"A new booster! Tap it to use it.\"", user.Look());

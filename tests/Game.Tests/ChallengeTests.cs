@@ -3,29 +3,20 @@ using Match3Engine;
 using UnityEngine;
 using Xunit;
 
-// Daily challenges, streaks and tournaments, reached with taps from the garden.
-public class Issue23Tests
+// Daily challenges: their map, their levels and the windows of a level of the sequence, reached with taps from the garden.
+public class ChallengeTests
 {
     private static GameController Game => GameController.Instance;
 
-    // The level's tutorial text (if any) closed, then goals lined up until the level is won.
-    internal static void WinLevel(User user)
+    private static UISeqLevelOutOfMovesWindow OutOfMoves => UIMainController.Instance.GetWindow<UISeqLevelOutOfMovesWindow>("SeqLevelOutOfMoves");
+
+    // The challenge icon, its map's Play.
+    private static void StartChallengeLevel(User user)
     {
-        user.Wait(2);
-        if (user.Look().Contains("[Tap]"))
-        {
-            user.Tap("FUEPlayer/Tap");
-            user.Wait(1);
-        }
-        string[] rows = { "001023", "110133", "220233" };
-        for (int i = 0; i < 18 && !SessionAssistant.logic.IsFinished; i++)
-        {
-            Match3Tests.Paint(Match3Tests.Plain);
-            Match3Tests.Paint("....", "....", "....", "....", "....", rows[i % 3]);
-            user.Drag(2, 0, 3, 0);
-            user.Wait(3);
-        }
-        Assert.True(SessionAssistant.logic.IsFinished);
+        user.Tap("challengesNotificationElement");
+        user.Tap("ChallengeProgressPopup/Play");
+        user.LevelStarted();
+        Assert.True(LevelLoadController.Instance.CurrSequenceLength > 0);
     }
 
     [Fact]
@@ -39,10 +30,10 @@ public class Issue23Tests
         user.Tap("challengesNotificationElement");
         Assert.Contains("\"Daily challenge\"", user.Look());
         user.Tap("ChallengeProgressPopup/Play");
-        Assert.True(user.Until(() => Game.isMatch3Mode && SessionAssistant.Instance.isPlaying, 30f));
+        user.LevelStarted();
         Assert.Equal(1, LevelLoadController.CurrentLevel);
         Assert.Equal(2, LevelLoadController.Instance.CurrSequenceLength);
-        WinLevel(user);
+        user.WinLevel();
 
         // Back in the garden the map shows the first level done.
         Assert.True(user.Until(User.InGarden, 30f));
@@ -53,10 +44,10 @@ public class Issue23Tests
         Assert.True(UIMainController.Instance.GetWindow<UIChallengesProgressPopup>("ChallengeProgressPopup").IsWindowVisible());
 
         user.Tap("ChallengeProgressPopup/Play");
-        Assert.True(user.Until(() => Game.isMatch3Mode && SessionAssistant.Instance.isPlaying, 30f));
+        user.LevelStarted();
         Assert.Equal(2, LevelLoadController.CurrentLevel);
         int coins = StorageController.Instance.Progress.Coins;
-        WinLevel(user);
+        user.WinLevel();
         Assert.True(user.Until(User.InGarden, 30f));
         user.Wait(3);
 
@@ -73,6 +64,76 @@ public class Issue23Tests
         Game.DailyChallenges.OnLevelFinished();
         Assert.Equal(2, challenge.GetCurrentMatch3UnlockCount());
         Assert.DoesNotContain("[challengesNotificationElement]", user.Look());
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void LostChallengeLevelShowsSeqOutOfMovesWhosePlayBuysMovesWhenCoinsSuffice()
+    {
+        using var user = new User();
+        StartChallengeLevel(user);
+        StorageController.Instance.Progress.Coins = 5000;
+        LevelLossTests.LoseByMoves(user);
+        Assert.True(OutOfMoves.IsWindowVisible());
+        Assert.Contains("\"+5\"", user.Look());
+
+        user.Tap("SeqLevelOutOfMoves/Play");
+        user.Wait(2);
+
+        Assert.False(OutOfMoves.IsWindowVisible());
+        Assert.Equal(5, SessionAssistant.Instance.MovesCount);
+        Assert.True(SessionAssistant.Instance.isPlaying);
+        Assert.Equal(3500, StorageController.Instance.Progress.Coins);
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void SeqOutOfMovesPlayWithoutCoinsOpensTheBank()
+    {
+        using var user = new User();
+        StartChallengeLevel(user);
+        StorageController.Instance.Progress.Coins = 0;
+        LevelLossTests.LoseByMoves(user);
+
+        user.Tap("SeqLevelOutOfMoves/Play");
+
+        Assert.True(UIMainController.Instance.GetWindow<UIBankPopup>("BankPopup").IsWindowVisible());
+        Assert.Equal(0, SessionAssistant.Instance.MovesCount);
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void SeqOutOfMovesCloseLosesTheLevelAndQuitsToTheGarden()
+    {
+        using var user = new User();
+        var challenge = Game.DailyChallenges.GetCurrentPlayingChallenge();
+        StartChallengeLevel(user);
+        int hearts = Game.GetHearts();
+        LevelLossTests.LoseByMoves(user);
+
+        user.Tap("SeqLevelOutOfMoves/Close");
+        user.Wait(4);
+
+        Assert.False(OutOfMoves.IsWindowVisible());
+        Assert.Equal(GameConstants.GARDEN_SCENE, SceneLoader.Instance.CurrentSceneName);
+        Assert.False(Game.isMatch3Mode);
+        Assert.Equal(hearts - 1, Game.GetHearts());
+        Assert.Equal(0, challenge.GetCurrentMatch3UnlockCount());
+        Assert.Equal(0, LevelLoadController.Instance.CurrSequenceLength);
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void WonChallengeLevelShowsTheChallengeMapBackInTheGarden()
+    {
+        using var user = new User();
+        StartChallengeLevel(user);
+        user.WinLevel();
+
+        Assert.True(user.Until(User.InGarden, 30f));
+        user.Wait(3);
+        Assert.True(UIMainController.Instance.GetWindow<UIChallengesProgressPopup>("ChallengeProgressPopup").IsWindowVisible());
+        Assert.False(OutOfMoves.gameObject.activeInHierarchy);
         Assert.Empty(user.Exceptions);
     }
 }

@@ -3,11 +3,12 @@ using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
-public class Issue15cTests
+// A chapter played to its end opens the next location.
+public class ChapterTests
 {
     private readonly ITestOutputHelper _out;
 
-    public Issue15cTests(ITestOutputHelper output)
+    public ChapterTests(ITestOutputHelper output)
     {
         _out = output;
     }
@@ -32,10 +33,7 @@ public class Issue15cTests
         Assert.Null(MeadowGround.sprite);
         Assert.NotEqual(Color.white, MeadowGround.color);
 
-        user.Tap("Journal");
-        user.Wait(1);
-        // The row's spawn brings the coins tutorial, closed by a tap.
-        user.Tap("Next");
+        user.OpenJournal();
         user.Tap("Training_Decorate/Buttons/Stars");
         user.Wait(3);
         _out.WriteLine(user.Look());

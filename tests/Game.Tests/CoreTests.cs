@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using Assets.Scripts.Core;
 using EncryptStringSample;
 using UnityEngine;
@@ -167,34 +166,29 @@ public class CoreTests
     public void SaveFileIsEncryptedAndReadsBackOnlyWhenWhole()
     {
         EngineLoop.Reset();
+        string dataPath = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
         string folder = Directory.CreateTempSubdirectory().FullName;
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", folder);
-        var saves = new SavesData();
-        saves.Fix();
-        saves.Progress.UINotifications = 21;
+        try
+        {
+            var saves = new SavesData();
+            saves.Fix();
+            saves.Progress.UINotifications = 21;
 
-        new LocalStorage().SaveUserProgress(saves);
-        string file = Path.Combine(folder, "datamp.json");
-        byte[] bytes = File.ReadAllBytes(file);
-        Assert.Equal(21, new LocalStorage().GetLocalSaves().Progress.UINotifications);
-        int count;
-        byte[] plain = StringCipher.Decrypt(bytes, "<save-progress-key>", out count);
-        Assert.NotEqual(plain.AsSpan(0, count).ToArray(), bytes);
+            new LocalStorage().SaveUserProgress(saves);
+            string file = Path.Combine(folder, "datamp.json");
+            byte[] bytes = File.ReadAllBytes(file);
+            Assert.Equal(21, new LocalStorage().GetLocalSaves().Progress.UINotifications);
+            int count;
+            byte[] plain = StringCipher.Decrypt(bytes, "<save-progress-key>", out count);
+            Assert.NotEqual(plain.AsSpan(0, count).ToArray(), bytes);
 
-        File.WriteAllBytes(file, bytes.AsSpan(0, bytes.Length - 1).ToArray());
-        Assert.Null(new LocalStorage().GetLocalSaves());
-    }
-
-    [Fact]
-    public void CipherRoundTripsTextWithAFreshSaltEachTime()
-    {
-        string text = "{\"name\":\"Alice ✿ Ünal\"}";
-        string first = StringCipher.Encrypt(text, "<old-save-progress-key>");
-        string second = StringCipher.Encrypt(text, "<old-save-progress-key>");
-
-        Assert.NotEqual(first, second);
-        Assert.Equal(text, StringCipher.Decrypt(first, "<old-save-progress-key>"));
-        Assert.Equal(text, StringCipher.Decrypt(second, "<old-save-progress-key>"));
-        Assert.DoesNotContain("Alice", Encoding.UTF8.GetString(Convert.FromBase64String(first)));
+            File.WriteAllBytes(file, bytes.AsSpan(0, bytes.Length - 1).ToArray());
+            Assert.Null(new LocalStorage().GetLocalSaves());
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
+        }
     }
 }

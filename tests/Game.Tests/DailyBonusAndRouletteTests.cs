@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Core;
@@ -5,11 +6,12 @@ using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
-public class Issue22Tests
+// The daily bonus at the start, and the roulette spun from its screen.
+public class DailyBonusAndRouletteTests
 {
     private readonly ITestOutputHelper _out;
 
-    public Issue22Tests(ITestOutputHelper output)
+    public DailyBonusAndRouletteTests(ITestOutputHelper output)
     {
         _out = output;
     }
@@ -23,13 +25,17 @@ public class Issue22Tests
         new LocalStorage().SaveUserProgress(saves);
     }
 
-    // The device's next day: the saved claim date a day earlier.
-    private static void DayLater(User u)
+    // The device that many days later: the saved claim date that much earlier (and the streak's counter set, if given).
+    private static Action<User> DaysLater(int days, int counter = -1) => u =>
     {
         SavesData saves = new LocalStorage().GetLocalSaves();
-        saves.Progress.LastTimeUpdatedDailyBonus -= 24 * 60 * 60;
+        saves.Progress.LastTimeUpdatedDailyBonus -= days * 24 * 60 * 60;
+        if (counter >= 0)
+        {
+            saves.Progress.DailyBonusCounter = counter;
+        }
         new LocalStorage().SaveUserProgress(saves);
-    }
+    };
 
     private static string HudCoins() => UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").coinsCountTextElement.text;
 
@@ -52,11 +58,36 @@ public class Issue22Tests
         Assert.DoesNotContain("[Collect]", user.Look());
         Assert.Equal(50, StorageController.Instance.Progress.Coins);
 
-        user.Restart(DayLater);
+        user.Restart(DaysLater(1));
         user.Tap("Collect");
         user.Wait(3);
         Assert.Equal("150", HudCoins());
         Assert.Equal(150, StorageController.Instance.Progress.Coins);
+        Assert.Empty(user.Exceptions);
+    }
+
+    // Each start on the server's clock, as the bonus is given: two circles of three days, 50, 100, ... then 100, 200, ...
+    [Fact]
+    public void DailyBonusGrantsOnceADayAndMissedDaysSetTheStreakBack()
+    {
+        using var user = new User(u => SeedLevel(u, 5));
+        ProgressData Progress() => StorageController.Instance.Progress;
+        Assert.Equal((50, 1), (Progress().Coins, Progress().DailyBonusCounter));
+        user.Restart();
+        Assert.Equal((50, 1), (Progress().Coins, Progress().DailyBonusCounter));
+
+        user.Restart(DaysLater(1));
+        Assert.Equal((150, 2), (Progress().Coins, Progress().DailyBonusCounter));
+
+        // One missed day goes back to the first day of the circle.
+        user.Restart(DaysLater(2, 5));
+        Assert.Equal((250, 4), (Progress().Coins, Progress().DailyBonusCounter));
+
+        // More missed days, or the last day passed, start the streak over.
+        user.Restart(DaysLater(3));
+        Assert.Equal((300, 1), (Progress().Coins, Progress().DailyBonusCounter));
+        user.Restart(DaysLater(1, 6));
+        Assert.Equal((350, 1), (Progress().Coins, Progress().DailyBonusCounter));
         Assert.Empty(user.Exceptions);
     }
 
@@ -92,32 +123,6 @@ public class Issue22Tests
         Assert.Equal(coins, StorageController.Instance.Progress.Coins);
         user.Tap("RouletteWindow/Close");
         Assert.DoesNotContain("[Bubble1]", user.Look());
-        _out.WriteLine(string.Join("\n", user.Exceptions));
-        Assert.Empty(user.Exceptions);
-    }
-
-    [Fact]
-    public void APaidPurchaseShowsSuccessDialogAndItsAnimation()
-    {
-        using var user = new User();
-        // The test pays: the billing stand-in hands out this receipt.
-        UnityEngine.Purchasing.UnityPurchasing.StandInPurchaseReceipt =
-            "{\"Store\":\"GooglePlay\",\"TransactionID\":\"t1\",\"Payload\":\"{\\\"json\\\":\\\"{\\\\\\\"orderId\\\\\\\":\\\\\\\"o1\\\\\\\"}\\\",\\\"signature\\\":\\\"s\\\"}\"}";
-        int swaps = GameController.Instance.GetBoosterCount(BoosterType.Swap);
-        user.Tap("Coins");
-        user.Tap("ShowCoins");
-        _out.WriteLine(user.Look());
-        // The last cell: boosters_pack, 2.99.
-        Assert.Contains("\"2.99\"", user.Look());
-        user.Tap("boosters_pack");
-        var dialogs = ManagerLocator.Get<IDialogManager>();
-        Assert.True(user.Until(() => dialogs.GetDialogByName<BaseDialog>("SuccessDialog") != null));
-        Assert.Equal(swaps + 3, GameController.Instance.GetBoosterCount(BoosterType.Swap));
-
-        user.Tap("SuccessDialog/Close");
-        Assert.NotNull(dialogs.GetDialogByName<BaseDialog>("ReceivePurchaseAnimationDialog"));
-        user.Wait(3);
-        Assert.Null(dialogs.GetDialogByName<BaseDialog>("ReceivePurchaseAnimationDialog"));
         _out.WriteLine(string.Join("\n", user.Exceptions));
         Assert.Empty(user.Exceptions);
     }

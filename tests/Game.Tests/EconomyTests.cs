@@ -162,49 +162,6 @@ public class EconomyTests
     }
 
     [Fact]
-    public void DailyBonusGrantsOnceADayAndMissedDaysSetTheStreakBack()
-    {
-        GameController gc = EconomyWorld.Start();
-        using (new LocalGameServer())
-        {
-            // The bonus is given only on the server's clock.
-            bool answered = false;
-            GameServer.Instance.TryLogin(() => answered = true);
-            for (int i = 0; i < 300 && !answered; i++)
-            {
-                System.Threading.Thread.Sleep(10);
-                EngineLoop.Step(EngineLoop.DefaultStep);
-            }
-        }
-        ProgressData progress = EconomyWorld.Progress;
-        DailyBonusController bonus = gc.DailyBonus;
-
-        // Two circles of three days: 50, 100, ... then 100, 200, ...
-        bonus.Initialize();
-        bonus.Initialize();
-        Assert.Equal((50, 1), (progress.Coins, progress.DailyBonusCounter));
-
-        progress.LastTimeUpdatedDailyBonus -= 86400;
-        bonus.Initialize();
-        Assert.Equal((150, 2), (progress.Coins, progress.DailyBonusCounter));
-
-        // One missed day goes back to the first day of the circle.
-        progress.DailyBonusCounter = 5;
-        progress.LastTimeUpdatedDailyBonus -= 2 * 86400;
-        bonus.Initialize();
-        Assert.Equal((250, 4), (progress.Coins, progress.DailyBonusCounter));
-
-        // More missed days, or the last day passed, start the streak over.
-        progress.LastTimeUpdatedDailyBonus -= 3 * 86400;
-        bonus.Initialize();
-        Assert.Equal((300, 1), (progress.Coins, progress.DailyBonusCounter));
-        progress.DailyBonusCounter = 6;
-        progress.LastTimeUpdatedDailyBonus -= 86400;
-        bonus.Initialize();
-        Assert.Equal((350, 1), (progress.Coins, progress.DailyBonusCounter));
-    }
-
-    [Fact]
     public void RouletteSpinsOnlyWithAFreeSpinAndGivesGiftSpinsUpToItsLimit()
     {
         GameController gc = EconomyWorld.Start();

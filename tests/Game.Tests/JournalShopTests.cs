@@ -1,22 +1,16 @@
-using System.Linq;
 using Assets.Scripts.Core;
-using UnityEngine;
 using Xunit;
 
-public class Issue20bTests
+// The journal's shop tab: lots and their skins bought with coins.
+public class JournalShopTests
 {
     private static IDialogManager Dialogs => ManagerLocator.Get<IDialogManager>();
-
-    private static JournalDialog Journal => Dialogs.GetStaticDialog<JournalDialog>(UIConstants.DIALOG_JOURNAL);
 
     private static Building Bench => GameController.Instance.Locations.GetBuildingByName("Bench");
 
     private static void OpenShop(User user)
     {
-        user.Tap("Journal");
-        user.Wait(1);
-        // The row's spawn brings the coins tutorial, closed by a tap.
-        user.Tap("Next");
+        user.OpenJournal();
         user.Tap("TabButtons/Shop");
     }
 
@@ -46,7 +40,7 @@ public class Issue20bTests
         user.Wait(1);
         Assert.Null(Dialogs.GetDialogByName<BaseDialog>("FullscreenEffectDialog"));
         // The bench's skin now shows on the shelf, at its price.
-        Assert.True(Journal.IsMyShopTabOpened);
+        Assert.True(QuestAndJournalTests.Journal.IsMyShopTabOpened);
         Assert.Contains("\"30\"", user.Look());
         Assert.Empty(user.Exceptions);
     }
@@ -88,32 +82,6 @@ public class Issue20bTests
         Assert.Null(Dialogs.GetDialogByName<BaseDialog>("ConfirmPurchaseDialog"));
         Assert.Equal(10, StorageController.Instance.Progress.Coins);
         Assert.True(GameController.Instance.MagicBox.GetShopElementById("bench").Locked);
-        Assert.Empty(user.Exceptions);
-    }
-
-    [Fact]
-    public void TheHistoryPhotosTabShowsThePhotoLockedUntilItsFragmentsAreUnlocked()
-    {
-        using var user = new User();
-        user.Tap("Journal");
-        user.Wait(1);
-        user.Tap("Next");
-
-        user.Tap("TabButtons/HistoryPhotos");
-        Transform photo = Journal.transform.Find("Tabs/HistoryPhotos/Root").Cast<Transform>().Single();
-        Assert.True(photo.Find("Lock").gameObject.activeSelf);
-        Assert.DoesNotContain("The garden long ago", user.Look());
-
-        HistoricalPhoto history = GameController.Instance.Journal.GetAllHistoricalPhotos().Single();
-        GameController.Instance.Journal.UnlockPhotoFragments(history.fragments.ToList());
-        user.Tap("TabButtons/Quests");
-        user.Tap("TabButtons/HistoryPhotos");
-
-        Assert.False(photo.Find("Lock").gameObject.activeSelf);
-        Assert.True(photo.Find("Image").gameObject.activeSelf);
-        string screen = user.Look();
-        Assert.Contains("The garden long ago", screen);
-        Assert.Contains("Collect the pieces to see the garden as it once was.", screen);
         Assert.Empty(user.Exceptions);
     }
 }

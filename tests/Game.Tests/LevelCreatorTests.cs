@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 // The dev panels (cheat mode is on in the development settings) and the level creator they open.
-public class Issue21Tests
+public class LevelCreatorTests
 {
     // From the garden: the level, its dev panel, the creator.
     private static void OpenCreator(User user)

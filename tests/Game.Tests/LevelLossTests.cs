@@ -3,20 +3,10 @@ using Match3Engine;
 using UnityEngine;
 using Xunit;
 
-// A lost, quit or unaffordable level, reached with taps from the garden.
-public class Issue19Tests
+// A lost, quit or unaffordable level, reached with taps from the garden; a lizard's run-away.
+public class LevelLossTests
 {
     private static IDialogManager Dialogs => ManagerLocator.Get<IDialogManager>();
-
-    // Play in the garden, Play in the level window; the level's first tutorial text closed with a tap.
-    private static void StartLevel(User user)
-    {
-        user.Tap("Play");
-        user.Tap("Match3LevelDialog/Play");
-        user.Wait(2);
-        user.Tap("FUEPlayer/Tap");
-        user.Wait(1);
-    }
 
     // The last move left (set here) is spent on a swap that leaves the goal unmet.
     internal static void LoseByMoves(User user)
@@ -32,7 +22,7 @@ public class Issue19Tests
     public void OutOfMovesBuysFiveMovesWhenCoinsSuffice()
     {
         using var user = new User();
-        StartLevel(user);
+        user.StartLevel();
         StorageController.Instance.Progress.Coins = 5000;
         LoseByMoves(user);
         Assert.Contains("+5", user.Look());
@@ -52,7 +42,7 @@ public class Issue19Tests
     public void OutOfMovesWithoutCoinsOpensTheBank()
     {
         using var user = new User();
-        StartLevel(user);
+        user.StartLevel();
         StorageController.Instance.Progress.Coins = 0;
         LoseByMoves(user);
 
@@ -67,7 +57,7 @@ public class Issue19Tests
     public void OutOfMovesExitShowsTryLevelAgainWhoseRetryStartsTheLevelAgain()
     {
         using var user = new User();
-        StartLevel(user);
+        user.StartLevel();
         int hearts = GameController.Instance.GetHearts();
         LoseByMoves(user);
 
@@ -92,7 +82,7 @@ public class Issue19Tests
     public void PauseThenQuitReturnsToTheGardenWithOneHeartLess()
     {
         using var user = new User();
-        StartLevel(user);
+        user.StartLevel();
         int hearts = GameController.Instance.GetHearts();
 
         user.Tap("HUDController/Root/Pause");
@@ -119,6 +109,37 @@ public class Issue19Tests
         Assert.Equal(GameConstants.GARDEN_SCENE, SceneLoader.Instance.CurrentSceneName);
         user.Tap("MoreLivesDialog/Close");
         Assert.Null(Dialogs.GetDialogByName<BaseDialog>("MoreLivesDialog"));
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void LizardAtTheTopRunsAwayAndCloseShowsTryLevelAgain()
+    {
+        using var user = new User();
+        user.StartLevel(6);
+        Assert.NotEmpty(FieldAssistant.Instance.GetChips<Lizard>());
+        // A plain board (set here) with one lizard, of a colour no berry has, a row below the top.
+        foreach (var lizard in FieldAssistant.Instance.GetChips<Lizard>())
+            lizard.HideChip();
+        Match3Tests.Paint(Match3Tests.Plain);
+        FieldAssistant.Instance.GetSlot(4, 4).GetChip().HideChip();
+        FieldAssistant.Instance.GetNewChip<Lizard>("Lizard5", FieldAssistant.Instance.GetSlot(4, 4));
+        user.Wait(1);
+        UnityEngine.Random.InitState(19);
+
+        // The lizard climbs a row on the first move and runs away on the next.
+        for (var move = 0; move < 4 && Dialogs.GetDialogByName<BaseDialog>("LizardRunAwayDialog") == null; move++)
+        {
+            // A match at the bottom, and a move kept aside so that the board needs no shuffle.
+            Match3Tests.Paint("....", "....", "....", "...331", ".....3", "001023");
+            user.Drag(2, 0, 3, 0);
+            user.Wait(3);
+        }
+
+        Assert.NotNull(Dialogs.GetDialogByName<BaseDialog>("LizardRunAwayDialog"));
+        user.Tap("LizardRunAwayDialog/Close");
+        user.Wait(1);
+        Assert.NotNull(Dialogs.GetDialogByName<BaseDialog>("TryLevelAgainDialog"));
         Assert.Empty(user.Exceptions);
     }
 }

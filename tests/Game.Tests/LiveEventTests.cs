@@ -3,20 +3,11 @@ using Match3Engine;
 using Xunit;
 
 // The special events the server stand-in serves (labrador, line, piggy bank), reached with taps from the garden.
-public class Issue16bTests
+public class LiveEventTests
 {
     private static GameController Game => GameController.Instance;
 
     private static SpecialEventItem Event(string id) => Game.SpecialEvents.GetSpecialItemById(id);
-
-    // From the garden's Play: the level window's Play, the level's tutorial text (if any) closed, then goals lined up until won.
-    private static void PlayAndWinLevel(User user)
-    {
-        user.Tap("Play");
-        user.Tap("Match3LevelDialog/Play");
-        Assert.True(user.Until(() => Game.isMatch3Mode && SessionAssistant.Instance.isPlaying, 30f));
-        Issue23Tests.WinLevel(user);
-    }
 
     [Theory]
     [InlineData("Labrador", "LabradorMainDialogValentinesDay", "Valentine's Day with the Labrador")]
@@ -45,16 +36,10 @@ public class Issue16bTests
         // A reward part pays for the level before the one won, so the first window comes with the second level.
         StorageController.Instance.Progress.Match3Level = 2;
 
-        PlayAndWinLevel(user);
-        Assert.True(user.Until(() => ManagerLocator.Get<IDialogManager>().GetDialogByName<BaseDialog>("CompleteLevelDialog") != null, 30f));
-        user.Wait(2);
-        user.Tap("CompleteLevelDialog/Continue");
-        Assert.True(user.Until(User.InGarden, 30f));
-        user.Wait(3);
-        // The journal with the coins tutorial comes first after a won level.
-        user.Tap("Next");
-        user.Tap("JournalDialog/Close");
-        user.Wait(2);
+        user.StartLevel();
+        user.WinLevel();
+        // The journal comes first after a won level.
+        user.ContinueToGarden();
         string labrador = user.Look();
         user.Tap("LabradorEventBackground/Close");
         user.Wait(2);

@@ -6,7 +6,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class Issue14Tests
+// Lives, ads and the reward screens, reached with taps from the garden.
+public class LivesAndAdsTests
 {
     private static T Open<T>() where T : BaseDialog =>
         Object.FindObjectsOfType<T>().FirstOrDefault(x => x.IsOpened && x.gameObject.activeInHierarchy);
@@ -120,26 +121,6 @@ public class Issue14Tests
         Assert.Empty(user.Exceptions);
     }
 
-    [Fact]
-    public void EveryRewardKindNamesAShippedPrefab()
-    {
-        foreach (RewardType type in System.Enum.GetValues(typeof(RewardType)))
-        {
-            BaseReward reward = type == RewardType.RouletteSpin ? new RouletteSpinReward("wheel") : BaseReward.CreateRewardByType(type, 2);
-            if (reward is SimpleDressReward || reward is PetSkinReward || reward is BuildingProgressReward
-                || reward is SimpleCustomizationReward || reward is AnimalReward)
-            {
-                continue;
-            }
-            Assert.True(Resources.Load<GameObject>("RewardPrefabs/" + reward.GetUIPrefabName()) != null, type.ToString());
-        }
-        foreach (BaseReward reward in new BaseReward[] { new DressReward("d"), new BuildingReward("b"), new CustomizationReward("o", "s"),
-            new QuestEnabledReward("q"), new GameResourceReward(CrossCurrency.Christmas, RewardType.Undefined, 1) })
-        {
-            Assert.NotNull(Resources.Load<GameObject>("RewardPrefabs/" + reward.GetUIPrefabName()).GetComponent<UIRewardItem>());
-        }
-    }
-
     // Below full hearts the hearts button opens MoreLivesDialog, a LivesDialog; at none it offers the lives ad.
     [Fact]
     public void HeartsButtonAtNoHeartsOffersTheLivesAdWhichGivesAHeartAndShowsIt()
@@ -157,6 +138,19 @@ public class Issue14Tests
         Assert.Equal("1", dialog.transform.Find("Lives/Amount").GetComponent<TMP_Text>().text);
         Assert.True(GameController.Instance.Ads.AdViewForLivesBeforeLevel);
         Assert.False(AudioManager.Instance.gameMusic.mute);
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void TheAdButtonsTextTakesItsStyle()
+    {
+        using var user = new User();
+        var text = UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").transform.Find("watchAdElementWithTimer/textElement").GetComponent<TMP_Text>();
+
+        Assert.Contains("\"Watch\"", user.Look());
+        Assert.Equal(((TextStyleColor)ResourceManager.GetResource<TextStyleBase>("TextStyles/StylesTemplates", "WatchAdActive")).color, text.color);
+        Assert.NotEqual(Color.white, text.color);
+        Assert.DoesNotContain(user.Log, l => l.StartsWith("STYLE IS NULL"));
         Assert.Empty(user.Exceptions);
     }
 

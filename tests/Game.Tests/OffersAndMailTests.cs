@@ -1,9 +1,8 @@
-using System.Linq;
 using Assets.Scripts.Core;
-using UnityEngine;
 using Xunit;
 
-public class Issue16Tests
+// The server's special offer in the bank, and the mail, reached with taps from the garden.
+public class OffersAndMailTests
 {
     [Fact]
     public void TheServersOfferShowsInTheBankAndItsBuyIsDeclined()
@@ -11,8 +10,6 @@ public class Issue16Tests
         using var user = new User();
         Assert.True(user.Until(() => GameController.Instance.SpecialOffers.IsOffersReceived() && IapController.Instance.IsInitialized()));
         int coins = GameController.Instance.CurrencyGetter.GetCurrency(CrossCurrency.Coins);
-        var log = new System.Collections.Generic.List<string>();
-        Application.logMessageReceived += (text, stack, type) => log.Add(text);
 
         user.Tap("Coins");
         string screen = user.Look();
@@ -21,7 +18,7 @@ public class Issue16Tests
 
         Assert.Contains("\"Spring sale\"", screen);
         Assert.Contains("\"2000 coins\"", screen);
-        Assert.Contains(log, x => x.Contains("'spring_pack'") && x.Contains("PaymentDeclined"));
+        Assert.Contains(user.Log, x => x.Contains("'spring_pack'") && x.Contains("PaymentDeclined"));
         Assert.Equal(coins, GameController.Instance.CurrencyGetter.GetCurrency(CrossCurrency.Coins));
         Assert.Empty(user.Exceptions);
     }
@@ -30,20 +27,21 @@ public class Issue16Tests
     public void TheWelcomeMailArrivesOpensFromItsIconAndPaysOnContinue()
     {
         using var user = new User();
-        // The first quest, which sends the mail, as the garden starts it (it does not yet run by itself from this start).
-        Assets.Scripts.Quests.QuestSystem.Instance.GetQuestByName("Training_Welcome").Start(false, true);
-        user.Wait(2);
+        // The first quest, which the garden plays as it shows, sent the mail.
         Assert.True(StorageController.Instance.SavesData.ContainsMail("welcome"));
         int coins = GameController.Instance.CurrencyGetter.GetCurrency(CrossCurrency.Coins);
 
         user.Tap("Mail");
+        var popup = UIMainController.Instance.GetWindow<UIBaseMailPopup>("MailPopup");
+        Assert.True(popup.gameObject.activeInHierarchy);
         string screen = user.Look();
         user.Tap("MailPopup/Button");
         user.Wait(5);
 
         Assert.Contains("\"Welcome to the garden!\"", screen);
         Assert.Equal(coins + 150, GameController.Instance.CurrencyGetter.GetCurrency(CrossCurrency.Coins));
-        Assert.False(StorageController.Instance.SavesData.ContainsMail("welcome"));
+        Assert.False(popup.gameObject.activeInHierarchy);
+        Assert.Empty(GameController.Instance.MailSystem.GetMailIds());
         Assert.DoesNotContain("Welcome to the garden!", user.Look());
         Assert.Empty(user.Exceptions);
     }

@@ -4,11 +4,12 @@ using Assets.Scripts.Quests;
 using UnityEngine;
 using Xunit;
 
-public class Issue20Tests
+// Garden quests, the journal and its tabs, and the garden's tutorials, from the start.
+public class QuestAndJournalTests
 {
     private static IDialogManager Dialogs => ManagerLocator.Get<IDialogManager>();
 
-    private static JournalDialog Journal => Dialogs.GetStaticDialog<JournalDialog>(UIConstants.DIALOG_JOURNAL);
+    internal static JournalDialog Journal => Dialogs.GetStaticDialog<JournalDialog>(UIConstants.DIALOG_JOURNAL);
 
     [Fact]
     public void TheWelcomeQuestPlaysByItselfOnceTheGardenShows()
@@ -30,10 +31,7 @@ public class Issue20Tests
         // The key a won level gives.
         GameController.Instance.CurrencyGetter.FindForKeys().AddKeys(1);
 
-        user.Tap("Journal");
-        user.Wait(1);
-        // The row's spawn brings the coins tutorial, closed by a tap.
-        user.Tap("Next");
+        user.OpenJournal();
         user.Tap("Training_FirstBuilding/Buttons/Stars");
         user.Wait(2);
 
@@ -63,10 +61,7 @@ public class Issue20Tests
         using var user = new User();
         user.Wait(3);
 
-        user.Tap("Journal");
-        user.Wait(1);
-        // The row's spawn brings the coins tutorial, closed by a tap.
-        user.Tap("Next");
+        user.OpenJournal();
         user.Tap("Training_FirstBuilding/Buttons/Stars");
         user.Wait(1);
 
@@ -138,9 +133,7 @@ public class Issue20Tests
     {
         using var user = new User();
         user.Wait(3);
-        user.Tap("Journal");
-        user.Wait(1);
-        user.Tap("Next");
+        user.OpenJournal();
 
         user.Tap("TabButtons/Shop");
         Assert.True(Journal.IsMyShopTabOpened);
@@ -151,6 +144,30 @@ public class Issue20Tests
         Assert.True(Journal.transform.Find("Tabs/HistoryPhotos").gameObject.activeSelf);
         user.Tap("TabButtons/Quests");
         Assert.Contains("Build the gazebo", user.Look());
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void TheHistoryPhotosTabShowsThePhotoLockedUntilItsFragmentsAreUnlocked()
+    {
+        using var user = new User();
+        user.OpenJournal();
+
+        user.Tap("TabButtons/HistoryPhotos");
+        Transform photo = Journal.transform.Find("Tabs/HistoryPhotos/Root").Cast<Transform>().Single();
+        Assert.True(photo.Find("Lock").gameObject.activeSelf);
+        Assert.DoesNotContain("The garden long ago", user.Look());
+
+        HistoricalPhoto history = GameController.Instance.Journal.GetAllHistoricalPhotos().Single();
+        GameController.Instance.Journal.UnlockPhotoFragments(history.fragments.ToList());
+        user.Tap("TabButtons/Quests");
+        user.Tap("TabButtons/HistoryPhotos");
+
+        Assert.False(photo.Find("Lock").gameObject.activeSelf);
+        Assert.True(photo.Find("Image").gameObject.activeSelf);
+        string screen = user.Look();
+        Assert.Contains("The garden long ago", screen);
+        Assert.Contains("Collect the pieces to see the garden as it once was.", screen);
         Assert.Empty(user.Exceptions);
     }
 }

@@ -1,13 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using System.Reflection;
-using System.Text;
+using DevToDev;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Issue24bTests
+// The server and the device: a lost connection, a forced update, pushes, reminders, the store's referrer, the rating.
+public class ServerAndDeviceTests
 {
     [Fact]
     public void AStartWithNoServerRetriesOnceTheServerIsBack()
@@ -51,45 +52,6 @@ public class Issue24bTests
     }
 
     [Fact]
-    public void TwoFriendsWhoJoinedPayTheirFrendies()
-    {
-        using var user = new User();
-        var game = GameController.Instance;
-        int frendies = game.CurrencyGetter.GetCurrency(CrossCurrency.Frendies);
-        // Two friends' devices log in and join the player on the server.
-        string player = GameServer.Instance.GetActualId;
-        foreach (string device in new[] { "friend-a", "friend-b" })
-        {
-            JObject login = Post("v2/login", new JObject { ["device_id"] = device });
-            Post("v2/ifriends.connect", new JObject { ["friendsId"] = int.Parse(player) }, "Bearer " + login["data"]["token"]);
-        }
-
-        user.Tap("Frendies");
-        Assert.True(user.Until(() => game.CurrencyGetter.GetCurrency(CrossCurrency.Frendies) == frendies + 2));
-        user.Wait(1);
-
-        Assert.Contains("\"2\"", user.Look());
-        Assert.Equal(frendies + 2, game.CurrencyGetter.GetCurrency(CrossCurrency.Frendies));
-        Assert.Empty(user.Exceptions);
-    }
-
-    [Fact]
-    public void TheCopyLinkPutsALinkOnTheClipboardAndShowsItsPopup()
-    {
-        using var user = new User();
-        user.Tap("Frendies");
-        user.Tap("CopyLink");
-
-        string link = UniClipboard.GetText();
-        Assert.StartsWith(ResourceManager.GetGeneralSettings().GetBaseURL() + "invite?id=" + GameServer.Instance.GetActualId + "&", link);
-        Assert.Contains("&t=0&d=100", link);
-        Assert.Contains("\"" + Language.Get("InviteLinkCopied", "Popups") + "\"", user.Look());
-        user.Tap("SimplePopupInviteLinkCopiedDialog/Close");
-        Assert.DoesNotContain("InviteLinkCopied", user.Look());
-        Assert.Empty(user.Exceptions);
-    }
-
-    [Fact]
     public void TheInstallReferrerComesFromTheStore()
     {
         GameHost.InstallReferrer = "ifrom7";
@@ -103,6 +65,53 @@ public class Issue24bTests
         finally
         {
             GameHost.InstallReferrer = "";
+        }
+    }
+
+    [Fact]
+    public void AForcedUpdateShowsItsDialog()
+    {
+        LocalGameServer.Versions["androidLeast"] = "2";
+        try
+        {
+            using var user = new User();
+            Assert.False(GameController.HasInstance && GameController.Instance.GameStarted);
+            Assert.Contains("[Update]", user.Look());
+            Assert.Contains("\"A new version is out. Please update the game to keep playing.\"", user.Look());
+            user.Back();
+            Assert.Contains("[Update]", user.Look());
+            Assert.Empty(user.Exceptions);
+        }
+        finally
+        {
+            LocalGameServer.Versions.RemoveAll();
+        }
+    }
+
+    [Fact]
+    public void APushRewardPaysOnce()
+    {
+        LocalGameServer.PNRewards.Add(new JObject { ["key"] = "spring", ["rewards"] = new JArray(new JObject { ["type"] = "Coins", ["amount"] = 50 }) });
+        try
+        {
+            using var user = new User();
+            var game = GameController.Instance;
+            int coins = game.CurrencyGetter.GetCurrency(CrossCurrency.Coins);
+            PushManager.PushReceived(new Dictionary<string, string> { ["reward_token"] = "spring" });
+            user.Wait(1);
+
+            user.Tap("PNReward");
+            Assert.Contains("\"A gift for you: 50 coins!\"", user.Look());
+            user.Tap("Claim");
+            user.Tap("PNReward");
+
+            Assert.Equal(coins + 50, game.CurrencyGetter.GetCurrency(CrossCurrency.Coins));
+            Assert.DoesNotContain("[PNReward]", user.Look());
+            Assert.Empty(user.Exceptions);
+        }
+        finally
+        {
+            LocalGameServer.PNRewards.RemoveAll();
         }
     }
 
@@ -128,20 +137,5 @@ public class Issue24bTests
         Assert.DoesNotContain("[Star1]", user.Look());
         Assert.True(storage.SavesData.UF.lastLevelFeedbackTime > 0);
         Assert.Empty(user.Exceptions);
-    }
-
-    // A request to the server stand-in as another device sends it.
-    private static JObject Post(string path, JObject body, string auth = null)
-    {
-        using var client = new HttpClient();
-        var request = new HttpRequestMessage(HttpMethod.Post, ResourceManager.GetGeneralSettings().GetBaseURL() + path)
-        {
-            Content = new StringContent(body.ToString(), Encoding.UTF8, "application/json"),
-        };
-        if (auth != null)
-        {
-            request.Headers.TryAddWithoutValidation("Authorization", auth);
-        }
-        return JObject.Parse(client.Send(request).Content.ReadAsStringAsync().Result);
     }
 }

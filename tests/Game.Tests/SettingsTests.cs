@@ -1,10 +1,7 @@
-using System.Collections.Generic;
-using DevToDev;
-using Newtonsoft.Json.Linq;
-using UnityEngine;
 using Xunit;
 
-public class Issue24Tests
+// The settings window, and quitting with the back key.
+public class SettingsTests
 {
     [Fact]
     public void SettingsSwitchMusicSoundAndLanguage()
@@ -38,52 +35,5 @@ public class Issue24Tests
 
         Assert.True(user.Host.HasQuit);
         Assert.Empty(user.Exceptions);
-    }
-
-    [Fact]
-    public void AForcedUpdateShowsItsDialog()
-    {
-        LocalGameServer.Versions["androidLeast"] = "2";
-        try
-        {
-            using var user = new User();
-            Assert.False(GameController.HasInstance && GameController.Instance.GameStarted);
-            Assert.Contains("[Update]", user.Look());
-            Assert.Contains("\"A new version is out. Please update the game to keep playing.\"", user.Look());
-            user.Back();
-            Assert.Contains("[Update]", user.Look());
-            Assert.Empty(user.Exceptions);
-        }
-        finally
-        {
-            LocalGameServer.Versions.RemoveAll();
-        }
-    }
-
-    [Fact]
-    public void APushRewardPaysOnce()
-    {
-        LocalGameServer.PNRewards.Add(new JObject { ["key"] = "spring", ["rewards"] = new JArray(new JObject { ["type"] = "Coins", ["amount"] = 50 }) });
-        try
-        {
-            using var user = new User();
-            var game = GameController.Instance;
-            int coins = game.CurrencyGetter.GetCurrency(CrossCurrency.Coins);
-            PushManager.PushReceived(new Dictionary<string, string> { ["reward_token"] = "spring" });
-            user.Wait(1);
-
-            user.Tap("PNReward");
-            Assert.Contains("\"A gift for you: 50 coins!\"", user.Look());
-            user.Tap("Claim");
-            user.Tap("PNReward");
-
-            Assert.Equal(coins + 50, game.CurrencyGetter.GetCurrency(CrossCurrency.Coins));
-            Assert.DoesNotContain("[PNReward]", user.Look());
-            Assert.Empty(user.Exceptions);
-        }
-        finally
-        {
-            LocalGameServer.PNRewards.RemoveAll();
-        }
     }
 }

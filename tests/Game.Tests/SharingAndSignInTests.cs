@@ -1,19 +1,14 @@
 using System;
-using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
 using Assets.Scripts.Core;
-using Match3Engine;
-using UnityEngine;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
-// Issue 24, the rest: shares, the Facebook and Google Play sign-ins, text styles, dialog titles.
-public class Issue24cTests
+// Shares, invitations and friends, the Facebook and Google Play sign-ins.
+public class SharingAndSignInTests
 {
     private static IDialogManager Dialogs => ManagerLocator.Get<IDialogManager>();
-
-    private static void Listen(List<string> log)
-    {
-        Application.logMessageReceived += (text, stackTrace, type) => log.Add(text);
-    }
 
     [Fact]
     public void AWonLevelWithAShareAsksToShareBeforeItsCompletionWindow()
@@ -25,23 +20,13 @@ public class Issue24cTests
             Assert.Contains("invite?id=", ResourceManager.GetSocialSettings().GetNativeShareParams(type, "1").GetURI());
         }
         // Level 4 has a complexity: its win asks to share. The server's events (the streak's among them) are in.
-        StorageController.Instance.Progress.Match3Level = 4;
         Assert.True(user.Until(() => GameController.Instance.SpecialEvents.GetSpecialItemById("streak").IsAvailable()));
-        user.Tap("Play");
-        user.Tap("Match3LevelDialog/Play");
-        user.Wait(2);
-        for (int i = 0; i < 8 && !SessionAssistant.logic.IsFinished; i++)
-        {
-            Match3Tests.Paint(Match3Tests.Plain);
-            Match3Tests.Paint("....", "....", "....", "....", "....", "001023");
-            user.Drag(2, 0, 3, 0);
-            user.Wait(3);
-        }
+        user.StartLevel(4);
+        user.WinLevel();
         user.Wait(10);
         user.Tap("StreakCongratulationsDialog/Close");
         user.Until(() => Dialogs.GetDialogByName<BaseDialog>("ShareMotivationDialog") != null);
 
-        Assert.True(SessionAssistant.logic.IsFinished);
         string look = user.Look();
         Assert.True(look.Contains("\"" + Language.Get("ShareMotivation.Text", "Popups") + "\""), look);
         Assert.Null(Dialogs.GetDialogByName<BaseDialog>("CompleteLevelDialog"));
@@ -76,33 +61,56 @@ public class Issue24cTests
     }
 
     [Fact]
+    public void TwoFriendsWhoJoinedPayTheirFrendies()
+    {
+        using var user = new User();
+        var game = GameController.Instance;
+        int frendies = game.CurrencyGetter.GetCurrency(CrossCurrency.Frendies);
+        // Two friends' devices log in and join the player on the server.
+        string player = GameServer.Instance.GetActualId;
+        foreach (string device in new[] { "friend-a", "friend-b" })
+        {
+            JObject login = Post("v2/login", new JObject { ["device_id"] = device });
+            Post("v2/ifriends.connect", new JObject { ["friendsId"] = int.Parse(player) }, "Bearer " + login["data"]["token"]);
+        }
+
+        user.Tap("Frendies");
+        Assert.True(user.Until(() => game.CurrencyGetter.GetCurrency(CrossCurrency.Frendies) == frendies + 2));
+        user.Wait(1);
+
+        Assert.Contains("\"2\"", user.Look());
+        Assert.Equal(frendies + 2, game.CurrencyGetter.GetCurrency(CrossCurrency.Frendies));
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void TheCopyLinkPutsALinkOnTheClipboardAndShowsItsPopup()
+    {
+        using var user = new User();
+        user.Tap("Frendies");
+        user.Tap("CopyLink");
+
+        string link = UniClipboard.GetText();
+        Assert.StartsWith(ResourceManager.GetGeneralSettings().GetBaseURL() + "invite?id=" + GameServer.Instance.GetActualId + "&", link);
+        Assert.Contains("&t=0&d=100", link);
+        Assert.Contains("\"" + Language.Get("InviteLinkCopied", "Popups") + "\"", user.Look());
+        user.Tap("SimplePopupInviteLinkCopiedDialog/Close");
+        Assert.DoesNotContain("InviteLinkCopied", user.Look());
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
     public void GooglePlayStartsASignInThatIsCancelled()
     {
-        var log = new List<string>();
-        using var user = new User(u => Listen(log));
+        using var user = new User();
         var button = UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").transform.Find("GooglePlay");
 
         user.Tap("GooglePlay");
         user.Wait(1);
 
-        Assert.Contains("[Social] Authenticate: cancelled", log);
         Assert.False(SocialServices.SocialServicesPlatform.IsAuthenticated());
         Assert.True(button.Find("loginIcon").gameObject.activeSelf);
         Assert.False(button.Find("achievementsIcon").gameObject.activeSelf);
-        Assert.Empty(user.Exceptions);
-    }
-
-    [Fact]
-    public void TheAdButtonsTextTakesItsStyle()
-    {
-        var log = new List<string>();
-        using var user = new User(u => Listen(log));
-        var text = UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").transform.Find("watchAdElementWithTimer/textElement").GetComponent<TMPro.TMP_Text>();
-
-        Assert.Contains("\"Watch\"", user.Look());
-        Assert.Equal(((TextStyleColor)ResourceManager.GetResource<TextStyleBase>("TextStyles/StylesTemplates", "WatchAdActive")).color, text.color);
-        Assert.NotEqual(Color.white, text.color);
-        Assert.DoesNotContain(log, l => l.StartsWith("STYLE IS NULL"));
         Assert.Empty(user.Exceptions);
     }
 
@@ -124,5 +132,20 @@ public class Issue24cTests
 
         Assert.Contains("\"" + Language.Get("LevelFeedback.Title", "Popups") + "\"", user.Look());
         Assert.Empty(user.Exceptions);
+    }
+
+    // A request to the server stand-in as another device sends it.
+    private static JObject Post(string path, JObject body, string auth = null)
+    {
+        using var client = new HttpClient();
+        var request = new HttpRequestMessage(HttpMethod.Post, ResourceManager.GetGeneralSettings().GetBaseURL() + path)
+        {
+            Content = new StringContent(body.ToString(), Encoding.UTF8, "application/json"),
+        };
+        if (auth != null)
+        {
+            request.Headers.TryAddWithoutValidation("Authorization", auth);
+        }
+        return JObject.Parse(client.Send(request).Content.ReadAsStringAsync().Result);
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // The winning streak event the server stand-in serves, reached with taps from the garden and its levels.
-public class Issue23dTests
+public class StreakTests
 {
     private static GameController Game => GameController.Instance;
 
@@ -13,34 +13,6 @@ public class Issue23dTests
     private static StreakEventPart Streak => Game.SpecialEvents.GetSpecialItemById("streak").GetPart<StreakEventPart>();
 
     private static bool IsOpen(string dialog) => Dialogs.GetDialogByName<BaseDialog>(dialog) != null;
-
-    // From the garden's Play: the level window's Play, the level's tutorial text (if any) closed.
-    private static void StartLevel(User user)
-    {
-        user.Tap("Play");
-        user.Tap("Match3LevelDialog/Play");
-        Assert.True(user.Until(() => Game.isMatch3Mode && SessionAssistant.Instance.isPlaying, 30f));
-        user.Wait(2);
-        if (user.Look().Contains("[Tap]"))
-        {
-            user.Tap("FUEPlayer/Tap");
-            user.Wait(1);
-        }
-    }
-
-    // Goals lined up until the level is won.
-    private static void WinLevel(User user)
-    {
-        string[] rows = { "001023", "110133", "220233" };
-        for (int i = 0; i < 18 && !SessionAssistant.logic.IsFinished; i++)
-        {
-            Match3Tests.Paint(Match3Tests.Plain);
-            Match3Tests.Paint("....", "....", "....", "....", "....", rows[i % 3]);
-            user.Drag(2, 0, 3, 0);
-            user.Wait(3);
-        }
-        Assert.True(SessionAssistant.logic.IsFinished);
-    }
 
     [Fact]
     public void TheStreakIconOpensItsWindowWithItsPacks()
@@ -70,20 +42,13 @@ public class Issue23dTests
         // The events' reward part shows its window for the level before the one won.
         StorageController.Instance.Progress.Match3Level = 2;
 
-        StartLevel(user);
-        WinLevel(user);
+        user.StartLevel();
+        user.WinLevel();
         Assert.True(user.Until(() => IsOpen("StreakCongratulationsDialog"), 30f));
         string congratulations = user.Look();
         user.Tap("StreakCongratulationsDialog/Close");
-        Assert.True(user.Until(() => IsOpen("CompleteLevelDialog"), 30f));
-        user.Wait(2);
-        user.Tap("CompleteLevelDialog/Continue");
-        Assert.True(user.Until(User.InGarden, 30f));
-        user.Wait(3);
-        // The journal with the coins tutorial, then the other events' windows come first.
-        user.Tap("Next");
-        user.Tap("JournalDialog/Close");
-        user.Wait(2);
+        // The journal, then the other events' windows come first.
+        user.ContinueToGarden();
         user.Tap("LabradorEventBackground/Close");
         user.Wait(2);
         user.Tap("LineEventWindow/Close");
@@ -119,13 +84,8 @@ public class Issue23dTests
         string gift = user.Look();
         Assert.True(user.Until(() => !IsOpen("StreakMatch3Dialog"), 5f));
         int broomsGiven = Game.GetBoosterCount(BoosterType.Broom) - brooms;
-        user.Wait(2);
-        if (user.Look().Contains("[Tap]"))
-        {
-            user.Tap("FUEPlayer/Tap");
-            user.Wait(1);
-        }
-        WinLevel(user);
+        user.LevelStarted();
+        user.WinLevel();
         Assert.True(user.Until(() => IsOpen("StreakCongratulationsDialog"), 30f));
         string congratulations = user.Look();
         user.Tap("StreakCongratulationsDialog/Close");
@@ -145,7 +105,7 @@ public class Issue23dTests
     {
         using var user = new User();
         Assert.True(user.Until(() => Game.SpecialEvents.GetSpecialItemById("streak").IsAvailable()));
-        StartLevel(user);
+        user.StartLevel();
         Streak.ProgressLevels = 2;
         SessionAssistant.Instance.MovesCount = 1;
         Match3Tests.Paint(Match3Tests.Plain);

@@ -2,9 +2,8 @@ using Assets.Scripts.Core;
 using Match3Engine;
 using Xunit;
 
-// Issue 19, a timed level: left alone it reaches TimeUp, whose Close offers the retry and Play buys time;
-// the level's Info button opens the help on the level's mechanics.
-public class Issue19dTests
+// A timed level: left alone it reaches TimeUp, whose Close offers the retry and Play buys time.
+public class TimedLevelTests
 {
     private const int TimedLevel = 7;
 
@@ -12,18 +11,10 @@ public class Issue19dTests
 
     private static UITimeUpWindow TimeUp => UIMainController.Instance.GetWindow<UITimeUpWindow>(UIConstants.WINDOW_TIME_UP);
 
-    private static void StartLevel(User user, int level)
-    {
-        StorageController.Instance.Progress.Match3Level = level;
-        user.Tap("Play");
-        user.Tap("Match3LevelDialog/Play");
-        user.Wait(3);
-    }
-
     // The timed level played from the garden and left alone until its time is up.
     private static void RunOutOfTime(User user)
     {
-        StartLevel(user, TimedLevel);
+        user.StartLevel(TimedLevel);
         Assert.InRange(SessionAssistant.logic.TimeLeft, 50f, 60f);
         user.Wait(60);
         Assert.True(TimeUp.IsWindowVisible());
@@ -60,41 +51,6 @@ public class Issue19dTests
         Assert.True(StorageController.Instance.Progress.Coins < 5000);
         user.Wait(16);
         Assert.True(TimeUp.IsWindowVisible());
-        Assert.Empty(user.Exceptions);
-    }
-
-    [Fact]
-    public void InfoShowsTheLevelsMechanicsItsArrowsPageAndCloseGivesTheBoardBack()
-    {
-        Match3Tests.StartLevel(4);
-        using var user = User.Current;
-
-        user.Tap("Root/Info");
-        var look = user.Look();
-        Assert.Contains("\"Ice\"", look);
-        Assert.Contains("\"Walls\"", look);
-        Assert.DoesNotContain("\"Tournament\"", look);
-
-        user.Tap("Match3FUEAnimationDialog/Right");
-        look = user.Look();
-        Assert.Contains("\"Tournament\"", look);
-        Assert.DoesNotContain("\"Ice\"", look);
-        user.Tap("Match3FUEAnimationDialog/Left");
-        Assert.Contains("\"Ice\"", user.Look());
-
-        // The board takes no move while the help is open, and takes one once it is closed.
-        Match3Tests.Paint(Match3Tests.Plain);
-        Match3Tests.Paint("....", "....", "....", "....", "....", "001023");
-        user.Drag(2, 0, 3, 0);
-        user.Wait(2);
-        Assert.Equal(25, SessionAssistant.Instance.MovesCount);
-
-        user.Tap("Match3FUEAnimationDialog/Close");
-        user.Wait(1);
-        Assert.Null(Dialogs.GetDialogByName<BaseDialog>("Match3FUEAnimationDialog"));
-        user.Drag(2, 0, 3, 0);
-        user.Wait(2);
-        Assert.Equal(24, SessionAssistant.Instance.MovesCount);
         Assert.Empty(user.Exceptions);
     }
 }

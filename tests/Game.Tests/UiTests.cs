@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Assets.Scripts.Core;
 using UnityEngine;
@@ -37,14 +36,12 @@ public class UiTests
     public void MailPopupShowsTheMailAndReportsItsButtonOnce()
     {
         Boot();
-        var mail = new Mail("welcome");
-        mail.ReadXml(System.Xml.XmlReader.Create(new StringReader(
-            "<mail name=\"welcome\" prefabName=\"MailPopup\" titleTextKey=\"Mail.Welcome.Title\" mailTextKey=\"Mail.Welcome\">" +
-            "<reward type=\"booster\" booster=\"BoosterSwap\" amount=\"1\"/></mail>")));
+        MailSystem mails = GameController.Instance.MailSystem;
+        Mail mail = mails.GetMailById("welcome");
         var results = new List<PopupCallbackType>();
         StorageController.Instance.SavesData.SetUserInput("name", "Alice");
 
-        var popup = new MailSystem().AddMailAndOpen(mail, x => results.Add(x.CallbackType));
+        var popup = mails.AddMailAndOpen(mail, x => results.Add(x.CallbackType));
         Assert.True(popup.IsWindowCompletelyOpen() && popup.gameObject.activeSelf);
         Assert.Equal("Welcome to the garden!", popup.titleTextElement.text);
         Assert.Equal(new[] { "Hello, Alice! Here is a gift to start with.", "" }, popup.textElements.Select(x => x.text));
@@ -56,7 +53,7 @@ public class UiTests
 
         Assert.Equal(new[] { PopupCallbackType.Accepted }, results);
         Assert.True(popup.IsWindowCompletelyClosed() && !popup.gameObject.activeSelf);
-        Assert.Same(popup, new MailSystem().AddMailAndOpen(mail, null));
+        Assert.Same(popup, mails.AddMailAndOpen(mail, null));
     }
 
     [Fact]

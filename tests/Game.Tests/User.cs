@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Assets.Scripts.Core;
+using Match3Engine;
+using Match3Level;
 using UnityEngine;
+using Xunit;
 
 // A user with the Player: the game started through GameHost on a device (a data folder, fresh unless
 // given), run until GameController has started; then the user's input as the Player reads it.
@@ -21,6 +25,9 @@ public sealed class User : IDisposable
 
     /// <summary>Exceptions the game logged (an exception in a promise callback is logged as an error).</summary>
     public List<string> Exceptions { get; } = new List<string>();
+
+    /// <summary>Every line the game logged since the first start.</summary>
+    public List<string> Log { get; } = new List<string>();
 
     public User(Action<User> beforeStart = null, string dataPath = null)
     {
@@ -43,6 +50,7 @@ public sealed class User : IDisposable
         NewProcess();
         Application.logMessageReceived += (text, stackTrace, type) =>
         {
+            Log.Add(text);
             if (type == LogType.Exception || text.Contains("Exception:"))
             {
                 Exceptions.Add(text + "\n" + stackTrace);
@@ -75,6 +83,70 @@ public sealed class User : IDisposable
     public void Wait(float seconds) => _host.Wait(seconds);
 
     public string Look() => _host.Look();
+
+    /// <summary>The journal from the garden's button; the coins tutorial that its new row brings closed by a tap.</summary>
+    public void OpenJournal()
+    {
+        Tap("Journal");
+        Wait(1);
+        Tap("Next");
+    }
+
+    /// <summary>The garden's Play (at that level, if one is given), then the level window's; the level's tutorial text closed.</summary>
+    public void StartLevel(int level = 0)
+    {
+        if (level > 0)
+        {
+            StorageController.Instance.Progress.Match3Level = level;
+        }
+        Tap("Play");
+        Tap("Match3LevelDialog/Play");
+        LevelStarted();
+    }
+
+    /// <summary>Until the level started plays; its tutorial text (if any) closed with a tap.</summary>
+    public void LevelStarted()
+    {
+        Assert.True(Until(() => GameController.Instance.isMatch3Mode && SessionAssistant.Instance.isPlaying, 30f));
+        Wait(2);
+        if (Look().Contains("[Tap]"))
+        {
+            Tap("FUEPlayer/Tap");
+            Wait(1);
+        }
+    }
+
+    /// <summary>Three of a goal's colour lined up by each drag until the level is won.</summary>
+    public void WinLevel()
+    {
+        FieldData level = LevelLoadController.Instance.currFieldData;
+        int[] goals = new[] { level.goal1, level.goal2 }.Where(g => g != null).Select(g => g.colorId).ToArray();
+        for (int i = 0; i < 30 && !SessionAssistant.logic.IsFinished; i++)
+        {
+            // The goal's colour at 0, 1 and 3 of the bottom row, the others beside it: "001023" for colour 0.
+            int colour = goals[i % goals.Length];
+            int[] others = Enumerable.Range(0, 5).Where(x => x != colour).ToArray();
+            Match3Tests.Paint(Match3Tests.Plain);
+            Match3Tests.Paint("....", "....", "....", "....", "....", $"{colour}{colour}{others[0]}{colour}{others[1]}{others[2]}");
+            Drag(2, 0, 3, 0);
+            Wait(3);
+        }
+        Assert.True(SessionAssistant.logic.IsFinished);
+    }
+
+    /// <summary>The won level's completion window continued; back in the garden, the journal that the won key opens closed.</summary>
+    public void ContinueToGarden()
+    {
+        Assert.True(Until(() => ManagerLocator.Get<IDialogManager>().GetDialogByName<BaseDialog>("CompleteLevelDialog") != null, 30f));
+        Wait(2);
+        Tap("CompleteLevelDialog/Continue");
+        Assert.True(Until(InGarden, 30f));
+        Wait(3);
+        // The journal comes with the coins tutorial.
+        Tap("Next");
+        Tap("JournalDialog/Close");
+        Wait(2);
+    }
 
     /// <summary>Back in the garden scene, out of the match-3 mode.</summary>
     public static bool InGarden() => SceneLoader.Instance.CurrentSceneName == GameConstants.GARDEN_SCENE && !GameController.Instance.isMatch3Mode;
