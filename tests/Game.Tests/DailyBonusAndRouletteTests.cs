@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Assets.Scripts.Core;
-using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 

@@ -45,7 +45,7 @@ public class UiTests
         Assert.True(popup.IsWindowCompletelyOpen() && popup.gameObject.activeSelf);
         Assert.Equal("Welcome to the garden!", popup.titleTextElement.text);
         Assert.Equal(new[] { "Hello, Alice! Here is a gift to start with.", "" }, popup.textElements.Select(x => x.text));
-        Assert.Equal("Ok", popup.buttonTextElement.text);
+        Assert.Equal("150", popup.costTextElement.text);
 
         popup.OnContinueButtonClick();
         popup.OnContinueButtonClick();
