@@ -6,7 +6,7 @@ using Match3Level;
 using Xunit;
 
 // Levels and their elements: every element the level reader accepts has its prefab in Match3/Content; the shipped levels
-// reach the settings' thresholds; the level's Info shows its mechanics.
+// reach the settings' thresholds.
 public class LevelElementTests
 {
     // Rows top to bottom, one cell's attributes a column ("" a plain cell); the 2x2 pieces (row 6) take the cells right and above.
@@ -85,41 +85,6 @@ public class LevelElementTests
         Assert.True(SessionAssistant.Instance.isPlaying);
         Assert.Equal(last, LevelLoadController.CurrentLevel);
         Assert.NotEmpty(FieldAssistant.Instance.allSlots);
-        Assert.Empty(user.Exceptions);
-    }
-
-    [Fact]
-    public void InfoShowsTheLevelsMechanicsItsArrowsPageAndCloseGivesTheBoardBack()
-    {
-        Match3Tests.StartLevel(4);
-        using var user = User.Current;
-
-        user.Tap("Root/Info");
-        var look = user.Look();
-        Assert.Contains("\"Ice\"", look);
-        Assert.Contains("\"Walls\"", look);
-        Assert.DoesNotContain("\"Tournament\"", look);
-
-        user.Tap("Match3FUEAnimationDialog/Right");
-        look = user.Look();
-        Assert.Contains("\"Tournament\"", look);
-        Assert.DoesNotContain("\"Ice\"", look);
-        user.Tap("Match3FUEAnimationDialog/Left");
-        Assert.Contains("\"Ice\"", user.Look());
-
-        // The board takes no move while the help is open, and takes one once it is closed.
-        Match3Tests.Paint(Match3Tests.Plain);
-        Match3Tests.Paint("....", "....", "....", "....", "....", "001023");
-        user.Drag(2, 0, 3, 0);
-        user.Wait(2);
-        Assert.Equal(25, SessionAssistant.Instance.MovesCount);
-
-        user.Tap("Match3FUEAnimationDialog/Close");
-        user.Wait(1);
-        Assert.Null(ManagerLocator.Get<IDialogManager>().GetDialogByName<BaseDialog>("Match3FUEAnimationDialog"));
-        user.Drag(2, 0, 3, 0);
-        user.Wait(2);
-        Assert.Equal(24, SessionAssistant.Instance.MovesCount);
         Assert.Empty(user.Exceptions);
     }
 }

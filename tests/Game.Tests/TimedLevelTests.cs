@@ -2,7 +2,8 @@ using Assets.Scripts.Core;
 using Match3Engine;
 using Xunit;
 
-// A timed level: left alone it reaches TimeUp, whose Close offers the retry and Play buys time.
+// A timed level: left alone it reaches TimeUp, whose Close offers the retry and Play buys time;
+// the level's Info button opens the help on the level's mechanics.
 public class TimedLevelTests
 {
     private const int TimedLevel = 7;
@@ -51,6 +52,41 @@ public class TimedLevelTests
         Assert.True(StorageController.Instance.Progress.Coins < 5000);
         user.Wait(16);
         Assert.True(TimeUp.IsWindowVisible());
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void InfoShowsTheLevelsMechanicsItsArrowsPageAndCloseGivesTheBoardBack()
+    {
+        Match3Tests.StartLevel(4);
+        using var user = User.Current;
+
+        user.Tap("Root/Info");
+        var look = user.Look();
+        Assert.Contains("\"Ice\"", look);
+        Assert.Contains("\"Walls\"", look);
+        Assert.DoesNotContain("\"Tournament\"", look);
+
+        user.Tap("Match3FUEAnimationDialog/Right");
+        look = user.Look();
+        Assert.Contains("\"Tournament\"", look);
+        Assert.DoesNotContain("\"Ice\"", look);
+        user.Tap("Match3FUEAnimationDialog/Left");
+        Assert.Contains("\"Ice\"", user.Look());
+
+        // The board takes no move while the help is open, and takes one once it is closed.
+        Match3Tests.Paint(Match3Tests.Plain);
+        Match3Tests.Paint("....", "....", "....", "....", "....", "001023");
+        user.Drag(2, 0, 3, 0);
+        user.Wait(2);
+        Assert.Equal(25, SessionAssistant.Instance.MovesCount);
+
+        user.Tap("Match3FUEAnimationDialog/Close");
+        user.Wait(1);
+        Assert.Null(Dialogs.GetDialogByName<BaseDialog>("Match3FUEAnimationDialog"));
+        user.Drag(2, 0, 3, 0);
+        user.Wait(2);
+        Assert.Equal(24, SessionAssistant.Instance.MovesCount);
         Assert.Empty(user.Exceptions);
     }
 }
