@@ -154,7 +154,7 @@ public class QuestAndJournalTests
         user.OpenJournal();
 
         user.Tap("TabButtons/HistoryPhotos");
-        Transform photo = Journal.transform.Find("Tabs/HistoryPhotos/Root").Cast<Transform>().Single();
+        UnityEngine.Transform photo = Journal.transform.Find("Tabs/HistoryPhotos/Root").Cast<UnityEngine.Transform>().Single();
         Assert.True(photo.Find("Lock").gameObject.activeSelf);
         Assert.DoesNotContain("The garden long ago", user.Look());
 
