@@ -2,9 +2,9 @@ using Assets.Scripts.Core;
 using Match3Engine;
 using Xunit;
 
-// Issue 19, a timed level: left alone it reaches TimeUp, whose Close offers the retry and Play buys time;
+// A timed level: left alone it reaches TimeUp, whose Close offers the retry and Play buys time;
 // the level's Info button opens the help on the level's mechanics.
-public class Issue19dTests
+public class TimedLevelTests
 {
     private const int TimedLevel = 7;
 
@@ -12,18 +12,10 @@ public class Issue19dTests
 
     private static UITimeUpWindow TimeUp => UIMainController.Instance.GetWindow<UITimeUpWindow>(UIConstants.WINDOW_TIME_UP);
 
-    private static void StartLevel(User user, int level)
-    {
-        StorageController.Instance.Progress.Match3Level = level;
-        user.Tap("Play");
-        user.Tap("Match3LevelDialog/Play");
-        user.Wait(3);
-    }
-
     // The timed level played from the garden and left alone until its time is up.
     private static void RunOutOfTime(User user)
     {
-        StartLevel(user, TimedLevel);
+        user.StartLevel(TimedLevel);
         Assert.InRange(SessionAssistant.logic.TimeLeft, 50f, 60f);
         user.Wait(60);
         Assert.True(TimeUp.IsWindowVisible());

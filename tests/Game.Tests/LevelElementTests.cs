@@ -5,8 +5,9 @@ using Match3Engine;
 using Match3Level;
 using Xunit;
 
-// Issue 19, element kinds: every element the level reader accepts has its prefab in Match3/Content.
-public class Issue19cTests
+// Levels and their elements: every element the level reader accepts has its prefab in Match3/Content; the shipped levels
+// reach the settings' thresholds.
+public class LevelElementTests
 {
     // Rows top to bottom, one cell's attributes a column ("" a plain cell); the 2x2 pieces (row 6) take the cells right and above.
     private static readonly string[][] Board =
@@ -66,6 +67,24 @@ public class Issue19cTests
         Assert.Null(FieldAssistant.Instance.slotFolder.transform.Find("Slot_2x7/Cap"));
         Assert.Equal(20, SessionAssistant.Instance.MovesCount);
         Assert.True(SessionAssistant.Instance.isPlaying);
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void ShippedLevelsReachEveryThresholdOfTheSettings()
+    {
+        using var user = new User();
+        var settings = ResourceManager.GetGameSettings();
+        var last = settings.playableLevelsLimit;
+        Assert.True(settings.minMatch3LForDailyBonus <= last);
+        Assert.All(settings.boosters, b => Assert.True(b.minMatch3Level <= last));
+        for (var level = 1; level <= last; level++)
+            Assert.NotNull(LevelLoadController.Instance.GetFieldData(level));
+
+        user.StartLevel(last);
+        Assert.True(SessionAssistant.Instance.isPlaying);
+        Assert.Equal(last, LevelLoadController.CurrentLevel);
+        Assert.NotEmpty(FieldAssistant.Instance.allSlots);
         Assert.Empty(user.Exceptions);
     }
 }

@@ -3,26 +3,68 @@ using Match3Engine;
 using UnityEngine;
 using Xunit;
 
-// The windows of a daily challenge's level sequence, reached with taps from the garden.
-public class Issue23cTests
+// Daily challenges: their map, their levels and the windows of a level of the sequence, reached with taps from the garden.
+public class ChallengeTests
 {
     private static GameController Game => GameController.Instance;
 
     private static UISeqLevelOutOfMovesWindow OutOfMoves => UIMainController.Instance.GetWindow<UISeqLevelOutOfMovesWindow>("SeqLevelOutOfMoves");
 
-    // The challenge icon, its map's Play; the level's tutorial text (if any) closed.
+    // The challenge icon, its map's Play.
     private static void StartChallengeLevel(User user)
     {
         user.Tap("challengesNotificationElement");
         user.Tap("ChallengeProgressPopup/Play");
-        Assert.True(user.Until(() => Game.isMatch3Mode && SessionAssistant.Instance.isPlaying, 30f));
-        user.Wait(2);
-        if (user.Look().Contains("[Tap]"))
-        {
-            user.Tap("FUEPlayer/Tap");
-            user.Wait(1);
-        }
+        user.LevelStarted();
         Assert.True(LevelLoadController.Instance.CurrSequenceLength > 0);
+    }
+
+    [Fact]
+    public void ChallengeIconOpensItsMapWhosePlayPlaysTheLevelsAndTheLastPaysTheReward()
+    {
+        using var user = new User();
+        var challenge = Game.DailyChallenges.GetCurrentPlayingChallenge();
+        int level = Game.CurrentMatch3Getter.GetMatch3Level();
+        Assert.Contains("[challengesNotificationElement]", user.Look());
+
+        user.Tap("challengesNotificationElement");
+        Assert.Contains("\"Daily challenge\"", user.Look());
+        user.Tap("ChallengeProgressPopup/Play");
+        user.LevelStarted();
+        Assert.Equal(1, LevelLoadController.CurrentLevel);
+        Assert.Equal(2, LevelLoadController.Instance.CurrSequenceLength);
+        user.WinLevel();
+
+        // Back in the garden the map shows the first level done.
+        Assert.True(user.Until(User.InGarden, 30f));
+        user.Wait(3);
+        Assert.Equal(1, challenge.GetCurrentMatch3UnlockCount());
+        Assert.Equal(0, LevelLoadController.Instance.CurrSequenceLength);
+        Assert.Equal(level, Game.CurrentMatch3Getter.GetMatch3Level());
+        Assert.True(UIMainController.Instance.GetWindow<UIChallengesProgressPopup>("ChallengeProgressPopup").IsWindowVisible());
+
+        user.Tap("ChallengeProgressPopup/Play");
+        user.LevelStarted();
+        Assert.Equal(2, LevelLoadController.CurrentLevel);
+        int coins = StorageController.Instance.Progress.Coins;
+        user.WinLevel();
+        Assert.True(user.Until(User.InGarden, 30f));
+        user.Wait(3);
+
+        Assert.Equal(DailyChallengeState.Completed, challenge.CurrentState);
+        Assert.True(StorageController.Instance.Progress.Coins >= coins + 300);
+        user.Tap("ChallengeProgressPopup/Close");
+        user.Wait(1);
+        var reward = UIMainController.Instance.GetWindow<UIChallengeRewardPopUp>("ChallengeRewardPopup");
+        Assert.True(reward.IsWindowVisible());
+        user.Tap("ChallengeRewardPopup/Collect");
+        user.Wait(3);
+        Assert.False(reward.IsWindowVisible());
+        // A completed challenge takes no further level and hides its icon.
+        Game.DailyChallenges.OnLevelFinished();
+        Assert.Equal(2, challenge.GetCurrentMatch3UnlockCount());
+        Assert.DoesNotContain("[challengesNotificationElement]", user.Look());
+        Assert.Empty(user.Exceptions);
     }
 
     [Fact]
@@ -31,7 +73,7 @@ public class Issue23cTests
         using var user = new User();
         StartChallengeLevel(user);
         StorageController.Instance.Progress.Coins = 5000;
-        Issue19Tests.LoseByMoves(user);
+        LevelLossTests.LoseByMoves(user);
         Assert.True(OutOfMoves.IsWindowVisible());
         Assert.Contains("\"+5\"", user.Look());
 
@@ -51,7 +93,7 @@ public class Issue23cTests
         using var user = new User();
         StartChallengeLevel(user);
         StorageController.Instance.Progress.Coins = 0;
-        Issue19Tests.LoseByMoves(user);
+        LevelLossTests.LoseByMoves(user);
 
         user.Tap("SeqLevelOutOfMoves/Play");
 
@@ -67,7 +109,7 @@ public class Issue23cTests
         var challenge = Game.DailyChallenges.GetCurrentPlayingChallenge();
         StartChallengeLevel(user);
         int hearts = Game.GetHearts();
-        Issue19Tests.LoseByMoves(user);
+        LevelLossTests.LoseByMoves(user);
 
         user.Tap("SeqLevelOutOfMoves/Close");
         user.Wait(4);
@@ -86,14 +128,7 @@ public class Issue23cTests
     {
         using var user = new User();
         StartChallengeLevel(user);
-        string[] rows = { "001023", "110133", "220233" };
-        for (int i = 0; i < 18 && !SessionAssistant.logic.IsFinished; i++)
-        {
-            Match3Tests.Paint(Match3Tests.Plain);
-            Match3Tests.Paint("....", "....", "....", "....", "....", rows[i % 3]);
-            user.Drag(2, 0, 3, 0);
-            user.Wait(3);
-        }
+        user.WinLevel();
 
         Assert.True(user.Until(User.InGarden, 30f));
         user.Wait(3);
