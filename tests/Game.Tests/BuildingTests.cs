@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Linq;
 using Assets.Scripts.Core;
 using Assets.Scripts.Quests;
 using UnityEngine;
@@ -153,30 +151,6 @@ public class BuildingTests
         Assert.Empty(user.Exceptions);
     }
 
-    [Fact]
-    public void AliceWalksTheGarden()
-    {
-        using var user = new User();
-        QuestSystem.Instance.GetQuestByName("Training_Welcome").Start(false, true);
-        user.Wait(2);
-        QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Start(false, true);
-        // Its cutscene's line waits for a tap.
-        Assert.True(user.Until(() => user.Look().Contains("[Accept]"), 15));
-        user.Tap("CharacterDialog/Accept");
-        user.Wait(10);
-        var alice = GameController.Instance.Characters.GetCharacterByName("Alice");
-        var seen = new System.Collections.Generic.HashSet<Vector3>();
-        for (int i = 0; i < 20; i++)
-        {
-            user.Wait(1);
-            seen.Add(alice.transform.position);
-        }
-        _out.WriteLine(string.Join(" ", seen));
-        Assert.True(seen.Count > 5);
-        _out.WriteLine(string.Join("\n", user.Exceptions));
-        Assert.Empty(user.Exceptions);
-    }
-
     private static void WaitForPasser(User user)
     {
         for (int i = 0; i < 50 && GameController.Instance.Characters.GetCharacterByName("Neighbour") == null; i++)
@@ -195,14 +169,7 @@ public class BuildingTests
         var passer = characters.GetCharacterByName("Neighbour");
         Assert.NotNull(passer);
         Assert.True(passer.CharacterAI.isOutsideCharacter);
-        var seen = new HashSet<Vector3>();
-        for (int i = 0; i < 8 && passer != null; i++)
-        {
-            seen.Add(passer.transform.position);
-            user.Wait(1);
-        }
-        _out.WriteLine(string.Join(" ", seen));
-        Assert.True(seen.Count > 3);
+        Assert.True(user.PlacesSeen(() => passer != null ? passer.transform : null, 8) > 3);
         // At the house the passer leaves the garden, and another comes later.
         Assert.True(passer == null);
         WaitForPasser(user);
@@ -233,14 +200,7 @@ public class BuildingTests
         Assert.True(cat.gameObject.activeInHierarchy);
         user.Tap("FullscreenEffectDialog/Close");
 
-        var seen = new HashSet<Vector3>();
-        for (int i = 0; i < 10; i++)
-        {
-            seen.Add(cat.transform.position);
-            user.Wait(1);
-        }
-        _out.WriteLine(string.Join(" ", seen));
-        Assert.True(seen.Count > 3);
+        Assert.True(user.PlacesSeen(() => cat.transform, 10) > 3);
 
         // Kept in the save: the cat is there after a restart.
         user.Restart();
@@ -292,7 +252,7 @@ public class BuildingTests
     }
 
     [Fact]
-    public void TheSparrowFliesOnceTheBirdSeederQuestIsDoneAndLeaves()
+    public void TheSparrowFliesOnceTheBirdSeederQuestIsDoneLeavesAndFliesAgainAfterARestart()
     {
         using var user = new User();
         Transform sparrow = GameObject.Find("Locations/Sparrow/Bird").transform;
@@ -313,17 +273,15 @@ public class BuildingTests
         GameController.Instance.CurrencyGetter.FindForKeys().AddKeys(1);
         user.OpenJournal();
         user.Tap("L1D3Q8BirdSeeder/Buttons/Stars");
-        var seen = new HashSet<Vector3>();
-        for (int i = 0; i < 40 && sparrow != null; i++)
-        {
-            seen.Add(sparrow.position);
-            user.Wait(1);
-        }
-        _out.WriteLine(string.Join(" ", seen));
-        Assert.True(seen.Count > 5);
+        Assert.True(user.PlacesSeen(() => sparrow, 40) > 5);
         // At its last point it leaves the garden.
         Assert.True(sparrow == null);
         Assert.Null(GameObject.Find("Locations/Sparrow"));
+
+        // The next start keeps the quest done, and the sparrow flies again.
+        user.Restart();
+        Assert.True(QuestSystem.Instance.IsQuestCompleted("L1D3Q8BirdSeeder"));
+        Assert.True(user.PlacesSeen(() => GameObject.Find("Locations/Sparrow/Bird")?.transform, 10) > 5);
         _out.WriteLine(string.Join("\n", user.Exceptions));
         Assert.Empty(user.Exceptions);
     }

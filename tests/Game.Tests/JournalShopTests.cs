@@ -1,7 +1,7 @@
 using Assets.Scripts.Core;
 using Xunit;
 
-// The journal's shop tab: lots and their skins bought with coins.
+// The journal's shop tab: lots and their skins bought with coins, and a lot bought there tapped in the garden.
 public class JournalShopTests
 {
     private static IDialogManager Dialogs => ManagerLocator.Get<IDialogManager>();
@@ -15,7 +15,7 @@ public class JournalShopTests
     }
 
     [Fact]
-    public void TheBenchBoughtWithCoinsFromTheShopTabIsConfirmedPaidAndCelebrated()
+    public void TheBenchBoughtWithCoinsFromTheShopTabIsConfirmedPaidCelebratedAndTappedInTheGardenOpensItsCustomization()
     {
         using var user = new User();
         StorageController.Instance.Progress.Coins = 150;
@@ -41,6 +41,15 @@ public class JournalShopTests
         Assert.Null(Dialogs.GetDialogByName<BaseDialog>("FullscreenEffectDialog"));
         // The bench's skin now shows on the shelf, at its price.
         Assert.True(QuestAndJournalTests.Journal.IsMyShopTabOpened);
+        Assert.Contains("\"30\"", user.Look());
+
+        // In the garden, the bench tapped opens its customization, with that skin at its price.
+        user.Tap("JournalDialog/Close");
+        user.Wait(1);
+        Assert.Contains("[Bench]", user.Look());
+        user.Tap("Bench");
+        user.Wait(1);
+        Assert.True(Dialogs.GetStaticDialog<CustomizeBuildingDialog>("CustomizeBuildingDialog").IsOpened);
         Assert.Contains("\"30\"", user.Look());
         Assert.Empty(user.Exceptions);
     }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Assets.Scripts.Core;
-using Match3Engine;
 using UnityEngine;
 using Xunit;
 
@@ -21,26 +20,16 @@ public class LanguageAndFeedbackTests
 
     // The feedback level won from the garden through the HUD's dev panel; back in the garden, what the win
     // opens before the feedback dialog closed.
-    internal static void WinTheFeedbackLevel(User user)
+    private static void WinTheFeedbackLevel(User user)
     {
-        StorageController.Instance.Progress.Match3Level = 5;
-        user.Tap("Play");
-        user.Tap("Match3LevelDialog/Play");
-        Assert.True(user.Until(() => GameController.Instance.isMatch3Mode && SessionAssistant.Instance.isPlaying, 30f));
-        user.Wait(2);
-        user.Tap("Dev");
-        user.Tap("Finish");
-        Assert.True(user.Until(() => user.Look().Contains("[Continue]"), 30f));
-        user.Tap("Continue");
-        Assert.True(user.Until(User.InGarden, 30f));
-        user.Wait(3);
-        for (int i = 0; i < 8 && !FeedbackOpen(); i++)
-        {
-            user.Tap(user.Look().Contains("[Next]") ? "Next" : "Close");
-            user.Wait(2);
-        }
+        user.StartLevel(5);
+        user.WinLevelByDev();
+        user.ContinueToGarden();
+        user.CloseDialogs(FeedbackOpen);
         Assert.True(FeedbackOpen());
     }
+
+    private static IEnumerable<string> Ratings(User user) => user.Log.Where(x => x.Contains("LevelFeedback {"));
 
     [Fact]
     public void RussianChosenInSettingsShowsNoKeyInTheGardenTheChallengeMapTheTournamentAndTheEvents()
@@ -65,13 +54,7 @@ public class LanguageAndFeedbackTests
         screens.Add(user.Look());
         user.Tap("TournamentStart1Dialog/Close");
         user.Wait(1);
-        foreach (var (icon, dialog) in new[] { ("Labrador", "LabradorMainDialogValentinesDay"), ("LineEvent", "DetailRewardDialogForEvent"), ("PiggyBank", "PiggyBankDialog"), ("StreakEvent", "StreakMainDialog") })
-        {
-            user.Tap(icon);
-            screens.Add(user.Look());
-            user.Tap(dialog + "/Close");
-            user.Wait(1);
-        }
+        screens.AddRange(user.LookAtEvents());
 
         Assert.Contains("\"Лабрадор\"", screens[0]);
         Assert.Contains("\"Серия побед\"", screens[0]);
@@ -86,22 +69,22 @@ public class LanguageAndFeedbackTests
     public void AfterTheFeedbackLevelIsWonTheFeedbackDialogTakesOneRating()
     {
         using var user = new User();
-        var ratings = new List<string>();
-        Application.logMessageReceived += (text, stackTrace, type) =>
-        {
-            if (text.Contains("LevelFeedback {"))
-            {
-                ratings.Add(text);
-            }
-        };
         WinTheFeedbackLevel(user);
+        string look = user.Look();
+        Assert.Contains("\"" + Language.Get("LevelFeedback.Title", "Popups") + "\"", look);
+        Assert.Contains("[Star4]", look);
+        Transform stars = Dialogs.GetDialogByName<BaseDialog>("LevelFeedbackDialog").transform.Find("Stars");
+        Transform star4 = stars.Find("Star4"), star5 = stars.Find("Star5");
 
         user.Tap("Star4");
         user.Tap("Star2");
         user.Wait(3);
 
-        Assert.Equal(new[] { "[DevToDev] CustomEvent LevelFeedback {Level=6, Stars=4}" }, ratings);
+        Assert.Equal(new[] { "[DevToDev] CustomEvent LevelFeedback {Level=6, Stars=4}" }, Ratings(user));
+        Assert.True(star4.localScale.x > 0f);
+        Assert.Equal(0f, star5.localScale.x);
         Assert.False(FeedbackOpen());
+        Assert.DoesNotContain("[Star1]", user.Look());
         Assert.True(StorageController.Instance.SavesData.UF.lastLevelFeedbackTime > 0);
         Assert.Empty(user.Exceptions);
     }
@@ -110,14 +93,6 @@ public class LanguageAndFeedbackTests
     public void TheFeedbackDialogClosedWithoutARatingChangesNothing()
     {
         using var user = new User();
-        var ratings = new List<string>();
-        Application.logMessageReceived += (text, stackTrace, type) =>
-        {
-            if (text.Contains("LevelFeedback {"))
-            {
-                ratings.Add(text);
-            }
-        };
         WinTheFeedbackLevel(user);
         var progress = StorageController.Instance.Progress;
         int coins = progress.Coins, level = progress.Match3Level;
@@ -126,7 +101,7 @@ public class LanguageAndFeedbackTests
         user.Wait(2);
 
         Assert.False(FeedbackOpen());
-        Assert.Empty(ratings);
+        Assert.Empty(Ratings(user));
         Assert.Equal(coins, progress.Coins);
         Assert.Equal(level, progress.Match3Level);
         Assert.Empty(user.Exceptions);

@@ -17,7 +17,8 @@ public class OffersAndMailTests
         user.Wait(2);
 
         Assert.Contains("\"Spring sale\"", screen);
-        Assert.Contains("\"2000 coins\"", screen);
+        // The offer's product at its price.
+        Assert.Contains("\"2000 coins\" \"Twice the coins of a small pack\" \"1.99 USD\"", screen);
         Assert.Contains(user.Log, x => x.Contains("'spring_pack'") && x.Contains("PaymentDeclined"));
         Assert.Equal(coins, GameController.Instance.CurrencyGetter.GetCurrency(CrossCurrency.Coins));
         Assert.Empty(user.Exceptions);

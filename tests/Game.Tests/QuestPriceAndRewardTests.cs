@@ -19,22 +19,13 @@ public class QuestPriceAndRewardTests
 
     private static Quest QuestByName(string id) => QuestSystem.Instance.GetQuestByName(id);
 
-    // The journal, its first tutorial (if any) closed by a tap.
-    private static void OpenJournal(User user)
-    {
-        user.Tap("Journal");
-        user.Wait(1);
-        if (Dialogs.GetDialogByName<BaseDialog>("GameFUEDialog") != null)
-        {
-            user.Tap("Next");
-        }
-    }
-
     // A won level's key builds the gazebo; its cutscene is tapped through.
     private static void BuildTheGazebo(User user)
     {
+        user.StartLevel();
         user.WinLevelByDev();
-        OpenJournal(user);
+        user.ContinueToGarden();
+        user.OpenJournal();
         user.Tap("Training_FirstBuilding/Buttons/Stars");
         user.Wait(2);
         user.Tap("Accept");
@@ -55,18 +46,20 @@ public class QuestPriceAndRewardTests
     {
         CollectTheMail(user);
         BuildTheGazebo(user);
-        OpenJournal(user);
+        user.OpenJournal();
         user.Tap("Training_Decorate/Buttons/Coins");
         user.Wait(5);
         Assert.Equal("meadow", QuestSystem.Instance.CurrentChaperId);
+        user.StartLevel();
         user.WinLevelByDev();
+        user.ContinueToGarden();
     }
 
     // The meadow cleared for a key; its reward's window closed.
     private static void ClearTheMeadow(User user)
     {
         PlayIntoTheMeadow(user);
-        OpenJournal(user);
+        user.OpenJournal();
         user.Tap("Meadow_Clear/Buttons/Stars");
         user.Wait(3);
         user.Tap("QuestRewardDialog/Close");
@@ -80,7 +73,7 @@ public class QuestPriceAndRewardTests
         BuildTheGazebo(user);
         Quest quest = QuestByName("Training_Decorate");
 
-        OpenJournal(user);
+        user.OpenJournal();
         Assert.Contains("\"Plant pumpkins\" \"1\" \"100\"", user.Look());
         user.Tap("Training_Decorate/Buttons/Coins");
         user.Wait(1);
@@ -92,7 +85,7 @@ public class QuestPriceAndRewardTests
         CollectTheMail(user);
         int coins = Currency.GetCurrency(CrossCurrency.Coins);
         Assert.True(coins >= 100);
-        OpenJournal(user);
+        user.OpenJournal();
         user.Tap("Training_Decorate/Buttons/Coins");
         Assert.Equal(coins - 100, Currency.GetCurrency(CrossCurrency.Coins));
         user.Wait(5);
@@ -107,7 +100,7 @@ public class QuestPriceAndRewardTests
         PlayIntoTheMeadow(user);
         int frendies = Currency.GetCurrency(CrossCurrency.Frendies);
 
-        OpenJournal(user);
+        user.OpenJournal();
         user.Tap("Meadow_Clear/Buttons/Stars");
         user.Wait(3);
         Assert.NotNull(Dialogs.GetDialogByName<BaseDialog>("QuestRewardDialog"));
@@ -128,11 +121,13 @@ public class QuestPriceAndRewardTests
     {
         using var user = new User();
         ClearTheMeadow(user);
+        user.StartLevel();
         user.WinLevelByDev();
+        user.ContinueToGarden();
         int keys = StorageController.Instance.Progress.Stars;
         int frendies = Currency.GetCurrency(CrossCurrency.Frendies);
 
-        OpenJournal(user);
+        user.OpenJournal();
         user.Tap("Meadow_Flowers/Buttons/Stars");
         user.Wait(1);
         Assert.NotNull(Dialogs.GetDialogByName<BaseDialog>("ConfirmUnlockQuestByKeysDialog"));
@@ -154,7 +149,7 @@ public class QuestPriceAndRewardTests
         int keys = StorageController.Instance.Progress.Stars;
         Assert.Equal(10, Currency.GetCurrency(CrossCurrency.Frendies));
 
-        OpenJournal(user);
+        user.OpenJournal();
         Assert.Contains("\"Sow the flowers\" \"1\" \"100\" \"10\"", user.Look());
         user.Tap("Meadow_Flowers/Buttons/Frendies");
         user.Wait(3);
@@ -171,7 +166,7 @@ public class QuestPriceAndRewardTests
         using var user = new User();
         BuildTheGazebo(user);
 
-        OpenJournal(user);
+        user.OpenJournal();
         string journal = user.Look();
         user.Tap("Training_Customize/Buttons/Free");
         user.Wait(3);

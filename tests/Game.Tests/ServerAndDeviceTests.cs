@@ -4,10 +4,9 @@ using System.Linq;
 using System.Reflection;
 using DevToDev;
 using Newtonsoft.Json.Linq;
-using UnityEngine;
 using Xunit;
 
-// The server and the device: a lost connection, a forced update, pushes, reminders, the store's referrer, the rating.
+// The server and the device: a lost connection, a forced update, pushes, reminders, the store's referrer.
 public class ServerAndDeviceTests
 {
     [Fact]
@@ -104,34 +103,16 @@ public class ServerAndDeviceTests
             Assert.Contains("\"A gift for you: 50 coins!\"", user.Look());
             user.Tap("Claim");
             user.Tap("PNReward");
+            user.Wait(1);
 
             Assert.Equal(coins + 50, game.CurrencyGetter.GetCurrency(CrossCurrency.Coins));
             Assert.DoesNotContain("[PNReward]", user.Look());
+            ModeAndHudTests.AssertHudShowsTheProgress();
             Assert.Empty(user.Exceptions);
         }
         finally
         {
             LocalGameServer.PNRewards.RemoveAll();
         }
-    }
-
-    [Fact]
-    public void TheFeedbackDialogTakesARating()
-    {
-        using var user = new User();
-        var storage = Assets.Scripts.Core.StorageController.Instance;
-        LanguageAndFeedbackTests.WinTheFeedbackLevel(user);
-        Assert.Contains("[Star4]", user.Look());
-        Transform stars = ManagerLocator.Get<IDialogManager>().GetDialogByName<BaseDialog>("LevelFeedbackDialog").transform.Find("Stars");
-        Transform star4 = stars.Find("Star4"), star5 = stars.Find("Star5");
-
-        user.Tap("Star4");
-        user.Wait(3);
-
-        Assert.True(star4.localScale.x > 0f);
-        Assert.Equal(0f, star5.localScale.x);
-        Assert.DoesNotContain("[Star1]", user.Look());
-        Assert.True(storage.SavesData.UF.lastLevelFeedbackTime > 0);
-        Assert.Empty(user.Exceptions);
     }
 }

@@ -115,17 +115,11 @@ public class SharingAndSignInTests
     }
 
     [Fact]
-    public void TheInvitationAndFeedbackDialogsShowTheirTitles()
+    public void TheInvitationDialogShowsItsTitle()
     {
         using var user = new User();
         user.Tap("Frendies");
         Assert.Contains("\"" + Language.Get("InviteFriends.Title", "Facebook") + "\"", user.Look());
-        user.Tap("InvitationDialog/Close");
-        user.Wait(1);
-
-        LanguageAndFeedbackTests.WinTheFeedbackLevel(user);
-
-        Assert.Contains("\"" + Language.Get("LevelFeedback.Title", "Popups") + "\"", user.Look());
         Assert.Empty(user.Exceptions);
     }
 

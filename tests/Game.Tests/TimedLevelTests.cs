@@ -2,7 +2,7 @@ using Assets.Scripts.Core;
 using Match3Engine;
 using Xunit;
 
-// A timed level: left alone it reaches TimeUp, whose Close offers the retry and Play buys time;
+// A timed level: left alone it reaches TimeUp, which offers the first deal; its Close offers the retry and its Play buys time;
 // the level's Info button opens the help on the level's mechanics.
 public class TimedLevelTests
 {
@@ -23,11 +23,16 @@ public class TimedLevelTests
     }
 
     [Fact]
-    public void TimedLevelLeftAloneReachesTimeUpAndCloseOffersTheRetry()
+    public void TimedLevelLeftAloneReachesTimeUpWithTheFirstDealAndCloseOffersTheRetry()
     {
         using var user = new User();
         RunOutOfTime(user);
-        Assert.Contains("\"+15 seconds\"", user.Look());
+        string look = user.Look();
+        Assert.Contains("\"+15 seconds\"", look);
+        // The first fail's deal.
+        Assert.Equal(1, SessionAssistant.logic.FailsCount);
+        Assert.Contains($"\"{ResourceManager.GetGameSettings().failDeals[0].price}\"", look);
+        Assert.DoesNotContain($"\"{ResourceManager.GetGameSettings().failDeals[1].price}\"", look);
 
         user.Tap("TimeUp/Close");
         user.Wait(1);

@@ -76,11 +76,7 @@ public class TournamentTests
         user.WinLevel();
         user.ContinueToGarden();
         // The events' windows that a won level opens in the garden closed.
-        for (int i = 0; i < 5 && Dialogs.HasOpenedDialogs(); i++)
-        {
-            user.Tap("Close");
-            user.Wait(2);
-        }
+        user.CloseDialogs();
 
         user.Tap("Tournament");
         Assert.Contains("Your first points are in", user.Look());

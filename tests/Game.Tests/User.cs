@@ -150,6 +150,18 @@ public sealed class User : IDisposable
         Assert.True(SessionAssistant.logic.IsFinished);
     }
 
+    /// <summary>The level playing won by the HUD's Dev panel (Finish).</summary>
+    public void WinLevelByDev()
+    {
+        // The panel stays open from the level before.
+        if (!Look().Contains("[Finish]"))
+        {
+            Tap("Dev");
+        }
+        Tap("Finish");
+        Assert.True(SessionAssistant.logic.IsFinished);
+    }
+
     /// <summary>The won level's completion window continued; back in the garden, the journal that the won key opens closed.</summary>
     public void ContinueToGarden()
     {
@@ -167,24 +179,40 @@ public sealed class User : IDisposable
     /// <summary>Back in the garden scene, out of the match-3 mode.</summary>
     public static bool InGarden() => SceneLoader.Instance.CurrentSceneName == GameConstants.GARDEN_SCENE && !GameController.Instance.isMatch3Mode;
 
-    /// <summary>From the garden: the level window's Play, the level won by the HUD's Dev panel (Finish), and its Continue back to the garden.</summary>
-    public void WinLevelByDev()
+    /// <summary>The dialogs open in the garden closed one by one (a tutorial's by its Next), until the condition holds, if one is given.</summary>
+    public void CloseDialogs(Func<bool> until = null)
     {
-        Tap("Play");
-        Tap("Match3LevelDialog/Play");
-        Until(() => GameController.Instance.isMatch3Mode && Match3Engine.SessionAssistant.Instance.isPlaying, 30f);
-        Wait(2);
-        // The panel stays open from the level before.
-        if (!Look().Contains("[Finish]"))
+        for (int i = 0; i < 8 && ManagerLocator.Get<IDialogManager>().HasOpenedDialogs() && until?.Invoke() != true; i++)
         {
-            Tap("Dev");
+            Tap(Look().Contains("[Next]") ? "Next" : "Close");
+            Wait(2);
         }
-        Tap("Finish");
-        Until(() => ManagerLocator.Get<IDialogManager>().GetDialogByName<BaseDialog>("CompleteLevelDialog") != null, 30f);
-        Wait(2);
-        Tap("CompleteLevelDialog/Continue");
-        Until(InGarden, 30f);
-        Wait(3);
+    }
+
+    /// <summary>What each live event's dialog shows, opened by its icon in the garden and closed.</summary>
+    public List<string> LookAtEvents()
+    {
+        var screens = new List<string>();
+        foreach (var (icon, dialog) in new[] { ("Labrador", "LabradorMainDialogValentinesDay"), ("LineEvent", "DetailRewardDialogForEvent"), ("PiggyBank", "PiggyBankDialog"), ("StreakEvent", "StreakMainDialog") })
+        {
+            Tap(icon);
+            screens.Add(Look());
+            Tap(dialog + "/Close");
+            Wait(1);
+        }
+        return screens;
+    }
+
+    /// <summary>How many places the transform is seen at, once a second for that long or until it is gone.</summary>
+    public int PlacesSeen(Func<Transform> target, int seconds)
+    {
+        var seen = new HashSet<Vector3>();
+        for (int i = 0; i < seconds && target() != null; i++)
+        {
+            seen.Add(target().position);
+            Wait(1);
+        }
+        return seen.Count;
     }
 
     /// <summary>Frames at their real pace until the condition holds (the server's answers take real time), at most that long.</summary>
