@@ -12,7 +12,7 @@ public class UIMatch3ProgressPanel : MonoBehaviour
     private void Update()
     {
         if (SessionAssistant.logic)
-            MovesCountLabel.text = LevelLoadController.Instance.currLevelBalance?.time > 0
+            MovesCountLabel.text = SessionAssistant.logic.Timed
                 ? Mathf.CeilToInt(SessionAssistant.logic.TimeLeft).ToString()
                 : SessionAssistant.logic.MovesCount.ToString();
     }

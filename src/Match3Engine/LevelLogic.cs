@@ -32,13 +32,13 @@ namespace Match3Engine
         private int _movesCount;
         private int _energy;
         private bool _firstMoveDone;
-        private bool _timed;
 
         public int CurrLevelId { get; private set; }
         public int MovementId { get; private set; }
         public int FailsCount { get; private set; }
         public int TournamentPoints { get; private set; }
         public float TimeLeft { get; private set; }
+        public bool Timed { get; private set; }
         public bool IsFinished { get; set; }
         public Match3LevelAnalyticsCollector AnalyticsCollector { get; private set; }
         public ABLevelData ABLevelData { get; private set; }
@@ -68,7 +68,7 @@ namespace Match3Engine
             _energy = 0;
             _firstMoveDone = false;
             TimeLeft = LevelLoadController.Instance.currLevelBalance?.time ?? 0;
-            _timed = TimeLeft > 0;
+            Timed = TimeLeft > 0;
             UpdateEnergyBar();
             ABLevelData = GameController.HasInstance ? GameController.Instance.AB?.GetABLevelData(levelNum) : null;
             ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController").ClearCollectPanel();
@@ -133,7 +133,7 @@ namespace Match3Engine
         /// <summary>A timed level's clock runs while it is played; at zero the level tries to finish.</summary>
         private void Update()
         {
-            if (!_timed || IsFinished || !SessionAssistant.Instance.isPlaying)
+            if (!Timed || IsFinished || !SessionAssistant.Instance.isPlaying)
                 return;
 
             TimeLeft = Mathf.Max(0, TimeLeft - Time.deltaTime);
@@ -222,7 +222,7 @@ namespace Match3Engine
                     handler.OnLevelWasFailed();
                 FailsCount++;
             }
-            else if (_timed && TimeLeft <= 0 && SessionAssistant.Instance.CanIWait())
+            else if (Timed && TimeLeft <= 0 && SessionAssistant.Instance.CanIWait())
             {
                 SessionAssistant.Instance.PauseSession();
                 IsFinished = true;

@@ -165,7 +165,7 @@ public sealed class GameHost : IDisposable
     /// value-changed event.</summary>
     public void Type(string name, string text)
     {
-        List<Selectable> fields = UnityEngine.Object.FindObjectsOfType<Selectable>().Where(s => (s is InputField || s is TMP_InputField) && s.IsActive()).ToList();
+        List<Selectable> fields = Typeable().ToList();
         Selectable field = fields.LastOrDefault(s => PathOf(s.transform).EndsWith("/" + name))
             ?? fields.LastOrDefault(s => s.transform.parent != null && s.transform.parent.GetComponentsInChildren<Text>().Any(t => t.text == name));
         if (field is InputField input)
@@ -241,7 +241,7 @@ public sealed class GameHost : IDisposable
             screen.Append(" [" + name + "]");
         }
         screen.Append("\ntype:");
-        foreach (Selectable field in UnityEngine.Object.FindObjectsOfType<Selectable>().Where(s => (s is InputField || s is TMP_InputField) && s.IsActive()))
+        foreach (Selectable field in Typeable())
         {
             screen.Append(" [" + field.name.Replace("(Clone)", "") + "]");
         }
@@ -262,6 +262,9 @@ public sealed class GameHost : IDisposable
 
     private static IEnumerable<Selectable> Tappable() =>
         UnityEngine.Object.FindObjectsOfType<Selectable>().Where(s => (s is Button || s is Toggle) && s.IsActive() && s.IsInteractable());
+
+    private static IEnumerable<Selectable> Typeable() =>
+        UnityEngine.Object.FindObjectsOfType<Selectable>().Where(s => (s is InputField || s is TMP_InputField) && s.IsActive());
 
     private static IEnumerable<GameObject> Touchable() =>
         UnityEngine.Object.FindObjectsOfType<Collider>().Where(c => c.gameObject.activeInHierarchy && c.GetComponent<IPointerClickHandler>() != null).Select(c => c.gameObject);
