@@ -121,6 +121,30 @@ namespace Match3Engine
                 handler.StartLevel();
                 StartCoroutine(handler.SetExtraBoosters());
             }
+            ApplyPreLevelBoosters();
+        }
+
+        /// <summary>
+        /// The boosters picked in the level window are taken in: each is spent once and its chips put
+        /// on the board (two bombs, a rainbow's lightning, dynamite, a depth bomb), then the pick is cleared.
+        /// </summary>
+        private void ApplyPreLevelBoosters()
+        {
+            if (!GameController.HasInstance)
+                return;
+            foreach (var type in new[] { BoosterType.DoubleIcecream, BoosterType.MixAndDouble, BoosterType.TripleAndDouble, BoosterType.IcecreamBox })
+            {
+                if (!GameController.Instance.IsBoosterSelected(type) || !GameController.Instance.UseBooster(type))
+                    continue;
+                AnalyticsCollector.OnUseBooster(type);
+                if (type == BoosterType.MixAndDouble)
+                    FieldAssistant.Instance.ReplaceRandomChipToRainbow(RandomSlotForRainbowCondition);
+                else if (type == BoosterType.DoubleIcecream)
+                    AddBombs(2, 1);
+                else
+                    AddBombs(1, type == BoosterType.TripleAndDouble ? 2 : 3);
+            }
+            GameController.Instance.ClearSelectedBoosters();
         }
 
         /// <summary>The level's task handlers answer EventManager's calls only while it lasts.</summary>

@@ -1,3 +1,4 @@
+using System.Linq;
 using Assets.Scripts.Core;
 using UnityEngine;
 using Xunit;
@@ -95,5 +96,40 @@ public class BoosterTests
         Assert.True(Game.IsBoosterSelected(BoosterType.DoubleIcecream));
         Assert.Null(Dialog("GameFUEDialog"));
         Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void BoostersPickedInTheLevelWindowAreTakenIntoTheLevelOnce()
+    {
+        using var user = new User();
+        Game.AddBooster(BoosterType.DoubleIcecream, 3);
+        Game.AddBooster(BoosterType.TripleAndDouble, 3);
+        OpenLevelWindow(user, 12);
+        user.Tap("TwoBombs");
+        user.Tap("Dynamite");
+
+        user.Tap("Match3LevelDialog/Play");
+        user.LevelStarted();
+
+        var radii = Match3Engine.FieldAssistant.Instance.GetChips<Match3Engine.Bomb>().Select(b => b.Radius).OrderBy(r => r);
+        Assert.Equal(new[] { 1, 1, 2 }, radii);
+        Assert.Equal(2, Game.GetBoosterCount(BoosterType.DoubleIcecream));
+        Assert.Equal(2, Game.GetBoosterCount(BoosterType.TripleAndDouble));
+        Assert.False(Game.IsBoosterSelected(BoosterType.DoubleIcecream));
+        user.WinLevelByDev();
+        Assert.Contains(user.Log, l => l.Contains("BoostsBeforeLvl=2"));
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void LevelStartedWithNoBoosterPickedSpendsNone()
+    {
+        using var user = new User();
+        Game.AddBooster(BoosterType.DoubleIcecream, 3);
+
+        user.StartLevel(12);
+
+        Assert.Empty(Match3Engine.FieldAssistant.Instance.GetChips<Match3Engine.Bomb>());
+        Assert.Equal(3, Game.GetBoosterCount(BoosterType.DoubleIcecream));
     }
 }

@@ -125,41 +125,64 @@ public class Match3Tests
         Assert.Equal(18, SessionAssistant.Instance.MovesCount);
     }
 
+    // Each use lets the hammer go: Pause is back and the next tap arms it again; an armed one's second tap disarms it.
     [Fact]
-    public void HammerBreaksTheTappedChipAndIsSpent()
+    public void HammerBreaksTheTappedChipAndIsSpentOnceEachUse()
     {
         StartLevel(1);
         Assets.Scripts.Core.StorageController.Instance.Progress.Match3Level = 21;
-        GameController.Instance.AddBooster(BoosterType.Broom, 1);
-        var chip = ChipAt(2, 2);
+        GameController.Instance.AddBooster(BoosterType.Broom, 3);
+
+        foreach (var (x, left) in new[] { (2, 2), (4, 1) })
+        {
+            var chip = ChipAt(x, 2);
+            TapBooster("Hammer");
+            Assert.DoesNotContain("[Pause]", User.Current.Look());
+            Tap(x, 2);
+            Settle();
+
+            Assert.True(chip == null);
+            Assert.Equal(left, GameController.Instance.GetBoosterCount(BoosterType.Broom));
+            Assert.Contains("[Pause]", User.Current.Look());
+            Assert.True(ControlAssistant.Instance.IsCurrentHandlerDefault());
+        }
+        Assert.Equal(20, SessionAssistant.Instance.MovesCount);
 
         TapBooster("Hammer");
-        Tap(2, 2);
-        Settle();
-
-        Assert.True(chip == null);
-        Assert.Equal(0, GameController.Instance.GetBoosterCount(BoosterType.Broom));
-        Assert.Equal(20, SessionAssistant.Instance.MovesCount);
+        TapBooster("Hammer");
+        Assert.False(GameController.Instance.IsBoosterSelected(BoosterType.Broom));
+        Assert.Contains("[Pause]", User.Current.Look());
         Assert.True(ControlAssistant.Instance.IsCurrentHandlerDefault());
     }
 
+    // Each use lets the swap go, as the hammer's test checks for the hammer.
     [Fact]
     public void SwapBoosterSwapsChipsThatMakeNoMatchWithoutSpendingAMove()
     {
         StartLevel(1);
         Assets.Scripts.Core.StorageController.Instance.Progress.Match3Level = 21;
-        GameController.Instance.AddBooster(BoosterType.Swap, 1);
+        GameController.Instance.AddBooster(BoosterType.Swap, 3);
         Paint(Plain);
         Paint("....", "....", "....", "....", "....", "001023");
         var (a, b) = (ChipAt(2, 2), ChipAt(3, 2));
 
-        TapBooster("Swap");
-        Drag(2, 2, 3, 2);
-        Settle();
+        foreach (var (left, atLeft) in new[] { (2, b), (1, a) })
+        {
+            TapBooster("Swap");
+            Assert.DoesNotContain("[Pause]", User.Current.Look());
+            Drag(2, 2, 3, 2);
+            Settle();
 
-        Assert.Same(b, ChipAt(2, 2));
-        Assert.Same(a, ChipAt(3, 2));
-        Assert.Equal(0, GameController.Instance.GetBoosterCount(BoosterType.Swap));
+            Assert.Same(atLeft, ChipAt(2, 2));
+            Assert.Equal(left, GameController.Instance.GetBoosterCount(BoosterType.Swap));
+            Assert.Contains("[Pause]", User.Current.Look());
+        }
         Assert.Equal(20, SessionAssistant.Instance.MovesCount);
+
+        TapBooster("Swap");
+        TapBooster("Swap");
+        Assert.False(GameController.Instance.IsBoosterSelected(BoosterType.Swap));
+        Assert.Contains("[Pause]", User.Current.Look());
+        Assert.True(ControlAssistant.Instance.IsCurrentHandlerDefault());
     }
 }
