@@ -74,12 +74,15 @@ public class Match3Manager : ScriptableObject, IMatch3Manager
         ProgressData progress = StorageController.Instance.Progress;
         progress.WinningStreak++;
         progress.LosingStreak = 0;
+        int level = LevelLoadController.CurrentLevel;
         AddMatch3Level();
+        // The level moves past the one just won before the units are told of it.
+        LevelLoadController.CurrentLevel = GetMatch3Level();
         MonoSingleton<GameController>.Instance.RaiseEvent(new LevelCompletedEventArgs
         {
             eventType = GameEventType.LevelCompleted,
             type = MonoSingleton<LevelLoadController>.Instance.Match3LevelType,
-            id = LevelLoadController.CurrentLevel,
+            id = level,
             isCompleted = true
         });
     }

@@ -13,6 +13,8 @@ public class StreakEventPart : EventPart
 
     public int ProgressLevels { get; set; }
 
+    public List<BaseRewardPack> Packs => _packs;
+
     public override void OnInit()
     {
     }

@@ -208,6 +208,7 @@ public class UILineEventWindow : UISpecialEventWindow
                 // The pending reward is taken right after it is shown, so it cannot be granted a
                 // second time.
                 _lineEventPart.TakePendingReward();
+                UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").UpdateElements();
                 BringToTheForeground();
             }
         }, _moveDuration);

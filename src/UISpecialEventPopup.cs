@@ -6,8 +6,8 @@ using UnityEngine;
 /// <summary>
 /// An event popup that sets itself up for its event when initialised. Where it holds a progress text
 /// and a rewards root, it shows how far the event has come toward its last goal (for example "2/8")
-/// and the rewards on the way: the line's chests, the pack of a reward for won levels, else the
-/// reward part's packs.
+/// and the rewards on the way: the line's chests, the pack of a reward for won levels, the streak's
+/// gifts, else the reward part's packs.
 /// </summary>
 public class UISpecialEventPopup : UIEventWindow
 {
@@ -29,6 +29,7 @@ public class UISpecialEventPopup : UIEventWindow
 
         var linePart = specialEvent.GetPart<LineEventPart>();
         var levelsPart = specialEvent.GetPart<RewardForNLevelsPart>();
+        var streakPart = specialEvent.GetPart<StreakEventPart>();
         var rewardPart = specialEvent.GetPart<RewardPart>();
         if (linePart != null)
         {
@@ -37,6 +38,10 @@ public class UISpecialEventPopup : UIEventWindow
         else if (levelsPart != null)
         {
             ShowProgress(levelsPart.Progress, levelsPart.levelCount, new[] { levelsPart.Reward });
+        }
+        else if (streakPart != null)
+        {
+            ShowProgress(streakPart.ProgressLevels, streakPart.Packs.Count, streakPart.Packs);
         }
         else
         {

@@ -21,6 +21,7 @@ public class UISpecialEventWindow : UIPopupWindow
         {
             var rewardPart = specialEvent.GetPart<RewardPart>();
             rewardPart.ApplyRewardForCurrentLevel(rewardPart.LasLevelGift);
+            UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").UpdateElements();
         }
     }
 }

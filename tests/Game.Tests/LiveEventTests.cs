@@ -37,8 +37,6 @@ public class LiveEventTests
     {
         using var user = new User();
         Assert.True(user.Until(() => Event("line").IsAvailable() && Event("labrador").IsAvailable() && Event("piggybank").IsAvailable()));
-        // A reward part pays for the level before the one won, so the first window comes with the second level.
-        StorageController.Instance.Progress.Match3Level = 2;
 
         user.StartLevel();
         user.WinLevelByDev();
@@ -81,8 +79,8 @@ public class LiveEventTests
     {
         using var user = new User();
         Assert.True(user.Until(() => Event("line").IsAvailable()));
-        // The reward part shows the line's window for the level before the one won; the line is one level short of its first chest.
-        StorageController.Instance.Progress.Match3Level = 2;
+        // The line is one level short of its first chest.
+        StorageController.Instance.Progress.Match3Level = 3;
         var line = Event("line").GetPart<LineEventPart>();
         line.SetupProgres(2);
 
@@ -97,10 +95,12 @@ public class LiveEventTests
         user.Tap("LineEventWindow/Close");
         user.Wait(1);
 
-        Assert.Contains("\"The line event\"", screen);
+        // The reward panel shows the chest's coins, and the HUD what the save holds.
+        Assert.Contains("\"The line event\" \"3\" \"3\" \"6\" \"100\"", screen);
         Assert.Equal(3, line.ProgressLevels);
         // The first chest's 100 coins, beside the Labrador's 50 for the level.
         Assert.Equal(coins + 100 + 50, Coins);
+        Assert.Equal(Coins.ToString(), UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").coinsCountTextElement.text);
         Assert.Null(line.GetPendingReward());
         Assert.Empty(user.Exceptions);
     }

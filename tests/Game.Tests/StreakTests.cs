@@ -28,7 +28,8 @@ public class StreakTests
         user.Wait(1);
 
         Assert.Contains("\"Winning streak\" \"Win levels in a row", screen);
-        Assert.Contains("\"1 win in a row\" \"2 wins in a row\" \"3 wins in a row\"", screen);
+        // No win yet of the three packs, and their gifts: a broom; a broom and 50 coins; two brooms and 100 coins.
+        Assert.Contains("\"1 win in a row\" \"2 wins in a row\" \"3 wins in a row\" \"0/3\" \"50\" \"2X\" \"100\"", screen);
         Assert.True(effectOnFirstPack);
         Assert.False(IsOpen("StreakMainDialog"));
         Assert.Empty(user.Exceptions);
@@ -131,6 +132,36 @@ public class StreakTests
         Assert.Equal(0, Streak.ProgressLevels);
         Assert.False(IsOpen("OutOfMovesDialog"));
         Assert.True(IsOpen("TryLevelAgainDialog"));
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void QuittingByPauseWithAStreakAsksFirstAndLosesTheStreakWhenLeft()
+    {
+        using var user = new User();
+        Assert.True(user.Until(() => Game.SpecialEvents.GetSpecialItemById("streak").IsAvailable()));
+        user.StartLevel();
+        Streak.ProgressLevels = 2;
+        int brooms = Game.GetBoosterCount(BoosterType.Broom);
+
+        user.Tap("HUDController/Root/Pause");
+        user.Tap("SettingsPanel/Quit");
+        string point = user.Look();
+        user.Tap("StreakPointDialog/Stay");
+        user.Wait(1);
+        bool stayed = SceneLoader.Instance.CurrentSceneName == GameConstants.MATCH3_SCENE && Streak.ProgressLevels == 2;
+        user.Tap("SettingsPanel/Quit");
+        user.Tap("StreakPointDialog/Leave");
+        Assert.True(user.Until(User.InGarden, 30f));
+        user.Wait(3);
+        user.CloseDialogs();
+        user.StartLevel();
+
+        Assert.Contains("\"Leave the level? You will lose your winning streak!\"", point);
+        Assert.True(stayed);
+        Assert.Equal(0, Streak.ProgressLevels);
+        Assert.False(IsOpen("StreakMatch3Dialog"));
+        Assert.Equal(brooms, Game.GetBoosterCount(BoosterType.Broom));
         Assert.Empty(user.Exceptions);
     }
 }
