@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Assets.Scripts.Cutscene;
 using Assets.Scripts.Quests;
 using UnityEngine;
 
@@ -50,6 +51,14 @@ public class JournalDialog : BaseDialogAdvanced
         _historicalPhotosContainer.Init();
         _storyPhotosContainer.Init();
         _friendsContainer.Init();
+    }
+
+    /// <summary>Closing brings back the garden's HUD that opening hid, unless a cutscene holds the screen.</summary>
+    public override void Close()
+    {
+        base.Close();
+        if (ActionManager.HasInstance && !ActionManager.Instance.IsCutSceneOpen)
+            UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").ShowHUD();
     }
 
     public void OpenDialog()

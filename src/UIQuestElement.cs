@@ -309,9 +309,9 @@ public class UIQuestElement : MonoBehaviour, IPoolableObject
 			return;
 		}
 		int currencyPrice = GetCurrencyPrice();
-		// Event currency is charged in whatever currency the parent game window's counter shows,
-		// not in the quest's own currency type.
-		if (MonoSingleton<GameController>.Instance.CurrencyGetter.TrySpentCurrency(GetComponentInParent<UIGameWindow>().CCUpdater.Currency, currencyPrice))
+		// Event currency is charged in whatever currency the game window's counter shows, not in
+		// the quest's own currency type.
+		if (MonoSingleton<GameController>.Instance.CurrencyGetter.TrySpentCurrency(UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").CCUpdater.Currency, currencyPrice))
 		{
 			if (ResourceManager.GetGeneralSettings().DebugMode)
 			{
@@ -321,7 +321,7 @@ public class UIQuestElement : MonoBehaviour, IPoolableObject
 		}
 		else
 		{
-			GetComponentInParent<UIGameWindow>().CCUpdater.ShowEvent();
+			UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").CCUpdater.ShowEvent();
 		}
 	}
 

@@ -73,7 +73,9 @@ public class UIQuestsContainer : MonoBehaviour
 
         }
         
-        // Keeps the ads element below every quest row after new rows are appended.
+        // The ads element shows the ads as they stand (offered, counting down or hidden), below every
+        // quest row after new rows are appended.
+        _adsElement.UpdateElement();
         _adsElement.transform.SetAsLastSibling();
 
 

@@ -261,15 +261,7 @@ public class BuildingTests
         Assert.Equal(start, sparrow.position);
 
         // The bird seeder quest, the second chapter's last, bought from the journal.
-        foreach (string id in new[] { "Training_Welcome", "Training_FirstBuilding", "Training_Customize", "Training_Decorate" })
-        {
-            QuestSystem.Instance.GetQuestByName(id).Status = Quest.State.Complete;
-        }
-        QuestSystem.Instance.GetCurrentChapter().NextDay();
-        user.Wait(3);
-        QuestSystem.Instance.GetQuestByName("Meadow_Clear").Status = Quest.State.Complete;
-        QuestSystem.Instance.GetQuestByName("Meadow_Flowers").Status = Quest.State.Complete;
-        QuestSystem.Instance.GetQuestByName("L1D3Q8BirdSeeder").Status = Quest.State.Available;
+        user.SkipToTheBirdSeeder();
         GameController.Instance.CurrencyGetter.FindForKeys().AddKeys(1);
         user.OpenJournal();
         user.Tap("L1D3Q8BirdSeeder/Buttons/Stars");

@@ -37,6 +37,19 @@ public class GardenCharacterTests
     }
 
     [Fact]
+    public void AliceWalksByHerselfInTheMeadowAndAfterARestartThere()
+    {
+        using var user = new User();
+        QuestPriceAndRewardTests.PlayIntoTheMeadow(user);
+
+        Assert.True(user.PlacesSeen(() => Alice, 20) > 5);
+        user.Restart();
+        Assert.True(user.PlacesSeen(() => Alice, 20) > 5);
+        Assert.DoesNotContain(user.Log, l => l.Contains("AliceDefaultIdle_meadow not found"));
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
     public void AQuestQuitDuringItsCutsceneGoesOnAfterARestartWithoutASecondStar()
     {
         using var user = new User();

@@ -85,6 +85,33 @@ public class LivesAndAdsTests
     }
 
     [Fact]
+    public void JournalAdPastTheTrainingPaysItsCoinsUpToItsCapThenItsRowShowsItsTimer()
+    {
+        using var user = new User();
+        user.SkipToTheBirdSeeder();
+        user.OpenJournal();
+        int coins = StorageController.Instance.Progress.Coins;
+
+        for (int i = 0; i < 3; i++)
+        {
+            user.Tap("Root/Ads");
+            user.Tap("RewardedVideoDialog/Watch");
+            user.Tap("RewardReceivedDialog/Close");
+            user.Wait(1);
+        }
+        // The quests' tab shows the row anew.
+        user.Tap("TabButtons/Quests");
+
+        var element = Object.FindObjectsOfType<UIAdsElement>().Single(x => x.name == "Ads");
+        Assert.False(element.GetComponent<Button>().interactable);
+        Assert.Matches(new Regex(@"^(\d+:)?\d\d:\d\d$"), element.transform.Find("Text").GetComponent<TMP_Text>().text);
+        user.Tap("Root/Ads");
+        Assert.Null(Open<RewardedVideoDialog>());
+        Assert.Equal(coins + 75, StorageController.Instance.Progress.Coins);
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
     public void LivesDialogAskOpensTheFriendsListToAskForLives()
     {
         using var user = new User();

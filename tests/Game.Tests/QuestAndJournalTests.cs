@@ -54,6 +54,22 @@ public class QuestAndJournalTests
     }
 
     [Fact]
+    public void ClosingTheJournalBringsBackTheHudsNotifications()
+    {
+        using var user = new User();
+        Assert.Contains("[Mail]", user.Look());
+
+        user.OpenJournal();
+        Assert.DoesNotContain("[Mail]", user.Look());
+        user.Tap("JournalDialog/Close");
+        user.Wait(2);
+
+        Assert.Contains("[Mail]", user.Look());
+        Assert.Contains("[challengesNotificationElement]", user.Look());
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
     public void StarsWithNoKeyOpensNotEnoughKeysDialog()
     {
         using var user = new User();

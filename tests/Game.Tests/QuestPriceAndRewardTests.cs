@@ -42,7 +42,7 @@ public class QuestPriceAndRewardTests
     }
 
     // Into the meadow: the gazebo for a key, the pumpkins for the mail's coins, and the key of one more level.
-    private static void PlayIntoTheMeadow(User user)
+    internal static void PlayIntoTheMeadow(User user)
     {
         CollectTheMail(user);
         BuildTheGazebo(user);
@@ -179,6 +179,36 @@ public class QuestPriceAndRewardTests
         Assert.DoesNotContain(".Title\"", journal);
         Assert.Contains("\"Blue gazebo\"", hint);
         Assert.DoesNotContain("Gazebo_", hint);
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void TheBirdSeederPricedInTheChristmasCurrencyCompletesByItsCurrencyButtonAndWithTooLittleShowsTheEvent()
+    {
+        using var user = new User();
+        // The event's currency is on from the second start (the event's settings saved); then the bird seeder reached.
+        Assert.True(user.Until(() => GameController.Instance.SpecialEvents.GetSpecialItemById("labrador").IsAvailable()));
+        user.Restart();
+        user.SkipToTheBirdSeeder();
+        Currency.AddCurrency(CrossCurrency.Christmas, 5);
+
+        user.OpenJournal();
+        Assert.Contains("\"10\"", user.Look());
+        user.Tap("L1D3Q8BirdSeeder/Buttons/Currency");
+        user.Wait(1);
+        Assert.Equal(Quest.State.Available, QuestByName("L1D3Q8BirdSeeder").Status);
+        Assert.Equal(5, Currency.GetCurrency(CrossCurrency.Christmas));
+        Assert.NotNull(Dialogs.GetDialogByName<BaseDialog>("LabradorMainDialogValentinesDay"));
+        user.Tap("LabradorMainDialogValentinesDay/Close");
+        user.Wait(1);
+
+        Currency.AddCurrency(CrossCurrency.Christmas, 5);
+        user.Tap("L1D3Q8BirdSeeder/Buttons/Currency");
+        user.Wait(3);
+
+        Assert.NotEqual(Quest.State.Available, QuestByName("L1D3Q8BirdSeeder").Status);
+        Assert.Equal(0, Currency.GetCurrency(CrossCurrency.Christmas));
+        Assert.Equal("0", UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").CCUpdater.transform.Find("Value").GetComponent<TMPro.TMP_Text>().text);
         Assert.Empty(user.Exceptions);
     }
 }

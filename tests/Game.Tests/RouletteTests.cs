@@ -1,5 +1,6 @@
 using System;
 using Assets.Scripts.Core;
+using UnityEngine;
 using Xunit;
 
 public class RouletteTests
@@ -31,6 +32,8 @@ public class RouletteTests
         user.Wait(3);
         Roulette wheel = GameController.Instance.Roulette.GetRouletteById("wheel");
         Assert.Equal(1, GameController.Instance.Roulette.GetFreeSpinsCount(wheel));
+        Transform count = UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").transform.Find("goSecretBankBG/secretBankCountT");
+        Assert.True(count.gameObject.activeInHierarchy);
 
         user.Tap("heartsNotificationElement");
         Assert.Contains("\"1 chest\"", user.Look());
@@ -48,6 +51,8 @@ public class RouletteTests
 
         Assert.Equal(paid, Prizes());
         Assert.Equal(0, GameController.Instance.Roulette.GetFreeSpinsCount(wheel));
+        // No count is left by the secret chest.
+        Assert.False(count.gameObject.activeInHierarchy);
         user.Tap("RouletteWindow/Close");
         Assert.DoesNotContain("[heartsNotificationElement]", user.Look());
         Assert.Empty(user.Exceptions);

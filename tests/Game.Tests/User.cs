@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Assets.Scripts.Core;
+using Assets.Scripts.Quests;
 using Match3Engine;
 using Match3Level;
 using UnityEngine;
@@ -174,6 +175,20 @@ public sealed class User : IDisposable
         Tap("Next");
         Tap("JournalDialog/Close");
         Wait(2);
+    }
+
+    /// <summary>The training and the meadow's first two quests marked done: the meadow's last, the bird seeder, is the journal's.</summary>
+    public void SkipToTheBirdSeeder()
+    {
+        foreach (string id in new[] { "Training_Welcome", "Training_FirstBuilding", "Training_Customize", "Training_Decorate" })
+        {
+            QuestSystem.Instance.GetQuestByName(id).Status = Quest.State.Complete;
+        }
+        QuestSystem.Instance.GetCurrentChapter().NextDay();
+        Wait(3);
+        QuestSystem.Instance.GetQuestByName("Meadow_Clear").Status = Quest.State.Complete;
+        QuestSystem.Instance.GetQuestByName("Meadow_Flowers").Status = Quest.State.Complete;
+        QuestSystem.Instance.GetQuestByName("L1D3Q8BirdSeeder").Status = Quest.State.Available;
     }
 
     /// <summary>Back in the garden scene, out of the match-3 mode.</summary>
