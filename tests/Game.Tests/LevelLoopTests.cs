@@ -33,8 +33,10 @@ public class LevelLoopTests
         Assert.False(game.isMatch3Mode);
         Assert.False(Match3Engine.SessionAssistant.Instance.isPlaying);
         Assert.Equal(level + 1, game.CurrentMatch3Getter.GetMatch3Level());
-        Assert.Equal("+ " + (game.CurrencyGetter.GetCurrency(CrossCurrency.Coins) - coins), shown);
-        Assert.True(game.CurrencyGetter.GetCurrency(CrossCurrency.Coins) > coins);
+        // The level's coins, shown and paid; the events' packs for the level may come on top.
+        int levelCoins = Match3Engine.LevelLoadController.Instance.GetLevelBalance(level).coins;
+        Assert.Equal("+ " + levelCoins, shown);
+        Assert.True(game.CurrencyGetter.GetCurrency(CrossCurrency.Coins) >= coins + levelCoins);
         Assert.Equal(keys + 1, game.GetStars());
         Assert.True(PathfinderManager.Instance.gameObject.activeInHierarchy);
         Assert.Same(chapter, QuestSystem.Instance.GetCurrentChapter());
