@@ -12,9 +12,10 @@ public class LivesAndAdsTests
     private static T Open<T>() where T : BaseDialog =>
         Object.FindObjectsOfType<T>().FirstOrDefault(x => x.IsOpened && x.gameObject.activeInHierarchy);
 
-    private static void WatchGardenAd(User user)
+    // An ad watched from its row's button (the garden's, unless another is named), its reward closed.
+    private static void WatchAd(User user, string adButton = "watchAdElementWithTimer/button")
     {
-        user.Tap("watchAdElementWithTimer/button");
+        user.Tap(adButton);
         user.Tap("RewardedVideoDialog/Watch");
         user.Tap("RewardReceivedDialog/Close");
         user.Wait(1);
@@ -71,7 +72,7 @@ public class LivesAndAdsTests
 
         for (int i = 0; i < 3; i++)
         {
-            WatchGardenAd(user);
+            WatchAd(user);
         }
 
         var element = Object.FindObjectsOfType<UIAdsElement>().Single(x => x.name == "watchAdElementWithTimer");
@@ -94,10 +95,7 @@ public class LivesAndAdsTests
 
         for (int i = 0; i < 3; i++)
         {
-            user.Tap("Root/Ads");
-            user.Tap("RewardedVideoDialog/Watch");
-            user.Tap("RewardReceivedDialog/Close");
-            user.Wait(1);
+            WatchAd(user, "Root/Ads");
         }
         // The quests' tab shows the row anew.
         user.Tap("TabButtons/Quests");
