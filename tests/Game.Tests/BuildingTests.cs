@@ -200,7 +200,8 @@ public class BuildingTests
         Assert.True(cat.gameObject.activeInHierarchy);
         user.Tap("FullscreenEffectDialog/Close");
 
-        Assert.True(user.PlacesSeen(() => cat.transform, 10) > 3);
+        // Its walk picks a point at random, its own among them (then it rests 3 s): watched long enough for a walk.
+        Assert.True(user.PlacesSeen(() => cat.transform, 20) > 3);
 
         // Kept in the save: the cat is there after a restart.
         user.Restart();
