@@ -47,9 +47,13 @@ public static class AppUtils
         Debug.LogWarning("[UnityServer] " + message);
     }
 
+    /// <summary>
+    /// The fake device id saved by the dev panel when there is one, else the device's own.
+    /// </summary>
     public static string GetDeviceId()
     {
-        return SystemInfo.deviceUniqueIdentifier;
+        string fakeDeviceId = GlobalStorageController.Instance.LocalStorage.GetFakeDeviceId();
+        return string.IsNullOrEmpty(fakeDeviceId) ? SystemInfo.deviceUniqueIdentifier : fakeDeviceId;
     }
 
     public static string GetActualUserId()

@@ -41,7 +41,8 @@ public class UISpecialEventPopup : UIEventWindow
         }
         else if (streakPart != null)
         {
-            ShowProgress(streakPart.ProgressLevels, streakPart.Packs.Count, streakPart.Packs);
+            // Past its last gift the streak pays the last pack again, so its progress stops there.
+            ShowProgress(Mathf.Min(streakPart.ProgressLevels, streakPart.Packs.Count), streakPart.Packs.Count, streakPart.Packs);
         }
         else
         {

@@ -121,6 +121,9 @@ public sealed class GameHost : IDisposable
             case "type":
                 Type(words[1], string.Join(" ", words.Skip(2)));
                 break;
+            case "pick":
+                Pick(words[1], string.Join(" ", words.Skip(2)));
+                break;
             case "wait":
                 Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
                 break;
@@ -182,6 +185,34 @@ public sealed class GameHost : IDisposable
         }
     }
 
+    /// <summary>A touch on an option of the active Dropdown or TMP_Dropdown of that name ("Name" or "Parent/Name"), the one whose
+    /// text is OPTION, or on the active Slider of that name at the value OPTION; the control raises its value-changed event.</summary>
+    public void Pick(string name, string option)
+    {
+        Selectable control = Pickable().LastOrDefault(s => PathOf(s.transform).EndsWith("/" + name));
+        int index = control == null ? -1 : OptionsOf(control).IndexOf(option);
+        if (control == null)
+        {
+            Console.WriteLine("Player: nothing to pick named " + name);
+        }
+        else if (control is Slider slider && float.TryParse(option, NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
+        {
+            slider.value = value;
+        }
+        else if (index < 0)
+        {
+            Console.WriteLine("Player: no option " + option + " in " + name);
+        }
+        else if (control is Dropdown dropdown)
+        {
+            dropdown.value = index;
+        }
+        else if (control is TMP_Dropdown tmpDropdown)
+        {
+            tmpDropdown.value = index;
+        }
+    }
+
     /// <summary>On the match-3 board: the press on slot (x, y), the move to (toX, toY) and the release, a frame each.
     /// With no board shown: a finger (the mouse) on the screen from pixel (x, y) to (toX, toY), over ten frames.</summary>
     public void Drag(int x, int y, int toX, int toY)
@@ -232,7 +263,7 @@ public sealed class GameHost : IDisposable
         }
     }
 
-    /// <summary>What can be tapped or typed into now, and the texts on screen.</summary>
+    /// <summary>What can be tapped, typed into or picked (with the options or value) now, and the texts on screen.</summary>
     public string Look()
     {
         var screen = new StringBuilder("tap:");
@@ -244,6 +275,14 @@ public sealed class GameHost : IDisposable
         foreach (Selectable field in Typeable())
         {
             screen.Append(" [" + field.name.Replace("(Clone)", "") + "]");
+        }
+        screen.Append("\npick:");
+        foreach (Selectable control in Pickable())
+        {
+            List<string> options = OptionsOf(control);
+            int chosen = control is Dropdown dropdown ? dropdown.value : control is TMP_Dropdown tmpDropdown ? tmpDropdown.value : -1;
+            string value = control is Slider slider ? slider.value.ToString(CultureInfo.InvariantCulture) : chosen < options.Count ? options[chosen] : "";
+            screen.Append(" [" + control.name.Replace("(Clone)", "") + (value.Length > 0 ? " = " + value : "") + (options.Count > 0 ? ": " + string.Join("|", options) : "") + "]");
         }
         screen.Append("\nscene:");
         foreach (string name in Touchable().Select(g => g.transform.parent != null ? g.transform.parent.name : g.name).Distinct())
@@ -265,6 +304,16 @@ public sealed class GameHost : IDisposable
 
     private static IEnumerable<Selectable> Typeable() =>
         UnityEngine.Object.FindObjectsOfType<Selectable>().Where(s => (s is InputField || s is TMP_InputField) && s.IsActive());
+
+    private static IEnumerable<Selectable> Pickable() =>
+        UnityEngine.Object.FindObjectsOfType<Selectable>().Where(s => (s is Dropdown || s is TMP_Dropdown || s is Slider) && s.IsActive() && s.IsInteractable());
+
+    private static List<string> OptionsOf(Selectable control) => control switch
+    {
+        Dropdown dropdown => dropdown.options.Select(o => o.text).ToList(),
+        TMP_Dropdown tmpDropdown => tmpDropdown.options.Select(o => o.text).ToList(),
+        _ => new List<string>(),
+    };
 
     private static IEnumerable<GameObject> Touchable() =>
         UnityEngine.Object.FindObjectsOfType<Collider>().Where(c => c.gameObject.activeInHierarchy && c.GetComponent<IPointerClickHandler>() != null).Select(c => c.gameObject);

@@ -1,7 +1,7 @@
 // The host's part: stands in for the Unity player that starts the game.
 // Usage: Player [frames]  (frames of 1/30 s, run at that pace; the default reaches the garden).
 // With standard input given, the user's input is read from it, one command a line, once the game has
-// started: tap NAME, drag X Y X2 Y2, back, type NAME TEXT, wait SECONDS, look (see GameHost.Command); it quits at its end.
+// started: tap NAME, drag X Y X2 Y2, back, type NAME TEXT, pick NAME OPTION, wait SECONDS, look (see GameHost.Command); it quits at its end.
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,4 +1,4 @@
-// Stand-in for TextMesh Pro: TMPro controls - TMP_InputField and TMP_Dropdown hold their text, options and value.
+// Stand-in for TextMesh Pro: TMPro controls - TMP_InputField and TMP_Dropdown hold their text, options and value; a new value raises the dropdown's event.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -25,15 +25,23 @@ namespace TMPro
             public string text { get => m_Text; set => m_Text = value; }
         }
 
+        [Serializable] public class DropdownEvent : UnityEngine.Events.UnityEvent<int> { }
+
         [SerializeField] private List<OptionData> m_Options = new List<OptionData>();
         [SerializeField] private int m_Value;
+        [SerializeField] private DropdownEvent m_OnValueChanged = new DropdownEvent();
+
+        public List<OptionData> options { get => m_Options; set => m_Options = value; }
+        public DropdownEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
 
         public int value
         {
             get => m_Value;
             set
             {
-                if (m_Options.Count > 0) m_Value = Mathf.Clamp(value, 0, m_Options.Count - 1);
+                if (value == m_Value || m_Options.Count == 0) return;
+                m_Value = Mathf.Clamp(value, 0, m_Options.Count - 1);
+                m_OnValueChanged.Invoke(m_Value);
             }
         }
 

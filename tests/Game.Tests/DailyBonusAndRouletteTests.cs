@@ -94,11 +94,11 @@ public class DailyBonusAndRouletteTests
     {
         using var user = new User();
         RouletteController roulettes = GameController.Instance.Roulette;
-        Roulette wheel = roulettes.GetRouletteById("wheel");
+        Roulette wheel = roulettes.GetRouletteById("r1");
         // Its spins are also sold.
         Assert.Equal("wheel_spin", wheel.GetIAPProduct().Key);
         // A spin reward, as a tournament's rewards give it, accepted in the inbox.
-        new RewardsList(new List<RewardData> { new RewardData { type = RewardType.RouletteSpin, itemId = "wheel" } }).ReceiveAllRewards();
+        new RewardsList(new List<RewardData> { new RewardData { type = RewardType.RouletteSpin, itemId = "r1" } }).ReceiveAllRewards();
         user.Tap("heartsNotificationElement");
         user.Tap("Button");
         user.Wait(1);

@@ -165,7 +165,7 @@ public class EconomyTests
     public void RouletteSpinsOnlyWithAFreeSpinAndGivesGiftSpinsUpToItsLimit()
     {
         GameController gc = EconomyWorld.Start();
-        Roulette wheel = gc.Roulette.GetRouletteById("wheel");
+        Roulette wheel = gc.Roulette.GetRouletteById("r1");
 
         Assert.False(gc.Roulette.Spin(wheel, out _));
         Assert.True(gc.Roulette.GetGiftSpin(wheel));

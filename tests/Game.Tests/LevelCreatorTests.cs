@@ -85,7 +85,7 @@ public class LevelCreatorTests
     }
 
     [Fact]
-    public void SevenBySevenBoardWithTwoFruitsIceAndAGoalSavesOnlyWhatWasPlaced()
+    public void SevenBySevenBoardWithTwoFruitsAndIceSavesOnlyWhatWasPlaced()
     {
         using var user = new User();
         OpenCreator(user);
@@ -106,15 +106,10 @@ public class LevelCreatorTests
         Paint(user, "Fruit0", "Cell_3_3");
         Paint(user, "Fruit2", "Cell_5_5");
         Paint(user, "Ice", "Cell_4_4");
-        Object.FindObjectsOfType<UnityEngine.UI.Dropdown>().Single(d => d.name == "AddGoal").value = 1;
-        user.Wait(0.1f);
-        user.Tap("Goal/Active");
-        user.Type("sum", "20");
         user.Type("LevelCreator/Level", "7");
         user.Tap("Save");
 
         XElement level = XDocument.Load(LevelFile(user, 7)).Root.Element("Level");
-        Assert.Equal("20", (string)level.Element("Goal1").Attribute("sum"));
         Assert.Equal(new[] { "0:50", "2:40" }, level.Element("Fruits").Elements().Select(f => f.Attribute("color").Value + ":" + f.Attribute("chance").Value));
         var rows = level.Elements("Row").ToArray();
         Assert.Equal(9, rows.Length);
@@ -129,7 +124,46 @@ public class LevelCreatorTests
         Assert.Equal(1, read.GetCell(4, 4).ice);
         Assert.Equal(2, read.GetCell(5, 3).fruit);
         Assert.False(read.GetCell(0, 0).exists);
-        Assert.Equal(20, read.goal1.count);
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void AGoalPickedInTheCreatorIsSavedAndLoadedBack()
+    {
+        using var user = new User();
+        OpenCreator(user);
+        user.Pick("AddGoal", "Goal1");
+        user.Tap("Goal/Active");
+        user.Pick("GoalInfo/Dropdown", "Apple-1");
+        user.Type("sum", "20");
+        user.Type("LevelCreator/Level", "7");
+        user.Tap("Save");
+        // Picked again, the goal goes; the level's file brings it back.
+        user.Pick("AddGoal", "Goal1");
+        string removed = user.Look();
+        user.Tap("Load");
+        user.Tap("Goal/Active");
+
+        XElement goal = XDocument.Load(LevelFile(user, 7)).Root.Element("Level").Element("Goal1");
+        Assert.Equal(new[] { "fruit=\"1\"", "sum=\"20\"" }, goal.Attributes().Select(a => a.ToString()));
+        Assert.DoesNotContain("\"Goal1\"", removed);
+        Assert.Contains("[Dropdown = Apple-1:", user.Look());
+        Assert.Equal(new[] { "fruit=1", "sum=20", "gPriority=0" }, M3CreatorController.Instance.GetGoalPanel().goals.Single().attributes.Select(a => a.attName + "=" + a.attValue));
+        Assert.Equal(20, ReadLevel(LevelFile(user, 7)).goal1.count);
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void NewUserIdIsTheDeviceIdOfTheNextLogin()
+    {
+        using var user = new User();
+        user.Tap("Cheats");
+        user.Type("UserIdInput", "tester42");
+        user.Tap("NewUserId");
+        user.Restart();
+
+        Assert.Equal("tester42", AppUtils.GetDeviceId());
+        Assert.Contains("[DevToDev] CustomEvent AccountEntered { Type=android, DeviceId=tester42}", user.Log);
         Assert.Empty(user.Exceptions);
     }
 

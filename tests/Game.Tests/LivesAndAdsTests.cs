@@ -132,7 +132,7 @@ public class LivesAndAdsTests
     public void HeartsNotificationOpensTheInboxWithAFreeSpin()
     {
         using var user = new User();
-        StorageController.Instance.SavesData.Roulette.AddFreeSpin("wheel");
+        StorageController.Instance.SavesData.Roulette.AddFreeSpin("r1");
         UIMainController.Instance.NotifyActiveWindows(new UIEventsArgs { eventType = UIEventType.RouletteUpdated });
 
         user.Tap("heartsNotificationElement");

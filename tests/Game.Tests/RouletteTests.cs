@@ -24,17 +24,9 @@ public class RouletteTests
         return StorageController.Instance.Progress.Coins + game.GetBoosterCount(BoosterType.Swap) + game.GetBoosterCount(BoosterType.Broom);
     }
 
-    [Fact]
-    public void TheDaySixSpinOpensFromTheInboxAndPaysOnce()
+    // The inbox's chest accepted, its wheel spun: one bubble pays, the next one nothing, and no spin is left.
+    private static void SpinFromTheInboxPaysOnce(User user, Roulette wheel)
     {
-        using var user = new User(DaySixDue);
-        user.Tap("Collect");
-        user.Wait(3);
-        Roulette wheel = GameController.Instance.Roulette.GetRouletteById("wheel");
-        Assert.Equal(1, GameController.Instance.Roulette.GetFreeSpinsCount(wheel));
-        Transform count = UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").transform.Find("goSecretBankBG/secretBankCountT");
-        Assert.True(count.gameObject.activeInHierarchy);
-
         user.Tap("heartsNotificationElement");
         Assert.Contains("\"1 chest\"", user.Look());
         user.Tap("Button");
@@ -51,10 +43,38 @@ public class RouletteTests
 
         Assert.Equal(paid, Prizes());
         Assert.Equal(0, GameController.Instance.Roulette.GetFreeSpinsCount(wheel));
+    }
+
+    [Fact]
+    public void TheDaySixSpinOpensFromTheInboxAndPaysOnce()
+    {
+        using var user = new User(DaySixDue);
+        user.Tap("Collect");
+        user.Wait(3);
+        Roulette wheel = GameController.Instance.Roulette.GetRouletteById("r1");
+        Assert.Equal(1, GameController.Instance.Roulette.GetFreeSpinsCount(wheel));
+        Transform count = UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").transform.Find("goSecretBankBG/secretBankCountT");
+        Assert.True(count.gameObject.activeInHierarchy);
+
+        SpinFromTheInboxPaysOnce(user, wheel);
         // No count is left by the secret chest.
         Assert.False(count.gameObject.activeInHierarchy);
         user.Tap("RouletteWindow/Close");
         Assert.DoesNotContain("[heartsNotificationElement]", user.Look());
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void TheDevPanelsFreeSpinLandsOnTheWheelAndPaysOnce()
+    {
+        using var user = new User();
+        user.Tap("Cheats");
+        user.Type("DevPanel/LevelInput", "10");
+        user.Tap("SetLevel");
+        user.Tap("FreeSpin");
+        user.Tap("Cheats");
+
+        SpinFromTheInboxPaysOnce(user, GameController.Instance.Roulette.GetRouletteById("r1"));
         Assert.Empty(user.Exceptions);
     }
 }

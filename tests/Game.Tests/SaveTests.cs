@@ -21,7 +21,7 @@ public class SaveTests
         gc.TrySubstractHeart();
         storage.SavesData.AddMail("mail_saved");
         storage.AdsHistory.AddView(AdLocation.NoLives);
-        storage.SavesData.Roulette.AddFreeSpin("wheel", RewardSourceType.Purchase);
+        storage.SavesData.Roulette.AddFreeSpin("r1", RewardSourceType.Purchase);
         storage.IAPHistory.AddNewPurchase("pack", 4.99f, 2);
         storage.SaveAll();
 
@@ -36,8 +36,8 @@ public class SaveTests
         Assert.Equal(ResourceManager.GetGameSettings().maxHearts - 1, gc.GetHearts());
         Assert.Equal(new[] { "welcome", "mail_saved" }, storage.SavesData.GetMailIds());
         Assert.Equal(1, storage.AdsHistory.GetItem(AdLocation.NoLives).DayViews);
-        Assert.Equal(1, storage.SavesData.Roulette.GetFreeSpinsCount("wheel"));
-        Assert.True(storage.SavesData.Roulette.UseSpin("wheel", out RewardSourceType source));
+        Assert.Equal(1, storage.SavesData.Roulette.GetFreeSpinsCount("r1"));
+        Assert.True(storage.SavesData.Roulette.UseSpin("r1", out RewardSourceType source));
         Assert.Equal(RewardSourceType.Purchase, source);
         Assert.True(storage.IAPHistory.IsDepositor());
         Assert.Equal(5, storage.IAPHistory.GetTotalMoneySpentCeil());

@@ -26,7 +26,14 @@ public class StreakTests
         bool effectOnFirstPack = packs.Find("Pack1").childCount == 1 && packs.Find("Pack2").childCount == 0;
         user.Tap("StreakMainDialog/Close");
         user.Wait(1);
+        // Past its last gift, as after a fourth win in a row.
+        Streak.ProgressLevels = 4;
+        user.Tap("StreakEvent");
+        string past = user.Look();
+        user.Tap("StreakMainDialog/Close");
+        user.Wait(1);
 
+        Assert.Contains("\"3/3\"", past);
         Assert.Contains("\"Winning streak\" \"Win levels in a row", screen);
         // No win yet of the three packs, and their gifts: a broom; a broom and 50 coins; two brooms and 100 coins.
         Assert.Contains("\"1 win in a row\" \"2 wins in a row\" \"3 wins in a row\" \"0/3\" \"50\" \"2X\" \"100\"", screen);

@@ -97,6 +97,8 @@ public sealed class User : IDisposable
 
     public void Type(string name, string text) => _host.Command($"type {name} {text}");
 
+    public void Pick(string name, string option) => _host.Command($"pick {name} {option}");
+
     public void Wait(float seconds) => _host.Wait(seconds);
 
     public string Look() => _host.Look();
