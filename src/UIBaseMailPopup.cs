@@ -43,15 +43,15 @@ public class UIBaseMailPopup : UIPopupWindow
     /// </summary>
     public override void CloseWindow()
     {
-        _mail = null;
-
         if (_callback != null)
         {
             _callback(new PopupCallbackParameters { CallbackType = PopupCallbackType.Accepted });
             _callback = null;
         }
 
+        // The mail stays until the window has closed, whose state change may still read its reward.
         base.CloseWindow();
+        _mail = null;
 
         // Stops any coin animation still running from this popup.
         UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").RewardAnimation.KillRewardAnimation();

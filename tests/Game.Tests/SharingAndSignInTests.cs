@@ -11,6 +11,22 @@ public class SharingAndSignInTests
     private static IDialogManager Dialogs => ManagerLocator.Get<IDialogManager>();
 
     [Fact]
+    public void TheDevPanelsLocationShareOpensTheAreaRestoredMailAndCloses()
+    {
+        using var user = new User();
+        user.Tap("Cheats");
+        user.Pick("ShareTypes", "location");
+        user.Tap("Share");
+        string popup = user.Look();
+        user.Tap("ChapterCompletedRewardPopup/Close");
+
+        Assert.Contains("\"Area restored!\"", popup);
+        Assert.Contains("[Close]", popup);
+        Assert.DoesNotContain("\"Area restored!\"", user.Look());
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
     public void AWonLevelWithAShareAsksToShareBeforeItsCompletionWindow()
     {
         using var user = new User();
