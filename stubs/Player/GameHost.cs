@@ -280,8 +280,7 @@ public sealed class GameHost : IDisposable
         foreach (Selectable control in Pickable())
         {
             List<string> options = OptionsOf(control);
-            int chosen = control is Dropdown dropdown ? dropdown.value : control is TMP_Dropdown tmpDropdown ? tmpDropdown.value : -1;
-            string value = control is Slider slider ? slider.value.ToString(CultureInfo.InvariantCulture) : chosen < options.Count ? options[chosen] : "";
+            string value = ValueOf(control, options);
             screen.Append(" [" + control.name.Replace("(Clone)", "") + (value.Length > 0 ? " = " + value : "") + (options.Count > 0 ? ": " + string.Join("|", options) : "") + "]");
         }
         screen.Append("\nscene:");
@@ -313,6 +312,14 @@ public sealed class GameHost : IDisposable
         Dropdown dropdown => dropdown.options.Select(o => o.text).ToList(),
         TMP_Dropdown tmpDropdown => tmpDropdown.options.Select(o => o.text).ToList(),
         _ => new List<string>(),
+    };
+
+    private static string ValueOf(Selectable control, List<string> options) => control switch
+    {
+        Slider slider => slider.value.ToString(CultureInfo.InvariantCulture),
+        Dropdown dropdown when dropdown.value < options.Count => options[dropdown.value],
+        TMP_Dropdown tmpDropdown when tmpDropdown.value < options.Count => options[tmpDropdown.value],
+        _ => "",
     };
 
     private static IEnumerable<GameObject> Touchable() =>
