@@ -38,8 +38,8 @@ public class UIBaseMailPopup : UIPopupWindow
     }
 
     /// <summary>
-    /// Clears the mail and fires any pending Accepted callback before closing, so closing without
-    /// the button still reports acceptance exactly once.
+    /// Fires any pending Accepted callback before closing, so closing without the button still
+    /// reports acceptance exactly once, and clears the mail once the window has closed.
     /// </summary>
     public override void CloseWindow()
     {
@@ -49,7 +49,7 @@ public class UIBaseMailPopup : UIPopupWindow
             _callback = null;
         }
 
-        // The mail stays until the window has closed, whose state change may still read its reward.
+        // The close's state change may still read the mail's reward.
         base.CloseWindow();
         _mail = null;
 
