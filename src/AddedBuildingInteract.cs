@@ -8,9 +8,9 @@ public class AddedBuildingInteract : MonoBehaviour
         BuildingGameObject[] buildingGO = GetComponentsInChildren<BuildingGameObject>(true);
         for (int i = 0; i < buildingGO.Length; i++)
         {
-            // Looks at skin index 1 only, so every building needs at least two skins or this
-            // throws.
-            if(buildingGO[i].buildingSkins[1].gameObject.name.Contains("Var_"))
+            // Looks at skin index 1 only, so buildings with fewer than two skins are
+            // skipped.
+            if(buildingGO[i].buildingSkins.Length > 1 && buildingGO[i].buildingSkins[1].gameObject.name.Contains("Var_"))
             {
                 BuildingGameObject parentBGO = buildingGO[i];
 
