@@ -9,10 +9,10 @@ public static class AndroidUtils
     static Application.AdvertisingIdentifierCallback _connectAdvertisingIdCallback;
 
     /// <summary>
-    /// Takes the version after "Android OS": major.minor with an optional patch. For example,
+    /// Takes the version after "Android OS": major with an optional minor and patch. For example,
     /// "Android OS 9.0.1 / API-28" gives "9.0.1".
     /// </summary>
-    static Regex _osVersionRegex = new Regex(@"Android OS (\d+\.\d+(\.\d+)?)");
+    static Regex _osVersionRegex = new Regex(@"Android OS (\d+(\.\d+){0,2})");
 
     public static string GetAdvertisingId()
     {
