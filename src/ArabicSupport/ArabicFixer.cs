@@ -27,8 +27,8 @@ namespace ArabicSupport
             foreach (var word in temp)
             {
                 // A word counts as Latin when its middle character is a letter that stays lower
-                // case after ToLower; an empty word throws here.
-                if(char.IsLower(word.ToLower()[word.Length / 2]))
+                // case after ToLower; an empty word is not Latin.
+                if(word.Length > 0 && char.IsLower(word.ToLower()[word.Length / 2]))
                 {
                     // Pending Arabic words are shaped before the Latin word is added, keeping the
                     // order.
