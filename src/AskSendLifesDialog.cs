@@ -184,8 +184,8 @@ public class AskSendLifesDialog : BaseDialog
 
     public void OnInviteFbFriendsButtonClick()
     {
-        // The handler is added on every click and is never removed here, so repeated clicks
-        // register it again.
+        // The handler is removed before it is added, so repeated clicks register it only once.
+        MonoSingleton<SocialController>.Instance.FriendsPlatform.OnFbLogin -= FbLoginCallBack;
         MonoSingleton<SocialController>.Instance.FriendsPlatform.OnFbLogin += FbLoginCallBack;
         if (!MonoSingleton<Assets.Scripts.Core.StorageController>.Instance.Progress.EverLoginToFacebook)
         {
@@ -203,12 +203,19 @@ public class AskSendLifesDialog : BaseDialog
     /// </summary>
     public void FbLoginCallBack(bool succes)
     {
+        MonoSingleton<SocialController>.Instance.FriendsPlatform.OnFbLogin -= FbLoginCallBack;
         if (succes)
         {
             ManagerLocator.Get<IDialogManager>().Open<BaseDialog>("RewardReceivedDialog",null, UIRewardType.Facebook, 0, 0);
             MonoSingleton<SocialController>.Instance.FriendsPlatform.GetFbName();
             ConnectFriends();
         }
+    }
+
+    public override void Close()
+    {
+        base.Close();
+        MonoSingleton<SocialController>.Instance.FriendsPlatform.OnFbLogin -= FbLoginCallBack;
     }
 
     public void OnInviteOtherFriendsButtonClick()
