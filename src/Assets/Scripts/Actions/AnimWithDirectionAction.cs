@@ -26,8 +26,12 @@ namespace Assets.Scripts.Actions
             //Activate character if exists
             character = MonoSingleton<GameController>.Instance.Characters.GetCharacterByName(CharacterName);
 
-            // With no such character nothing plays and Update never finishes the step.
-            if (character == null) return;
+            // With no such character nothing plays and the step finishes at once.
+            if (character == null)
+            {
+                Finish();
+                return;
+            }
             //Set animation
             character.MovementController.SetDirection(DirectionToLook);
             // PlayInReverse is not passed here; the animation always plays forward.
