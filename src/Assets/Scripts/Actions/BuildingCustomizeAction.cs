@@ -90,7 +90,7 @@ namespace Assets.Scripts.Actions
         void StartQuestTimer()
         {
             // A quest that is already complete does not restart its timer.
-            if (ParentQuest.Status == Quest.State.Complete)
+            if (ParentQuest == null || ParentQuest.Status == Quest.State.Complete)
             {
                 return;
             }
