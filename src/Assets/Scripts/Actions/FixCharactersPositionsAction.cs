@@ -15,6 +15,7 @@ namespace Assets.Scripts.Actions
         {
             base.Start();
             Fix();
+            Finish();
         }
 
         public override void ForceFinish()
