@@ -64,7 +64,8 @@ namespace Assets.Scripts.Actions
             }
 
             _characterMoveController = character.MovementController;
-            MoveToTarget(character);
+            if (_characterMoveController != null)
+                MoveToTarget(character);
         }
 
         /// <summary>
@@ -128,7 +129,8 @@ namespace Assets.Scripts.Actions
                 BaseCharacter character = GameController.Instance.Characters.GetCharacterByName(characterName);
                 if (character != null)
                 {
-                    character.MovementController.SetDirection(postDirectionToLook);
+                    if (character.MovementController != null)
+                        character.MovementController.SetDirection(postDirectionToLook);
 
                     character.AnimController.PlayTriggerAnimation(postAnimationName, false);
                 }
