@@ -35,6 +35,8 @@ namespace Assets.Scripts.Actions
         {
             started = true;
             MovementController moveController = character.MovementController;
+            if (moveController == null)
+                return;
             moveController.BackwardMovingOn = cd.moveBackwards;
             moveController.MoveToTarget(cd.target, cd.speed, cd.directionToLookAfter, false);
         }
