@@ -195,7 +195,7 @@ namespace Assets.Scripts.Actions
 				if(building != null)
 				{
 					// optionalName must be non-null, since Equals is called on it.
-					GameObject skin = building.Object.buildingSkins.FirstOrDefault (x => optionalName.Equals (x.name));
+					GameObject skin = building.Object.buildingSkins.FirstOrDefault (x => x != null && optionalName.Equals (x.name));
 
 					if(skin != null)
 					{
@@ -249,7 +249,7 @@ namespace Assets.Scripts.Actions
 
 			if(building != null)
 			{
-				GameObject skin = building.Object.buildingSkins.FirstOrDefault (x => optionalName.Equals (x.name));
+				GameObject skin = building.Object.buildingSkins.FirstOrDefault (x => x != null && optionalName.Equals (x.name));
 
 				if (skin != null)
 				{
