@@ -135,8 +135,8 @@ namespace Assets.Scripts.Server
 
             if (dailyLogins != null)
             {
-                // Passed as a nullable; the null check above ensures it has a value.
-                data.AddField("daily", dailyLogins);
+                // Passed as its value; the null check above ensures it has one.
+                data.AddField("daily", dailyLogins.Value);
             }
             Request("events", data, (resp, error) =>
             {
