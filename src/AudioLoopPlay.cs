@@ -40,6 +40,8 @@ public class AudioLoopPlay : MonoBehaviour
 		{
 			if (this.animator.GetBool(this.boolName) && !this.isPlaySound)
 			{
+				this.audioSource.DOKill(true);
+				this.audioSource.enabled = true;
 				this.audioSource.loop = true;
 				this.audioSource.Play();
 				this.isPlaySound = true;
@@ -47,11 +49,13 @@ public class AudioLoopPlay : MonoBehaviour
 			if (!this.animator.GetBool(this.boolName) && this.isPlaySound)
 			{
 				this.audioSource.loop = false;
-				// isPlaySound stays true, so after the fade the sound is not started again, and
-				// the fade repeats on every later call while the bool stays false.
+				this.isPlaySound = false;
+				// The volume is restored once the source is disabled, ready for the next play.
+				float volume = this.audioSource.volume;
 				this.audioSource.DOFade(0f, 1f).OnComplete(delegate
 				{
 					this.audioSource.enabled = false;
+					this.audioSource.volume = volume;
 				});
 			}
 		}

@@ -10,6 +10,15 @@ namespace DG.Tweening
         private static Tweener Float(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration, object target) =>
             DOTween.To(getter, setter, endValue, duration).SetTarget(target);
 
+        // Kills the tweens whose target is this component, completing them first when asked; returns how many.
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            var tweens = TweenManager.Filter(target);
+            foreach (var t in tweens)
+                t.Kill(complete);
+            return tweens.Count;
+        }
+
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
             DOTween.To(() => target.localScale, x => target.localScale = x, endValue, duration).SetTarget(target);
 
