@@ -37,11 +37,11 @@ public class AutomaticAssemblyObjects : MonoBehaviour
                 int firstLength = spRenderer[i].sprite.name.Length;
                 int secondLength = _spritesFromMapper[j].name.Length;
 
-                // The equality test decides the match. The length check only keeps the Substring
+                // The equality test decides the match. The length clamp only keeps the Substring
                 // below in range.
-                if (( firstLength >= secondLength) && (objectNameFromLoc == _spritesFromMapper[j].name))
+                if (objectNameFromLoc == _spritesFromMapper[j].name)
                 {
-                    print("sp" + spRenderer[i].sprite.name.Substring(0, secondLength));
+                    print("sp" + spRenderer[i].sprite.name.Substring(0, Mathf.Min(firstLength, secondLength)));
                     print(string.Empty + _spritesFromMapper[j].name);
                     spRenderer[i].sprite = _spritesFromMapper[j];
                     // Zeroes sortingOrder so that draw order comes from z position.
@@ -77,10 +77,11 @@ public class AutomaticAssemblyObjects : MonoBehaviour
         {
             for (int j = 0; j < swapSprites.Length; j++)
             {
-                // Logs renderers without a sprite, then the next line throws on them anyway.
+                // Logs renderers without a sprite and skips them.
                 if (spRen[i].sprite == null)
                 {
                     Debug.LogError(spRen[i].gameObject.name);
+                    continue;
                 }
 
                 // Matches by name only, so the replacement can come from a different atlas than
