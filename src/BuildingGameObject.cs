@@ -75,11 +75,14 @@ public class BuildingGameObject : MonoBehaviour
 		string nameSkin = null;
 
 		// Activates only the skin whose name matches and hides all others; a null entry is logged
-		// but still dereferenced.
+		// and skipped.
 		foreach(GameObject buildingSkin in this.buildingSkins)
 		{
 			if (buildingSkin == null)
+			{
 				Debug.LogError ("Error " + this.gameObject.name, gameObject);
+				continue;
+			}
 			
 			var skinIsActive = skinName.Equals(buildingSkin.name);
 			if( skinIsActive )
@@ -212,14 +215,15 @@ public class BuildingGameObject : MonoBehaviour
 			_spriteRendererArr = new List<SpriteRenderer>();
 
 			foreach( var skin in buildingSkins )
-				_spriteRendererArr.AddRange( skin.GetComponentsInChildren<SpriteRenderer>(true) );
+				if (skin != null)
+					_spriteRendererArr.AddRange( skin.GetComponentsInChildren<SpriteRenderer>(true) );
 		}
 		
 		if (isEnabled)
 		{
 			Material flashMaterial = ResourceManager.GetSceneSettings().SpriteFlashMat.GetSource();
 
-			if (_spriteRendererArr.Count > 0)
+			if (_spriteRendererArr.Count > 0 && _defaultMaterial == null)
 			{
 				// Only the first renderer's material is kept and restored to all renderers when
 				// glow is turned off.
