@@ -43,15 +43,17 @@ public class BuildingMaterialAnimation : IBuildingAnimation
 
         yield return new WaitForSeconds(_delay);
 
-        // A do-while, so at least one frame is written even when the duration is zero. The last
-        // written value may stop short of the end value by up to one frame's delta.
+        // A do-while, so at least one frame is written even when the duration is zero. The end
+        // value is written once more after the loop, so the parameter always reaches it.
         do
         {
-            var lerpedValue = Mathf.Lerp(_startValue, _endValue, currTime / _duration);
+            var lerpedValue = Mathf.Lerp(_startValue, _endValue, _duration > 0f ? currTime / _duration : 1f);
             cgo.spriteRenderer.sharedMaterial.SetFloat(_animParam, lerpedValue);
             currTime += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         } while (currTime <= _duration);
+
+        cgo.spriteRenderer.sharedMaterial.SetFloat(_animParam, _endValue);
 
         // Restoring happens only after the last frame, so the shared material swapped in during
         // creation stays in place for the whole fade.
