@@ -37,6 +37,8 @@ public class BuildingPlayableTransition : BuildingTransitionAnimation
         var animClip = clipData.GetSource();
         if (animClip != null)
         {
+            if (_playableGraph.IsValid())
+                _playableGraph.Destroy();
             var animationClipPlayable = AnimationPlayableUtilities.PlayClip(_animator, animClip, out _playableGraph);
             // Completion is timed by the clip length, not by the graph's state.
             InvokeHelper.Invoke(OnComplete, animClip.length);
@@ -77,6 +79,9 @@ public class BuildingPlayableTransition : BuildingTransitionAnimation
     /// </summary>
     public void OnComplete()
     {
+        if (_playableGraph.IsValid())
+            _playableGraph.Destroy();
+
         if (_animator != null)
         {
             _animator.enabled = false;
