@@ -28,8 +28,8 @@ public class BuildingTweenTransition : BuildingTransitionAnimation
 
         if (cashRb)
         {
-            // The Vector3 is used as raw quaternion x, y, z with w set to 0, not as Euler angles.
-            gameObject.transform.localRotation = new Quaternion(cashRotation.x, cashRotation.y, cashRotation.z, 0);
+            // The Vector3 is used as Euler angles in degrees.
+            gameObject.transform.localRotation = Quaternion.Euler(cashRotation.x, cashRotation.y, cashRotation.z);
         }
 
         gameObject.SetActive(true);
