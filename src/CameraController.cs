@@ -191,7 +191,7 @@ public class CameraController : MonoBehaviour
         {
             // Clears any followed transform, since LateUpdate would otherwise overwrite the new
             // target each frame.
-            ResetTargetTransform();
+            ResetTargetTransform( commandPriority );
 
             _targetPosition = cameraPosition;
             // A duration multiplier of zero or less falls back to
@@ -218,7 +218,7 @@ public class CameraController : MonoBehaviour
 
         if (success)
         {
-            ResetTargetTransform();
+            ResetTargetTransform( commandPriority );
             MoveCameraToPosition( cameraPosition, lerpValue, commandPriority );
         }
         else
