@@ -35,15 +35,18 @@ namespace CharacterSystem
 		{
 			// The ray starts 0.5 units up and reaches 8 units along the car's facing.
 			Vector3 origin = _tr.position + _posfixUp;
-			if (Physics.Raycast(origin, _tr.forward, out _hit, _maxDistance) && !_isSpeedChanged)
+			if (Physics.Raycast(origin, _tr.forward, out _hit, _maxDistance))
 			{
 				CarObject component = _hit.collider.GetComponent<CarObject>();
 				if (component != null && component != null)
 				{
-					_isSpeedChanged = true;
-					// The movement in use is saved before the speed changes so it can be put back
-					// below.
-					_tempMovement = MovementController.GetCharacterMovement();
+					if (!_isSpeedChanged)
+					{
+						_isSpeedChanged = true;
+						// The movement in use is saved before the speed changes so it can be put back
+						// below.
+						_tempMovement = MovementController.GetCharacterMovement();
+					}
 					MovementController.SetCurrentSpeed(component.MovementController.GetCurrentSpeed());
 					return;
 				}
