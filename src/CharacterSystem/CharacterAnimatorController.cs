@@ -48,7 +48,7 @@ namespace CharacterSystem
 
             _canAnim = _movementAgent != null && _animator != null;
 
-            _isAnimatorContainsBackwardParam = ContainsParam(_backward);
+            _isAnimatorContainsBackwardParam = _animator != null && ContainsParam(_backward);
         }
 
         public void Update()
@@ -72,7 +72,7 @@ namespace CharacterSystem
 
         public void PlayBoolAnimation(string animName, bool isPlay)
         {
-            var isAnimatorContainsAnimation = _animator.parameters.Any(param => param.name == animName);
+            var isAnimatorContainsAnimation = _animator != null && _animator.parameters.Any(param => param.name == animName);
             if (isAnimatorContainsAnimation)
             {
                 _animator.SetBool(animName, isPlay);
@@ -87,7 +87,7 @@ namespace CharacterSystem
         }
         public void PlayTriggerAnimation(string animName, bool reverse = false)
         {
-            var isAnimatorContainsAnimation = _animator.parameters.Any(param => param.name == animName);
+            var isAnimatorContainsAnimation = _animator != null && _animator.parameters.Any(param => param.name == animName);
             if (isAnimatorContainsAnimation) {
                 _isWaitEndAnimation = true;
                 isSetAnimationEnd = false;
