@@ -297,9 +297,10 @@ public class CharactersController : IGameUnit
 
         // While a cutscene's ActionManager is running the AI stays paused and the object stays
         // inactive; only the animator is turned back on.
-        if (!MonoSingleton<ActionManager>.Instance.IsRunning && ch.CharacterAI)
+        if (!MonoSingleton<ActionManager>.Instance.IsRunning)
         {
-            ch.CharacterAI.Pause(false);
+            if (ch.CharacterAI)
+                ch.CharacterAI.Pause(false);
 
             var pets = ch.GetComponent<AnimationObjectsActivator>();
             if (pets != null && pets.animObjects != null)
