@@ -14,16 +14,19 @@ public class CombinedSpecialOffer : SpecialOffer
         base.InitByJSON(json);
 
         var array = json["group"].AsArray;
-        miniPacks = new SpecialOfferMiniPack[array.Count];
+        var packs = new List<SpecialOfferMiniPack>(array.Count);
         for (int i = 0; i < array.Count; i++)
         {
             var node = array[i];
-            // The factory returns null for any non-real-money entry, so such slots in miniPacks
-            // stay null.
+            // The factory returns null for any non-real-money entry; such entries are left out,
+            // and a pack's Id keeps the index of its entry.
             var package = SpecialOfferMiniPack.CreateSpecialOfferByJSON(node, this);
-            miniPacks[i] = package;
+            if (package == null)
+                continue;
             package.Id = string.Format("{0}_{1}", this.Id, i);
+            packs.Add(package);
         }
+        miniPacks = packs.ToArray();
     }
 
     public override string GetPercentText()
