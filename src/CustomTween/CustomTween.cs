@@ -72,8 +72,8 @@ namespace CustomTween
 			{
 				points = new Vector3[keys.Length];
 
-				// Vector3.Angle returns degrees, yet Mathf.Cos and Mathf.Sin expect radians.
-				var angle = Vector3.Angle(startPoint, endPoint);
+				// Vector3.Angle returns degrees, so it is converted to the radians Mathf.Cos and Mathf.Sin expect.
+				var angle = Vector3.Angle(startPoint, endPoint) * Mathf.Deg2Rad;
 				var windowsPoint = endPoint - startPoint;
 
 				for (int i = 0; i < keys.Length; i++)
