@@ -18,15 +18,16 @@ public class DestroyObjects : MonoBehaviour
             {
                 for (int j = 0; j < sourseSprite.Length; j++)
                 {
-                    // Null sprites throw here. The null check on delSprites[i] comes after the
-                    // sprite is read, so it does not guard it.
-                    if ((delSprites[i].sprite.name == sourseSprite[j].name) && (delSprites[i] != null))
+                    // Renderers without a sprite are skipped before the sprite name is read.
+                    if ((delSprites[i] != null) && (delSprites[i].sprite != null) && (delSprites[i].sprite.name == sourseSprite[j].name))
                     {
                         DestroyImmediate(delSprites[i].gameObject);
-                        // The list is re-read after each delete, so the indices shift, and the
-                        // next entry can be skipped or a removed child read.
+                        // The list is re-read after each delete, and the same index is checked
+                        // again, since the next entry has shifted into it.
                         delSprites = GetComponentsInChildren<SpriteRenderer>(true);
                         print(string.Empty+ i +string.Empty);
+                        i--;
+                        break;
                     }
 
                 }
@@ -45,7 +46,7 @@ public class DestroyObjects : MonoBehaviour
         {
             // Only renderers using "lowflowers_1" lose their interact, collider and animation
             // components.
-            if (sprAll[i].sprite.name == "lowflowers_1")
+            if (sprAll[i].sprite != null && sprAll[i].sprite.name == "lowflowers_1")
             {
                 BuildingInteract poly = sprAll[i].gameObject.GetComponent<BuildingInteract>();
 
@@ -68,8 +69,8 @@ public class DestroyObjects : MonoBehaviour
     [ContextMenu("DestroyComponentZStep")]
     void DestroyComponentZStep()
     {
-        // GetComponentsInChildren requires a Component type, and GameObject is not one.
-        GameObject[] sprAll = GetComponentsInChildren<GameObject>(true);
+        // GetComponentsInChildren requires a Component type, so each child is reached through its Transform.
+        Transform[] sprAll = GetComponentsInChildren<Transform>(true);
         int c = 0;
         for (int i = 0; i < sprAll.Length; i++)
         {
