@@ -5,12 +5,12 @@ public class DestroyStep : MonoBehaviour
     [ContextMenu("Clean")]
     void Clean()
     {
-        // Index 0 is the root. Incrementing i inside the loop deletes every second transform from
-        // index 1; nested entries may already be destroyed.
+        // Index 0 is the root. The loop deletes every transform from
+        // index 1; nested entries may already be destroyed and are passed over.
         Transform[] steps = gameObject.GetComponentsInChildren<Transform>();
-        for (int i = 0; i < steps.Length; i++)
+        for (int i = 1; i < steps.Length; i++)
         {
-            i++;
+            if (steps[i] != null)
             DestroyImmediate(steps[i].gameObject);
         }
     }
