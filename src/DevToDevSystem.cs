@@ -1512,7 +1512,7 @@ public class DevToDevSystem : MonoSingleton<DevToDevSystem>
         var es = GetEventSender();
         es.AddParam("Level", levelNumber);
         es.AddParam("ChallengeId", dch.Id);
-        var eventName = string.Empty;
+        var eventName = "Start Challange";
         es.Send(eventName, AnalyticsSenderFilter.None);
     }
 
@@ -1532,7 +1532,7 @@ public class DevToDevSystem : MonoSingleton<DevToDevSystem>
             es.AddParam("FailedId", failedLevel.Value);
         }
 
-        var eventName = string.Empty;
+        var eventName = "Complete Challange";
         es.Send(eventName, AnalyticsSenderFilter.None);
     }
 

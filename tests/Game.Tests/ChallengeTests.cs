@@ -53,6 +53,9 @@ public class ChallengeTests
 
         Assert.Equal(DailyChallengeState.Completed, challenge.CurrentState);
         Assert.True(StorageController.Instance.Progress.Coins >= coins + 300);
+        // Analytics was told of the challenge's start and completion by name.
+        Assert.Contains(user.Log, l => l.StartsWith("[DevToDev] CustomEvent Start Challange "));
+        Assert.Contains(user.Log, l => l.StartsWith("[DevToDev] CustomEvent Complete Challange "));
         user.Tap("ChallengeProgressPopup/Close");
         user.Wait(1);
         var reward = UIMainController.Instance.GetWindow<UIChallengeRewardPopUp>("ChallengeRewardPopup");
