@@ -1533,12 +1533,13 @@ public class GameController : MonoSingleton<GameController>
             else
             {
                 // An uncompleted stored level is replayed. A completed one is taken out of the
-                // candidates so it is not drawn again right away.
+                // candidates, unless it is the only one, so it is not drawn again right away.
                 if (!StorageController.Instance.Progress.InfM3LevelCompleted)
                     return level;
 
                 StorageController.Instance.Progress.InfM3LevelCompleted = false;
-                globalLevels.Remove(level);
+                if (globalLevels.Count > 1)
+                    globalLevels.Remove(level);
             }
         }
 
