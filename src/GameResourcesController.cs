@@ -101,10 +101,10 @@ public class GameResourcesController : IGameUnit
                 case BoosterType.Broom:
                     // Using a free booster makes it a used one, so the received flag is kept when
                     // the level changes.
-                    SkipFreeHammer();
+                    _freeHammerSelected = false;
                     break;
                 case BoosterType.Swap:
-                    SkipFreeSwap();
+                    _freeSwapSelected = false;
                     break;
             }
 
