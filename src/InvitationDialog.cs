@@ -265,8 +265,8 @@ public class InvitationDialog : BaseDialog, ILocalize
 
     public void OnInviteFbFriendsButtonClick()
     {
-        // The handler is added on every click and never removed here, so repeated clicks run the
-        // callback several times.
+        // The handler is removed before being added, so repeated clicks keep a single subscription.
+        MonoSingleton<SocialController>.Instance.FriendsPlatform.OnFbLogin -= FbLoginCallBack;
         MonoSingleton<SocialController>.Instance.FriendsPlatform.OnFbLogin += FbLoginCallBack;
         // First sign-in goes through the explanatory dialog; later ones log in directly with a
         // connectivity check.
@@ -319,6 +319,7 @@ public class InvitationDialog : BaseDialog, ILocalize
     public override void Close()
     {
         base.Close();
+        MonoSingleton<SocialController>.Instance.FriendsPlatform.OnFbLogin -= FbLoginCallBack;
         MonoSingleton<AnalyticsController>.Instance.TrackInvitationAction(InvitationActionParams.InvitationActionType.ClickedCloseButton);
     }
 }
