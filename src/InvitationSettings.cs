@@ -105,7 +105,7 @@ public class InvitationSettings
 
 	private bool CheckLevel()
 	{
-		return Level > 0 || MonoSingleton<StorageController>.Instance.Progress.Match3Level >= Level;
+		return Level <= 0 || MonoSingleton<StorageController>.Instance.Progress.Match3Level >= Level;
 	}
 
 	private bool CheckDailyLimit()
