@@ -40,6 +40,8 @@ public class InviteController : IGameUnit
     void OnTryGetFriendies(ConnectFriendResponse connectFriendResponse)
     {
         Debug.Log(connectFriendResponse);
+        if (connectFriendResponse == null)
+            return;
 
         // An empty newIds here means every requested id was accepted. Any leftover id means no
         // reward is granted.
@@ -105,7 +107,8 @@ public class InviteController : IGameUnit
 
     public void OnConnectFacebookFriends(ConnectFriendResponse response)
     {
-        Debug.LogFormat("new ids : {0}", string.Join(", ", response.newIds.Select(newID => newID.ToString()).ToArray()));
+        if (response != null)
+            Debug.LogFormat("new ids : {0}", string.Join(", ", response.newIds.Select(newID => newID.ToString()).ToArray()));
         DisplayFriendsAndUpdateFriendies();
     }
 
@@ -116,6 +119,14 @@ public class InviteController : IGameUnit
 
     private void OnDisplayFriendsAndUpdateFriendies(ConnectFriendResponse response)
     {
+        if (response == null)
+        {
+            if (_callbackFriendConnected != null)
+                _callbackFriendConnected(false, null);
+
+            return;
+        }
+
         // Ids the server reports as new are claimed for the reward. Otherwise the friend count is
         // only refreshed.
         if(response.newIds.Count>0)
