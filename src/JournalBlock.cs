@@ -136,7 +136,7 @@ public class HistoricalPhoto
 	}
 
 	/// <summary>
-	/// Tests the bit at position Id, so fragment Id 2 checks bit 2 (value 4). Fragments are only
+	/// Tests the bit at position Id - 1, so fragment Id 2 checks bit 1 (value 2). Fragments are only
 	/// ever unlocked here, never relocked.
 	/// </summary>
 	public void ApplyProgress(long frags)
@@ -144,7 +144,7 @@ public class HistoricalPhoto
 		for (int i = 0; i < fragments.Count; i++)
 		{
 			var photoFragment = fragments[i];
-			var flag = 1L << photoFragment.Id;
+			var flag = 1L << (photoFragment.Id - 1);
 			if ((frags & flag) == flag)
 				photoFragment.Unlocked = true;
 		}

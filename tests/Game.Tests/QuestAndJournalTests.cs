@@ -182,6 +182,10 @@ public class QuestAndJournalTests
         string screen = user.Look();
         Assert.Contains("The garden long ago", screen);
         Assert.Contains("Collect the pieces to see the garden as it once was.", screen);
+
+        // The unlocked fragments are read back from the save on the next start.
+        user.Restart();
+        Assert.All(GameController.Instance.Journal.GetAllHistoricalPhotos().Single().fragments, f => Assert.True(f.Unlocked));
         Assert.Empty(user.Exceptions);
     }
 }
