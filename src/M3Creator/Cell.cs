@@ -240,9 +240,9 @@ namespace M3Creator {
             }
 
             if (substrates.Count > 0) {
-                // Grass at level 2 is checked on the last element, but removal always takes index
-                // 0, the newest substrate.
-                BaseSubstrate bSub = substrates[substrates.Count - 1];
+                // Grass at level 2 is checked on index 0, the newest substrate, which is also the
+                // one removed.
+                BaseSubstrate bSub = substrates[0];
                 if (bSub is GrassSubstrace) {
                     if (int.TryParse((bSub as GrassSubstrace).attributes[0].attValue, out int tryVar)) {
                         if (tryVar == 2) {
