@@ -78,9 +78,8 @@ public class Match3Block
 	
 	public void SaveMatch3Data(Match3Type type, string promoType, int level)
 	{
-		// Matches on promo type alone, so an entry found here can have its type overwritten by the
-		// given one.
-		AdditionalMatch3Data data = additionalMatch3Levels.Find(x => x.promoType == promoType);
+		// Matches on both promo type and type, so an entry found here keeps its type.
+		AdditionalMatch3Data data = additionalMatch3Levels.Find(x => x.promoType == promoType && x.type == type);
 		if (data == null)
 		{
 			AddMatch3Data(type, promoType, level);
