@@ -86,6 +86,10 @@ namespace Match3Engine {
 				_moveStepDelayCounter = 0;
 				MoveButterflies();
 			}
+
+			if (_spawnStepDelayCounter != 0 && _moveStepDelayCounter != 0) {
+				isWork = false;
+			}
 		}
 
 		/// <summary>
