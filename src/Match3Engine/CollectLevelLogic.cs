@@ -270,6 +270,7 @@ namespace Match3Engine
 			if (this._extraCollectList != null && this._extraCollectList.Count > 0)
 			{
 				list.AddRange(this._extraCollectList);
+				this._extraCollectList.Clear();
 			}
 			this._lockReplaceIds = new List<int>();
             foreach(var data in list)
@@ -462,7 +463,7 @@ namespace Match3Engine
         }
 
 		/// <summary>
-		/// Adds count to every goal with slotId once delay has passed, then removes the flown
+		/// Adds count to the first goal with slotId still behind its instant counter once delay has passed, then removes the flown
 		/// object, despawning through the pool if it has IUnityPoolable.
 		/// </summary>
 		private IEnumerator AddCollectSlotValue(GameObject go, int slotId, int count, float delay)
@@ -470,7 +471,7 @@ namespace Match3Engine
 			yield return new WaitForSeconds(delay);
             foreach(var data in _collecting)
             {
-                if (data.id == slotId)
+                if (data.id == slotId && data.collected < data.collectedNow)
                 {
                     data.collected += count;
                     ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController").SetCollectPanelSlotData(slotId, data.collected, data.need, false);
@@ -491,6 +492,7 @@ namespace Match3Engine
                     {
                         slotInfo.PlayPulseAnimation();
                     }
+                    break;
                 }
             }
 		}
@@ -506,7 +508,7 @@ namespace Match3Engine
 			yield return wait;
             foreach (var data in this._collecting)
             {
-                if (data.id == slotId)
+                if (data.id == slotId && data.collected < data.collectedNow)
                 {
                     data.collected += count;
                     ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController").SetCollectPanelSlotData(slotId, data.collected, data.need, false);
@@ -514,6 +516,7 @@ namespace Match3Engine
                     {
                         UnityEngine.Object.Destroy(go);
                     }
+                    break;
                 }
             }
             MonoSingleton<AudioAssistant>.Instance.Shot("TilesCollected", 0f);

@@ -1,6 +1,9 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text;
 using Match3Engine;
+using Match3Level;
 using Xunit;
 using static Match3Tests;
 
@@ -140,5 +143,31 @@ public class Match3RulesTests
         Assert.True(under == null);
         Assert.Equal(54, fa.allSlots.Count);
         Assert.All(fa.allSlots, s => Assert.NotNull(s.GetChip()));
+    }
+
+    [Fact]
+    public void TwoGoalsOfOneFruitAreFilledOneAfterTheOther()
+    {
+        var fa = StartLevel(1);
+        var row = "<Row>" + string.Concat(Enumerable.Repeat("<Clmn cell=\"true\" birth=\"true\"/>", 6)) + "</Row>";
+        var xml = "<root><Level><Fruits><fruit color=\"0\" chance=\"100\"/><fruit color=\"1\" chance=\"100\"/><fruit color=\"2\" chance=\"100\"/>" +
+                  "<fruit color=\"3\" chance=\"100\"/></Fruits><Goal1 fruit=\"0\" sum=\"3\"/><Goal2 fruit=\"0\" sum=\"3\"/>" +
+                  string.Concat(Enumerable.Repeat(row, 6)) + "</Level></root>";
+        var fd = new LevelLoaderXML(new MemoryStream(Encoding.UTF8.GetBytes(xml))).Load<LevelData>().levelData;
+        // What LevelLoadController.LoadLevel does with a level's data.
+        ChipSet.SetFruits(fd.fruits);
+        fa.CreateField(new Field(fd.width, fd.height), fd);
+        SessionAssistant.Instance.StartSession(1, fd, 20);
+        User.Current.Wait(2);
+        Paint(Plain);
+        Paint("....", "....", "....", "....", "....", "001023");
+
+        Drag(2, 0, 3, 0);
+        Settle();
+
+        // Each landed piece counts once, for the first goal still waiting for it.
+        var (first, second) = (SessionAssistant.logic.Collecting[0], SessionAssistant.logic.Collecting[1]);
+        Assert.Equal(3, first.collected);
+        Assert.Equal(first.collectedNow + second.collectedNow, first.collected + second.collected);
     }
 }
