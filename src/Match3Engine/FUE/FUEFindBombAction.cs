@@ -45,7 +45,7 @@ namespace Match3Engine.FUE {
 
             var pumpkin = GetPumpkinPowerup();
 
-            yield return new WaitUntil(() => pumpkin);
+            yield return new WaitUntil(() => (pumpkin = GetPumpkinPowerup()));
             centerSlot = new SceneSlot(pumpkin.parentSlot);
 
             var pos = centerSlot.SlotPosition;
@@ -61,6 +61,7 @@ namespace Match3Engine.FUE {
             }
 
             centerSlot.Collider.enabled = true;
+            inTask = false;
         }
 
         public override FUEBaseStepData GetActionData() {
