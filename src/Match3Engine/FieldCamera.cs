@@ -136,7 +136,7 @@ namespace Match3Engine
 
             _isfieldMoving = true;
 
-            _hideRoutine = StartCoroutine(HideFieldRoutine());
+            _hideRoutine = StartCoroutine(HideFieldRoutine(onComplete));
         }
 
         public IEnumerator ShowFieldRoutine(System.Action onComplete = null)
