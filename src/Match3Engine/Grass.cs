@@ -77,7 +77,7 @@ namespace Match3Engine
 
 				levelLogic.Collect(data);
 			}
-			else
+			else if (level - 1 < sprites.Length)
 			{
 				sr.sprite = sprites[level - 1];
 			}
