@@ -46,6 +46,7 @@ namespace Match3Engine
             _failed = false;
 
             StopAllCoroutines();
+            isWork = false;
         }
     }
 
