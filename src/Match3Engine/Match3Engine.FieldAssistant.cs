@@ -1019,8 +1019,7 @@ namespace Match3Engine
         public Chip GetNewRandomChip(Slot s)
         {
             var id = ChipSet.GetRandomChipId();
-            // For umbrella and cellphone ids the chip is created but execution falls through, and
-            // the method returns null unless a later branch matches.
+            // For umbrella and cellphone ids the chip is created, initialized and returned.
             if (id < 6 || id == 10)
                 return GetNewChip<Berry>("Berry" + id, s);
 
@@ -1034,12 +1033,14 @@ namespace Match3Engine
             {
                 var umbrella = GetNewChip<Umbrella>("Umbrella", s);
                 umbrella.Initialize(2, ChipSet.GetRandomColorId());
+                return umbrella;
             }
 
             if (id == (int) GEnums.Type.Cellphone)
             {
                 var cellphone = GetNewChip<Cellphone>("Cellphone", s);
                 cellphone.Initialize(1, ChipSet.GetRandomColorId());
+                return cellphone;
             }
 
             // Ids 40 to 46 map to starred berries 0 to 6; for example, id 42 gives BerryWS2.
@@ -1086,7 +1087,10 @@ namespace Match3Engine
                 // During first generation the chip is placed at the parent's local origin, which
                 // coincides with the slot; later spawns start at the slot's world position so that
                 // animations begin from the cell rather than the scene origin.
-                item.transform.position = !_firstGeneration ? parent.transform.position : Vector3.zero;
+                if (_firstGeneration)
+                    item.transform.localPosition = Vector3.zero;
+                else
+                    item.transform.position = parent.transform.position;
                 parent.SetChip(item);
             }
 
