@@ -211,8 +211,8 @@ public class Match3FUEAnimationDialog : BaseDialog
     /// </summary>
     public void SwitchHintWindow(int side)
     {
-        // Clamped to [1, Count]. For example, with 5 cards, going forward from 5 stays at 5.
-        _arrowCount = Mathf.Clamp(_arrowCount + (side <= 0 ? -2 : 2), 1, _spawnedFues.Count);
+        // Clamped to [1, Count], or [1, Count - 1] for an even Count. For example, with 5 cards, going forward from 5 stays at 5.
+        _arrowCount = Mathf.Clamp(_arrowCount + (side <= 0 ? -2 : 2), 1, _spawnedFues.Count - 1 + _spawnedFues.Count % 2);
         // On a full page, indices _arrowCount-1 and _arrowCount are shown. When _arrowCount
         // reaches Count, only the last card is visible.
         if (_arrowCount != _spawnedFues.Count)
@@ -253,7 +253,7 @@ public class Match3FUEAnimationDialog : BaseDialog
     /// </summary>
     private void SetArrows()
     {
-        if (_arrowCount == _spawnedFues.Count)
+        if (_arrowCount >= _spawnedFues.Count - 1)
         {
             arrowButRight.SetActive(false);
             arrowButLeft.SetActive(true);
