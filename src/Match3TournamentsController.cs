@@ -566,7 +566,7 @@ public class Match3TournamentsController : IMatch3TournamentController, IUpdatea
         {
             Add = _pendingScore,
             Levels = _levels,
-            PrevScores = GetPrevScoreString(),
+            PrevScores = _prevScores,
             Frozen = _frozenPost
         };
 
