@@ -241,11 +241,12 @@ public class MessagesManager : SimpleMonoSingleton<MessagesManager>
 
         GameServer.Instance.Invite.RequestFriendsList(connectFriendResponse =>
         {
-            // Returning here never counts this response, so OnRequestsReady and the inbox event do
-            // not fire for this round.
+            // A missing friends list still counts this response, reported as an error, so
+            // OnRequestsReady and the inbox event fire for this round.
             if (connectFriendResponse == null)
             {
                 UnityEngine.Debug.LogError("connectFriendResponse is null");
+                OnReceiveRequstsList(true);
                 return;
             }
 
