@@ -63,9 +63,10 @@ public class MyShopController : IGameUnit
     /// </summary>
     public void UpdateShopElementsStatus(Dictionary<string, ShopElement> items)
     {
-        // A fresh dictionary is built on every call, so the count check below is always true and
-        // the snapshot is refilled from the current items.
-        shopElementsStatus = new Dictionary<string, ShopStatus>();
+        // The dictionary is built on the first call only, so the count check below fills the
+        // snapshot once and later calls compare against it.
+        if (shopElementsStatus == null)
+            shopElementsStatus = new Dictionary<string, ShopStatus>();
         _showedItemsCount = 0;
 
         // Each item is counted first. CanShowInMyShop then takes it back off the count if it fails

@@ -1,4 +1,5 @@
 using Assets.Scripts.Core;
+using Assets.Scripts.Quests;
 using Xunit;
 
 // The journal's shop tab: lots and their skins bought with coins, and a lot bought there tapped in the garden.
@@ -51,6 +52,24 @@ public class JournalShopTests
         user.Wait(1);
         Assert.True(Dialogs.GetStaticDialog<CustomizeBuildingDialog>("CustomizeBuildingDialog").IsOpened);
         Assert.Contains("\"30\"", user.Look());
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
+    public void ALotThatCanBeBoughtSinceTheLastVisitRaisesTheShopsBadge()
+    {
+        using var user = new User();
+        OpenShop(user);
+        user.Tap("JournalDialog/Close");
+        Assert.False(StorageController.Instance.Progress.CheckUINotificationFlags(UINotificationsFlags.NewShopItem));
+
+        // The gardener's skin can be bought once the first building is done.
+        QuestSystem.Instance.GetQuestByName("Training_FirstBuilding").Status = Quest.State.Complete;
+        user.StartLevel();
+        user.WinLevelByDev();
+        user.ContinueToGarden();
+
+        Assert.True(StorageController.Instance.Progress.CheckUINotificationFlags(UINotificationsFlags.NewShopItem));
         Assert.Empty(user.Exceptions);
     }
 
