@@ -164,8 +164,10 @@ public class PassersController : MonoSingleton<PassersController>
 			// Copying k gives each delayed call its own index.
 			int index = 0;
 			index = k;
+			_invokeSpamChars++;
 			InvokeHelper.Invoke(delegate
 			{
+				_invokeSpamChars--;
 				SpawnCharacterWithDelay(_passersDataBase.data.Collection[index].characterName);
 			}, _passersDataBase.delay.GetRandom());
 		}
