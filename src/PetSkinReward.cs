@@ -36,9 +36,10 @@ public class PetSkinReward : BaseReward
       if(animalSkinCollectionElement != null)
 			{
 				animalSkinCollectionElement.Locked = false;
-				// Assumes the character exists; a null here throws after the skin was already
-				// unlocked.
-				GameController.Instance.Characters.GetCharacterByName(_petName).SetCharacterSkin(_skinId);
+				// The skin is applied only when the pet character exists.
+				var character = GameController.Instance.Characters.GetCharacterByName(_petName);
+				if(character != null)
+					character.SetCharacterSkin(_skinId);
 			}
     }
 
