@@ -12,7 +12,7 @@ public class ScreenSizeEvents : MonoBehaviour
 		var safateArea = Screen.safeArea;
 		var safeAreaEnd = safateArea.position + safateArea.size;
 		
-		if (safateArea.position.x <= 0.01f && safeAreaEnd.x >= 0.99f)
+		if (safateArea.position.x / Screen.width <= 0.01f && safeAreaEnd.x / Screen.width >= 0.99f)
 		{
 			return;
 		}
