@@ -71,6 +71,7 @@ public class SharingManager : MonoSingleton<SharingManager>
                     AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 
                     currentActivity.Call("startActivity", jChooser);
+                    isFocus = false;
                 }
             }
 
@@ -121,6 +122,7 @@ public class SharingManager : MonoSingleton<SharingManager>
         Destroy(rt);
 
         byte[] bytes = screenShot.EncodeToPNG();
+        Destroy(screenShot);
         File.WriteAllBytes(fullpath, bytes);
         // With the default false, the camera is left disabled.
         camera.enabled = enableCamera;
