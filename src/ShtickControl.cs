@@ -95,9 +95,10 @@ public class ShtickControl : MonoBehaviour
 			}
 			else
 			{
-				PlayBoolAnimation(boolAnimsToPlay[Random.Range(0, boolAnimsToPlay.Length)], true);
+				string boolAnim = boolAnimsToPlay[Random.Range(0, boolAnimsToPlay.Length)];
+				PlayBoolAnimation(boolAnim, true);
 				yield return new WaitForSeconds(5f);
-				PlayBoolAnimation(boolAnimsToPlay[Random.Range(0, boolAnimsToPlay.Length)], false);
+				PlayBoolAnimation(boolAnim, false);
 			}
 			yield return new WaitForSeconds(Random.Range(2, 5));
 		}
