@@ -81,9 +81,11 @@ public class SimpleCustomizationReward : BaseReward
         var building = GameController.Instance.Locations.GetBuildingByName(ObjectId);
         if(building != null)
         {
-            // Indexes SkinOptions without a key check, so an id found only in SkinProgress throws
-            // here.
-            building.TryUpdateCustomization(building.SkinOptions[SkinId]);
+            // SkinOptions is checked before SkinProgress, as in ReceiveReward.
+            if(building.SkinOptions.ContainsKey(SkinId))
+                building.TryUpdateCustomization(building.SkinOptions[SkinId]);
+            else if(building.SkinProgress.ContainsKey(SkinId))
+                building.TryUpdateCustomization(building.SkinProgress[SkinId]);
         }
     }
 }
