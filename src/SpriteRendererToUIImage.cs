@@ -14,7 +14,7 @@ public class SpriteRendererToUIImage : MonoBehaviour
 			var image = sr.gameObject.AddComponent<Image>();
 			image.sprite  = sr.sprite;
 			image.color = sr.color;
-			if (deleteRenderer){ Destroy(sr); }
+			if (deleteRenderer){ if (Application.isPlaying) { Destroy(sr); } else { DestroyImmediate(sr); } }
 		}
 	}
 }
