@@ -80,10 +80,11 @@ public class SubClassSerializer<__ClassType> : ExtendedSaveItemSerializer<__Clas
         if (value == null)
             throw new ArgumentNullException("value");
 
-        // A type with no ClassIdentificator keeps id 0 and only logs instead of writing.
+        // A type with no ClassIdentificator keeps id 0, logs, and is written as a bare object.
         if(_classIdentificator == 0)
         {
             Debug.LogError("Cann't find id by subclass");
+            base.Serialize(writer, value);
             return;
         }
 
