@@ -176,8 +176,8 @@ public class UIBaseMailPopup : UIPopupWindow
 
         var coinsReward = GetCurrentCoinsReward();
 
-        // The popup closes only from the animation's completion callback, so a mail with no coins
-        // reward is not closed here.
+        // With a coins reward the popup closes from the animation's completion callback; a mail
+        // with no coins reward is closed here directly.
         if (coinsReward != null)
         {
             UIMainController.Instance.GetWindow<UIGameWindow>("GameUI").RewardAnimation.PlayRewardAnimation(coinsReward,
@@ -185,6 +185,10 @@ public class UIBaseMailPopup : UIPopupWindow
                 {
                     CloseWindow();
                 }, false);
+        }
+        else
+        {
+            CloseWindow();
         }
     }
 }
