@@ -62,13 +62,13 @@ public class UIBlackoutScreen : MonoBehaviour
 
     private void UpdateAlpha(float a)
     {
-        // For example a tween value of 0.5 rounds to 128 and goes to both gradient ends and the
-        // image.
+        // For example a tween value of 0.5 rounds to 128 and goes to both gradient ends, while the
+        // image takes 0.5 directly.
         var alpha = (byte)Mathf.RoundToInt(a * 255);
         _gradientComponent.bottomColor.a = alpha;
         _gradientComponent.topColor.a = alpha;
         var color = _imageComponent.color;
-        color.a = alpha;
+        color.a = a;
         _imageComponent.color = color;
     }
 
