@@ -55,7 +55,9 @@ public class UIBoosterButton : MonoBehaviour
                 highlight.gameObject.SetActive(true);
                 highlight.color = Color.white;
                 // After a 0.1 s delay, the highlight fades from white to transparent and back over
-                // 0.8 s each way. SetLoops(-1) repeats it until Kill in the inactive branch.
+                // 0.8 s each way. SetLoops(-1) repeats it until it is killed.
+                if (_highlightSq != null)
+                    _highlightSq.Kill();
                 _highlightSq = DOTween.Sequence();
                 _highlightSq.Append(highlight.DOColor(new Color(1, 1, 1, 0), 0.8f).SetEase(Ease.Linear));
                 _highlightSq.Append(highlight.DOColor(Color.white, 0.8f).SetEase(Ease.Linear));
