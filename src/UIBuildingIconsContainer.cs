@@ -20,6 +20,9 @@ public class UIBuildingIconsContainer : MonoBehaviour
 
     private void Awake()
     {
+        _prefabs = new Dictionary<BuildingIconType, UIBuildingIconBase>();
+        _prefabs[buildingStatePrefab.GetIconType()] = buildingStatePrefab;
+        _prefabs[waitingForButtonStatePrefab.GetIconType()] = waitingForButtonStatePrefab;
     }
     
     /// <summary>
@@ -163,7 +166,7 @@ public class UIBuildingIconsContainer : MonoBehaviour
     
     private UIBuildingIconBase CreateBuildingIcon(BuildingIconType type)
     {
-        // Throws if _prefabs has no entry for this type; _prefabs is never filled in this class.
+        // Throws if _prefabs has no entry for this type.
         UIBuildingIconBase icon =
             Instantiate(_prefabs[type].gameObject).GetComponent<UIBuildingIconBase>();
 
