@@ -34,10 +34,15 @@ public class UIDailyBonusWindow : UIBaseWindow
     {
         container.ScrollToCurrent();
         // Finds the cell with zero-based id counter minus 1, the day just collected. If it is
-        // absent, the next line throws.
+        // absent, the window closes without reward animations.
         var dailyBonusItem = container.GetAllItems().Values.FirstOrDefault(
             x => x.Origin.dayId == MonoSingleton<StorageController>.Instance.Progress.DailyBonusCounter - 1
         );
+        if (dailyBonusItem == null)
+        {
+            ClosePopUp();
+            return;
+        }
         var rewards = dailyBonusItem.rewardsRoot.GetComponentsInChildren<UIRewardItem>();
 
         var isBoostersProvided = false;
