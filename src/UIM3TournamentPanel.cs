@@ -179,6 +179,9 @@ public class UIM3TournamentPanel : MonoBehaviour
             yield return new WaitForSeconds(0.02f);
         }
 
+        if (_canShowPos)
+            ShowPositions(actualTDay, actualTWeek, actualTMonth);
+
         // After the count the pending field shows the full reward again instead of the remaining
         // zero.
         tPointsCount.text = "+" + _tPointsCount;
@@ -231,15 +234,7 @@ public class UIM3TournamentPanel : MonoBehaviour
             _canShowPos = actualTDay != null && actualTWeek != null && actualTMonth != null;
 
             if (_canShowPos)
-            {
-                _prevDayPos = actualTDay.Position;
-                _prevWeekPos = actualTWeek.Position;
-                _prevMonthPos = actualTMonth.Position;
-
-                tour1Pos.text = _prevDayPos <= 0 ? "?" : _prevDayPos.ToString();
-                tour2Pos.text = _prevWeekPos <= 0 ? "?" : _prevWeekPos.ToString();
-                tour3Pos.text = _prevMonthPos <= 0 ? "?" : _prevMonthPos.ToString();
-            }
+                ShowPositions(actualTDay, actualTWeek, actualTMonth);
 
         }
         else
@@ -247,6 +242,18 @@ public class UIM3TournamentPanel : MonoBehaviour
             tGroup.gameObject.SetActive(false);
             Debug.LogError("Can't get tournaments!");
         }
+    }
+
+    // Shows each tournament's rank as it stands; a rank of zero or less shows "?".
+    private void ShowPositions(M3Tournament day, M3Tournament week, M3Tournament month)
+    {
+        _prevDayPos = day.Position;
+        _prevWeekPos = week.Position;
+        _prevMonthPos = month.Position;
+
+        tour1Pos.text = _prevDayPos <= 0 ? "?" : _prevDayPos.ToString();
+        tour2Pos.text = _prevWeekPos <= 0 ? "?" : _prevWeekPos.ToString();
+        tour3Pos.text = _prevMonthPos <= 0 ? "?" : _prevMonthPos.ToString();
     }
 
     public void PlayPartEffect(Transform root)
