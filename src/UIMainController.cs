@@ -31,13 +31,16 @@ public class UIMainController : MonoBehaviour
     private static UIMainController _instance;
 
     /// <summary>
-    /// Clearing the static events drops subscribers left over from a previous scene instance before
-    /// this one registers windows.
+    /// When no instance is registered, clearing the static events drops subscribers left over from a
+    /// previous scene instance before this one registers windows.
     /// </summary>
     private void Awake()
     {
-        OnWindowAdded = null;
-        OnWindowRemoved = null;
+        if (_instance == null)
+        {
+            OnWindowAdded = null;
+            OnWindowRemoved = null;
+        }
         Init();
     }
 
