@@ -82,9 +82,9 @@ public class UIMapAttachedElement : MonoBehaviour
 			// Clamps so the whole element stays within the border rect, using its offsets as
 			// margins.
 			float x = Mathf.Clamp(rectTransform.anchoredPosition.x, bordersRectTransform.offsetMin.x,
-				bordersRect.width + bordersRectTransform.offsetMax.x - elementRect.width);
+				bordersRectTransform.offsetMin.x + bordersRect.width - elementRect.width);
 			float y = Mathf.Clamp(rectTransform.anchoredPosition.y, bordersRectTransform.offsetMin.y,
-				bordersRect.height - bordersRectTransform.offsetMax.y - elementRect.height);
+				bordersRectTransform.offsetMin.y + bordersRect.height - elementRect.height);
 
 			rectTransform.anchoredPosition = new Vector2(x, y);
 		}
