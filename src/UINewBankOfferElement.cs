@@ -89,7 +89,7 @@ public class UINewBankOfferElement : MonoBehaviour
 		{
 			//no need coins in this version
 			List<BaseReward> rewards = SpecialOffer.RewardsList.Rewards.Where(x => !(x is CoinsReward)).ToList();
-			for (int i = 0; i < _layoutElements.Count; i++)
+			for (int i = 0; i < _layoutElements.Count && i < rewards.Count; i++)
 			{
 				var placeholder = _layoutElements[i];
 				placeholder.SetText(rewards[i].GetUIText());
