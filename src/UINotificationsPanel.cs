@@ -139,14 +139,15 @@ public class UINotificationsPanel : MonoBehaviour
         Mail mail = MonoSingleton<GameController>.Instance.MailSystem.GetMailById(id);
         element.SetMail(mail);
         _list.Add(id, element);                
-        // The first element in dictionary order holds the count. Every element after the first is
-        // added hidden.
-        _list.First().Value.SetMailCount(_list.Count);
+        // The first element in dictionary order holds the count. Every element other than the first
+        // is hidden.
+        var first = _list.First().Value;
+        first.SetMailCount(_list.Count);
         element.transform.SetParent(advancedLayoutGroup.transform, false);
 
-        if(_list.Count > 1)
+        foreach (var other in _list.Values)
         {
-            element.gameObject.SetActive(false);
+            other.gameObject.SetActive(other == first);
         }
 
         advancedLayoutGroup.RebuildLayout();        
