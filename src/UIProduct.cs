@@ -17,7 +17,8 @@ public class UIProduct : UIProductBase
     /// </summary>
     protected override void OnOriginSet()
     {
-        iconImage.sprite = Resources.Load<AssetReferenceSO>("UI/BankSprites/" + Origin.Key).asset as Sprite;
+        var iconRef = Resources.Load<AssetReferenceSO>("UI/BankSprites/" + Origin.Key);
+        iconImage.sprite = iconRef != null ? iconRef.asset as Sprite : null;
 
 		base.OnOriginSet();
         _storeSpecialOffer = MonoSingleton<GameController>.Instance.SpecialOffers.GetBankSpecialOffer(Origin.Key);
