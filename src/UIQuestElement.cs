@@ -111,7 +111,7 @@ public class UIQuestElement : MonoBehaviour, IPoolableObject
 		float questsCountPassed = 0f;
 		int num2 = 0;
 		// An event group is matched to the first unlocked pack that contains its first quest. If
-		// no pack matches, the total stays 0 and the percentage below divides by zero.
+		// no pack matches, the total stays 0 and the percentage below shows 0%.
 		if (_questGroup._quests.Count > 0 && _questGroup._quests[0].EventsQuest)
 		{
 			Dictionary<string, Quest> eventsPack = new Dictionary<string, Quest>();
@@ -139,7 +139,7 @@ public class UIQuestElement : MonoBehaviour, IPoolableObject
 		}
 		((Component)giftLights).gameObject.SetActive(false);
 		dailyQuestProgress.SetData(num2, num, questsCountPassed, false);
-		questProgressText.text = $"{num * 100 / num2}%";
+		questProgressText.text = $"{((num2 > 0) ? (num * 100 / num2) : 0)}%";
 		icoGift.SetActive(!IsEventQuest());
 		icoMail.SetActive(IsEventQuest());
 	}
