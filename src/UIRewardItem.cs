@@ -24,11 +24,11 @@ public class UIRewardItem : MonoBehaviour
 
     public void ShowParticles()
 	{
-		// Only these two fields are checked, but the particles field is what gets spawned under
+		// Only these two fields are checked, and _goParticles is what gets spawned under
 		// _particlesParent.
 		if(_goParticles != null && _particlesParent != null)
 		{
-			UnityEngine.Object.Instantiate(particles, _particlesParent);
+			UnityEngine.Object.Instantiate(_goParticles, _particlesParent);
 		}
 	}
 
