@@ -7,6 +7,7 @@ public class UISelectLevelWindow : UIBaseWindow
 	public int LevelsCount;
 	public GameObject LevelButtonTemplate;
 	public Transform ChildsContainer;
+	private bool buttonsCreated;
 
 	public override void OpenWindow()
 	{
@@ -25,7 +26,12 @@ public class UISelectLevelWindow : UIBaseWindow
 			yield return 0;
 		}
 		
-		// Each open adds another LevelsCount buttons, and nothing here removes the old ones.
+		// Buttons are built on the first open only; later opens reuse them.
+		if (buttonsCreated)
+		{
+			yield break;
+		}
+		buttonsCreated = true;
 		for(int i = 0; i < LevelsCount; i++)
 		{
 			GameObject levelButton = (GameObject)Instantiate(LevelButtonTemplate);
