@@ -15,10 +15,13 @@ public class UISpecialEventIcon : MonoBehaviour {
 
   /// <summary>
   /// The element is refreshed before subscribing, and OnUpdateEvent then runs once by hand so the
-  /// timer state is right at once. Init runs again on each placement update and adds the handler
-  /// each time.
+  /// timer state is right at once. Init runs again on each placement update and replaces the
+  /// earlier handler.
   /// </summary>
   public virtual void Init(IconPart iconPart) {
+    if (_iconPart != null) {
+      _iconPart.EventItem.OnUpdateEvent -= OnUpdateEvent;
+    }
     _iconPart = iconPart;
     UpdateElement();
     _iconPart.EventItem.OnUpdateEvent += OnUpdateEvent;
