@@ -168,6 +168,12 @@ public class UITournamentRewardPopup : UISimplePopupWindow
 	{
 		if (_goRewards == null)
 		{
+			_blockWindow = false;
+
+			for (var i = 0; i < _buttons.Length; i++)
+			{
+				_buttons[i].interactable = true;
+			}
 			return;
 		}
 
