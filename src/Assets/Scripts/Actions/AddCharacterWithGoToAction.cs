@@ -68,7 +68,8 @@ namespace Assets.Scripts.Actions
             }
             
             _characterMoveController = isAlreadyOnScene.MovementController;
-            MoveToTarget(isAlreadyOnScene);
+            if (_characterMoveController != null)
+                MoveToTarget(isAlreadyOnScene);
         }
 
         public override void Finish()
@@ -122,7 +123,8 @@ namespace Assets.Scripts.Actions
                 var character = GameController.Instance.Characters.GetCharacterByName(characterName);
                 if (character != null)
                 {
-                    character.MovementController.SetDirection(postDirectionToLook);
+                    if (character.MovementController != null)
+                        character.MovementController.SetDirection(postDirectionToLook);
                     character.AnimController.PlayTriggerAnimation(postAnimationName);
                 }
             }
