@@ -11,8 +11,8 @@ namespace Assets.Scripts.Actions
         public override void Start()
         {
             base.Start();
-            // This step never calls Finish itself.
             CustomizeByDefault();
+            Finish();
         }
 
         public override void ForceFinish()
