@@ -13,9 +13,9 @@ public class FindSpriteFromAtlas : MonoBehaviour
         {
             for (int j = 0; j < sprites.Length; j++)
             {
-                // Throws on renderers without a sprite. It prints every object whose sprite name
+                // Skips renderers without a sprite. It prints every object whose sprite name
                 // matches the list.
-                if (sprites[j].name == spriteFromLoc[i].sprite.name)
+                if (spriteFromLoc[i].sprite != null && sprites[j].name == spriteFromLoc[i].sprite.name)
                 {
                     GameObject pa = spriteFromLoc[i].gameObject;
                     print(pa);

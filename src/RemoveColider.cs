@@ -12,8 +12,8 @@ public class RemoveColider : MonoBehaviour
 
         for (int i = 0; i < sprites.Length; i++)
         {
-            // A renderer without a sprite makes this throw, as does an unset reference.
-            if (sprites[i].sprite.name == referenceSprite.sprite.name)
+            // Renderers without a sprite are skipped; an unset reference still throws.
+            if (sprites[i].sprite != null && sprites[i].sprite.name == referenceSprite.sprite.name)
             {
                 BuildingInteract buildinInteract = sprites[i].gameObject.GetComponent<BuildingInteract>();
                 DestroyImmediate(buildinInteract);

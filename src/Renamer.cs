@@ -48,7 +48,9 @@ public class Renamer : MonoBehaviour
 
         for (int i = 0; i < sp.Length; i++)
         {
-            // A renderer without a sprite makes this throw.
+            // A renderer without a sprite is skipped.
+            if (sp[i].sprite == null)
+                continue;
             sp[i].gameObject.name = "" + (sp[i].sprite.name);
             pr++;
         }
