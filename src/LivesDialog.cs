@@ -15,9 +15,10 @@ public class LivesDialog : BaseDialog
 
     public void SendLives()
     {
-        // The callback is captured before Close, which may clear OnClose, so it can still be
-        // invoked afterwards.
+        // The callback is taken off before Close, so Close does not call it and it is invoked once
+        // afterwards.
         Action<PopupCallbackParameters> callback = OnClose;
+        OnClose = null;
         Close();
 
         MonoSingleton<SocialController>.Instance.FriendsPlatform.TryOpenSendLifes();
@@ -34,6 +35,7 @@ public class LivesDialog : BaseDialog
     public void AskForLives()
     {
         Action<PopupCallbackParameters> callback = OnClose;
+        OnClose = null;
         Close();
 
         MonoSingleton<SocialController>.Instance.FriendsPlatform.TryOpenAskLives();

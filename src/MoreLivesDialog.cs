@@ -88,8 +88,7 @@ public class MoreLivesDialog : LivesDialog,INotify
             MonoSingleton<GameController>.Instance.RefillHearts();
             MonoSingleton<Assets.Scripts.Core.StorageController>.Instance.SaveAll(false);
             param.CallbackType = PopupCallbackType.Accepted;
-            OnClose?.Invoke(param);
-            Close();
+            CloseWindow(param);
         }
         else
         {
