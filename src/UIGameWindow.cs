@@ -572,8 +572,8 @@ public class UIGameWindow : UIBaseWindow, ILocalize
                     // type's integer value, so the array order must follow that enum.
                     _tournamentSpecialSet[i].SetActive(i == (int)tour.Type);
                 }
-                // start timer
-                var timerT = _tournamentTimer.GetComponentInChildren<TextMeshProUGUI>();
+                // start timer; its text is found while the timer may still be hidden
+                var timerT = _tournamentTimer.GetComponentInChildren<TextMeshProUGUI>(true);
                 // Ticks every second against the server clock instead of the device clock, so
                 // changing the device time does not shift the countdown.
                 _tournamentTimer.StartUpdater(() => UpdateTournamentTimer(timerT, tour.EndTournamentTime), 1f);
