@@ -147,8 +147,7 @@ public class DefaultFlyingSetting : BaseFlyingElementSetting
         // The x3 position is read once when the sequence is built, so a later move of that text is
         // not followed.
         GameObject x3TextObject = ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController").GetEnergyBar().x3Score;
-        Transform x3Textt = x3TextObject.transform;
-        Vector3 startTargetPos = x3Textt.GetComponent<RectTransform>().position;
+        Vector3 startTargetPos = x3TextObject.transform.GetComponent<RectTransform>().position;
         
         TextMeshProUGUI textEl = rectTr.GetComponentInChildren<TextMeshProUGUI>();
         TextMeshProUGUI x3TextEl = x3TextObject.GetComponentInChildren<TextMeshProUGUI>();

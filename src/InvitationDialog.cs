@@ -188,10 +188,10 @@ public class InvitationDialog : BaseDialog, ILocalize
 
         // Text is shortened after the container has built the items, since wrapping needs the
         // laid-out text.
-        TMPro.TextMeshProUGUI[] textMeshes = uiNeighborsContainer.elementsRoot.GetComponentsInChildren<TMPro.TextMeshProUGUI>();
-        foreach (TMPro.TextMeshProUGUI textMeshProIU in textMeshes)
+        TMPro.TextMeshProUGUI[] texts = uiNeighborsContainer.elementsRoot.GetComponentsInChildren<TMPro.TextMeshProUGUI>();
+        foreach (TMPro.TextMeshProUGUI text in texts)
         {
-            textMeshProIU.WrapWithTrailingDots();
+            text.WrapWithTrailingDots();
         }
     }
 

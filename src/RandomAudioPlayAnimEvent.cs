@@ -26,7 +26,7 @@ public class RandomAudioPlayAnimEvent : MonoBehaviour
 	/// <summary>
 	/// The last active mesh in the array decides; with no active mesh the result is false.
 	/// </summary>
-	private bool GetActiveSkin()
+	private bool IsActiveSkinVisible()
 	{
 		bool result = false;
 		for (int i = 0; i < this.visibleMesh.Length; i++)
@@ -45,7 +45,7 @@ public class RandomAudioPlayAnimEvent : MonoBehaviour
 		{
 			return;
 		}
-		if (this.visibleMesh != null && this.GetActiveSkin())
+		if (this.visibleMesh != null && this.IsActiveSkinVisible())
 		{
 			if (this.animator != null)
 			{

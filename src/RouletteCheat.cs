@@ -10,21 +10,21 @@ public class RouletteCheat
     private static Regex _rouletteItemRegex = new Regex(@"i([\d]+)");
     private static Regex _sectorIndexRegex = new Regex(@"s([\d]+)");
     private string _cheatCode;
-    private RouletteItem _ri;
+    private RouletteItem _rouletteItem;
     private int _sectorIndex = -1;
 
     public void SetCheatCode(string cheatCode)
     {
         // Lowercased so "I3" also matches; a null code throws here.
         _cheatCode = cheatCode.ToLower();
-        _ri = null;
+        _rouletteItem = null;
         // Reset so a new code drops the earlier picks.
         _sectorIndex = -1;
 
         Match m = _rouletteItemRegex.Match(_cheatCode);
         if (m.Success)
         {
-            _ri = ResourceManager.GetRouletteItemsCollections().GetItemByIndex(System.Convert.ToInt32(m.Groups[1].Value));
+            _rouletteItem = ResourceManager.GetRouletteItemsCollections().GetItemByIndex(System.Convert.ToInt32(m.Groups[1].Value));
         }
 
         m = _sectorIndexRegex.Match(_cheatCode);
@@ -54,10 +54,10 @@ public class RouletteCheat
 
     public bool CheckReward(BaseReward br)
     {
-        if (_ri != null)
+        if (_rouletteItem != null)
         {
             RouletteItemReward riReward = br as RouletteItemReward;
-            return riReward != null && riReward.ItemId == _ri.name;
+            return riReward != null && riReward.ItemId == _rouletteItem.name;
         }
 
         // A letter code only matches when the whole code is that letter; any other code accepts

@@ -8,17 +8,17 @@ using UnityEngine;
 /// </summary>
 public struct SocialShareParams
 {
-    private readonly SocialShareSettings sss;
+    private readonly SocialShareSettings shareSettings;
     private readonly string id;
     private readonly string langCode;
     private string localizationSheet;
     private string URI;
     private string signKey;
 
-    public SocialShareParams(SocialShareSettings pSSS, string pId, LanguageCode pLangCode, string signKey, string uri = "",
+    public SocialShareParams(SocialShareSettings pShareSettings, string pId, LanguageCode pLangCode, string signKey, string uri = "",
         string sheetName = "Facebook")
     {
-        sss = pSSS;
+        shareSettings = pShareSettings;
         id = pId;
         this.signKey = signKey;
         URI = uri;
@@ -47,8 +47,8 @@ public struct SocialShareParams
         var lang = Language.CurrentLanguage().ToString();
 
         var inviteLinkLocalization = ResourceManager.GetInviteLinkLocalizationController();
-        var titleTmp = inviteLinkLocalization.CalcId(sss.titleTmpl, lang);
-        var descriptionTmpl = inviteLinkLocalization.CalcId(sss.descriptionTemplate, lang);
+        var titleTmp = inviteLinkLocalization.CalcId(shareSettings.titleTmpl, lang);
+        var descriptionTmpl = inviteLinkLocalization.CalcId(shareSettings.descriptionTemplate, lang);
 
         var itemId = id;
         var message = string.Empty;
@@ -69,7 +69,7 @@ public struct SocialShareParams
 
     public SocialShareType GetShareType()
     {
-        return sss.type;
+        return shareSettings.type;
     }
 
     public string GetShareId()
@@ -88,7 +88,7 @@ public struct SocialShareParams
 
     private string GetTitleTempalate()
     {
-        return Language.Get(sss.titleTmpl, localizationSheet);
+        return Language.Get(shareSettings.titleTmpl, localizationSheet);
     }
 
     public string GetLocalizedSubject()
@@ -98,18 +98,18 @@ public struct SocialShareParams
 
     private string GetDescriptionTemplate()
     {
-        return Language.Get(sss.descriptionTemplate, localizationSheet);
+        return Language.Get(shareSettings.descriptionTemplate, localizationSheet);
     }
 
 
     public string GetLocalizedBody()
     {
-        return String.Format(Language.Get(sss.descriptionTemplate, localizationSheet), id);
+        return String.Format(Language.Get(shareSettings.descriptionTemplate, localizationSheet), id);
     }
 
     public string GetImageName()
     {
-        return String.Format(sss.imageNameTemplate, id);
+        return String.Format(shareSettings.imageNameTemplate, id);
     }
 
     /// <summary>
@@ -122,6 +122,6 @@ public struct SocialShareParams
 
     public string GetImageId()    
     {
-        return string.Format(sss.imageIdFormat, id);
+        return string.Format(shareSettings.imageIdFormat, id);
     }
 }

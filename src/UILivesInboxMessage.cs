@@ -30,14 +30,14 @@ public class UILivesInboxMessage : UIInboxMessage
         frameNormal.gameObject.SetActive(!isFromFacebook);
 
         var fbId = friendInfo.fbid;
-        int aid = 0;
+        int avatarId = 0;
         // int.Parse throws on text that isn't a number.
         if (friendInfo.aid != null)
-            aid = int.Parse(friendInfo.aid);
+            avatarId = int.Parse(friendInfo.aid);
 
         // An avatar id of -1 with a Facebook id means the picture comes from Facebook; anything
         // else uses a built-in avatar.
-        if (fbId != null && aid == -1)
+        if (fbId != null && avatarId == -1)
         {
             InvokeHelper.Invoke(NetworkUtilities.LoadFBAvatar(imageSize: 128, fbId: fbId, (sprite) =>
             {
@@ -47,9 +47,9 @@ public class UILivesInboxMessage : UIInboxMessage
         else
         {
             // Clamped so an id out of range shows the first or last built-in avatar.
-            aid = Mathf.Clamp(aid, 0, ResourceManager.GetProfileSettings().AvatarImages.Length - 1);
+            avatarId = Mathf.Clamp(avatarId, 0, ResourceManager.GetProfileSettings().AvatarImages.Length - 1);
 
-            iconImage.sprite = ResourceManager.GetProfileSettings().AvatarImages[aid].assetBundleSprite.GetSource();
+            iconImage.sprite = ResourceManager.GetProfileSettings().AvatarImages[avatarId].assetBundleSprite.GetSource();
         }
     }
 }

@@ -18,7 +18,7 @@ public class UIRouletteBubble : MonoBehaviour
 
 	private UIRouletteWindow _window;
 	private UIRouletteAnimationSettings _animSettings;
-	private BubbleSettings _bs;
+	private BubbleSettings _bubbleSettings;
 
 	public void SetData(UIRouletteWindow window, UIRouletteAnimationSettings animSettings)
 	{
@@ -26,10 +26,10 @@ public class UIRouletteBubble : MonoBehaviour
 		_animSettings = animSettings;
 
 		// Matching is by exact GameObject name against imageName. A bubble with no entry is
-		// disabled and must never be animated, because _bs stays null.
-		_bs = _animSettings.GetBubbleSettings().FirstOrDefault(x => name.Equals(x.imageName));
-		gameObject.SetActive(_bs != null);
-		if(_bs != null)
+		// disabled and must never be animated, because _bubbleSettings stays null.
+		_bubbleSettings = _animSettings.GetBubbleSettings().FirstOrDefault(x => name.Equals(x.imageName));
+		gameObject.SetActive(_bubbleSettings != null);
+		if(_bubbleSettings != null)
 			Reset();
 	}
 
@@ -71,7 +71,7 @@ public class UIRouletteBubble : MonoBehaviour
         transform.DOScale(new Vector3(0f, 0f, 1f), duration);
 		// The hide path ends at spawnPosition, so a hidden bubble ends up where Reset would place
 		// it.
-		transform.DOLocalPath(_bs.GetPath(_animSettings.spawnPosition), duration, PathType.CatmullRom, PathMode.Full3D);
+		transform.DOLocalPath(_bubbleSettings.GetPath(_animSettings.spawnPosition), duration, PathType.CatmullRom, PathMode.Full3D);
 	}
 
 	public void OnButtonClick()
@@ -88,6 +88,6 @@ public class UIRouletteBubble : MonoBehaviour
 	private void AnimateShow(float duration)
 	{
 		transform.DOScale(Vector3.one, duration).SetDelay(_animDelay);
-		transform.DOLocalPath(_bs.GetPath(), duration, PathType.CatmullRom, PathMode.Full3D).SetDelay(_animDelay);
+		transform.DOLocalPath(_bubbleSettings.GetPath(), duration, PathType.CatmullRom, PathMode.Full3D).SetDelay(_animDelay);
 	}
 }

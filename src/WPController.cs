@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class WPController : IGameUnit
 {
-    private IWaypointSystem _gws;
+    private IWaypointSystem _waypointSystem;
 
     /// <summary>
     /// The scene settings choose once between the scriptable asset and the GameObject-based system,
@@ -13,17 +13,17 @@ public class WPController : IGameUnit
     {
         if (ResourceManager.GetSceneSettings().useNewWPSystem)
         {
-            _gws = ResourceManager.GetScriptableNavigationPoints();
+            _waypointSystem = ResourceManager.GetScriptableNavigationPoints();
         }
         else
         {
-            _gws = new GameobjectWaypointSystem();
+            _waypointSystem = new GameobjectWaypointSystem();
         }
     }
 
     public IWaypointSystem WaypointSystem
     {
-        get { return _gws; }
+        get { return _waypointSystem; }
     }
 
 

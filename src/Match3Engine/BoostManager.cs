@@ -9,7 +9,7 @@ namespace Match3Engine
     {
         #region Constants
 
-        private const int RO_TPOINT_SCORE = 10;
+        private const int R0_TPOINT_SCORE = 10;
         private const int R1_TPOINT_SCORE = 20;
         private const int R2_TPOINT_SCORE = 40;
         private const int R3_TPOINT_SCORE = 60;
@@ -660,7 +660,7 @@ namespace Match3Engine
             {
                 default:
                     if (bombRadius < 2)
-                        score = (bombRadius + 1) * RO_TPOINT_SCORE;
+                        score = (bombRadius + 1) * R0_TPOINT_SCORE;
                     else if (bombRadius == 2)
                         score = R2_TPOINT_SCORE;
                     else if (bombRadius == 3 || bombRadius == 4)

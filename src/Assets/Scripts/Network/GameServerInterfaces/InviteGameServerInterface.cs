@@ -78,7 +78,7 @@ namespace Assets.Scripts.Network.GameServerInterfaces
 		{
 			JSONObject dataObject = new JSONObject();
 
-			JSONAddAnoroidOS(dataObject);
+			JSONAddAndroidOS(dataObject);
 			dataObject.AddField("os_version", AppUtils.GetMobileOSVersion());
 			dataObject.AddField("screen_width", Screen.currentResolution.width);
 			dataObject.AddField("screen_height", Screen.currentResolution.height);
@@ -91,7 +91,7 @@ namespace Assets.Scripts.Network.GameServerInterfaces
 			json.AddField("os", "ios");
 		}
 
-		private static void JSONAddAnoroidOS(JSONObject json)
+		private static void JSONAddAndroidOS(JSONObject json)
 		{
 			json.AddField("os", "android");
 		}
