@@ -58,11 +58,9 @@ public class NotificationsController
 
     private void ScheduleHeartsRecoveryNotifications()
     {
-        int secondsLeft;
-        if (MonoSingleton<GameController>.Instance.IsWaitingForNextHeart(out secondsLeft))
+        int unixFireTime;
+        if (MonoSingleton<GameController>.Instance.IsWaitingForNextHeart(out unixFireTime))
         {
-            int unixFireTime = secondsLeft;
-
             LocalNotification localNotification = new LocalNotification(Language.Get("HeartsRecovered.Title", "Notifications"), Language.Get("HeartsRecovered.Text", "Notifications"), unixFireTime, "hearts");
 
             ScheduleLocalNotification(localNotification);

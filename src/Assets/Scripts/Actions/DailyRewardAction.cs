@@ -3,8 +3,8 @@ using Assets.Scripts.Quests;
 namespace Assets.Scripts.Actions
 {
     /// <summary>
-    /// Gives out the reward mail for the current chapter day. The action finishes only after the
-    /// mail popup is closed.
+    /// Gives out the reward mail for the current chapter day. The action finishes at once, since the
+    /// queued mail popup opens only while no action runs.
     /// </summary>
     public class DailyRewardAction : ScActionBase
     {
