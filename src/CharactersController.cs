@@ -149,7 +149,7 @@ public class CharactersController : IGameUnit
         }
 
         // The parent is the object tagged "CharTag"; the search throws if no such object exists.
-        var go = (GameObject)Object.Instantiate(CharacterPrefab, GameObject.FindGameObjectWithTag("CharTag").transform, true);
+        var go = Object.Instantiate(CharacterPrefab, GameObject.FindGameObjectWithTag("CharTag").transform, true);
         go.name = characterPrefabName;
         var goTransform = go.transform;
         goTransform.position = position;

@@ -497,8 +497,7 @@ public class DevToDevSystem : MonoSingleton<DevToDevSystem>
 
         var progressionParams = new DevToDev.LocationEventParams();
         progressionParams.SetSuccessfulCompletion(complete);
-        // Casting to long truncates fractional seconds. For example, 12.9 becomes 12.
-        progressionParams.SetDuration((long)data.durationSeconds);
+        progressionParams.SetDuration(data.durationSeconds);
 
         // Coins are always reported, even when the value is zero. Boosters are added only when
         // GetBoosterParamName knows their name.

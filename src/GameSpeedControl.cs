@@ -539,7 +539,7 @@
                 {
                     // int.Parse throws on empty or non-numeric text. Unlike the other level
                     // setters, this path does not check for empty text or cheat mode.
-                    int level = int.Parse(CurrentLevel.text.ToString());
+                    int level = int.Parse(CurrentLevel.text);
                     part.LasLevelGift = level;
 
                     LevelEventPart levelEventPart = part.EventItem.GetPart<LevelEventPart>();

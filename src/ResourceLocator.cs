@@ -44,7 +44,7 @@ public class ResourceLocator
 		// The path is relative to Assets with .prefab appended, for example Ui/Shop becomes
 		// Assets/Ui/Shop.prefab.
 		var asset = MonoSingleton<AssetBundlesLoader>.Instance.GetBundleAsset<GameObject>(path.bundleName, string.Format("Assets/{0}.prefab", path.resourcePath));
-		var dialog = (GameObject)Object.Instantiate(asset);
+		var dialog = Object.Instantiate(asset);
 
 		AssetReferenceUtils.LoadAssets(dialog);
 

@@ -110,7 +110,7 @@ public class UIInvitationWindow : UIBaseWindow, ILocalize
         switch (args.eventType)
         {
             case UIEventType.FrendiesUpdated:
-                UpdateFrendiesCount((int)((UIEventsValueChangedArgs)args).NewValue);
+                UpdateFrendiesCount(((UIEventsValueChangedArgs)args).NewValue);
                 break;
         }
     }

@@ -137,7 +137,7 @@ public class UIQuestElement : MonoBehaviour, IPoolableObject
 			// last step.
 			questsCountPassed = num - 1;
 		}
-		((Component)giftLights).gameObject.SetActive(false);
+		giftLights.gameObject.SetActive(false);
 		dailyQuestProgress.SetData(num2, num, questsCountPassed, false);
 		questProgressText.text = $"{((num2 > 0) ? (num * 100 / num2) : 0)}%";
 		icoGift.SetActive(!IsEventQuest());
@@ -456,7 +456,7 @@ public class UIQuestElement : MonoBehaviour, IPoolableObject
 			goCompleteButton.SetActive(_quest.PriceStars > 0);
 			CurrencyCompleteBytton.SetActive(_quest.Currency > 0);
 			bool active = _quest.CanPassQuestByFrendies();
-			((Component)ButtonFrendiesComplete).gameObject.SetActive(active);
+			ButtonFrendiesComplete.gameObject.SetActive(active);
 			// The free finish button shows only when the quest costs neither stars nor event
 			// currency.
 			goFinishZeroQuest.SetActive(_quest.PriceStars == 0 && _quest.Currency == 0);

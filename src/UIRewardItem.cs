@@ -73,7 +73,7 @@ public class UIRewardItem : MonoBehaviour
 			{
 				for (int i = 0; i < transform.childCount; i++)
 				{
-					transform.GetChild((int) i).gameObject.SetActive(false);
+					transform.GetChild(i).gameObject.SetActive(false);
 				}
 
 				Transform child = transform.Find(reward.itemId);

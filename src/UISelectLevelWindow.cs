@@ -34,7 +34,7 @@ public class UISelectLevelWindow : UIBaseWindow
 		buttonsCreated = true;
 		for(int i = 0; i < LevelsCount; i++)
 		{
-			GameObject levelButton = (GameObject)Instantiate(LevelButtonTemplate);
+			GameObject levelButton = Instantiate(LevelButtonTemplate);
 			levelButton.transform.parent = ChildsContainer;
 			levelButton.GetComponent<Button>().onClick.AddListener(GetAction(i));
 			levelButton.GetComponentInChildren<TMPro.TMP_Text>().text = i.ToString();
