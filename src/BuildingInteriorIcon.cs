@@ -75,9 +75,7 @@ public class BuildingInteriorIcon : UIMapAttachedElement
 	public bool CheckConditions()
 	{
 		Conditions.ForEach(x => x.Update());
-		bool result = Conditions.TrueForAll(x => x.GetState());
-
-		return result;
+		return Conditions.TrueForAll(x => x.GetState());
 	}
 
 	/// <summary>

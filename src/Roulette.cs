@@ -96,9 +96,7 @@ public class Roulette
         // The upper bound of the integer Range is exclusive, so random falls in 0 to sum-1.
         int random = Random.Range(0, sum);
 
-        RouletteSector result = sectorsRange.FirstOrDefault(x => random < x.endRange).sector;
-
-        return result;
+        return sectorsRange.FirstOrDefault(x => random < x.endRange).sector;
     }
 
     public IAPProduct GetIAPProduct()

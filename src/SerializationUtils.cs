@@ -26,8 +26,7 @@ public static class SerializationUtils
             CreateSerializationContext();
         }
 
-        var s = Json.SerializeToString(value, _serializationContext);
-        return s;
+        return Json.SerializeToString(value, _serializationContext);
     }
 
     public static string Serialize<T>(T value, StringBuilder sb)
@@ -51,8 +50,7 @@ public static class SerializationUtils
         {
             CreateSerializationContext();
         }
-        var result = Json.Deserialize<T>(value, _serializationContext);
-        return result;
+        return Json.Deserialize<T>(value, _serializationContext);
     }
 
     private static void CreateSerializationContext()

@@ -90,8 +90,7 @@ public class UIChallengesProgressPopup : UIPopupWindow
 
     private Sprite GetTrackSprite(string name)
     {
-        var sprite = MonoSingleton<AssetBundlesLoader>.Instance.GetBundleAssetByName<Sprite>("uibundle", name);
-        return sprite;
+        return MonoSingleton<AssetBundlesLoader>.Instance.GetBundleAssetByName<Sprite>("uibundle", name);
     }
 
     /// <summary>

@@ -26,8 +26,7 @@ public class UISaleNotificationContainer : UIContainer<UISaleNotificationElement
     /// </summary>
     protected override string GetKey(SpecialOffer origin)
     {
-        string key = origin.Id;
-        return key;
+        return origin.Id;
     }
 
     /// <summary>

@@ -273,9 +273,7 @@ namespace Match3Engine
             hit = Physics2D.Raycast(touchPosition, Vector2.zero);
             if (!hit.transform) return null;
 
-            Slot pressedSlot = hit.transform.GetComponent<Slot>();
-
-           return pressedSlot;
+           return hit.transform.GetComponent<Slot>();
         }
 
         /// <summary>

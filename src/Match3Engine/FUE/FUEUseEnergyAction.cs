@@ -109,8 +109,7 @@ namespace Match3Engine.FUE
             var rainbows = MonoSingleton<FieldAssistant>.Instance.GetChips<Rainbow>();
             if (rainbows != null && rainbows.Count > 0)
             {
-                Rainbow powerup = rainbows[0];
-                return powerup;
+                return rainbows[0];
             }
             return null;
         }
