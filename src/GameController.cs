@@ -929,7 +929,7 @@ public class GameController : MonoSingleton<GameController>
         });
     }
 
-    public void AddHoursNotLoseHearts(int sec, int coef = 3600)
+    public void AddHoursNotLoseHearts(int sec, int coef = Constants.SEC_IN_HOUR)
     {
         StorageController progress = StorageController.Instance;
         
@@ -1204,13 +1204,13 @@ public class GameController : MonoSingleton<GameController>
         float playDuration = prevPlayDuration + Time.deltaTime;
         StorageController.Instance.Progress.PlayDuration = playDuration;
 
-        if (CheckMilestonePlayTime(prevPlayDuration, playDuration, 300) && AnalyticsController.HasInstance)
+        if (CheckMilestonePlayTime(prevPlayDuration, playDuration, AnalyticsConstants.GS_TRACKING_TARGET_SECONDS_1) && AnalyticsController.HasInstance)
         {
-            AnalyticsController.Instance.TrackMilestoneSeconds(300);
+            AnalyticsController.Instance.TrackMilestoneSeconds(AnalyticsConstants.GS_TRACKING_TARGET_SECONDS_1);
         }
-        if (CheckMilestonePlayTime(prevPlayDuration, playDuration, 600) && AnalyticsController.HasInstance)
+        if (CheckMilestonePlayTime(prevPlayDuration, playDuration, AnalyticsConstants.GS_TRACKING_TARGET_SECONDS_2) && AnalyticsController.HasInstance)
         {
-            AnalyticsController.Instance.TrackMilestoneSeconds(600);
+            AnalyticsController.Instance.TrackMilestoneSeconds(AnalyticsConstants.GS_TRACKING_TARGET_SECONDS_2);
         }
     }
 
@@ -1236,7 +1236,7 @@ public class GameController : MonoSingleton<GameController>
         int prevTime = StorageController.Instance.Progress.LastUpdateTime;
 
         //quarter of an hour  60 * 15 = 900
-        if (currentTime > prevTime + 900)
+        if (currentTime > prevTime + AnalyticsConstants.SESSION_BREAK_TIME)
             StorageController.Instance.Progress.AddSignInCount();
 
         // A zero stored time means this is the first run. Per-day values are reset only when the

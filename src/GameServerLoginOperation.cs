@@ -13,7 +13,7 @@ public class GameServerLoginOperation : GameLoadOperation
         Promise.Race(tryLogPromise, lostConnectionPromise).Done(OnLogin);
 
         
-        InvokeHelper.Invoke(() => lostConnectionPromise.Resolve(), 2.3f);
+        InvokeHelper.Invoke(() => lostConnectionPromise.Resolve(), Constants.LOGIN_TIMEOUT);
         
         var accessToken = !MonoSingleton<SocialController>.Instance.FriendsPlatform.IsLoggedIn()
             ? string.Empty

@@ -27,7 +27,7 @@ public class GameServerReloginOperation : GameLoadOperation
 		InvokeHelper.Invoke(delegate
 		{
 			promise2.Resolve();
-		}, 7.5f);
+		}, Constants.SECOND_LOGIN_TIMEOUT);
 		Debug.Log("Try second login !");
 		GameServer.Instance.TryLogin(delegate
 		{

@@ -32,10 +32,10 @@ public class GameServerTimer
         // expectedTS grows with the time elapsed since the last update. More than 40 s away makes
         // the result NotReliable and clamps it. For example, an update at 1000 followed by 100 s
         // gives 1040.
-        if (Mathf.Abs(_serverTS - expectedTS) > 40)
+        if (Mathf.Abs(_serverTS - expectedTS) > ConstantsNetwork.MAX_SERVER_TIME_SPAN)
         {
             result.status = GameServerTimerStatus.NotReliable;
-            result.value = Mathf.Clamp(expectedTS, _serverTS - 40, _serverTS + 40);
+            result.value = Mathf.Clamp(expectedTS, _serverTS - ConstantsNetwork.MAX_SERVER_TIME_SPAN, _serverTS + ConstantsNetwork.MAX_SERVER_TIME_SPAN);
 
             return result;
         }

@@ -642,7 +642,7 @@
 
         public void ChangeAddHeartsCoef(bool value)
         {
-            _coef = value ? 60 : 3600;
+            _coef = value ? Constants.SEC_IN_MINUTE : Constants.SEC_IN_HOUR;
         }
 
         public void AddFrendies()

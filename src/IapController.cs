@@ -124,7 +124,7 @@ public class IapController : MonoSingleton<IapController>
         MonoSingleton<GameController>.Instance.SpecialOffers.UpdateSpecialOfferNotificationOnDefaultLocation();
 
         // Auto checker runs every 20, in whatever unit GameServer uses.
-        GameServer.Instance.EnableAutoChecker(20);
+        GameServer.Instance.EnableAutoChecker(ConstantsNetwork.AUTO_CHECKER_DEFAULT_INTERVAL);
     }
 
     public List<IAPProduct> GetAvaliableProducts()

@@ -163,7 +163,7 @@ public class NotificationsController
         }
 
         int deltaMinutes = ResourceManager.GetTournamentSettings().minutesToShowIcon;
-        int secondsTillNotification = tournament.EndTournamentTime - timeResult.value - (deltaMinutes * 60);
+        int secondsTillNotification = tournament.EndTournamentTime - timeResult.value - (deltaMinutes * Constants.SEC_IN_MINUTE);
 
         if (secondsTillNotification <= 0)
         {

@@ -372,7 +372,7 @@ public class SavesData
 
     public void UpdateVersions()
     {
-        Version = 2;
-        VersionX = 3;
+        Version = GameConstants.CURRENT_SAVE_SERIALIZER_VERSION;
+        VersionX = GameConstants.CURRENT_SAVE_SERIALIZER_VERSION_X;
     }
 }

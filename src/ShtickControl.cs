@@ -44,11 +44,11 @@ public class ShtickControl : MonoBehaviour
 		// degrees and resume idling.
 		_rectTr.DOLocalRotate(new Vector3(0f, 180f - num + 90f, 0f), _rotDuration).OnComplete(delegate
 		{
-			animator.SetFloat("forward", 2f);
+			animator.SetFloat(FORWARD, 2f);
 			_rectTr.DOAnchorPos(pos, duration).OnComplete(delegate
 			{
-				animator.SetFloat("forward", 0f);
-				_rectTr.DOLocalRotate(new Vector3(0f, 180f, 0f), _rotDuration);
+				animator.SetFloat(FORWARD, 0f);
+				_rectTr.DOLocalRotate(new Vector3(0f, ROT_TO_CAM, 0f), _rotDuration);
 				// A coroutine cannot start on an inactive object, hence the check.
 				if (base.gameObject.activeSelf)
 				{

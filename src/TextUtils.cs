@@ -17,7 +17,7 @@ public static class TextUtils
             seconds = 0;
         }
         int days = seconds / 86400;
-        string time = string.Format("{0:00}:{1:00}:{2:00}", seconds / 3600 % 24, seconds / 60 % 60, seconds % 60);
+        string time = string.Format("{0:00}:{1:00}:{2:00}", seconds / Constants.SEC_IN_HOUR % 24, seconds / Constants.SEC_IN_MINUTE % 60, seconds % 60);
         return days > 0 ? string.Format("{0}d {1}", days, time) : time;
     }
 

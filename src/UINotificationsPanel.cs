@@ -26,7 +26,7 @@ public class UINotificationsPanel : MonoBehaviour
     {
         UpdateMailNotifications();
         MonoSingleton<SocialController>.Instance.FriendsPlatform.OnFbLogout += new Action(ObnFBLogout);
-        GameServer.Instance.EnableAutoChecker(20);
+        GameServer.Instance.EnableAutoChecker(ConstantsNetwork.AUTO_CHECKER_DEFAULT_INTERVAL);
     }
 
     void OnDestroy()

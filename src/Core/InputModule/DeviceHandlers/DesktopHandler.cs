@@ -26,7 +26,7 @@ namespace Core.InputModule.DeviceHandlers
 		/// </summary>
 		public void Handle()
 		{
-			if (Input.GetMouseButtonDown(0))
+			if (Input.GetMouseButtonDown(_handledMouseButtonNumber))
 			{
 				_lastPointerPosition = Input.mousePosition;
 				if (this.OnPointerDown != null)
@@ -34,7 +34,7 @@ namespace Core.InputModule.DeviceHandlers
 					this.OnPointerDown(_lastPointerPosition);
 				}
 			}
-			if (Input.GetMouseButton(0) && (_lastPointerPosition - Input.mousePosition).magnitude > 0f)
+			if (Input.GetMouseButton(_handledMouseButtonNumber) && (_lastPointerPosition - Input.mousePosition).magnitude > 0f)
 			{
 				_lastPointerPosition = Input.mousePosition;
 				if (this.OnPointerMove != null)
@@ -42,7 +42,7 @@ namespace Core.InputModule.DeviceHandlers
 					this.OnPointerMove(_lastPointerPosition);
 				}
 			}
-			if (Input.GetMouseButtonUp(0) && this.OnPointerUp != null)
+			if (Input.GetMouseButtonUp(_handledMouseButtonNumber) && this.OnPointerUp != null)
 			{
 				// Up reports the live mouse position and does not update _lastPointerPosition.
 				this.OnPointerUp(Input.mousePosition);
