@@ -1,71 +1,44 @@
 using System;
 using UnityEngine;
-using ScriptableAnimationDictionary =
-    ScriptableObjectResourcesDictionary<ScriptableAnimation, ScriptableAnimationDictionaryElement>;
-#if UNITY_EDITOR
-using UnityEditor;
-#endif
 
-public interface ISpecialTweenTarget
+public abstract class BuildingTransitionAnimation : MonoBehaviour
 {
-}
+    public BuildingTransitionType targetType;
 
-[Serializable]
-public class CachedGameObject : ISpecialTweenTarget
-{
-    public GameObject gameObject;
-    public Vector3 startPosition;
-    public Vector3 startScale;
-    public SpriteRenderer spriteRenderer;
-    public Color startColor;
-    public ParticleSystem particleSystem;
-    public Vector3 localRotation;
-    public ParticleInfo particleInfo;
-    [HideInInspector] public bool haveParticles;
+    public Building.State targetState;
 
+    public string targetSkinName;
+    public string targetPrevSkinName;
 
-    [NonSerialized] public int index; //cause otherwise Unity crashes by recursion on save
-
-    public static CachedGameObject CreateCachedGameObject(GameObject go)
+    /// <summary>
+    /// State and type must match exactly. An empty skin name in either field acts as a wildcard.
+    /// The previous skin is checked first, then the new skin.
+    /// </summary>
+    public bool ShouldPlay(BuildingTransitionType type, Building.State newState, string newSkinName,
+        string prevSkinName)
     {
-        if (go == null)
+        if (targetType != type)
         {
-            Debug.LogWarning("CreateCachedGameObject have null input parameter");
-            return null;
+            return false;
         }
 
-        var res = new CachedGameObject
+        if (targetState != newState)
         {
-            gameObject = go,
-            startPosition = go.transform.localPosition,
-            startScale = go.transform.localScale,
-            localRotation = go.transform.localRotation.eulerAngles
-        };
-
-        var sRend = go.GetComponent<SpriteRenderer>();
-        res.spriteRenderer = sRend;
-        if (sRend != null)
-        {
-            res.startColor = sRend.color;
+            return false;
         }
 
-        var ps = go.GetComponentInChildren<ParticleSystem>(true);
-
-        if (ps != null)
+        if (!string.IsNullOrEmpty(targetPrevSkinName) && !targetPrevSkinName.Equals(prevSkinName))
         {
-            var trans = ps.transform;
-            res.particleInfo = new ParticleInfo
-            {
-                parentObj = trans.parent,
-                pos = trans.localPosition,
-                rot = trans.localEulerAngles,
-                scale = trans.localScale
-            };
-
-            res.haveParticles = true;
-            res.particleSystem = null;
+            return false;
         }
 
-        return res;
+        if (string.IsNullOrEmpty(targetSkinName) || targetSkinName.Equals(newSkinName))
+        {
+            return true;
+        }
+
+        return false;
     }
+
+    public abstract void PlayAnimation();
 }

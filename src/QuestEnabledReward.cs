@@ -33,12 +33,3 @@ public class QuestEnabledReward : BaseReward
         return"quest_" + QuestId;
     }
 }
-
-/// <summary>
-/// Pairs a reward with its weight for weighted selection.
-/// </summary>
-public class RewardWithWeight
-{
-    public BaseReward reward;
-    public int weight;
-}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Pairs a reward with its weight for weighted selection.
+/// </summary>
+public class RewardWithWeight
+{
+    public BaseReward reward;
+    public int weight;
+}
