@@ -63,7 +63,6 @@ public class JSONObject
 
     public void AddField(string name, string val) => AddField(name, new JSONObject { _type = Type.STRING, _str = val });
     public void AddField(string name, int val) => AddField(name, Number(val, true));
-    public void AddField(string name, int? val) => AddField(name, val.HasValue ? Number(val.Value, true) : new JSONObject(Type.NULL));
     public void AddField(string name, float val) => AddField(name, Number(double.Parse(val.ToString("R", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture), false));
     public void AddField(string name, bool val) => AddField(name, new JSONObject { _type = Type.BOOL, _b = val });
 
