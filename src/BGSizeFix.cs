@@ -34,30 +34,30 @@ public class BGSizeFix : MonoBehaviour
 			// Falls back to the HUD canvas; its worldCamera must be set or the aspect read throws.
 			this._canvas = MonoSingleton<LevelLoadController>.Instance.HUDCanvas;
 		}
-		RectTransform component = this._canvas.GetComponent<RectTransform>();
-		RectTransform component2 = base.GetComponent<RectTransform>();
+		RectTransform canvasRect = this._canvas.GetComponent<RectTransform>();
+		RectTransform imageRect = base.GetComponent<RectTransform>();
 		Rect rect = base.GetComponent<Image>().sprite.rect;
-		Vector2 vector = new Vector2(rect.width, rect.height);
-		component2.sizeDelta = component.sizeDelta;
+		Vector2 spriteSize = new Vector2(rect.width, rect.height);
+		imageRect.sizeDelta = canvasRect.sizeDelta;
 		// Screen aspect over sprite aspect, e.g. 16/9 screen and 4/3 sprite give 1.33, so the
 		// image grows by 1.33 and the width is clamped to the canvas.
-		float num = this._canvas.worldCamera.aspect / (vector.x / vector.y);
-		if (num > 1f)
+		float aspectRatio = this._canvas.worldCamera.aspect / (spriteSize.x / spriteSize.y);
+		if (aspectRatio > 1f)
 		{
-			component2.sizeDelta *= num;
-			if (component2.sizeDelta.x > component.sizeDelta.x)
+			imageRect.sizeDelta *= aspectRatio;
+			if (imageRect.sizeDelta.x > canvasRect.sizeDelta.x)
 			{
-				component2.sizeDelta = new Vector2(component.sizeDelta.x, component2.sizeDelta.y);
+				imageRect.sizeDelta = new Vector2(canvasRect.sizeDelta.x, imageRect.sizeDelta.y);
 			}
 		}
-		else if (num > 0f)
+		else if (aspectRatio > 0f)
 		{
-			// A ratio at or below 1 grows the image by 1/num, then the height is clamped; a ratio
-			// of 0 or less leaves the canvas size.
-			component2.sizeDelta /= num;
-			if (component2.sizeDelta.y > component.sizeDelta.y)
+			// A ratio at or below 1 grows the image by 1/aspectRatio, then the height is clamped; a
+			// ratio of 0 or less leaves the canvas size.
+			imageRect.sizeDelta /= aspectRatio;
+			if (imageRect.sizeDelta.y > canvasRect.sizeDelta.y)
 			{
-				component2.sizeDelta = new Vector2(component2.sizeDelta.x, component.sizeDelta.y);
+				imageRect.sizeDelta = new Vector2(imageRect.sizeDelta.x, canvasRect.sizeDelta.y);
 			}
 		}
 	}

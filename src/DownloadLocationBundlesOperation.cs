@@ -158,16 +158,16 @@ public class DownloadLocationBundlesOperation : GameLoadOperation
 	{
 		// Finished bundles count as 1 each and pending ones add their partial progress; e.g. 4
 		// total, 2 done, pending at 0.5 and 0.25 gives 2.75 / 4 = 0.6875.
-		float num = _totalBundles - _list.Count;
+		float progressSum = _totalBundles - _list.Count;
 		int i = 0;
 		for (int count = _list.Count; i < count; i++)
 		{
-			num += MonoSingleton<AssetBundlesLoader>.Instance.GeBundleLoadingProgress(_list[i]);
+			progressSum += MonoSingleton<AssetBundlesLoader>.Instance.GeBundleLoadingProgress(_list[i]);
 		}
 		// No bundles means nothing to wait for, which avoids a division by zero.
 		if (_totalBundles > 0)
 		{
-			return num / (float)_totalBundles;
+			return progressSum / _totalBundles;
 		}
 		return 1f;
 	}

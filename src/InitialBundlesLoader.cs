@@ -52,18 +52,18 @@ public class InitialBundlesLoader
 	/// </summary>
 	public float GetProgressValue()
 	{
-		int num = 0;
-		float num2 = 0f;
+		int count = 0;
+		float progressSum = 0f;
 		foreach (BaseBundleAssetTask value in _tasksDict.Values)
 		{
-			num++;
-			num2 += MonoSingleton<AssetBundlesLoader>.Instance.GeBundleLoadingProgress(value.BundleName);
+			count++;
+			progressSum += MonoSingleton<AssetBundlesLoader>.Instance.GeBundleLoadingProgress(value.BundleName);
 		}
-		if (num <= 0)
+		if (count <= 0)
 		{
 			return 1f;
 		}
-		return num2 / (float)num;
+		return progressSum / count;
 	}
 
 	private void CreateTasks()

@@ -61,39 +61,39 @@ public class LocationBundlesController
 	/// </summary>
 	public string GetProgressString()
 	{
-		int num = 0;
-		int num2 = 0;
+		int total = 0;
+		int completed = 0;
 		foreach (BaseBundleAssetTask value in _tasksDict.Values)
 		{
 			if (value is LoadLocationAssetsTask)
 			{
-				num++;
+				total++;
 				if (value.IsCompleted)
 				{
-					num2++;
+					completed++;
 				}
 			}
 		}
-		return $"{num2}/{num}";
+		return $"{completed}/{total}";
 	}
 
 	public float GetProgressValue()
 	{
-		int num = 0;
-		float num2 = 0f;
+		int count = 0;
+		float progressSum = 0f;
 		foreach (BaseBundleAssetTask value in _tasksDict.Values)
 		{
 			if (value is LoadLocationAssetsTask)
 			{
-				num++;
-				num2 += MonoSingleton<AssetBundlesLoader>.Instance.GeBundleLoadingProgress(value.BundleName);
+				count++;
+				progressSum += MonoSingleton<AssetBundlesLoader>.Instance.GeBundleLoadingProgress(value.BundleName);
 			}
 		}
-		if (num <= 0)
+		if (count <= 0)
 		{
 			return 1f;
 		}
-		return num2 / (float)num;
+		return progressSum / count;
 	}
 
 	public IEnumerable<LocationController.LoadedBundle> GetLoadedBundlesByLocationIndex()

@@ -37,12 +37,12 @@ public class ShtickControl : MonoBehaviour
 	{
 		StopAllCoroutines();
 		// This reduces to -Vector2.right, so the turn angle is measured from the left direction.
-		Vector2 vector = _rectTr.anchoredPosition - Vector2.right - _rectTr.anchoredPosition;
+		Vector2 leftDirection = _rectTr.anchoredPosition - Vector2.right - _rectTr.anchoredPosition;
 		Vector2 to = pos - _rectTr.anchoredPosition;
-		float num = Vector2.SignedAngle(vector, to);
+		float turnAngle = Vector2.SignedAngle(leftDirection, to);
 		// Turn toward the target first, then walk, then turn back to face the camera at 180
 		// degrees and resume idling.
-		_rectTr.DOLocalRotate(new Vector3(0f, 180f - num + 90f, 0f), _rotDuration).OnComplete(delegate
+		_rectTr.DOLocalRotate(new Vector3(0f, 180f - turnAngle + 90f, 0f), _rotDuration).OnComplete(delegate
 		{
 			animator.SetFloat(FORWARD, 2f);
 			_rectTr.DOAnchorPos(pos, duration).OnComplete(delegate

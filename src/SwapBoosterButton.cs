@@ -105,9 +105,9 @@ public class SwapBoosterButton : BoosterButton
         if (MonoSingleton<GameController>.HasInstance && !MonoSingleton<GameController>.Instance.IsBoosterLocked(BoosterType.Swap))
         {
             int boosterCount = MonoSingleton<GameController>.Instance.GetBoosterCount(BoosterType.Swap);
-            bool flag = MonoSingleton<GameController>.Instance.IsBoosterSelected(BoosterType.Swap);
-            this.uiButton.SetState(boosterCount, flag);
-            if (flag)
+            bool isSelected = MonoSingleton<GameController>.Instance.IsBoosterSelected(BoosterType.Swap);
+            this.uiButton.SetState(boosterCount, isSelected);
+            if (isSelected)
             {
                 ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController").DisablePauseButton();
                 ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController").BlurSlots();

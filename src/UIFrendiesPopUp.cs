@@ -142,31 +142,31 @@ public class UIFrendiesPopUp : UIBaseWindow {
         // With zero friends, tiers are not updated and the bar uses the last computed fill.
         if (friendsCount > 0) {
             _finalFillAmount = 0f;
-            int num = 0;
+            int tiersReached = 0;
             for (int i = 0; i < frendiesSets.Length; i++) {
-                // num counts the tiers reached in a row. After the first missed tier num equals i,
-                // so later tiers add nothing.
-                if (num >= i) {
+                // tiersReached counts the tiers reached in a row. After the first missed tier it
+                // equals i, so later tiers add nothing.
+                if (tiersReached >= i) {
                     if (friendsCount >= frendiesSets[i].FriendsCount || friendsCount == 0) {
-                        num++;
+                        tiersReached++;
                         // Each full tier adds one sixth, and the first missed tier adds its
                         // fraction. With thresholds 5 and 10 and 7 friends, the fill is 1/6 +
                         // (2/5)/6, about 0.233.
                         _finalFillAmount += 0.16666667f;
                     } else {
-                        int num2 = ((i > 0) ? frendiesSets[i - 1].FriendsCount : 0);
-                        float num3 = (float)(friendsCount - num2) / (float)(frendiesSets[i].FriendsCount - num2);
-                        _finalFillAmount += num3 / 6f;
+                        int previousThreshold = ((i > 0) ? frendiesSets[i - 1].FriendsCount : 0);
+                        float tierProgress = (float)(friendsCount - previousThreshold) / (float)(frendiesSets[i].FriendsCount - previousThreshold);
+                        _finalFillAmount += tierProgress / 6f;
                     }
                 }
             }
             for (int j = 0; j < frendiesSets.Length; j++) {
-                frendiesSets[j].Unlock(num> j);
-                int num4 = MonoSingleton<Assets.Scripts.Core.StorageController>.Instance.Progress.CurrentFriendsRewardCount;
+                frendiesSets[j].Unlock(tiersReached> j);
+                int lastRewardedCount = MonoSingleton<Assets.Scripts.Core.StorageController>.Instance.Progress.CurrentFriendsRewardCount;
                 // A tier pays out when its threshold is above the last rewarded count and at or
                 // below the current count. Several tiers can pay in one pass: their rewards add up
                 // in _totalReward and _curRewardSet ends as the last one.
-                if (num4 < frendiesSets[j].FriendsCount && frendiesSets[j].FriendsCount <= friendsCount) {
+                if (lastRewardedCount < frendiesSets[j].FriendsCount && frendiesSets[j].FriendsCount <= friendsCount) {
                     GetFrendiesReward(frendiesSets[j]);
                 }
             }
