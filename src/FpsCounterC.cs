@@ -10,7 +10,7 @@ public class FpsCounterC : MonoBehaviour
     private float accum;              // FPS accumulated over the interval
     private float frames;             // Frames drawn over the interval
     private float timeleft;           // Left time for current interval
-    public TMP_Text Text;           // TextMeshProGUI which should display FPS
+    public TMP_Text Text;           // TMP_Text which should display FPS
     public float updateInterval = 0.5f; // FPS is calculated over this interval
     private bool isEnable;
 

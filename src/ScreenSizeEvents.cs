@@ -9,10 +9,10 @@ public class ScreenSizeEvents : MonoBehaviour
 	{
 		safeAreaEvent = transform as RectTransform;
 
-		var safateArea = Screen.safeArea;
-		var safeAreaEnd = safateArea.position + safateArea.size;
+		var safeArea = Screen.safeArea;
+		var safeAreaEnd = safeArea.position + safeArea.size;
 		
-		if (safateArea.position.x / Screen.width <= 0.01f && safeAreaEnd.x / Screen.width >= 0.99f)
+		if (safeArea.position.x / Screen.width <= 0.01f && safeAreaEnd.x / Screen.width >= 0.99f)
 		{
 			return;
 		}

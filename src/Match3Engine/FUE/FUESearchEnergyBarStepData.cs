@@ -9,8 +9,8 @@ namespace Match3Engine.FUE {
         }
 
         public override Vector2 GetPosition() {
-            var eneryBar = ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController").EnergyBarSlider.rainbow;
-            return eneryBar.TransformPoint(eneryBar.rect.center);
+            var energyBar = ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController").EnergyBarSlider.rainbow;
+            return energyBar.TransformPoint(energyBar.rect.center);
         }
     }
 }
