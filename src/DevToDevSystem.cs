@@ -845,7 +845,7 @@ public class DevToDevSystem : MonoSingleton<DevToDevSystem>
     {
         // The loop bound is computed on every iteration from the list count. The list must not
         // change while this runs.
-        for(int i = 0; i < Mathf.Max(collectProgress.Count, 3); i++)
+        for(int i = 0; i < Mathf.Max(collectProgress.Count, AnalyticsConstants.DTD_GOALS_MAX_COUNT); i++)
         {
             es.AddParam(string.Format("goal_{0}", i + 1), i >= collectProgress.Count? 0 : collectProgress[i].need);
             es.AddParam(string.Format("tiles_rec_{0}", i + 1), i >= collectProgress.Count? 0 : collectProgress[i].collected);
@@ -1660,7 +1660,7 @@ public class DevToDevSystem : MonoSingleton<DevToDevSystem>
         var rList = chestParams.sector.GetRewardList();
         // Always writes at least six reward slots so the column set stays fixed. Empty slots get
         // "none" and amount 0.
-        for(int i = 0; i < Mathf.Max(rList.Rewards.Count, 6); i++)
+        for(int i = 0; i < Mathf.Max(rList.Rewards.Count, AnalyticsConstants.DTD_CHEST_MAX_REWARDS); i++)
         {
             if(i < rList.Rewards.Count)
             {

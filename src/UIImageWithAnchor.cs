@@ -18,7 +18,7 @@ public class UIImageWithAnchor : MonoBehaviour {
         var rt = transform as RectTransform;
         // Pivot pixels are converted to UI units against 100 pixels per unit; a 200-ppu sprite
         // gives a scale of 0.5.
-        var scale = 100f/sprite.pixelsPerUnit;
+        var scale = UIConstants.REFERENCE_PIXELS_PER_UNIT/sprite.pixelsPerUnit;
         // The sign of the local scale flips the offset, so mirrored images still line up their
         // pivot.
         var x = ignoreX ? rt.anchoredPosition.x : -Mathf.Sign(rt.localScale.x)*sprite.pivot.x*scale;

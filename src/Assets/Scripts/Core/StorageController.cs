@@ -91,7 +91,7 @@ namespace Assets.Scripts.Core
                 SavesData = new SavesData();
                 if (AnalyticsController.HasInstance)
                 {
-                    AnalyticsController.Instance.SendTutorialSequence(1);
+                    AnalyticsController.Instance.SendTutorialSequence(AnalyticsConstants.DTD_VALUE_TUTORIAL_SEQUENCE_STEP_NEW_USER);
                 }
             }
             // Fix runs before the busy check, so even a call that returns early leaves every block
