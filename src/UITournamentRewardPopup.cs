@@ -168,12 +168,7 @@ public class UITournamentRewardPopup : UISimplePopupWindow
 	{
 		if (_goRewards == null)
 		{
-			_blockWindow = false;
-
-			for (var i = 0; i < _buttons.Length; i++)
-			{
-				_buttons[i].interactable = true;
-			}
+			UnblockWindow();
 			return;
 		}
 
@@ -237,17 +232,16 @@ public class UITournamentRewardPopup : UISimplePopupWindow
 			);
 		}
 		
-		InvokeHelper.Invoke(
-			() =>
-			{
-				_blockWindow = false;
+		InvokeHelper.Invoke(UnblockWindow, _animDuration + _goRewards.Length * _delay);
+	}
 
-				for (var i = 0; i < _buttons.Length; i++)
-				{
-					_buttons[i].interactable = true;
-				}
-			},
-			_animDuration + _goRewards.Length * _delay
-		);
+	private void UnblockWindow()
+	{
+		_blockWindow = false;
+
+		for (var i = 0; i < _buttons.Length; i++)
+		{
+			_buttons[i].interactable = true;
+		}
 	}
 }
