@@ -132,6 +132,9 @@ public class Match3Tests
         StartLevel(1);
         Assets.Scripts.Core.StorageController.Instance.Progress.Match3Level = 21;
         GameController.Instance.AddBooster(BoosterType.Broom, 3);
+        // A board with no match, so no cascade after a strike wins the level while the hammer is tested.
+        Paint(Plain);
+        Settle();
 
         foreach (var (x, left) in new[] { (2, 2), (4, 1) })
         {
