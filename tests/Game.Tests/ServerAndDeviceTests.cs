@@ -15,7 +15,9 @@ public class ServerAndDeviceTests
         LocalGameServer.Down = true;
         try
         {
-            using var user = new User();
+            // The bundle list left on the device does not parse.
+            using var user = new User(u => System.IO.File.WriteAllText(System.IO.Path.Combine(u.DataPath,
+                string.Format(Assets.Scripts.Core.StorageController.BUNDLES_FILENAME, ResourceManager.GetGeneralSettings().MajorBundleVersionInt)), "{\"data\": {"));
             Assert.False(GameController.HasInstance && GameController.Instance.GameStarted);
             Assert.Contains("\"" + Language.Get("LostConnection.FirstLoad", "Popups") + "\"", user.Look());
 

@@ -358,14 +358,14 @@ namespace Assets.Scripts.Core
 
         private bool ReadBundlesJson(string str)
         {
-            var json = JSONNode.Parse(str);
             try
             {
+                var json = JSONNode.Parse(str);
                 // Parameters are cleared before parsing. A failure partway through leaves only the
                 // bundles read so far.
                 AssetBundlesLoader.Instance.ClearBundleParams();
-                // Expects {"data": {bundleName: version, ...}}. A missing "data" throws inside the
-                // try and returns false.
+                // Expects {"data": {bundleName: version, ...}}. A malformed list or a missing "data"
+                // throws inside the try and returns false.
                 var bundlesDict = (json.AsObject["data"] as JSONClass);
                 foreach (var bundle in bundlesDict)
                 {
