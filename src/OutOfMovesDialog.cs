@@ -187,8 +187,11 @@ public class OutOfMovesDialog : BaseDialog
 		_fueMode = value;
 		if (_fueMode)
 		{
-			// In FUE mode the price label shows localized text instead.
+			// In FUE mode the price label shows localized text instead, and a dialog opened with
+			// no fail data gives the first fail's deal.
 			CoinsCount.text = Language.Get(FueTextKey);
+			if (_actualDeal == null)
+				_actualDeal = ResourceManager.GetGameSettings().failDeals[0];
 		}
 	}
 

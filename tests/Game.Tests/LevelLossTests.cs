@@ -54,6 +54,25 @@ public class LevelLossTests
     }
 
     [Fact]
+    public void TheTutorialsOutOfMovesGivesTheFirstDealFree()
+    {
+        using var user = new User();
+        user.StartLevel();
+        StorageController.Instance.Progress.Coins = 0;
+        // Opened as the refill-moves tutorial step opens it.
+        Dialogs.OpenInQueue<BaseDialog>("OutOfMovesDialog", null, true);
+        user.Wait(1);
+        int moves = SessionAssistant.Instance.MovesCount;
+
+        user.Tap("OutOfMovesDialog/Play");
+        user.Wait(1);
+
+        Assert.Equal(moves + 5, SessionAssistant.Instance.MovesCount);
+        Assert.Null(Dialogs.GetDialogByName<BaseDialog>("OutOfMovesDialog"));
+        Assert.Empty(user.Exceptions);
+    }
+
+    [Fact]
     public void OutOfMovesExitShowsTryLevelAgainWhoseRetryStartsTheLevelAgain()
     {
         using var user = new User();
