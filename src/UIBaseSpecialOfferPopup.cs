@@ -63,14 +63,13 @@ public abstract class UIBaseSpecialOfferPopup : UIPopupWindow, ILocalize
 	}
 
 	/// <summary>
-	/// Opens first and assigns afterwards, so OpenWindow reads the offer set by an earlier Init or
-	/// call; it throws if no offer was ever set.
+	/// Assigns first, so OpenWindow reads the offer being opened.
 	/// </summary>
 	public virtual void OpenWindow(ISpecialOffer specialOffer, SpecialOfferSO specialOfferSO) 
 	{
-		OpenWindow();
 		this._specialOffer = specialOffer;
 		this._specialOfferSO = specialOfferSO;
+		OpenWindow();
 		UpdateElements();
 	}
 
