@@ -214,16 +214,13 @@ namespace M3Creator
                 {
                     activePosToStart = (fieldSize.x - clmns.Length) / 2;
 
-                    int pos1 = (fieldSize.x / 2) + (clmns.Length / 2);
-                    int pos2 = (clmns.Length % 2) == 0 ? 0 : 1;
-
-                    int pos = pos1 + pos2;
+                    int pos = activePosToStart + clmns.Length;
 
                     for (int i = pos; i < fieldSize.x; i++)
                     {
                         field[i, currentRowNum].ActivateCell(false);
                     }
-                    for (int i = 0; i < (fieldSize.x / 2) - (clmns.Length / 2); i++)
+                    for (int i = 0; i < activePosToStart; i++)
                     {
                         field[i, currentRowNum].ActivateCell(false);
                     }
