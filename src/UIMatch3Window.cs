@@ -161,13 +161,12 @@ public class UIMatch3Window : UIBaseWindow
         {
             // The step is 5 times (100 + remaining) / 100 in integer division, so it grows as the
             // remainder grows. With 250 remaining the step is 15, and with under 100 remaining it
-            // is 5, which can overshoot the target by up to 4.
-            added += addedStep * ((coef + addTPointsValue - added) / coef);
+            // is 5; it stops at the target.
+            added = Mathf.Min(added + addedStep * ((coef + addTPointsValue - added) / coef), addTPointsValue);
             ManagerLocator.Get<IDialogManager>().GetStaticDialog<HUDController>("HUDController").ProgressPanel.SetTPointsCount(prevTPointsValue + added);
             yield return new WaitForSeconds(0.05f);
         }
 
-        // The overshoot is kept, so the displayed running total can exceed the true sum.
         prevTPointsValue += added;
         addTPointsValue = 0;
         _cor = null;
