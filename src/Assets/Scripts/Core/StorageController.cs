@@ -361,8 +361,8 @@ namespace Assets.Scripts.Core
             try
             {
                 var json = JSONNode.Parse(str);
-                // Parameters are cleared before parsing. A failure partway through leaves only the
-                // bundles read so far.
+                // Parameters are cleared once the list has parsed, before its bundles are read. A
+                // failure partway through leaves only the bundles read so far.
                 AssetBundlesLoader.Instance.ClearBundleParams();
                 // Expects {"data": {bundleName: version, ...}}. A malformed list or a missing "data"
                 // throws inside the try and returns false.
